@@ -1,0 +1,43 @@
+using UnityEngine;
+using masquerade_netmodule;
+
+/// <summary>
+/// Static fields come from SkinItemData, and per-instance ones (idx, count) come from ItemInfo.
+/// </summary>
+public class SkinItem_Client : BaseItem_Client
+{
+	public ItemInfo ItemInfo;
+	public SkinItemData ItemData;
+
+	public override bool IsSell { get { return ItemData.IsSell; } }
+
+    /// <summary>
+    /// The getter reads the table index but the setter writes mID, so writing does not change what
+    /// is read.
+    /// </summary>
+    public override int ItemID
+    {
+        get { return ItemData.Index; }
+        set { ItemInfo.mID = value; }
+    }
+
+    public override long ItemIdx
+    {
+        get { return ItemInfo.mIdx; }
+        set { ItemInfo.mIdx = value; }
+    }
+
+    public override ItemType ItemType { get { return ItemData.ItemType; } }
+
+    public override short ItemCnt
+    {
+        get { return ItemInfo.mCnt; }
+        set { ItemInfo.mCnt = value; }
+    }
+
+    public override int SellingPrice { get { return ItemData.SellingGold; } }
+
+    public override string ResourceName { get { return ItemData.ResourceName; } }
+
+	public override string Name { get { return ItemData.StringIndex; } }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using AppEvents;
+
+
+/// <summary>
+/// This empty component has no behaviour of its own.
+/// </summary>
+public class UINaviObj : MonoBehaviour 
+{
+}
