@@ -5,7 +5,6 @@ using System;
 using System.Xml;
 
 using Boomlagoon.JSON;
-using ExtensionMethods;
 
 
 public class GameLaunchTool : MonoBehaviour

@@ -1,4 +1,3 @@
-using LitJson;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 

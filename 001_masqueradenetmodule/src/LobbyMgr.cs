@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using qtSingleton;
-using IGG;
 using masquerade_netmodule;
 
 public class LobbyMgr : MonoBehaviourSingleton<LobbyMgr>

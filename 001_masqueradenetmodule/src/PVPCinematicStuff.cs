@@ -1,4 +1,3 @@
-using Vectrosity;
 using UnityEngine;
 using System;
 

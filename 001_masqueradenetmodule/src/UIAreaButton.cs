@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using AppEvents;
 
 // 대륙 버튼
 public class UIAreaButton : MonoBehaviour

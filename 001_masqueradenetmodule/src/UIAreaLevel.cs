@@ -1,5 +1,4 @@
 using UnityEngine;
-using AppEvents;
 
 // 지역 레벨(하, 중, 상) 선택 화면.
 public class UIAreaLevel : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GooglePlayGames;
 
 /// <summary>
 /// Lobby city page. It opens popups from the side menu and the character spread menu, and keeps the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AppEvents;
 using System;
 using System.Linq;
 using masquerade_netmodule;

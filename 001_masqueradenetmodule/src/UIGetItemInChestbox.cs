@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientCommon;
 using masquerade_netmodule;
 
 /// <summary>

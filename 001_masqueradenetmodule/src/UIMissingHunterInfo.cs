@@ -1,4 +1,3 @@
-using ClientCommon;
 using masquerade_netmodule;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using AppEvents;
 
 public class UINaviDepthMgr : MonoBehaviourSingleton<UINaviDepthMgr>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Screen that raises an equipment item's reforge step by one, paying gold and meteor powder read

@@ -1,7 +1,5 @@
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 using System;
-using NaiveSet;
 
 /// <summary>
 /// Screen that extends the reinforce cap by one EXTENSION_LV step, consuming another item picked

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Screen that raises star grade by moving the item to the data entry 1000 IDs higher, paying gold

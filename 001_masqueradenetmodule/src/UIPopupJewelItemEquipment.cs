@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Network;
 using masquerade_netmodule;
 
 public class UIPopupJewelItemEquipment : BasePopup

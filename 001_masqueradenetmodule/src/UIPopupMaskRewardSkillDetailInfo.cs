@@ -1,16 +1,5 @@
 using UnityEngine;
-using NaviFramework;
-using NaviFramework.UI;
-using masquerade;
-using masquerade_buffer;
-using masquerade_data;
-using masquerade_enum;
-using masquerade_global;
-using masquerade_info;
-using masquerade_message;
-using masquerade_mgr;
 using masquerade_netmodule;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Popup listing the skills a mask reward unlocks, drawn bright when the player already owns the

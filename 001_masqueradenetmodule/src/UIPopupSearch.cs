@@ -1,5 +1,4 @@
 using UnityEngine;
-using SERVER;
 
 /// <summary>
 /// Lobby hub leading to exploration, treasure store and mine, each with its own badge.

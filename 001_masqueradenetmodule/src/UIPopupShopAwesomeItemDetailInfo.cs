@@ -2,13 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using ActionTable;
-using LitJson;
-using ProtoBuf;
-using ProtoBuf.Meta;
-using ShopTable;
-using StageTable;
-using StageHelper;
 
 /// <summary>
 /// Detail popup for a premium shop item; real-money purchases go through the app store and are then

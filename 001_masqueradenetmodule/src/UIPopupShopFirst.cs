@@ -1,5 +1,4 @@
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Lists the contents of one shop package. Labels are filled by slot index, so _lblNames needs at

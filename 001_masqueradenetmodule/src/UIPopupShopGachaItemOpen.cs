@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using masquerade_netmodule;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Shows bought boxes opening one at a time or all together, and offers to buy the same count

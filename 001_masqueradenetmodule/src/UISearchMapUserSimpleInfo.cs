@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientCommon;
 
 /// <summary>
 /// List entry for a player that can be selected. Any nonzero status disables selection and shows a

@@ -1,7 +1,5 @@
 using UnityEngine;
-using masquerade_data;
 using masquerade_netmodule;
-using masquerade_global;
 
 
 public class UISurvey : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ClientCommon;
 
 /// <summary>
 /// Travelling merchant popup with a countdown, a ruby-paid stock refresh and the item list.

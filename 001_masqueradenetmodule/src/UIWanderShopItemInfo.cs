@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientCommon;
 
 /// <summary>
 /// A single merchant slot. Money type 1 is ruby, 2 is gold and 3 is friendship points; the price
