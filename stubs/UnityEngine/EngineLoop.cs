@@ -73,6 +73,7 @@ namespace UnityEngine
             }
             Application._loadedLevelName = name;
             build();
+            RunDestroys();
         }
 
         // Destroys every object and forgets all state: a fresh engine (for tests).

@@ -1,0 +1,7 @@
+public enum MODAL_TYPE
+{
+    OK,
+    YESNO,
+    OKCANCEL,
+    INVENTORYCANCEL,
+}

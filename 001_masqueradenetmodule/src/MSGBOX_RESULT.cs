@@ -1,0 +1,9 @@
+public enum MSGBOX_RESULT
+{
+    YES,
+    NO,
+    OK,
+    CONFIRM,
+    YES_BUTTON,
+    YES_BTN,
+}
