@@ -13,6 +13,15 @@ public class GameMgr : ImmortalMonoBehaviourSingleton<GameMgr>
     public STAGE_TYPE StageType = STAGE_TYPE.NONE;
     public string BattleSesssionKey = null;
     public int QuestID;
+    public PVPType PVPType;
+
+    /// <summary>
+    /// The stage being fought, kept on the current spot.
+    /// </summary>
+    public int StageID
+    {
+        get { return UserInfo.GetCurrSpot().StageID; }
+    }
 
 	public bool ShowNewAreaEffect = false;
 	public bool ShowShopBeginnerPopUp = false; //케이크 사용유무파악 팝업

@@ -482,6 +482,30 @@ namespace UnityEngine
             return found;
         }
 
+        // For the host's scene builders: a blank placeholder object (the scene's missing art) at a
+        // path of names from a root, made along the way where missing, carrying the given component
+        // (its serialized fields filled with blank objects) and tag.
+        public static GameObject Place(string path, Type component, string tag)
+        {
+            string[] parts = path.Split('/');
+            GameObject root = null;
+            foreach (GameObject r in _roots)
+            {
+                if (r.name == parts[0] && !r._destroyed) { root = r; break; }
+            }
+            if (root == null)
+            {
+                root = new GameObject(parts[0], true) { _placeholder = true, _isAsset = false };
+                AddRoot(root);
+            }
+            Transform t = root.transform;
+            for (int i = 1; i < parts.Length; i++) t = t.Find(parts[i]);
+            GameObject go = t.gameObject;
+            if (component != null && !go._components.Exists(c => component.IsInstanceOfType(c))) go.AddComponent(component);
+            if (tag != null) go.tag = tag;
+            return go;
+        }
+
         internal static Transform CreatePlaceholder(string name, Transform parent)
         {
             GameObject go = new GameObject(name, true);

@@ -42,6 +42,12 @@ namespace UnityEngine
             }
             if (type == typeof(TextAsset)) return null;
             if (typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject)) return ScriptableObject.CreateInstance(type);
+            if (type == typeof(AudioClip) || type == typeof(Texture2D))
+            {
+                Object blank = type == typeof(AudioClip) ? (Object)new AudioClip() : new Texture2D(2, 2);
+                blank.name = path.Substring(path.LastIndexOf('/') + 1);
+                return blank;
+            }
             GameObject prefab = Prefab(path);
             if (typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type);
             return prefab;

@@ -1,0 +1,6 @@
+public enum BGM_TYPE
+{
+    Title,
+    City,
+    Character,
+}

@@ -1,0 +1,1 @@
+public delegate void OnErrorHive(VelraRia.Error.Code error, string msg);

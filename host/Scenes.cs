@@ -1,0 +1,54 @@
+// The scenes the code loads, with the objects the code expects in them (by class name, so that a
+// class not yet in the build is only reported). Each object is a blank placeholder: the missing art.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        // "path:Class#Tag" (class and tag optional).
+        static readonly Dictionary<string, string[]> _content = new Dictionary<string, string[]>
+        {
+            { "Start", new[] { "GameMgr:GameMgr", "HiveMgr:HiveMgr", "GameUIMgr:GameUIMgr", "AudioMgr:AudioMgr", "Loading:Loading",
+                "StageMgr:StageMgr", "XignCodeMgr:XignCodeMgr", "GameLaunchTool:GameLaunchTool" } },
+            { "Title", new[] { "UI Root:UIRoot", "UI Root/UITitle:UITitle", "PatchMgr:PatchMgr" } },
+        };
+
+        public static void Register()
+        {
+            foreach (KeyValuePair<string, string[]> scene in _content)
+            {
+                string[] objects = scene.Value;
+                EngineLoop.RegisterScene(scene.Key, () => Build(objects));
+            }
+        }
+
+        static void Build(string[] objects)
+        {
+            foreach (string spec in objects)
+            {
+                string tag = null, className = null, path = spec;
+                int hash = path.IndexOf('#');
+                if (hash >= 0) { tag = path.Substring(hash + 1); path = path.Substring(0, hash); }
+                int colon = path.IndexOf(':');
+                if (colon >= 0) { className = path.Substring(colon + 1); path = path.Substring(0, colon); }
+                Type type = className == null ? null : FindType(className);
+                if (className != null && type == null) Console.Error.WriteLine("[host] scene object " + path + ": class " + className + " is not in the build");
+                EngineLoop.Place(path, type, tag);
+            }
+        }
+
+        public static Type FindType(string name)
+        {
+            foreach (Assembly a in new[] { Assembly.Load("Game"), typeof(GameObject).Assembly })
+            {
+                Type t = a.GetType(name, false);
+                if (t != null) return t;
+            }
+            return null;
+        }
+    }
+}
