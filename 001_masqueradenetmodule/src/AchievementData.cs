@@ -9,15 +9,16 @@ public class AchievementData
 {
     public int Index;
     public int StringIndex;
-    public MISSIONTYPE MissionType;
-    public CATEGORY Category;
-    public SUBJECTTYPE SubjectType;
+    public MissionType MissionType;
+    public Category Category;
+    public SubjectType SubjectType;
     public OBJECTTYPE ObjectType;
     public ARGU1GROUP[] StructARGU1GROUP;
-    public OBJARGUMENT Argu2_Type;
+    public ObjArgument Argu2_Type;
     public int[] Argu2_Value;
     public int GoalCount;
     public REWARDGROUP[] StructREWARDGROUP;
+    public REWARDGROUP[] StructRewardGroup { get { return StructREWARDGROUP; } }
 
     public AchievementData()
     {
@@ -35,9 +36,9 @@ public class AchievementData
         {
             Index = reader.ReadInt32();
             StringIndex = reader.ReadInt32();
-            MissionType = (MISSIONTYPE)reader.ReadInt32();
-            Category = (CATEGORY)reader.ReadInt32();
-            SubjectType = (SUBJECTTYPE)reader.ReadInt32();
+            MissionType = (MissionType)reader.ReadInt32();
+            Category = (Category)reader.ReadInt32();
+            SubjectType = (SubjectType)reader.ReadInt32();
             ObjectType = (OBJECTTYPE)reader.ReadInt32();
 
             StructARGU1GROUP = new ARGU1GROUP[2];
@@ -46,12 +47,12 @@ public class AchievementData
             {
                 // Element access on a struct array writes in place, so no per-element allocation
                 // is needed.
-                StructARGU1GROUP[i].Argu1_Type = (OBJARGUMENT)reader.ReadInt32();
+                StructARGU1GROUP[i].Argu1_Type = (ObjArgument)reader.ReadInt32();
                 // ReadString expects the BinaryWriter length prefix before the text.
                 StructARGU1GROUP[i].Argu1_Value = reader.ReadString();
             }
 
-            Argu2_Type = (OBJARGUMENT)reader.ReadInt32();
+            Argu2_Type = (ObjArgument)reader.ReadInt32();
             Argu2_Value = new int[10];
 
             for (int i = 0; i < 10; i++)
@@ -76,7 +77,7 @@ public class AchievementData
 
     public struct ARGU1GROUP
     {
-        public OBJARGUMENT Argu1_Type;
+        public ObjArgument Argu1_Type;
         public string Argu1_Value;
     }
 

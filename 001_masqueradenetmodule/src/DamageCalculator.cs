@@ -20,8 +20,8 @@ public class DamageCalculator
 		bool isGvG	 = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.StageType == STAGE_TYPE.CorpsBattle;
 		bool isWorld = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.StageType == STAGE_TYPE.WorldBoss;
 
-		bool bBossAttacker = attackerProp.Grade == CHARACTERGRADE.BOSS;
-		bool bBossVictim   = victimProp.Grade   == CHARACTERGRADE.BOSS;
+		bool bBossAttacker = attackerProp.Grade == CharacterGrade.Boss;
+		bool bBossVictim   = victimProp.Grade   == CharacterGrade.Boss;
 
 		// Block and parry hits may arrive without skill data, so a fixed default skill is filled
 		// in here; later steps read its abilities, element and range type.
@@ -34,8 +34,8 @@ public class DamageCalculator
 		ABILITY criticalChanceAbility = damageInfo.ActiveSKillData.CriticalHitChanceAbility;
 		ABILITY criticalDamageAbility = damageInfo.ActiveSKillData.CriticalDamageAbility;
 
-		MONSTERTYPE monsterType = MONSTERTYPE.HUMAN;
-		if(victimProp.CharType == CHARACTERTYPE.NPC)
+		MonsterType monsterType = MonsterType.Human;
+		if(victimProp.CharType == CharacterType.NPC)
 			monsterType = victimProp.GetNPCData().MonsterType;
 
 		//(기본)공격력 = 캐릭터 공격력  × 랜덤(0.9f, 1.0f)
@@ -83,23 +83,23 @@ public class DamageCalculator
 		}
 
 		//(5타격부)		
-		float finalRate = damageInfo.ActiveSKillData.RangeType == RANGETYPE.MELEE ? attackerProp.GetMeleeDamageRate() : attackerProp.GetRangeDamageRate();
+		float finalRate = damageInfo.ActiveSKillData.RangeType == RangeType.Melee ? attackerProp.GetMeleeDamageRate() : attackerProp.GetRangeDamageRate();
 
 		//대미지 = 대미지 × (공격계 + 타격부) × 치확계
 		damage = damage * (skillRate + finalRate ) * critical;
 
 		//(6타격부)
 		//대미지 = 대미지 × 대상타입계 //공격자가 npc 일경우 1
-		float finalHitRate = (attackerProp.CharType != CHARACTERTYPE.NPC) ? (damageInfo.DmgRateToMobType[(int)monsterType] +  attackerProp.GetDmgRateByMobType(monsterType) + 1f) : 1f;
+		float finalHitRate = (attackerProp.CharType != CharacterType.NPC) ? (damageInfo.DmgRateToMobType[(int)monsterType] +  attackerProp.GetDmgRateByMobType(monsterType) + 1f) : 1f;
 
 		//(7상황)
 		float finalResultRate = isPvP ? Singleton<DataMgr>.Inst.Factor_PvP : 1f;
 
 		//(8상황)
-		float finalWbRate = (attackerProp.CharType != CHARACTERTYPE.NPC && isWorld) ? Singleton<DataMgr>.Inst.Factor_WB : 1f;
+		float finalWbRate = (attackerProp.CharType != CharacterType.NPC && isWorld) ? Singleton<DataMgr>.Inst.Factor_WB : 1f;
 		
 		//  ##### 근접/원거리 타입에 따른 대상의 저항률을 곱합니다.
-		float finalCasteRate = (1f + (damageInfo.ActiveSKillData.RangeType == RANGETYPE.MELEE ? victimProp.GetResistMeleeRate() : victimProp.GetResistRangeRate()));
+		float finalCasteRate = (1f + (damageInfo.ActiveSKillData.RangeType == RangeType.Melee ? victimProp.GetResistMeleeRate() : victimProp.GetResistRangeRate()));
 		//대미지 = 대미지 × 상황(1)
 		damageResult.FinalDamage  =  (damage * finalCasteRate * finalHitRate * finalResultRate) * finalWbRate;
 

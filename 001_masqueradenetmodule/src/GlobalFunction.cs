@@ -359,15 +359,15 @@ public class GlobalFunction
 	//////////////////////////////////////////////////////////////////////////
 	/// 캐릭터 스킨 리소스 경로를 만드는 함수
 	//////////////////////////////////////////////////////////////////////////
-	public static string MakeSkinResourcePath(CHARACTERCLASS charClass)
+	public static string MakeSkinResourcePath(CharacterClass charClass)
 	{
 		switch(charClass)
 		{
-			case CHARACTERCLASS.LAMBAST:
+			case CharacterClass.Lambast:
 				return "Player/lambast";
-			case CHARACTERCLASS.PHAEDRA:
+			case CharacterClass.Phaedra:
 				return "Player/phaedra";
-			case CHARACTERCLASS.REAPER:
+			case CharacterClass.Reaper:
 				return "Player/reaper";
 		}
 		return "Monster";
@@ -627,24 +627,24 @@ public class GlobalFunction
 	//////////////////////////////////////////////////////////////////////////
 	/// Second Character User Index 가져오기
 	//////////////////////////////////////////////////////////////////////////
-	public static long GetMyUserIndexBySecondClass(CHARACTERCLASS charClass)
+	public static long GetMyUserIndexBySecondClass(CharacterClass charClass)
 	{
 		// Second-character user indexes are fixed: 101..103 for the three classes, and 0 for any
 		// other class. GetMyClassBySecondUserIndex does the reverse mapping, so keep the two in
 		// step.
 		switch (charClass)
 		{
-		case CHARACTERCLASS.LAMBAST:
+		case CharacterClass.Lambast:
 			return 101;
-		case CHARACTERCLASS.PHAEDRA:
+		case CharacterClass.Phaedra:
 			return 102;
-		case CHARACTERCLASS.REAPER:
+		case CharacterClass.Reaper:
 			return 103;
 		}
 		return 0;
 	}
 
-	public static CHARACTERCLASS GetMyClassBySecondUserIndex(long idx)
+	public static CharacterClass GetMyClassBySecondUserIndex(long idx)
 	{
 		long secondIndex = idx;
 		if (secondIndex >= 101 && secondIndex <= 103)
@@ -652,14 +652,14 @@ public class GlobalFunction
 			switch (secondIndex - 101)
 			{
 			case 0:
-				return CHARACTERCLASS.LAMBAST;
+				return CharacterClass.Lambast;
 			case 1:
-				return CHARACTERCLASS.PHAEDRA;
+				return CharacterClass.Phaedra;
 			case 2:
-				return CHARACTERCLASS.REAPER;
+				return CharacterClass.Reaper;
 			}
 		}
-		return CHARACTERCLASS.NONE;
+		return CharacterClass.None;
 	}
 
 	//////////////////////////////////////////////////////////////////////////

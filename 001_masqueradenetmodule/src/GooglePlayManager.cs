@@ -176,7 +176,7 @@ public class GooglePlayManager : MonoBehaviour
 		{
 			switch (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.CharacterList[i].CharProp.CharClass)
 			{
-			case CHARACTERCLASS.LAMBAST:
+			case CharacterClass.Lambast:
 				if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.CharacterList[i].CharProp.Level >= 10)
 				{
 					// Achievements are submitted with a value of 0; only the ID matters for an
@@ -219,7 +219,7 @@ public class GooglePlayManager : MonoBehaviour
 						0);
 				}
 				break;
-			case CHARACTERCLASS.PHAEDRA:
+			case CharacterClass.Phaedra:
 				if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.CharacterList[i].CharProp.Level >= 10)
 				{
 					setGooglePlayServiceSubmit(
@@ -260,7 +260,7 @@ public class GooglePlayManager : MonoBehaviour
 						0);
 				}
 				break;
-			case CHARACTERCLASS.REAPER:
+			case CharacterClass.Reaper:
 				if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.CharacterList[i].CharProp.Level >= 10)
 				{
 					setGooglePlayServiceSubmit(
@@ -320,7 +320,7 @@ public class GooglePlayManager : MonoBehaviour
 
 		switch (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.ActiveCharacterClass)
 		{
-		case CHARACTERCLASS.LAMBAST:
+		case CharacterClass.Lambast:
 			switch (iSetLevel)
 			{
 			case 1: sAchieveValue = ACHIEVE_LAMBAST_LEVEL_10; break;
@@ -334,7 +334,7 @@ public class GooglePlayManager : MonoBehaviour
 				break;
 			}
 			break;
-		case CHARACTERCLASS.PHAEDRA:
+		case CharacterClass.Phaedra:
 			switch (iSetLevel)
 			{
 			case 1: sAchieveValue = ACHIEVE_PHAEDRA_LEVEL_10; break;
@@ -346,7 +346,7 @@ public class GooglePlayManager : MonoBehaviour
 				break;
 			}
 			break;
-		case CHARACTERCLASS.REAPER:
+		case CharacterClass.Reaper:
 			switch (iSetLevel)
 			{
 			case 1: sAchieveValue = ACHIEVE_REAPER_LEVEL_10; break;

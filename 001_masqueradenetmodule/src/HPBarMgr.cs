@@ -62,7 +62,7 @@ public class HPBarMgr : MonoBehaviourSingleton<HPBarMgr>
                     ft.Init(target.transform, height);
                 }
 
-				if (target != null && target.CharProp.CharClass == CHARACTERCLASS.NPC)
+				if (target != null && target.CharProp.CharClass == CharacterClass.NPC)
 				{
 					UISprite[] sprites = _usedBarInfoList[i].SprBar.gameObject.GetComponentsInChildren<UISprite>();
 					for (int j = 0; j < sprites.Length; ++j)
@@ -70,11 +70,11 @@ public class HPBarMgr : MonoBehaviourSingleton<HPBarMgr>
 						if (sprites[j].gameObject.name.Contains("Type"))
 						{
 							sprites[j].enabled = true;
-							if (target.CharProp.GetNPCData().MonsterType == MONSTERTYPE.GIANT)
+							if (target.CharProp.GetNPCData().MonsterType == MonsterType.Giant)
 							{
 								sprites[j].spriteName = "m_g";
 							}
-							else if (target.CharProp.GetNPCData().MonsterType == MONSTERTYPE.HUMAN)
+							else if (target.CharProp.GetNPCData().MonsterType == MonsterType.Human)
 							{
 								sprites[j].spriteName = "m_h";
 							}

@@ -12,6 +12,7 @@ public class JewelItemData : ItemBaseData
 	public ElementType Element_Type;
 	public int StarGrade;
 	public int UpgradeLevel_Max;
+	public int EnhanceLevel;
 
 	public MainAbilityGroup StructMainAbilityGroup;
 	public LocationGroup[] StructLocationGroup;
@@ -30,18 +31,17 @@ public class JewelItemData : ItemBaseData
 		{
 			Index = reader.ReadInt32();
 			Name4Dev = reader.ReadString();
-			// The file holds a string-table id, and it is turned into a name here, so the string
-			// table must be loaded first.
-			StringIndex = DataMgr.Inst.GetStringNameData(reader.ReadInt32());
+			StringIndex = reader.ReadInt32();
 			IsSell = reader.ReadBoolean();
 			SellingGold = reader.ReadInt32();
 			RightOfUsing = Util.ParseEnum<RightOfUsing>(reader.ReadString());
 			JewelCP = reader.ReadInt32();
 
-			ItemType = Util.ParseEnum<ItemType>(reader.ReadString());
+			ItemType = Util.ParseEnum<ITEMTYPE>(reader.ReadString());
 			Element_Type = Util.ParseEnum<ElementType>(reader.ReadString());
 			StarGrade = reader.ReadInt32();
 			UpgradeLevel_Max = reader.ReadInt32();
+			EnhanceLevel = reader.ReadInt32();
 
 			// The struct is a value field, so it is set in place without allocation.
 			StructMainAbilityGroup.MainAbility_Type = Util.ParseEnum<Ability>(reader.ReadString());

@@ -19,12 +19,11 @@ public class JunkItemData : ItemBaseData
 		try
 		{
 			Index = reader.ReadInt32();
-			// Resolved through the string table, which must already be loaded.
-			StringIndex = DataMgr.Inst.GetStringNameData(reader.ReadInt32());
+			StringIndex = reader.ReadInt32();
 			IsSell = reader.ReadBoolean();
 			SellingGold = reader.ReadInt32();
 			RightOfUsing = Util.ParseEnum<RightOfUsing>(reader.ReadString());
-			ItemType = Util.ParseEnum<ItemType>(reader.ReadString());
+			ItemType = Util.ParseEnum<ITEMTYPE>(reader.ReadString());
 			ResourceName = reader.ReadString();
 		}
 		catch (System.Exception e)

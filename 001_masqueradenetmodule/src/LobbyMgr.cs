@@ -292,7 +292,7 @@ public class LobbyMgr : MonoBehaviourSingleton<LobbyMgr>
     {
         try
         {
-            ImmortalMonoBehaviourSingleton<Loading>.Inst.LoadLobby(MYSPACE.Title, THEME.NONE, false);
+            ImmortalMonoBehaviourSingleton<Loading>.Inst.LoadLobby(MYSPACE.Title, Theme.None, false);
         }
         catch (System.Exception e)
         {

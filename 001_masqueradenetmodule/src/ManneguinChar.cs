@@ -95,7 +95,7 @@ public class ManneguinChar : MonoBehaviour
 	/// <summary>
 	/// 방에서 보여질 캐릭터를 선택된 마스크 아이템에 기반한 정보로 구성
 	/// </summary>
-	public void InitDataByMask(CHARACTERCLASS charClass, int maskID, string defaultSkinName = "")
+	public void InitDataByMask(CharacterClass charClass, int maskID, string defaultSkinName = "")
 	{
 		updateMennequinPos();
 
@@ -131,7 +131,7 @@ public class ManneguinChar : MonoBehaviour
 		}
 	}
 
-	private void changeSkin(CHARACTERCLASS charClass, string meshname, string materialName)
+	private void changeSkin(CharacterClass charClass, string meshname, string materialName)
 	{
 		if (_baseBodyTrans != null)
 		{
@@ -160,9 +160,9 @@ public class ManneguinChar : MonoBehaviour
 			// Per-class facing from the Inspector; other classes keep the parent's y angle.
 			switch (charClass)
 			{
-				case CHARACTERCLASS.LAMBAST:	_rotChar.y = _rotLambast; break;
-				case CHARACTERCLASS.PHAEDRA:	_rotChar.y = _rotPheadra; break;
-				case CHARACTERCLASS.REAPER:		_rotChar.y = _rotReaper; break;
+				case CharacterClass.Lambast:	_rotChar.y = _rotLambast; break;
+				case CharacterClass.Phaedra:	_rotChar.y = _rotPheadra; break;
+				case CharacterClass.Reaper:		_rotChar.y = _rotReaper; break;
 			}
 			_baseBodyTrans.localEulerAngles = _rotChar;
 			_baseBodyTrans.localScale = _transform.localScale;
@@ -272,13 +272,13 @@ public class ManneguinChar : MonoBehaviour
 		StartCoroutine(processIdleAnim());
 	}
 
-	public void PlayMaskChange(CHARACTERCLASS charClass, GameObject maskMesh)
+	public void PlayMaskChange(CharacterClass charClass, GameObject maskMesh)
 	{
 		StopAllCoroutines();
 		StartCoroutine(playMaskChangeAnim(charClass, maskMesh));
 	}
 
-	private IEnumerator playMaskChangeAnim(CHARACTERCLASS charClass, GameObject maskMesh)
+	private IEnumerator playMaskChangeAnim(CharacterClass charClass, GameObject maskMesh)
 	{
 		if (_baseBodyTrans == null)
 			yield break;
@@ -288,9 +288,9 @@ public class ManneguinChar : MonoBehaviour
 		float animEventTime = 0f;
 		switch (charClass)
 		{
-		case CHARACTERCLASS.LAMBAST: animEventTime = 0.36f; break;
-		case CHARACTERCLASS.PHAEDRA: animEventTime = 0.26f; break;
-		case CHARACTERCLASS.REAPER: animEventTime = 0.20f; break;
+		case CharacterClass.Lambast: animEventTime = 0.36f; break;
+		case CharacterClass.Phaedra: animEventTime = 0.26f; break;
+		case CharacterClass.Reaper: animEventTime = 0.20f; break;
 		}
 
 		Transform transHand = null;
@@ -372,7 +372,7 @@ public class ManneguinChar : MonoBehaviour
 		}
 	}
 
-	public void SetupCostum(GameObject camera, CHARACTERCLASS charClass, CostumeData costumData, string defaultSkinName = "")
+	public void SetupCostum(GameObject camera, CharacterClass charClass, CostumeData costumData, string defaultSkinName = "")
 	{
 		_goCamRTByCostum = camera;
 		// Costume views take their position from the given camera and y/z offsets, which must be
@@ -385,7 +385,7 @@ public class ManneguinChar : MonoBehaviour
 	/// <summary>
 	/// 방에서 보여질 캐릭터를 선택된 코스튬 아이템에 기반한 정보로 구성
 	/// </summary>
-	public void InitDataByCostum(CHARACTERCLASS charClass, CostumeData costumeData, string defaultSkinName = "", bool useCostumePos = true)
+	public void InitDataByCostum(CharacterClass charClass, CostumeData costumeData, string defaultSkinName = "", bool useCostumePos = true)
 	{
 		// With useCostumePos true the position already set by SetupCostum is kept; false
 		// recomputes it from the "CameraForRT" tagged object.

@@ -10,14 +10,14 @@ public class MissionData
 {
     public int Index; // 인덱스
     public int StringIndex; // StringTable 인덱스
-    public MISSIONTYPE MissionType; // 주간, 일간 타입
-    public SUBJECTTYPE SubjectType; // 누가 무엇을 해야하는지 타입(몬스터 처치/우편 수령/골드 벌기 등)
+    public MissionType MissionType; // 주간, 일간 타입
+    public SubjectType SubjectType; // 누가 무엇을 해야하는지 타입(몬스터 처치/우편 수령/골드 벌기 등)
     public OBJECTTYPE ObjectType; // 몬스터 처치류일 경우 몬스터들을 고를 수 있게함
 
     public ARGU1GROUP[] StructARGU1GROUP; // 몬스터 ID 또는 사냥존 ID
     public struct ARGU1GROUP
     {
-        public OBJARGUMENT Argu1_Type; // 몬스터 이름 변수명이랑 동일
+        public ObjArgument Argu1_Type; // 몬스터 이름 변수명이랑 동일
         public string Argu1_Value; // 몬스터 정보는 MonsterID(숫자), 지역 정보는 사냥존ID
     }
 
@@ -40,8 +40,8 @@ public class MissionData
             Index = reader.ReadInt32(); // 인덱스
             StringIndex = reader.ReadInt32(); // StringTable 인덱스
 
-            MissionType = (MISSIONTYPE)reader.ReadInt32(); // 주간, 일간 타입
-            SubjectType = (SUBJECTTYPE)reader.ReadInt32(); // 누가 무엇을 해야하는지 타입(몬스터 처치/우편 수령/골드 벌기 등)
+            MissionType = (MissionType)reader.ReadInt32(); // 주간, 일간 타입
+            SubjectType = (SubjectType)reader.ReadInt32(); // 누가 무엇을 해야하는지 타입(몬스터 처치/우편 수령/골드 벌기 등)
             ObjectType = (OBJECTTYPE)reader.ReadInt32(); // 몬스터 처치류일 경우 몬스터들을 고를 수 있게함
 
             // Always two argument slots per row; unused slots are still present in the file and
@@ -49,7 +49,7 @@ public class MissionData
             StructARGU1GROUP = new ARGU1GROUP[2]; // 몬스터 ID 또는 사냥존 ID
             for (int i = 0; i < 2; i++)
             {
-                StructARGU1GROUP[i].Argu1_Type = (OBJARGUMENT)reader.ReadInt32(); // 몬스터 이름 변수명이랑 동일
+                StructARGU1GROUP[i].Argu1_Type = (ObjArgument)reader.ReadInt32(); // 몬스터 이름 변수명이랑 동일
                 // ReadString expects a 7-bit length prefix, so a numeric monster ID arrives here
                 // as text, not as an Int32.
                 StructARGU1GROUP[i].Argu1_Value = reader.ReadString(); // 몬스터 정보는 MonsterID(숫자), 지역 정보는 사냥존ID

@@ -10,12 +10,12 @@ public class NPCData
 {
     public int Index; // Index 값
     public int StringIndex; // 국가별 이름 가져오기
-    public CHARACTERTYPE CharacterType; // 필드, 보스, 일반, 이벤트몬스터
-    public MONSTERTYPE MonsterType; // 몬스터 타입
+    public CharacterType CharacterType; // 필드, 보스, 일반, 이벤트몬스터
+    public MonsterType MonsterType; // 몬스터 타입
     public int Level; // 레벨
-    public CHARACTERGRADE CharacterGrade; // 몬스터 등급
+    public CharacterGrade CharacterGrade; // 몬스터 등급
     public bool IsBossHP; // 보스 HP 표시 여부
-    public FACTIONTYPE Faction; // 몬스터 종족
+    public FactionType Faction; // 몬스터 종족
 
     public float Life; // 체력
     public float AttackMin; // 최소 공격력
@@ -46,13 +46,13 @@ public class NPCData
     public int[] PassiveSkillIndex; // 패시브 스킬
     public float MoveSpeed; // 몬스터 이동속도
     public float AttackSpeed; // 몬스터 공속
-    public BATTLETYPE BattleType; // 원거리 몹인지 근거리 몹인지
-    public MOVETYPE MoveType; // 몬스터 공중 지상
+    public BattleType BattleType; // 원거리 몹인지 근거리 몹인지
+    public MoveType MoveType; // 몬스터 공중 지상
     public int ColliderPassGrade;
 
     public int[] MonsterParts; // 잘려 나가는 부위들
 
-    public ITEMDROPCONDITION ItemDrop_Condition; // 드랍 아이템 조건
+    public ItemDropCondition ItemDrop_Condition; // 드랍 아이템 조건
     public string AssetBundleName; // 몬스터 번들 이름
     public string CodeName; // 리소스 이름
     public string MaterialName; // 머테리얼 변경시 사용
@@ -68,14 +68,14 @@ public class NPCData
         {
             Index = reader.ReadInt32();
             StringIndex = reader.ReadInt32();
-            CharacterType = (CHARACTERTYPE)reader.ReadInt32();
-            MonsterType = (MONSTERTYPE)reader.ReadInt32();
+            CharacterType = (CharacterType)reader.ReadInt32();
+            MonsterType = (MonsterType)reader.ReadInt32();
             Level = reader.ReadInt32();
-            CharacterGrade = (CHARACTERGRADE)reader.ReadInt32();
+            CharacterGrade = (CharacterGrade)reader.ReadInt32();
             // ReadBoolean consumes a single byte, unlike the four-byte enum and int columns around
             // it.
             IsBossHP = reader.ReadBoolean();
-            Faction = (FACTIONTYPE)reader.ReadInt32();
+            Faction = (FactionType)reader.ReadInt32();
             Life = reader.ReadSingle();
             AttackMin = reader.ReadSingle();
             AttackMax = reader.ReadSingle();
@@ -107,8 +107,8 @@ public class NPCData
             }
             MoveSpeed = reader.ReadSingle();
             AttackSpeed = reader.ReadSingle();
-            BattleType = (BATTLETYPE)reader.ReadInt32();
-            MoveType = (MOVETYPE)reader.ReadInt32();
+            BattleType = (BattleType)reader.ReadInt32();
+            MoveType = (MoveType)reader.ReadInt32();
             ColliderPassGrade = reader.ReadInt32();
             // Only one part column exists, so the array always has length 1 even though it is
             // declared as an array.
@@ -117,7 +117,7 @@ public class NPCData
             {
                 MonsterParts[i] = reader.ReadInt32();
             }
-            ItemDrop_Condition = (ITEMDROPCONDITION)reader.ReadInt32();
+            ItemDrop_Condition = (ItemDropCondition)reader.ReadInt32();
             // These three strings are length-prefixed, so a wrong earlier column width turns later
             // reads into garbage lengths that usually throw.
             AssetBundleName = reader.ReadString();

@@ -10,9 +10,9 @@ public class PCData
 {
     public int Index;
     public int StringIndex; // StringTable
-    public CHARACTERTYPE CharacterType; // 클론, 마스터
-    public CHARACTERCLASS CharacterClass; // 전사, 마법사, 격투가
-    public CHARACTERGRADE CharacterGrade; // 캐릭터 등급
+    public CharacterType CharacterType; // 클론, 마스터
+    public CharacterClass CharacterClass; // 전사, 마법사, 격투가
+    public CharacterGrade CharacterGrade; // 캐릭터 등급
     public int StartSpotIndex; // 시작 스팟
     public int StartGold; // 초심자 골드
     public int StartRuby; // 초심자 루비
@@ -54,9 +54,9 @@ public class PCData
         {
             Index = reader.ReadInt32();
             StringIndex = reader.ReadInt32();
-            CharacterType = (CHARACTERTYPE)reader.ReadInt32();
-            CharacterClass = (CHARACTERCLASS)reader.ReadInt32();
-            CharacterGrade = (CHARACTERGRADE)reader.ReadInt32();
+            CharacterType = (CharacterType)reader.ReadInt32();
+            CharacterClass = (CharacterClass)reader.ReadInt32();
+            CharacterGrade = (CharacterGrade)reader.ReadInt32();
             StartSpotIndex = reader.ReadInt32();
             StartGold = reader.ReadInt32();
             StartRuby = reader.ReadInt32();

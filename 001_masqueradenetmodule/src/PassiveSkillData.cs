@@ -11,10 +11,10 @@ public class PassiveSkillData
     public int StringIndex;
     public int OnHeadTagIndex;
     public bool DisplayUI;
-    public SKILLTYPE SkillType;
+    public SkillType SkillType;
     public int SkillGroup;
     public bool IsGuildSkill;
-    public CHARACTERCLASS CharacterClass;
+    public CharacterClass CharacterClass;
     public int UpgradeLevel;
     public int UpgradeMaxLv;
     public int SpiritIndex;
@@ -31,6 +31,8 @@ public class PassiveSkillData
     public string ResourceName;
     public string AssetBundleName;
     public string CodeName;
+    public int SkillCP;
+    public int UI_CurSkillInfo_StringIndex;
 
     public void Read(BinaryReader reader)
     {
@@ -42,10 +44,10 @@ public class PassiveSkillData
             // Booleans are one byte each, so DisplayUI and IsGuildSkill are narrower than the int
             // columns around them.
             DisplayUI = reader.ReadBoolean();
-            SkillType = (SKILLTYPE)reader.ReadInt32();
+            SkillType = (SkillType)reader.ReadInt32();
             SkillGroup = reader.ReadInt32();
             IsGuildSkill = reader.ReadBoolean();
-            CharacterClass = (CHARACTERCLASS)reader.ReadInt32();
+            CharacterClass = (CharacterClass)reader.ReadInt32();
             UpgradeLevel = reader.ReadInt32();
             UpgradeMaxLv = reader.ReadInt32();
             SpiritIndex = reader.ReadInt32();
@@ -69,6 +71,8 @@ public class PassiveSkillData
             ResourceName = reader.ReadString();
             AssetBundleName = reader.ReadString();
             CodeName = reader.ReadString();
+            SkillCP = reader.ReadInt32();
+            UI_CurSkillInfo_StringIndex = reader.ReadInt32();
         }
 
         catch (Exception e) { }

@@ -10,9 +10,9 @@ public class PushData
 {
     public int Index;
     public PUSHTYPE PushType;
-    public PUSHRECEIVERTYPE PushReceiverType;
+    public PushReceiverType PushReceiverType;
     public int batch;
-    public COUNTRYTYPE CountryType;
+    public CountryType CountryType;
     public int AfterTime;
     public int RefTime;
     public string Sound;
@@ -29,7 +29,7 @@ public class PushData
     public int messagelongStringIndex;
     public int TickerStringIndex;
     public string ImageUrl;
-    public LINKTYPE LinkType;
+    public LinkType LinkType;
     public int LinkUrl;
     public string active;
     public string broadcastAction;
@@ -44,9 +44,9 @@ public class PushData
         {
             Index = reader.ReadInt32();
             PushType = (PUSHTYPE)reader.ReadInt32();
-            PushReceiverType = (PUSHRECEIVERTYPE)reader.ReadInt32();
+            PushReceiverType = (PushReceiverType)reader.ReadInt32();
             batch = reader.ReadInt32();
-            CountryType = (COUNTRYTYPE)reader.ReadInt32();
+            CountryType = (CountryType)reader.ReadInt32();
             AfterTime = reader.ReadInt32();
             RefTime = reader.ReadInt32();
             Sound = reader.ReadString();
@@ -60,7 +60,7 @@ public class PushData
             messagelongStringIndex = reader.ReadInt32();
             TickerStringIndex = reader.ReadInt32();
             ImageUrl = reader.ReadString();
-            LinkType = (LINKTYPE)reader.ReadInt32();
+            LinkType = (LinkType)reader.ReadInt32();
             // Read as an Int32 despite the name, so the column holds a number rather than a URL
             // string.
             LinkUrl = reader.ReadInt32();

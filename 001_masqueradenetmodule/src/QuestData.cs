@@ -28,9 +28,9 @@ public class QuestData
     public int NpcOfferer_StringIndex;
     public int WhoisNPCRewarder;
     public int NPCRewarder_StringIndex;
-    public QUESTGRADE QuestGrade;
-    public QUESTTYPE QuestType;
-    public THEME Region;
+    public QuestGrade QuestGrade;
+    public QuestType QuestType;
+    public Theme Region;
     public bool Repeatable;
     public OBJECTIVE[] StructOBJECTIVE;
     public struct OBJECTIVE
@@ -38,6 +38,7 @@ public class QuestData
         public int ObjectiveSpotIndex;
         public int ObjectiveStageIndex;
     }
+    public OBJECTIVE[] StructObjective { get { return StructOBJECTIVE; } }
     public int QuestRewardIndex;
 
     public void Read(BinaryReader reader)
@@ -68,9 +69,9 @@ public class QuestData
             NpcOfferer_StringIndex = reader.ReadInt32();
             WhoisNPCRewarder = reader.ReadInt32();
             NPCRewarder_StringIndex = reader.ReadInt32();
-            QuestGrade = (QUESTGRADE)reader.ReadInt32();
-            QuestType = (QUESTTYPE)reader.ReadInt32();
-            Region = (THEME)reader.ReadInt32();
+            QuestGrade = (QuestGrade)reader.ReadInt32();
+            QuestType = (QuestType)reader.ReadInt32();
+            Region = (Theme)reader.ReadInt32();
             // Read as a single byte, like IsAutoAccept.
             Repeatable = reader.ReadBoolean();
             // Nine objectives, each a spot index then a stage index: 9 × 8 = 72 bytes.

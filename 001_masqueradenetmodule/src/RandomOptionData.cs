@@ -8,7 +8,7 @@ using UnityEngine;
 public class RandomOptionData
 {
     public int Index;
-    public CHARACTERCLASS CharacterClass;
+    public CharacterClass CharacterClass;
     public int Probability;
     public int StarGrade;
     public ABILITY Ability_Type;
@@ -23,7 +23,7 @@ public class RandomOptionData
         try
         {
             Index = reader.ReadInt32();
-            CharacterClass = (CHARACTERCLASS)reader.ReadInt32();
+            CharacterClass = (CharacterClass)reader.ReadInt32();
             // Stored as an int, so it is a whole-number weight and not a float fraction.
             Probability = reader.ReadInt32();
             StarGrade = reader.ReadInt32();

@@ -21,11 +21,11 @@ public class SkinItemData : ItemBaseData
 		try
 		{
 			Index = reader.ReadInt32();
-			StringIndex = DataMgr.Inst.GetStringNameData(reader.ReadInt32());
+			StringIndex = reader.ReadInt32();
 			IsSell = reader.ReadBoolean();
 			SellingGold = reader.ReadInt32();
 			RightOfUsing = Util.ParseEnum<RightOfUsing>(reader.ReadString());
-			ItemType = Util.ParseEnum<ItemType>(reader.ReadString());
+			ItemType = Util.ParseEnum<ITEMTYPE>(reader.ReadString());
 			Owner_MaskIndex = reader.ReadInt32();
 			ResourceName = reader.ReadString();
 			MaterialName = reader.ReadString();

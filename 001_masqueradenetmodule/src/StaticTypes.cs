@@ -2,20 +2,7 @@ using UnityEngine;
 using System.IO;
 using masquerade_netmodule;
 
-public class HiveFriendDetailInfo
-{   
-    public HiveFriendInfo       Info;                       // 친구 정보
-    public bool                 IsRequestInvite;            // 초대 해주기 요청
-}
-
 // Server/Client 데이타 병합 /////////////////////////////////////////////////////////////////////////////////////////////
-// Mission 정보
-public class MissionInfo_Client
-{
-    public Mission_Info Info;       // 서버 정보
-    public MissionData  Data;       // 클라이언트 정보
-}
-
 // Quest 정보
 public class QuestInfo_Client
 {
@@ -83,7 +70,7 @@ public class VIPData
                 // REWARDGROUP is a struct, so indexing the array writes straight into its slot; a
                 // freshly allocated array already holds default structs and needs no per-element
                 // new.
-                StructREWARDGROUP[i].Reward_Type = (VIPREWARD)reader.ReadInt32();
+                StructREWARDGROUP[i].Reward_Type = (VIPReward)reader.ReadInt32();
                 StructREWARDGROUP[i].Reward_Index = reader.ReadInt32();
                 StructREWARDGROUP[i].Reward_Amount = reader.ReadInt32();
             }
@@ -101,7 +88,7 @@ public class VIPData
 
     public struct REWARDGROUP
     {
-        public VIPREWARD Reward_Type;
+        public VIPReward Reward_Type;
         public int Reward_Index;
         public int Reward_Amount;
     }
@@ -114,7 +101,7 @@ public class WorldBossData
 {
     public int Index;
     public int StringIndex;
-    public DAYTYPE Day_Type;
+    public DayType Day_Type;
     public string BackGroundScene_Name;
     public string Prefap_Name;
     public int NPCIndex;
@@ -140,7 +127,7 @@ public class WorldBossData
         {
             this.Index = reader.ReadInt32();
             this.StringIndex = reader.ReadInt32();
-            this.Day_Type = ((DAYTYPE)reader.ReadInt32());
+            this.Day_Type = ((DayType)reader.ReadInt32());
             this.BackGroundScene_Name = reader.ReadString();
             this.Prefap_Name = reader.ReadString();
             this.NPCIndex = reader.ReadInt32();

@@ -80,7 +80,7 @@ public class UICharacterDetailInfo : BasePopup {
 		int abilityIndex = 0;
 		if (otherCharProp == null) {
 			setAbility (abilityIndex++, ABILITY.INC_ATTACK, charProp.GetAttackPower ());
-			setAbility (abilityIndex++, ABILITY.INC_CRITICALHITCHANCE, charProp.GetCriticalHitChance (MONSTERTYPE.Max));
+			setAbility (abilityIndex++, ABILITY.INC_CRITICALHITCHANCE, charProp.GetCriticalHitChance (MonsterType.Max));
 			setAbility (abilityIndex++, ABILITY.INC_CRITICALDAMAGE, charProp.GetCriticalDamage ());
 			setAbility (abilityIndex++, ABILITY.INC_PENETRATEDMG, charProp.GetPenetrateDmg ());
 			setAbility (abilityIndex++, ABILITY.INC_RESISTCC, charProp.GetAbilityMgr ().INC_RESISTCC);
@@ -91,14 +91,14 @@ public class UICharacterDetailInfo : BasePopup {
 			setAbility (abilityIndex++, ABILITY.INC_ARMOR, charProp.GetBaseArmorPower ());
 			setAbility (abilityIndex++, ABILITY.DEC_CRITICALHITCHANCE, charProp.GetResistCriticalHitChance ());
 			setAbility (abilityIndex++, ABILITY.DEC_CRITICALDAMAGE, charProp.GetResistCriticalDamage ());
-			setAbility (abilityIndex++, ABILITY.INC_RESISTFIRE, charProp.GetElementArmorPower (ELEMENTTYPE.FIRE, charProp.Level));
-			setAbility (abilityIndex++, ABILITY.INC_RESISTICE, charProp.GetElementArmorPower (ELEMENTTYPE.ICE, charProp.Level));
-			setAbility (abilityIndex++, ABILITY.INC_RESISTPOISON, charProp.GetElementArmorPower (ELEMENTTYPE.POISON, charProp.Level));
-			setAbility (abilityIndex++, ABILITY.INC_RESISTELEC, charProp.GetElementArmorPower (ELEMENTTYPE.ELECTRICITY, charProp.Level));
-			setAbility (abilityIndex++, ABILITY.INC_RESISTDARK, charProp.GetElementArmorPower (ELEMENTTYPE.DARK, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTFIRE, charProp.GetElementArmorPower (ElementType.Fire, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTICE, charProp.GetElementArmorPower (ElementType.Ice, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTPOISON, charProp.GetElementArmorPower (ElementType.Poison, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTELEC, charProp.GetElementArmorPower (ElementType.Electricity, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTDARK, charProp.GetElementArmorPower (ElementType.Dark, charProp.Level));
 		} else {
 			setAbility (abilityIndex++, ABILITY.INC_ATTACK, charProp.GetAttackPower (), otherCharProp.GetAttackPower ());
-			setAbility (abilityIndex++, ABILITY.INC_CRITICALHITCHANCE, charProp.GetCriticalHitChance (MONSTERTYPE.Max), otherCharProp.GetCriticalHitChance (MONSTERTYPE.Max));
+			setAbility (abilityIndex++, ABILITY.INC_CRITICALHITCHANCE, charProp.GetCriticalHitChance (MonsterType.Max), otherCharProp.GetCriticalHitChance (MonsterType.Max));
 			setAbility (abilityIndex++, ABILITY.INC_CRITICALDAMAGE, charProp.GetCriticalDamage (), otherCharProp.GetCriticalDamage ());
 			setAbility (abilityIndex++, ABILITY.INC_PENETRATEDMG, charProp.GetPenetrateDmg (), otherCharProp.GetPenetrateDmg ());
 			setAbility (abilityIndex++, ABILITY.INC_RESISTCC, charProp.GetAbilityMgr ().INC_RESISTCC, otherCharProp.GetAbilityMgr ().INC_RESISTCC);
@@ -110,15 +110,15 @@ public class UICharacterDetailInfo : BasePopup {
 			setAbility (abilityIndex++, ABILITY.DEC_CRITICALHITCHANCE, charProp.GetResistCriticalHitChance (), otherCharProp.GetResistCriticalHitChance ());
 			setAbility (abilityIndex++, ABILITY.DEC_CRITICALDAMAGE, charProp.GetResistCriticalDamage (), otherCharProp.GetResistCriticalDamage ());
 			// 화염 비교시 정보창을 띄우는 레벨로 비교해야함.
-			setAbility (abilityIndex++, ABILITY.INC_RESISTFIRE, charProp.GetElementArmorPower (ELEMENTTYPE.FIRE, otherCharProp.Level), otherCharProp.GetElementArmorPower (ELEMENTTYPE.FIRE, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTFIRE, charProp.GetElementArmorPower (ElementType.Fire, otherCharProp.Level), otherCharProp.GetElementArmorPower (ElementType.Fire, charProp.Level));
 			// 냉기 비교시 정보창을 띄우는 레벨로 비교해야함.
-			setAbility (abilityIndex++, ABILITY.INC_RESISTICE, charProp.GetElementArmorPower (ELEMENTTYPE.ICE, otherCharProp.Level), otherCharProp.GetElementArmorPower (ELEMENTTYPE.ICE, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTICE, charProp.GetElementArmorPower (ElementType.Ice, otherCharProp.Level), otherCharProp.GetElementArmorPower (ElementType.Ice, charProp.Level));
 			// 독 비교시 정보창을 띄우는 레벨로 비교해야함.
-			setAbility (abilityIndex++, ABILITY.INC_RESISTPOISON, charProp.GetElementArmorPower (ELEMENTTYPE.POISON, otherCharProp.Level), otherCharProp.GetElementArmorPower (ELEMENTTYPE.POISON, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTPOISON, charProp.GetElementArmorPower (ElementType.Poison, otherCharProp.Level), otherCharProp.GetElementArmorPower (ElementType.Poison, charProp.Level));
 			// 전기 비교시 정보창을 띄우는 레벨로 비교해야함.
-			setAbility (abilityIndex++, ABILITY.INC_RESISTELEC, charProp.GetElementArmorPower (ELEMENTTYPE.ELECTRICITY, otherCharProp.Level), otherCharProp.GetElementArmorPower (ELEMENTTYPE.ELECTRICITY, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTELEC, charProp.GetElementArmorPower (ElementType.Electricity, otherCharProp.Level), otherCharProp.GetElementArmorPower (ElementType.Electricity, charProp.Level));
 			// 암흑 비교시 정보창을 띄우는 레벨로 비교해야함.
-			setAbility (abilityIndex++, ABILITY.INC_RESISTDARK, charProp.GetElementArmorPower (ELEMENTTYPE.DARK, otherCharProp.Level), otherCharProp.GetElementArmorPower (ELEMENTTYPE.DARK, charProp.Level));
+			setAbility (abilityIndex++, ABILITY.INC_RESISTDARK, charProp.GetElementArmorPower (ElementType.Dark, otherCharProp.Level), otherCharProp.GetElementArmorPower (ElementType.Dark, charProp.Level));
 		}
 	}
 }

@@ -47,7 +47,7 @@ public class UICity : BasePage
 			}
 
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.MyCity = 
-				_curCitySpot != null ? ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetCityTheme(_curCitySpot.Data.Theme) : THEME.LERAD;
+				_curCitySpot != null ? ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetCityTheme(_curCitySpot.Data.Theme) : Theme.Lerad;
 
 			ImmortalMonoBehaviourSingleton<AudioMgr>.Inst.BGMPlay(BGM_TYPE.City);
 
@@ -312,7 +312,7 @@ public class UICity : BasePage
 	private void finishChangeClass()
 	{
 		int nextSpotID = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetCurMySpotID();
-		THEME nextTheme = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetCityThemeBy(nextSpotID);
+		Theme nextTheme = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetCityThemeBy(nextSpotID);
 
 		if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.MyCity != nextTheme)
 		{
@@ -510,7 +510,7 @@ public class UICity : BasePage
 					switch (curEventData.UserType)
 					{
 						// 뉴비 출석
-						case USERTYPE.NEWIE:
+						case UserType.Newie:
 						{
 							if (curEventData.EventPattern == EVENTPATTERN.CONTINUOUSCHECKIN)
 							{
@@ -520,7 +520,7 @@ public class UICity : BasePage
 						break;
 
 						// 일반 출석
-						case USERTYPE.NORMAL:
+						case UserType.Normal:
 						{
 							if (curEventData.EventPattern == EVENTPATTERN.NORMALCHECKIN)
 							{
@@ -530,7 +530,7 @@ public class UICity : BasePage
 						break;
 
 						// 복귀 출석
-						case USERTYPE.DORMANT:
+						case UserType.Dormant:
 						{
 							if (curEventData.EventPattern == EVENTPATTERN.CONTINUOUSCHECKIN)
 							{

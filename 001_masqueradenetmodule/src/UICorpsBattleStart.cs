@@ -136,17 +136,17 @@ public class UICorpsBattleStart : BasePopup
                 // Reward pockets are chosen by the active class. For any class other than these
                 // three, both pockets keep their earlier value, which may be null, and the reward
                 // grid is left as it was.
-                if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.LAMBAST)
+                if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Lambast)
                 {
                     _itemPocketData_1st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_corpsBattleData.CorpsRw_4La);
                     _itemPocketData_2st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_corpsBattleData.BossRw_4La);
                 }
-                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.PHAEDRA)
+                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Phaedra)
                 {
                     _itemPocketData_1st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_corpsBattleData.CorpsRw_4Ph);
                     _itemPocketData_2st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_corpsBattleData.BossRw_4Ph);
                 }
-                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.REAPER)
+                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Reaper)
                 {
                     _itemPocketData_1st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_corpsBattleData.CorpsRw_4Re);
                     _itemPocketData_2st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_corpsBattleData.BossRw_4Re);
@@ -176,22 +176,22 @@ public class UICorpsBattleStart : BasePopup
                 // Index into StructFREEGH by class: LAMBAST uses 0, PHAEDRA 1 and REAPER 2. Any
                 // other class also falls back to 0, but no pocket is assigned for it below.
                 int idx = 0;                                 
-                if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.PHAEDRA)
+                if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Phaedra)
                     idx = 1;
-                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.REAPER)
+                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Reaper)
                     idx = 2;
 
-                if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.LAMBAST)
+                if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Lambast)
                 {
                     _itemPocketData_1st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_corpsBattleData.BossRw_4La);
                     _itemPocketData_2st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_stageData.StructFREEGH[idx].FreeGH_PocketIndex);
                 }
-                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.PHAEDRA)
+                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Phaedra)
                 {
                     _itemPocketData_1st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_corpsBattleData.BossRw_4Ph);
                     _itemPocketData_2st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_stageData.StructFREEGH[idx].FreeGH_PocketIndex);
                 }
-                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.REAPER)
+                else if (GameMgr.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Reaper)
                 {
                     _itemPocketData_1st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_corpsBattleData.BossRw_4Re);
                     _itemPocketData_2st                 = Singleton<DataMgr>.Inst.GetItemPocketData(_stageData.StructFREEGH[idx].FreeGH_PocketIndex);

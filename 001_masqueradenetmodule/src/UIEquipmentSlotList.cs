@@ -40,7 +40,7 @@ public class UIEquipmentSlotList : MonoBehaviour
 	/// cleared first, so parts beyond the list stay empty. Slots from this call are not marked as
 	/// mine, so they never show the upgrade hint.
 	/// </summary>
-	public void Init(List<EquipItem_Client> equips, CHARACTERCLASS charClass = CHARACTERCLASS.LAMBAST, UIEquipmentSlot.EquipSlotClickDelegate dele = null)
+	public void Init(List<EquipItem_Client> equips, CharacterClass charClass = CharacterClass.Lambast, UIEquipmentSlot.EquipSlotClickDelegate dele = null)
 	{
 		UIEquipmentSlot uiSlot = null;
 
@@ -66,7 +66,7 @@ public class UIEquipmentSlotList : MonoBehaviour
 	/// Reads the local player's equipped items per part, so these slots count as mine and may show
 	/// the upgrade hint.
 	/// </summary>
-	public void InitByInven(CHARACTERCLASS charClass = CHARACTERCLASS.LAMBAST, UIEquipmentSlot.EquipSlotClickDelegate dele = null)
+	public void InitByInven(CharacterClass charClass = CharacterClass.Lambast, UIEquipmentSlot.EquipSlotClickDelegate dele = null)
 	{
 		EquipItem_Client itemClient = null;
 		UIEquipmentSlot uiSlot = null;
@@ -119,7 +119,7 @@ public class UIEquipmentSlotList : MonoBehaviour
 	}
 
 
-	public void SetCharBodyImage(CHARACTERCLASS charClass)
+	public void SetCharBodyImage(CharacterClass charClass)
 	{
 		if (_sprCharBody == null)
 		{
@@ -129,11 +129,11 @@ public class UIEquipmentSlotList : MonoBehaviour
 		// Classes not listed here keep whatever body sprite was last set.
 		switch (charClass)
 		{
-			case CHARACTERCLASS.LAMBAST:
+			case CharacterClass.Lambast:
 				_sprCharBody.spriteName = "inven_man";
 				break;
-			case CHARACTERCLASS.PHAEDRA:
-			case CHARACTERCLASS.REAPER:
+			case CharacterClass.Phaedra:
+			case CharacterClass.Reaper:
 				_sprCharBody.spriteName = "inven_woman";
 				break;
 		}

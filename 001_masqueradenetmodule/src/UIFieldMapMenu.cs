@@ -31,7 +31,7 @@ public class UIFieldMapMenu : BasePage
 	SpotData	_currentSpotData;
 	SpotData	_currentMapFirstSpotData;
 	byte		_currentLevel;	// 0 : AREA_TYPE.LOW, 1 : AREA_TYPE.Middle, 2 : AREA_TYPE.HIGH
-	THEME		_currentTheme;
+	Theme		_currentTheme;
 
 	bool _isEndQuestClear;
 	bool _isEndInspect;
@@ -234,7 +234,7 @@ public class UIFieldMapMenu : BasePage
 			// exists; the check below shows it again if the next tier is open.
 			_nextMapButton.SetActive(Singleton<DataMgr>.Inst.GetSpotData(nextIndex) == null || _currentMapFirstSpotData.StageNo1 == (int)Singleton<DataMgr>.Inst.GetFormulaValue(FORMULA.ENDZONENO) ? false : true);
 			_prevMapButton.SetActive(Singleton<DataMgr>.Inst.GetSpotData(prevIndex) == null ? false : true);
-			if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(THEME.EASTERNLERAD, (byte)(_currentLevel + 1)))
+			if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(Theme.EasternLerad, (byte)(_currentLevel + 1)))
 			{
 				_nextMapButton.SetActive(true);
 			}
@@ -362,7 +362,7 @@ public class UIFieldMapMenu : BasePage
 		OpenMap(_currentTheme, level);
 	}
 
-	bool OpenMap(THEME theme, byte level)
+	bool OpenMap(Theme theme, byte level)
 	{
 		// Theme and level are set before the try, so they keep the new values even if loading
 		// fails.
@@ -395,7 +395,7 @@ public class UIFieldMapMenu : BasePage
 	{
 		SpotData spotData = Singleton<DataMgr>.Inst.GetSpotData( (_currentMapFirstSpotData.Index + 1000000));
 
-		if (_currentMapFirstSpotData.StageNo1 == (int)Singleton<DataMgr>.Inst.GetFormulaValue(FORMULA.ENDZONENO) && ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(THEME.EASTERNLERAD, (byte)(_currentLevel + 1)) && _currentLevel < 2)
+		if (_currentMapFirstSpotData.StageNo1 == (int)Singleton<DataMgr>.Inst.GetFormulaValue(FORMULA.ENDZONENO) && ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(Theme.EasternLerad, (byte)(_currentLevel + 1)) && _currentLevel < 2)
 		{
 			_currentLevel++;
 			// When moving up a tier, the last zone's first spot moves back to zone 1 and one tier

@@ -103,19 +103,19 @@ public class UIPopupEquipItemReinforce : UIPopupInventoryModifyItemBase
 		// Parts other than weapon, armor and accessory leave the tab unchanged.
 		switch(_equipItemClient.ItemData.MajorParts)
 		{
-		case MAJORPARTS.WEAPON:
+		case PartsType.Weapon:
 			{
 				initActivatedTab(InventoryTabType.Weapon);
 				changeMaterialItemList(InventoryTabType.Weapon);
 			}
 			break;
-		case MAJORPARTS.ARMOR:
+		case PartsType.Armor:
 			{
 				initActivatedTab(InventoryTabType.Armor);
 				changeMaterialItemList(InventoryTabType.Armor);
 			}
 			break;
-		case MAJORPARTS.ACCESSORY:
+		case PartsType.Accessory:
 			{
 				initActivatedTab(InventoryTabType.Accessory);
 				changeMaterialItemList(InventoryTabType.Accessory);

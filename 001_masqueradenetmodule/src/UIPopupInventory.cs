@@ -490,11 +490,11 @@ public class UIPopupInventory : BasePopup
 	{
 		// 아이템 등급, 강화순으로 정렬해서 UI에 반영 
 		_weaponItemList = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetEquipItemList(
-			MAJORPARTS.WEAPON, false, 0L, 1, 99, 1, 7, 0);
+			PartsType.Weapon, false, 0L, 1, 99, 1, 7, 0);
 		_armorItemList = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetEquipItemList(
-			MAJORPARTS.ARMOR, false, 0L, 1, 99, 1, 7, 0);
+			PartsType.Armor, false, 0L, 1, 99, 1, 7, 0);
 		_accessoryItemList = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetEquipItemList(
-			MAJORPARTS.ACCESSORY, false, 0L, 1, 99, 1, 7, 0);
+			PartsType.Accessory, false, 0L, 1, 99, 1, 7, 0);
 		_consumableItemList = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetConsumableItemList();
 
 		// Badges are decided from the freshly fetched lists, so this must follow the fetch.

@@ -151,7 +151,7 @@ public class UIPopupMask : BasePopup
 		_skinPreviewChar.PlayIdleAnim();
 	}
 
-	void refreshMannequinChar( CHARACTERCLASS charClass, int maskID, string defaultSkinName = "" )
+	void refreshMannequinChar( CharacterClass charClass, int maskID, string defaultSkinName = "" )
 	{
 		_skinPreviewChar.InitDataByMask( charClass, maskID, defaultSkinName );
 		_skinPreviewChar.Show( true );

@@ -185,7 +185,7 @@ public class UIPopupMinePlunderStart : BasePopup
 		// Both models are hidden before the scene load begins.
 		MyChar.Show(false);
 		TargetChar.Show(false);
-		ArenaData arenaData = Singleton<DataMgr>.Inst.GetArenaData(PVPTYPE.PLUNDER);
+		ArenaData arenaData = Singleton<DataMgr>.Inst.GetArenaData(PVPType.Plunder);
 		StageData stageData = Singleton<DataMgr>.Inst.GetStageData(arenaData.StageIndex);
 		ImmortalMonoBehaviourSingleton<Loading>.Inst.LoadStage(stageData.BackGroundScene_Name, stageData.Prefap_Name, true, OPERATIONPOINT.Max);
 	}

@@ -15,7 +15,7 @@ public class UIPopupMission : BasePopup
 
     [SerializeField] UILabel _lblRemainTime = null;
 
-    private MISSIONTYPE _curTabType;
+    private MissionType _curTabType;
 	private int _targetMinuteOfDay;
 	private int _targetDayOfMonthly = 1;
 	private int _targetHourOfDay = 5;
@@ -51,7 +51,7 @@ public class UIPopupMission : BasePopup
 			// onClick_TabOnPanel returns early when the tab is unchanged. Without this, reopening
 			// the popup on the same tab would not rebuild the list.
 			var curType = _curTabType;
-			_curTabType = MISSIONTYPE.Max;
+			_curTabType = MissionType.Max;
 			onClick_TabOnPanel(curType);
 
 			if (_effMasterTakeReward != null)
@@ -96,7 +96,7 @@ public class UIPopupMission : BasePopup
 		ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.CheckAutoEquipPopup();
 	}
 
-	void onClick_TabOnPanel(MISSIONTYPE tabType)
+	void onClick_TabOnPanel(MissionType tabType)
 	{
 		if (_curTabType == tabType)
 		{
@@ -298,7 +298,7 @@ public class UIPopupMission : BasePopup
 		// label instead of showing a negative time.
 		switch (_curTabType)
         {
-			case MISSIONTYPE.DAILY:
+			case MissionType.Daily:
                 {
                     if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.RemainDailyReset > 0f)
                     {
@@ -310,7 +310,7 @@ public class UIPopupMission : BasePopup
                     }
                     break;
                 }
-			case MISSIONTYPE.WEEKLY:
+			case MissionType.Weekly:
                 {
                     if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.RemainWeeklyReset > 0f)
                     {
@@ -322,7 +322,7 @@ public class UIPopupMission : BasePopup
                     }
                     break;
                 }
-			case MISSIONTYPE.MONTHLY:
+			case MissionType.Monthly:
                 {
                     if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.RemainMonthlyReset > 0f)
                     {
@@ -352,15 +352,15 @@ public class UIPopupMission : BasePopup
 
 	void getRemainTime()
 	{	
-		if (_curTabType == MISSIONTYPE.DAILY)
+		if (_curTabType == MissionType.Daily)
 		{
 			getRemainTimeByDaily();
 		}
-		else if (_curTabType == MISSIONTYPE.MONTHLY)
+		else if (_curTabType == MissionType.Monthly)
 		{
 			getRemainTimeByMonthly();
 		}
-		else if (_curTabType == MISSIONTYPE.WEEKLY)
+		else if (_curTabType == MissionType.Weekly)
 		{
 			getRemainTimeByWeekly();
 		}
@@ -441,17 +441,17 @@ public class UIPopupMission : BasePopup
 	#region ON_CLICK_EVENT
 	public void OnClick_TabDaily()
     {
-		onClick_TabOnPanel(MISSIONTYPE.DAILY);
+		onClick_TabOnPanel(MissionType.Daily);
     }
 
 	public void OnClick_TabWeekly()
 	{
-		onClick_TabOnPanel(MISSIONTYPE.WEEKLY);
+		onClick_TabOnPanel(MissionType.Weekly);
 	}
 
 	public void OnClick_TabMonthly()
 	{
-		onClick_TabOnPanel(MISSIONTYPE.MONTHLY);
+		onClick_TabOnPanel(MissionType.Monthly);
 	}
 
 	public void OnClick_TakeMasterReward()
@@ -566,7 +566,7 @@ public class UIPopupMission : BasePopup
 		// The city's pending reward count drops by one for each successful claim, whatever the
 		// number of mission IDs returned.
 		LobbyInfo.General_CityInfo.mMissionRewardCount -= 1;
-		MISSIONTYPE targetType = _curTabType;
+		MissionType targetType = _curTabType;
 		// A master claim may belong to a different mission list than the tab's, so the list to
 		// update is resolved through GetTypeMasterMission.
 		if (isMasterMission)
@@ -656,15 +656,15 @@ public class UIPopupMission : BasePopup
 	private void checkBadge()
 	{
 		List<MissionInfo_Client> target = null;
-		target = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetListMissionDetail(MISSIONTYPE.DAILY);
+		target = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetListMissionDetail(MissionType.Daily);
 		target = target.FindAll( (MissionInfo_Client data) => { return (data.Info.mReward == 1); } );
 		_btnTabDaily.ShowBadegeNew( target != null && target.Count > 0 );
 
-		target = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetListMissionDetail(MISSIONTYPE.WEEKLY);
+		target = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetListMissionDetail(MissionType.Weekly);
 		target = target.FindAll( (MissionInfo_Client data) => { return (data.Info.mReward == 1); } );
 		_btnTabWeekly.ShowBadegeNew( target != null && target.Count > 0 );
 
-		target = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetListMissionDetail(MISSIONTYPE.MONTHLY);
+		target = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetListMissionDetail(MissionType.Monthly);
 		target = target.FindAll( (MissionInfo_Client data) => { return (data.Info.mReward == 1); } );
 		_btnTabMonthly.ShowBadegeNew( target != null && target.Count > 0 );
 	}

@@ -25,19 +25,19 @@ public class UIPopupShopFirst : BasePopup
 		{
 			switch (_shopPackageData.StructPRODUCTGROUP[i].ProductType)
 			{
-				case PRODUCTTYPE.RUBY:
+				case ProductType.Ruby:
 					_lblNames[i].text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(102348), _shopPackageData.StructPRODUCTGROUP[i].Amount.ToString("#,0"));
 					break;
-				case PRODUCTTYPE.GOLD:
+				case ProductType.Gold:
 					_lblNames[i].text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(102347), _shopPackageData.StructPRODUCTGROUP[i].Amount.ToString("#,0"));
 					break;
-				case PRODUCTTYPE.ACTIONPOINT:
+				case ProductType.ActionPoint:
 					_lblNames[i].text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(102346), _shopPackageData.StructPRODUCTGROUP[i].Amount.ToString("#,0"));
 					break;
 				default:
 					// NONE slots are left untouched, so their labels keep whatever text the prefab
 					// holds.
-					if (_shopPackageData.StructPRODUCTGROUP[i].ProductType != PRODUCTTYPE.NONE)
+					if (_shopPackageData.StructPRODUCTGROUP[i].ProductType != ProductType.None)
 					{
 						_lblNames[i].text = Singleton<DataMgr>.Inst.GetStringNameData(_shopPackageData.StructPRODUCTGROUP[i].Index) + " x"+ _shopPackageData.StructPRODUCTGROUP[i].Amount.ToString("#,0");
 					}

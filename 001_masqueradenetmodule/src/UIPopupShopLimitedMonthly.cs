@@ -75,18 +75,18 @@ public class UIPopupShopLimitedMonthly : BasePopup
 
 		for(int i = 0; i < _shopPackageData.StructPRODUCTGROUP.Length; ++i)
 		{
-			if(_shopPackageData.StructPRODUCTGROUP[i].ProductType == PRODUCTTYPE.NONE)
+			if(_shopPackageData.StructPRODUCTGROUP[i].ProductType == ProductType.None)
 				continue;
 
 			switch(_shopPackageData.StructPRODUCTGROUP[i].ProductType)
 			{
-				case PRODUCTTYPE.RUBY:
+				case ProductType.Ruby:
 					_lblNames[i].text = string.Format( Singleton<DataMgr>.Inst.GetStringNameData( 102348 ), _shopPackageData.StructPRODUCTGROUP[i].Amount.ToString( "#,0" ) );
 					break;
-				case PRODUCTTYPE.GOLD:
+				case ProductType.Gold:
 					_lblNames[i].text = string.Format( Singleton<DataMgr>.Inst.GetStringNameData( 102347 ), _shopPackageData.StructPRODUCTGROUP[i].Amount.ToString( "#,0" ) );
 					break;
-				case PRODUCTTYPE.ACTIONPOINT:
+				case ProductType.ActionPoint:
 					_lblNames[i].text = string.Format( Singleton<DataMgr>.Inst.GetStringNameData( 102346 ), _shopPackageData.StructPRODUCTGROUP[i].Amount.ToString( "#,0" ) );
 					break;
 				default:

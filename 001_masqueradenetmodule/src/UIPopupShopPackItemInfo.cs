@@ -32,7 +32,7 @@ public class UIPopupShopPackItemInfo : BasePopup
         // assumes NONE slots come only after the filled ones.
         for (int i = 0; i < _shopPackageData.StructPRODUCTGROUP.Length; ++i)
         {
-            if (_shopPackageData.StructPRODUCTGROUP[i].ProductType == PRODUCTTYPE.NONE)
+            if (_shopPackageData.StructPRODUCTGROUP[i].ProductType == ProductType.None)
                 continue;
             _count++;
         }
@@ -59,19 +59,19 @@ public class UIPopupShopPackItemInfo : BasePopup
         // Amounts are shown with thousands separators, e.g. 12000 as "12,000".
         switch (_shopPackageData.StructPRODUCTGROUP[index].ProductType)
         {
-        case PRODUCTTYPE.RUBY:
+        case ProductType.Ruby:
             if (itemInfoComp.Init("icon", "icon_ruby", Text.Str(Singleton<DataMgr>.Inst.GetStringNameData(102251), " ", _shopPackageData.StructPRODUCTGROUP[index].Amount.ToString("#,0"))) == false)
                 return;
             break;
-        case PRODUCTTYPE.GOLD:
+        case ProductType.Gold:
             if (itemInfoComp.Init("icon", "icon_gold", Text.Str(Singleton<DataMgr>.Inst.GetStringNameData(102252), " ", _shopPackageData.StructPRODUCTGROUP[index].Amount.ToString("#,0"))) == false)
                 return;
             break;
-        case PRODUCTTYPE.ACTIONPOINT:
+        case ProductType.ActionPoint:
             if (itemInfoComp.Init("icon", "icon_wing", Text.Str(Singleton<DataMgr>.Inst.GetStringNameData(120002), " ", _shopPackageData.StructPRODUCTGROUP[index].Amount.ToString("#,0"))) == false)
                 return;
             break;
-        case PRODUCTTYPE.ITEM:
+        case ProductType.Item:
             {
                 // Item slots are resolved by the item type derived from the index; other item
                 // types leave the row hidden on return from the switch? No: they fall through to
@@ -104,7 +104,7 @@ public class UIPopupShopPackItemInfo : BasePopup
                 }
                 break;
             }
-        case PRODUCTTYPE.GACHA:
+        case ProductType.Gacha:
             {
                 // Gacha slots look their icon and name up in the goods item data.
                 GoodsItemData data = Singleton<DataMgr>.Inst.GetGoodsItemData(_shopPackageData.StructPRODUCTGROUP[index].Index);

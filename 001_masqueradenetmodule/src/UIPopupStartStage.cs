@@ -149,11 +149,11 @@ public class UIPopupStartStage : BasePopup
 			// Drop tables are indexed per class: 0 for the default, 1 for PHAEDRA, 2 for REAPER.
 			// StructDROP and StructFREEGH need at least three entries or the catch path returns
 			// false.
-			if( ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.PHAEDRA)
+			if( ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Phaedra)
 			{
 				index = 1;
 			}
-			else if(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.ActiveCharacterClass == CHARACTERCLASS.REAPER)
+			else if(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.ActiveCharacterClass == CharacterClass.Reaper)
 			{
 				index = 2;
 			}

@@ -159,7 +159,7 @@ public class UIPopupUserDetailInfo : BasePopup
 
 
 	//キャラクターを取得
-	private void refreshMannequinChar(CHARACTERCLASS charClass, int maskID, string assetBundleName = "", string defaultSkinName = "")
+	private void refreshMannequinChar(CharacterClass charClass, int maskID, string assetBundleName = "", string defaultSkinName = "")
 	{
 		_skinPreviewChar.InitDataByMask(charClass, maskID, defaultSkinName);
 		
@@ -168,7 +168,7 @@ public class UIPopupUserDetailInfo : BasePopup
 		
 	}
 	
-	private void refreshMannequinCharByCostum(CHARACTERCLASS charClass, CostumeData costumData, string assetBundleName = "", string defaultSkinName = "")
+	private void refreshMannequinCharByCostum(CharacterClass charClass, CostumeData costumData, string assetBundleName = "", string defaultSkinName = "")
 	{
 		_skinPreviewChar.InitDataByCostum(charClass, costumData, defaultSkinName, false); 
 		

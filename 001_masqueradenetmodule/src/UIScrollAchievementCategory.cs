@@ -20,13 +20,13 @@ public class UIScrollAchievementCategory : UIScrollListBase
 
     private GameObject _parentUI;
 
-    public CATEGORY Category = CATEGORY.NORMAL;
+    public Category Category = Category.normal;
 
     /// <summary>
     /// rate is a fraction from 0 to 1. For example, 0.456 shows as 45% because the cast truncates.
     /// Returns false if any reference is missing.
     /// </summary>
-    public bool Init(GameObject parentUI, CATEGORY category, float rate, int badgeCnt, bool isSelect = false)
+    public bool Init(GameObject parentUI, Category category, float rate, int badgeCnt, bool isSelect = false)
     {
         try
         {

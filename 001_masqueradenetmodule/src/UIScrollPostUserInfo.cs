@@ -24,7 +24,7 @@ public class UIScrollPostUserInfo : UIScrollListBase
     /// The checkmark is set here from isCheck; afterwards the parent changes it through
     /// OnSelectFriend.
     /// </summary>
-    public void Init(UIPopupPost parent , masquerade_netmodule.UserInfo userInfo , CHARACTERCLASS charClass , bool isCheck)
+    public void Init(UIPopupPost parent , masquerade_netmodule.UserInfo userInfo , CharacterClass charClass , bool isCheck)
     {
         _parentUI = parent;
 

@@ -12,7 +12,7 @@ public class EXPData
 	
 	public struct CLASSSTATGROUP
 	{
-	    public CHARACTERCLASS CharacterClass;
+	    public CharacterClass CharacterClass;
 		public int GetSkill;
 		public float Life;
 		public float Attack;
@@ -31,6 +31,7 @@ public class EXPData
 		public float LifePerHit;
 	}
 	public CLASSSTATGROUP[] StructCLASSSTATGROUP;
+	public int SearchMoney;
 	
 	
 	/// <summary>
@@ -51,7 +52,7 @@ public class EXPData
 			StructCLASSSTATGROUP = new CLASSSTATGROUP[3];
 			for (int i=0; i<3; i++)
 			{
-				StructCLASSSTATGROUP[i].CharacterClass = (CHARACTERCLASS)reader.ReadInt32();
+				StructCLASSSTATGROUP[i].CharacterClass = (CharacterClass)reader.ReadInt32();
 				StructCLASSSTATGROUP[i].GetSkill = reader.ReadInt32();
 				StructCLASSSTATGROUP[i].Life = reader.ReadSingle();
 				StructCLASSSTATGROUP[i].Attack = reader.ReadSingle();
@@ -69,6 +70,7 @@ public class EXPData
 				StructCLASSSTATGROUP[i].LifePerKill = reader.ReadSingle();
 				StructCLASSSTATGROUP[i].LifePerHit = reader.ReadSingle();
 			}
+			SearchMoney = reader.ReadInt32();
 		}
 		catch (Exception ex)
 		{
@@ -77,302 +79,6 @@ public class EXPData
 }
 #endregion
 
-#endregion
-
-
-
-
-#region GameSetting
-public class GameSetting
-{
-	public bool IsVibrate = false;
-	public masquerade_netmodule.Res_General_GetPushSetting PushSettingInfo = null;
-	
-	/// <summary>
-	/// Applies the saved sleep setting as soon as the object is built. Vibration defaults to on
-	/// when nothing is stored.
-	/// </summary>
-	public GameSetting()
-	{
-		SleepTimeout();
-        IsVibrate = GlobalFunction.GetPlayerPrefsBool("Set_Vibrate", true);
-	}
-	
-	/// <summary>
-	/// The stored choice defaults to true, which keeps the screen from dimming; turning it off
-	/// returns control to the system setting.
-	/// </summary>
-	public void SleepTimeout()
-	{
-		if (GlobalFunction.GetPlayerPrefsBool("Set_SleepTimeout", true) == true)
-			UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.NeverSleep;
-		else
-			UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.SystemSetting;
-	}
-	
-	
-	/// <summary>
-	/// On a failed request or an error result the user is shown a message box; after a null reply
-	/// PushSettingInfo stays null, while an error reply is still kept.
-	/// </summary>
-	public void GetPushSettingInfo()
-	{
-		masquerade_netmodule.Req_General_GetPushSetting req = new masquerade_netmodule.Req_General_GetPushSetting();
-		PushSettingInfo = NetModule.GetPushSetting(req);
-		if (PushSettingInfo == null)
-		{
-			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowAlertDisconnectedMsgbox();
-			return;
-		}
-		else if (PushSettingInfo.mResult != (int)masquerade_netmodule.Enumerators.Res_Result.SUCCESS)
-		{
-			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowServerErrorMessageBox(PushSettingInfo.mResult, null, false, false);
-			return;
-		}
-	}
-	
-	/// <summary>
-	/// Returns false when the push settings still cannot be fetched, so nothing is scheduled while
-	/// offline. Any toggle value other than TOGGLE_OFF counts as on; types without a case of their
-	/// own follow the notice toggle.
-	/// </summary>
-	bool checkPushSettingInfo(PUSHTYPE pushType)
-	{
-		// The settings are fetched from the server only on first use and are then reused for later
-		// calls.
-		if (PushSettingInfo == null)
-			GetPushSettingInfo();
-		if (PushSettingInfo == null)
-			return false;
-		
-		switch(pushType)
-		{
-		case PUSHTYPE.SEARCHRESULT:
-			return (PushSettingInfo.mSearch == (int)masquerade_netmodule.Enumerators.ToggleType.TOGGLE_OFF)? false : true;
-		case PUSHTYPE.BATTLECORPS:
-			return (PushSettingInfo.mCorpsBattle == (int)masquerade_netmodule.Enumerators.ToggleType.TOGGLE_OFF)? false : true;
-		default:
-			return (PushSettingInfo.mNotice == (int)masquerade_netmodule.Enumerators.ToggleType.TOGGLE_OFF)? false : true;
-		}
-	}
-	
-	/// <summary>
-	/// Push의 Type에 따라 등록합니다.
-	/// </summary>
-	/// <param name="pushType"></param>
-	/// <param name="obj"></param>
-	public void PushRegister(PUSHTYPE pushType, object obj = null)
-	{
-		// Existing notifications of this type are always removed first, so calling this again
-		// replaces them rather than adding duplicates, and a type that is switched off ends up
-		// with no notifications.
-		PushUnRegister(pushType);
-		if (checkPushSettingInfo(pushType) == false)
-			return;
-		
-		List<PushData> pushds = Singleton<DataMgr>.Inst.GetPushDataByType(pushType);
-		for (int i = 0; i < pushds.Count; ++i)
-		{
-			string message = string.Empty;
-			string sound = string.Empty;
-			// A string index of 0 means no text, and the field stays empty instead of being looked
-			// up.
-			if (pushds[i].MsgShortStringIndex != 0)
-				message = Singleton<DataMgr>.Inst.GetStringNameData(pushds[i].MsgShortStringIndex);
-			sound = pushds[i].Sound;
-			
-			string title = string.Empty;
-			if (pushds[i].TitleStringIndex != 0)
-				title = Singleton<DataMgr>.Inst.GetStringNameData(pushds[i].TitleStringIndex);
-			
-			string longMessage = string.Empty;
-			if (pushds[i].messagelongStringIndex != 0)
-				longMessage = Singleton<DataMgr>.Inst.GetStringNameData(pushds[i].messagelongStringIndex);
-			
-			string ticker = string.Empty;
-			if (pushds[i].TickerStringIndex != 0)
-				ticker = Singleton<DataMgr>.Inst.GetStringNameData(pushds[i].TickerStringIndex);
-			
-			int Second = 0;
-			int index = pushds[i].Index;
-			if (pushType == PUSHTYPE.SEARCHRESULT)
-			{
-				// For SEARCHRESULT the argument must be a SearchMap_Dispatch_Result; any other
-				// object makes this cast throw. The search map id replaces the table index as the
-				// notification id.
-				masquerade_netmodule.SearchMap_Dispatch_Result noti = (masquerade_netmodule.SearchMap_Dispatch_Result)obj;
-				index = noti.mSearchMapID;
-				Second = noti.mRemainTime;
-				SearchData searchD = Singleton<DataMgr>.Inst.GetSearchData(noti.mSearchMapID);
-				
-				// The region name is put in front of the title, long message and ticker, so the
-				// same table row reads differently for each region.
-				string regionName = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetThemeName(searchD.Region);
-				
-				title = regionName + " " + title;
-				longMessage = regionName + " " + longMessage;
-				ticker = regionName +" "+ ticker;
-			}
-			else
-			{
-				// For every other type the argument, when given, must be a boxed int holding the
-				// delay in seconds; null means the delay is taken from the table.
-				Second = (obj != null) ? (int)obj : 0;
-			}
-			// A nonzero delay passed in by the caller, or the remaining time of a search dispatch,
-			// takes precedence over the table's RefTime and AfterTime.
-			if (Second == 0)
-			{
-				if (pushds[i].RefTime != -1)
-				{
-					// RefTime is an hour of day; the first time of day at that hour that lies at
-					// least AfterTime seconds ahead is used. Example: RefTime 9 at 08:30 gives
-					// 1800 seconds; with AfterTime 3600 a day is added, giving 88200.
-					TimeSpan remainDay = TimeSpan.Parse(pushds[i].RefTime.ToString()	+ ":00:00") - DateTime.Now.TimeOfDay;
-					Second = (int)remainDay.TotalSeconds;
-					while(Second < pushds[i].AfterTime)	Second += 24 * 3600;
-				}
-				else
-					Second = pushds[i].AfterTime;
-			}
-			
-			ImmortalMonoBehaviourSingleton<HiveMgr>.Inst.Push_Register(index, title, message, sound, Second,
-				pushds[i].Notice_Type, longMessage, ticker, pushds[i].IconName,
-							pushds[i].active, pushds[i].broadcastAction, pushds[i].bucketType, pushds[i].bucketSize, pushds[i].bigPicture);
-		}
-	}
-	
-	/// <summary>
-	/// Push의 Type에 따라 제거합니다.
-	/// </summary>
-	/// <param name="pushType"></param>
-	public void PushUnRegister(PUSHTYPE pushType)
-	{
-		List<PushData> pushds = Singleton<DataMgr>.Inst.GetPushDataByType(pushType);
-		for (int i = 0; i < pushds.Count; ++i)
-		{
-			ImmortalMonoBehaviourSingleton<HiveMgr>.Inst.Push_UnRegister(pushds[i].Index);
-		}
-	}
-	
-	/// <summary>
-	/// Use this overload for ids that do not come from the push table, such as the search map ids
-	/// used by SEARCHRESULT.
-	/// </summary>
-	public void PushUnRegister(int pushId)
-	{
-		ImmortalMonoBehaviourSingleton<HiveMgr>.Inst.Push_UnRegister(pushId); 
-	}
-	
-	/// <summary>
-	/// Push 모두 제거합니다.
-	/// </summary>
-	public void PushUnRegisterByAll()
-	{
-		List<PushData> pushds = Singleton<DataMgr>.Inst.GetPushDataList();
-		for (int i = 0; i < pushds.Count; ++i)
-		{
-			ImmortalMonoBehaviourSingleton<HiveMgr>.Inst.Push_UnRegister(pushds[i].Index);
-		}
-	}
-	
-	/// <summary>
-	/// 공지사항과 군단전 Push를 제외하고 제거합니다.
-	/// </summary>
-	public void PushUnRegisterByNotice()
-	{
-		List<PushData> pushds = Singleton<DataMgr>.Inst.GetPushDataList();
-		for (int i = 0; i < pushds.Count; ++i)
-		{
-			if (pushds[i].PushType == PUSHTYPE.NOTICE)
-				continue;
-			if (pushds[i].PushType == PUSHTYPE.BATTLECORPS)
-				continue;
-			
-			ImmortalMonoBehaviourSingleton<HiveMgr>.Inst.Push_UnRegister(pushds[i].Index);
-		}
-	}
-}
-#endregion
-
-#region InAppProductList
-public class InAppProductList
-{
-	public static ReceiptInfo Proudctreceipt = new ReceiptInfo();
-	public static List<ProductInfo> ProductList = new List<ProductInfo>();
-	
-	/// <summary>
-	/// AmountMicros holds the price in millionths of the currency unit, so "4990000" gives 4.99. An
-	/// unknown pid yields the currency "??" and the price 0.
-	/// </summary>
-	public static void GetPriceInfo(string pid, ref string currency, ref float price)
-	{
-		int index = ProductList.FindIndex((ProductInfo pinfo) => { return pid.Equals(pinfo.PID) == true; });
-		if (index != -1)
-		{
-			currency = ProductList[index].CurrencyCode;
-			// float.Parse follows the current culture and throws on text that is not a number.
-			price = float.Parse(ProductList[index].AmountMicros) / 1000000f;
-		}
-		else
-		{
-			currency = "??";
-			price    = 0f;
-		}
-	}
-	
-	/// <summary>
-	/// Appends to the list passed in and never clears it, so calling this twice adds every id
-	/// twice.
-	/// </summary>
-	public static void GetList(ref List<string> pidList)
-	{
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.everyday");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.upgrade1");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.upgrade2");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.upgrade3");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.package1");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.package2");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.package3");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.goldbeginner");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.rubybeginner");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.special1");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.special2");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.100ruby");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.300ruby");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.500ruby");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.1000ruby");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.rubydoublepackage1");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.rubydoublepackage2");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.rubydoublepackage3");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.enhancepackage");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.w_package");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.a_package");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.j_package");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.blessofmasker");
-        
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.premiumrubypackage1");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.premiumrubypackage2");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.pre_package");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.ruby300");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.ruby500");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.ruby1000");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.ruby3000");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.ruby5000");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.ruby10000");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.growthpackage");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.actingpowerpackage");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.specialgoldpackage");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.beginnerpackage");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.augustlimitedpackage");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.seppackage");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.oct_package");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.nov_package");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.dec_package");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.promo01");
-        pidList.Add("com.ralratia.masquerade.android.google.global.normal.growthpackage2");
-	}
-}
 #endregion
 
 
@@ -388,7 +94,7 @@ public class DungeonData
 	public int StringIndex;
 	public string BackGroundScene_Name;
 	public string Prefap_Name;
-	public DAYTYPE Day_Type;
+	public DayType Day_Type;
 	public int Level;
 	public int HowManyRoom;
 	public int RecommendedAttack_Min;
@@ -400,6 +106,8 @@ public class DungeonData
 	public int ClearRewardItem_Count;
 	public string AtlasName;
 	public string ResourceName;
+	public int RecommendedCP_Min;
+	public int RecommendedCP_Max;
 	public DungeonData()
 	{
 	}
@@ -417,7 +125,7 @@ public class DungeonData
 			StringIndex = reader.ReadInt32();
 			BackGroundScene_Name = reader.ReadString();
 			Prefap_Name = reader.ReadString();
-			Day_Type = (DAYTYPE)reader.ReadInt32();
+			Day_Type = (DayType)reader.ReadInt32();
 			Level = reader.ReadInt32();
 			HowManyRoom = reader.ReadInt32();
 			RecommendedAttack_Min = reader.ReadInt32();
@@ -429,6 +137,8 @@ public class DungeonData
 			ClearRewardItem_Count = reader.ReadInt32();
 			AtlasName = reader.ReadString();
 			ResourceName = reader.ReadString();
+			RecommendedCP_Min = reader.ReadInt32();
+			RecommendedCP_Max = reader.ReadInt32();
 		}
 		catch (Exception ex)
 		{
@@ -443,7 +153,7 @@ public class EventData
 	public int Index;
 	public int StringIndex;
 	public EVENTPATTERN EventPattern;
-	public USERTYPE UserType;
+	public UserType UserType;
 	public bool DontseeTaday;
 	public int Max_Count;
 	public int NextIndex;
@@ -463,7 +173,7 @@ public class EventData
 			Index = reader.ReadInt32();
 			StringIndex = reader.ReadInt32();
 			EventPattern = (EVENTPATTERN)reader.ReadInt32();
-			UserType = (USERTYPE)reader.ReadInt32();
+			UserType = (UserType)reader.ReadInt32();
 			DontseeTaday = reader.ReadBoolean();
 			Max_Count = reader.ReadInt32();
 			NextIndex = reader.ReadInt32();
@@ -495,9 +205,9 @@ public class FaceData
 {
 	public int Index;
 	public int StringIndex;
-	public FACECATEGORY Category;
-	public CHARACTERCLASS CharacterClass;
-	public FACEREWARDTYPE Reward_Type;
+	public FaceCategory Category;
+	public CharacterClass CharacterClass;
+	public FaceRewardType Reward_Type;
 	public string ResourceName;
 	public void Read(BinaryReader reader)
 	{
@@ -505,9 +215,9 @@ public class FaceData
 		{
 			Index = reader.ReadInt32();
 			StringIndex = reader.ReadInt32();
-			Category = (FACECATEGORY)reader.ReadInt32();
-			CharacterClass = (CHARACTERCLASS)reader.ReadInt32();
-			Reward_Type = (FACEREWARDTYPE)reader.ReadInt32();
+			Category = (FaceCategory)reader.ReadInt32();
+			CharacterClass = (CharacterClass)reader.ReadInt32();
+			Reward_Type = (FaceRewardType)reader.ReadInt32();
 			ResourceName = reader.ReadString();
 		}
 		catch (Exception ex)
@@ -564,6 +274,8 @@ public class InfiniteTowerData
 	public string ClearRewardItem_Name;
 	public int ClearRewardItem_Index;
 	public int ClearRewardItem_Count;
+	public int RecommendedCP_Min;
+	public int RecommendedCP_Max;
 	public void Read(BinaryReader reader)
 	{
 		try
@@ -584,6 +296,8 @@ public class InfiniteTowerData
 			ClearRewardItem_Name = reader.ReadString();
 			ClearRewardItem_Index = reader.ReadInt32();
 			ClearRewardItem_Count = reader.ReadInt32();
+			RecommendedCP_Min = reader.ReadInt32();
+			RecommendedCP_Max = reader.ReadInt32();
 		}
 		catch (Exception ex)
 		{
@@ -597,7 +311,7 @@ public class InviteRewardData
 {
 	public int Index;
 	public int StringIndex;
-	public SNSTYPE SNSType;
+	public SNSType SNSType;
 	public int Accumulate_count;
 	public int Repeat_Reward;
 	public REWARDTYPE Reward_Type;
@@ -611,7 +325,7 @@ public class InviteRewardData
 		{
 			Index = reader.ReadInt32();
 			StringIndex = reader.ReadInt32();
-			SNSType = (SNSTYPE)reader.ReadInt32();
+			SNSType = (SNSType)reader.ReadInt32();
 			Accumulate_count = reader.ReadInt32();
 			Repeat_Reward = reader.ReadInt32();
 			Reward_Type = (REWARDTYPE)reader.ReadInt32();
@@ -686,7 +400,7 @@ public class MerchantData
 	public int Index;
 	public int Level_Min;
 	public int Level_Max;
-	public CHARACTERCLASS Class;
+	public CharacterClass Class;
 	public struct PRODUCTGROUP
 	{
 		public bool beFixed;
@@ -706,7 +420,7 @@ public class MerchantData
 			Index = reader.ReadInt32();
 			Level_Min = reader.ReadInt32();
 			Level_Max = reader.ReadInt32();
-			Class = (CHARACTERCLASS)reader.ReadInt32();
+			Class = (CharacterClass)reader.ReadInt32();
 			// A fixed 55 product slots are read for every row. Each slot starts with a one-byte
 			// bool, so a slot is 29 bytes, not 32.
 			StructPRODUCTGROUP = new MerchantData.PRODUCTGROUP[55];
@@ -786,11 +500,11 @@ public class ItemBaseData
 public class EquipItemData : ItemBaseData
 {
 	public string Description4Dev;
-	public CHARACTERCLASS CharacterClass;
+	public CharacterClass CharacterClass;
 	public bool IsSell;
 	public int SellingGold;
-	public ITEMGRADE ItemGrade;
-	public MAJORPARTS MajorParts;
+	public ItemGrade ItemGrade;
+	public PartsType MajorParts;
 	public MINORPARTS MinorParts;
 	public int ReforgeIndex;
 	public int Compose_Probability;
@@ -816,6 +530,24 @@ public class EquipItemData : ItemBaseData
 	}
 	public SUBABILITY[] StructSUBABILITY;
 	public int NoOfRandomOption;
+	public int EnhanceLevel;
+	public int UpgradeLevel_Max;
+	public int UltimateUpgradeLevel_Max;
+	public int EquipCP;
+	public int MaskIndex;
+	public struct MainAbilityGroup
+	{
+		public ABILITY MainAbility_Type;
+		public float MainAbility_Value;
+	}
+	public MainAbilityGroup[] StructMainAbilityGroup;
+	public struct SpecialAbilityGroup
+	{
+		public ABILITY SpecialAbility_Type;
+		public float SpecialAbility_Value;
+	}
+	public SpecialAbilityGroup StructSpecialAbilityGroup;
+	public JewelItemData.LocationGroup[] StructLocationGroup;
 	public void Read(BinaryReader reader)
 	{
 		try
@@ -823,14 +555,14 @@ public class EquipItemData : ItemBaseData
 			Index = reader.ReadInt32();
 			Description4Dev = reader.ReadString();
 			StringIndex = reader.ReadInt32();
-			CharacterClass = (CHARACTERCLASS)reader.ReadInt32();
+			CharacterClass = (CharacterClass)reader.ReadInt32();
 			IsSell = reader.ReadBoolean();
 			SellingGold = reader.ReadInt32();
 			// ItemType is read after the sell fields here, while in the goods and material rows it
 			// comes at a different place, so each row type keeps its own order.
 			ItemType = (ITEMTYPE)reader.ReadInt32();
-			ItemGrade = (ITEMGRADE)reader.ReadInt32();
-			MajorParts = (MAJORPARTS)reader.ReadInt32();
+			ItemGrade = (ItemGrade)reader.ReadInt32();
+			MajorParts = (PartsType)reader.ReadInt32();
 			MinorParts = (MINORPARTS)reader.ReadInt32();
 			ReforgeIndex = reader.ReadInt32();
 			Compose_Probability = reader.ReadInt32();
@@ -863,6 +595,27 @@ public class EquipItemData : ItemBaseData
 			NoOfRandomOption = reader.ReadInt32();
 			AtlasName = reader.ReadString();
 			ResourceName = reader.ReadString();
+			// The values of this enhance level, then the mask the item belongs to, three main
+			// abilities, one special ability and two locations where the item drops.
+			EnhanceLevel = reader.ReadInt32();
+			UpgradeLevel_Max = reader.ReadInt32();
+			UltimateUpgradeLevel_Max = reader.ReadInt32();
+			EquipCP = reader.ReadInt32();
+			MaskIndex = reader.ReadInt32();
+			StructMainAbilityGroup = new MainAbilityGroup[3];
+			for (int i=0; i<3; i++)
+			{
+				StructMainAbilityGroup[i].MainAbility_Type = (ABILITY)reader.ReadInt32();
+				StructMainAbilityGroup[i].MainAbility_Value = reader.ReadSingle();
+			}
+			StructSpecialAbilityGroup.SpecialAbility_Type = (ABILITY)reader.ReadInt32();
+			StructSpecialAbilityGroup.SpecialAbility_Value = reader.ReadSingle();
+			StructLocationGroup = new JewelItemData.LocationGroup[2];
+			for (int i=0; i<2; i++)
+			{
+				StructLocationGroup[i].Location_Type = (Location)reader.ReadInt32();
+				StructLocationGroup[i].Location_Index = reader.ReadInt32();
+			}
 		}
 		catch (Exception ex)
 		{
@@ -875,7 +628,7 @@ public class EquipItemData : ItemBaseData
 public class GoodsItemData : ItemBaseData
 {
 	public string Name4Dev;
-	public GOODSTYPE GoodsType;
+	public GoodsType GoodsType;
 	public int ShopIndex;
 	public int StarGrade;
 	public void Read(BinaryReader reader)
@@ -886,7 +639,7 @@ public class GoodsItemData : ItemBaseData
 			Name4Dev = reader.ReadString();
 			StringIndex = reader.ReadInt32();
 			ItemType = (ITEMTYPE)reader.ReadInt32();
-			GoodsType = (GOODSTYPE)reader.ReadInt32();
+			GoodsType = (GoodsType)reader.ReadInt32();
 			ShopIndex = reader.ReadInt32();
 			StarGrade = reader.ReadInt32();
 			AtlasName = reader.ReadString();
@@ -913,8 +666,10 @@ public class ItemPocketData
 		public int ItemIndex;
 		public int Amount_Min;
 		public int Amount_Max;
+		public float Rate_Max { get { return Rate; } }
 	}
 	public ITEMGROUP[] StructITEMGROUP;
+	public ITEMGROUP[] StructItemGroup { get { return StructITEMGROUP; } }
 	public void Read(BinaryReader reader)
 	{
 		try
@@ -945,7 +700,7 @@ public class ItemPocketData
 public class MaskItemData : ItemBaseData
 {
 	public string Name4Dev;
-	public CHARACTERCLASS Limit_CharacterClass;
+	public CharacterClass Limit_CharacterClass;
 	public int EnhanceLV_Max;
 	public int MaterialIndex;
 	public int NoOfMaterial;
@@ -973,7 +728,7 @@ public class MaskItemData : ItemBaseData
 			Index = reader.ReadInt32();
 			Name4Dev = reader.ReadString();
 			StringIndex = reader.ReadInt32();
-			Limit_CharacterClass = (CHARACTERCLASS)reader.ReadInt32();
+			Limit_CharacterClass = (CharacterClass)reader.ReadInt32();
 			EnhanceLV_Max = reader.ReadInt32();
 			MaterialIndex = reader.ReadInt32();
 			NoOfMaterial = reader.ReadInt32();
@@ -1019,6 +774,7 @@ public class MaterialItemData : ItemBaseData
 		public int UnlockMaskIndex;
 	}
 	public UNLOCKMASK[] StructUNLOCKMASK;
+	public JewelItemData.LocationGroup[] StructLocationGroup;
 	public void Read(BinaryReader reader)
 	{
 		try
@@ -1038,6 +794,12 @@ public class MaterialItemData : ItemBaseData
 			}
 			AtlasName = reader.ReadString();
 			ResourceName = reader.ReadString();
+			StructLocationGroup = new JewelItemData.LocationGroup[2];
+			for (int i=0; i<2; i++)
+			{
+				StructLocationGroup[i].Location_Type = (Location)reader.ReadInt32();
+				StructLocationGroup[i].Location_Index = reader.ReadInt32();
+			}
 		}
 		catch (Exception ex)
 		{

@@ -1,0 +1,5 @@
+public enum CONTINENTTYPE
+{
+	NONE = 0,
+	LERAD,
+}

@@ -1,0 +1,6 @@
+public enum COSTUMETYPE
+{
+	NORMAL = 0,
+	MASK,
+	EVENT,
+}

@@ -1,0 +1,5 @@
+public enum NUMBERTYPE
+{
+	INT = 0,
+	PERCENT,
+}

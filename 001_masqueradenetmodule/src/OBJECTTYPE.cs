@@ -1,0 +1,5 @@
+public enum OBJECTTYPE
+{
+	NONE = 0,
+	GET_COSTUME,
+}

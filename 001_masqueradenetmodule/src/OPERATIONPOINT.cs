@@ -1,0 +1,5 @@
+public enum OPERATIONPOINT
+{
+	NONE = 0,
+	Max,
+}

@@ -1,0 +1,4 @@
+public enum REWARDCATEGORY
+{
+	NONE = 0,
+}

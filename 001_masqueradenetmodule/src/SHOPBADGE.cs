@@ -1,0 +1,9 @@
+namespace masquerade
+{
+	public enum SHOPBADGE
+	{
+		NONE = 0,
+		HOT,
+		NEW,
+	}
+}

@@ -1,0 +1,7 @@
+public enum SPOTTYPE
+{
+	NONE = 0,
+	MAIN,
+	MAIN_GOLD,
+	MAIN_EXP,
+}

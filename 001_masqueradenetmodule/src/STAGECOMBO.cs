@@ -1,0 +1,8 @@
+public enum STAGECOMBO
+{
+	NONE = 0,
+	GOOD,
+	GREAT,
+	AMAZING,
+	PERFECT,
+}

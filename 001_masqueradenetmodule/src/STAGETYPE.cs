@@ -1,0 +1,6 @@
+public enum STAGETYPE
+{
+	MAIN = 0,
+	SUB,
+	TUTORIAL,
+}
