@@ -77,8 +77,8 @@ public class DataMgr : Singleton<DataMgr>
 
 	#region Loading
 	/// <summary>
-	/// The strings the app shows before the patch: data/Resources/gamedata/StringData, a text of one
-	/// string a line, "id TAB name TAB description"; lines starting with '#' are notes.
+	/// The strings the app shows before the patch: the text asset gamedata/StringData, one string a
+	/// line as "id | name | description" (the form of the table sources); other lines are skipped.
 	/// </summary>
 	public void LoadStringDataFromResources()
 	{
@@ -90,11 +90,11 @@ public class DataMgr : Singleton<DataMgr>
 		}
 		foreach (string line in asset.text.Split('\n'))
 		{
-			string[] cells = line.TrimEnd('\r').Split('\t');
+			string[] cells = line.Split('|');
 			int id;
-			if (line.StartsWith("#") || int.TryParse(cells[0], out id) == false)
+			if (line.StartsWith("#") || int.TryParse(cells[0].Trim(), out id) == false)
 				continue;
-			_strings[id] = new StringRow { Name = cells.Length > 1 ? cells[1] : string.Empty, Desc = cells.Length > 2 ? cells[2] : string.Empty };
+			_strings[id] = new StringRow { Name = cells.Length > 1 ? cells[1].Trim() : string.Empty, Desc = cells.Length > 2 ? cells[2].Trim() : string.Empty };
 		}
 	}
 

@@ -88,6 +88,8 @@ namespace GameServer
 
         byte[] PatchFile(string name)
         {
+            if (name == "GameData.bytes") return DataPacker.Pack(_dataDir, "GameData.tables");
+            if (name == "StringData.bytes") return DataPacker.Pack(_dataDir, "StringData.tables");
             return null;
         }
     }
