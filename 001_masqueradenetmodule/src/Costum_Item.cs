@@ -217,16 +217,16 @@ public class Costum_Item : MonoBehaviour
 
                     switch(_costumeClient.data.StructPRICEGROUP[0].Currency)
                     {
-                        case masquerade.CURRENCY.GOLD:
+                        case CURRENCY.GOLD:
                             _spriteCostByOne.spriteName = "icon_gold";
                         break;
-                        case masquerade.CURRENCY.RUBY:
+                        case CURRENCY.RUBY:
                             _spriteCostByOne.spriteName = "icon_ruby";
                         break;
-                        case masquerade.CURRENCY.TOPAZ:
+                        case CURRENCY.TOPAZ:
                             _spriteCostByOne.spriteName = "icon_topaz";
                         break;
-                        case masquerade.CURRENCY.NONE:
+                        case CURRENCY.NONE:
                             _goNoneCostume.SetActive(true);
                             _goCostByOne.SetActive(false);
                             _goRewardCostume.SetActive(true);

@@ -522,7 +522,7 @@ public class UICorpsInfo : UIScrollListBase
 			}
 			_newImage.gameObject.SetActive(isNew);
 			NPCData nPCData = Singleton<DataMgr>.Inst.GetNPCData(corpsBattleData.BossIndex);
-			_lblCorpsName.text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(112103), (nPCData != null) ? nPCData.StringIndex : string.Empty);
+			_lblCorpsName.text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(112103), (nPCData != null) ? Singleton<DataMgr>.Inst.GetStringNameData(nPCData.StringIndex) : string.Empty);
 			_sprBossImage.spriteName = corpsBattleData.ResourceName;
 			_lblLevel.text = Singleton<DataMgr>.Inst.GetStringNameData(corpsBattleData.RankStringIndex);
 			_grpProgress.SetActive(_corpsBattleInfo.mStatus == 1);

@@ -24,7 +24,7 @@ public class JunkItem_Client : BaseItem_Client
         get { return ItemInfo.mIdx; }
         set { ItemInfo.mIdx = value; }
     }
-    public override ItemType ItemType { get { return ItemData.ItemType; } }
+    public override ItemType ItemType { get { return (ItemType)ItemData.ItemType; } }
 
     public override short ItemCnt
     {
@@ -36,5 +36,5 @@ public class JunkItem_Client : BaseItem_Client
 
     public override string ResourceName { get { return ItemData.ResourceName; } }
 
-	public override string Name { get { return ItemData.StringIndex; } }
+	public override string Name { get { return Singleton<DataMgr>.Inst.GetStringNameData(ItemData.StringIndex); } }
 }

@@ -27,7 +27,7 @@ public class SkinItem_Client : BaseItem_Client
         set { ItemInfo.mIdx = value; }
     }
 
-    public override ItemType ItemType { get { return ItemData.ItemType; } }
+    public override ItemType ItemType { get { return (ItemType)ItemData.ItemType; } }
 
     public override short ItemCnt
     {
@@ -39,5 +39,5 @@ public class SkinItem_Client : BaseItem_Client
 
     public override string ResourceName { get { return ItemData.ResourceName; } }
 
-	public override string Name { get { return ItemData.StringIndex; } }
+	public override string Name { get { return Singleton<DataMgr>.Inst.GetStringNameData(ItemData.StringIndex); } }
 }

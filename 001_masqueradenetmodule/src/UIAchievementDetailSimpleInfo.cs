@@ -112,7 +112,7 @@ public class UIAchievementDetailSimpleInfo : UIScrollListBase
             // one of each kind is shown.
             for (int ii = 0; ii < achievementInfo.Data.StructRewardGroup.Length; ii++)
             {
-                RewardType type = achievementInfo.Data.StructRewardGroup[ii].Reward_Type;
+                RewardType type = (RewardType)achievementInfo.Data.StructRewardGroup[ii].Reward_Type;
                 if (type == RewardType.VIPEXP)
                 {
                     _goRewardVIPEXP.SetActive(true);
@@ -124,8 +124,7 @@ public class UIAchievementDetailSimpleInfo : UIScrollListBase
                     _goRewardInfo.SetActive(true);
                     ItemBaseData itemData = Singleton<DataMgr>.Inst.GetItemData(achievementInfo.Data.StructRewardGroup[ii].Reward_Index);
                     _lblRewardInfoIcon.InitByDataID(this.gameObject, itemData.Index);
-                    // The StringIndex is put into the label as it is, with no string table lookup.
-                    _lblRewardInfoName.text = itemData.StringIndex;
+                    _lblRewardInfoName.text = Singleton<DataMgr>.Inst.GetStringNameData(itemData.StringIndex);
                     _lblRewardInfoCount.text = Text.Str("x ", achievementInfo.Data.StructRewardGroup[ii].Reward_Amount.ToString("#,0"));
                     _sprRewardInfoIcon.MakePixelPerfect();
                 }
@@ -189,7 +188,7 @@ public class UIAchievementDetailSimpleInfo : UIScrollListBase
     /// </summary>
     private bool isBitValue(AchievementData achievementData)
     {
-        if (achievementData.Argu2_Type != ConditionType2.NONE)
+        if (achievementData.Argu2_Type != ObjArgument.None)
         {
             for (int ii = 0; ii < achievementData.Argu2_Value.Length; ++ii)
             {

@@ -95,7 +95,7 @@ public class UIArenaRewardSimpleInfo : UIScrollListBase
 			{
 				NGUITools.SetActive(RewardItem, true);
                 RewardItemIcon.InitByDataID(this.gameObject, itemData.Index, false, true);
-				RewardItemName.text = itemData.StringIndex;
+				RewardItemName.text = Singleton<DataMgr>.Inst.GetStringNameData(itemData.StringIndex);
 				RewardItemCount.text = Text.Str("+", rewardGroup.Reward_Amount);
 			}
 		}

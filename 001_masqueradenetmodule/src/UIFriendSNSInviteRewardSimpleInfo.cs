@@ -30,15 +30,13 @@ public class UIFriendSNSInviteRewardSimpleInfo : UIScrollListBase
 		_lblInviteRewardCount.text = Singleton<DataMgr>.Inst.GetStringNameData(friendSNSInviteData.StringIndex);
 		// Item rewards show the item's own icon and name; every other type uses a goods sprite
 		// resized to _iconSize.
-		if(friendSNSInviteData.Reward_Type == RewardType.Item)
+		if(friendSNSInviteData.Reward_Type == REWARDTYPE.ITEM)
 		{
 			ItemBaseData itemData = Singleton<DataMgr>.Inst.GetItemData(friendSNSInviteData.Reward_Index);
 			_sprInviteRewardIcon.MakePixelPerfect();
 			_iconInviteRewardItem.InitByDataID(gameObject, itemData.Index, false, true);
-			// The item's StringIndex number is passed as the format argument, not the text looked
-			// up from it.
 			_lblInviteRewardContent.text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(111137),
-				itemData.StringIndex, friendSNSInviteData.Reward_Amount);
+				Singleton<DataMgr>.Inst.GetStringNameData(itemData.StringIndex), friendSNSInviteData.Reward_Amount);
 		}
 		else
 		{
@@ -46,19 +44,19 @@ public class UIFriendSNSInviteRewardSimpleInfo : UIScrollListBase
 			// Stays empty for any reward type not listed below, so the formatted text then has a
 			// blank name.
 			string strPostion = string.Empty;
-			if(friendSNSInviteData.Reward_Type == RewardType.Gold)
+			if(friendSNSInviteData.Reward_Type == REWARDTYPE.GOLD)
 			{
 				strPostion = Singleton<DataMgr>.Inst.GetStringNameData(102252);
 			}
-			else if(friendSNSInviteData.Reward_Type == RewardType.Ruby)
+			else if(friendSNSInviteData.Reward_Type == REWARDTYPE.RUBY)
 			{
 				strPostion = Singleton<DataMgr>.Inst.GetStringNameData(102251);
 			}
-			else if(friendSNSInviteData.Reward_Type == RewardType.ActionPoint)
+			else if(friendSNSInviteData.Reward_Type == REWARDTYPE.ACTIONPOINT)
 			{
 				strPostion = Singleton<DataMgr>.Inst.GetStringNameData(120002);
 			}
-			else if(friendSNSInviteData.Reward_Type == RewardType.FriendShipPoint)
+			else if(friendSNSInviteData.Reward_Type == REWARDTYPE.FRIENDSHIPPOINT)
 			{
 				strPostion = Singleton<DataMgr>.Inst.GetStringNameData(102253);
 			}

@@ -314,7 +314,7 @@ public class UIGambleHammer : BasePopup
 
     private void onClickItemInfo(int index)
     {
-        if (GlobalFunction.GetItemType(_itemInfoList[index].ItemInfo.mID) != ItemType.Equipment)
+        if (GlobalFunction.GetItemType(_itemInfoList[index].ItemInfo.mID) != ITEMTYPE.EQUIPMENT)
             ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowUITooltipItemDetailInfo(
                 _itemInfoList[index].ItemInfo.mID);
         else

@@ -38,21 +38,21 @@ public class UIGameItemCountSimpleInfo : UIScrollListBase
 			string colorHex = ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.GetTextColorHexBy(_itemBaseClient.ItemType, _itemBaseClient.StarLevel);
 			_itemName.text = Text.Str(colorHex, _itemBaseClient.Name, "[-]");
 
-			if (_itemBaseClient.ItemType == ITEMTYPE.EQUIPMENT || _itemBaseClient.ItemType == ITEMTYPE.JEWEL)
+			if (_itemBaseClient.ItemType == ItemType.Equipment || _itemBaseClient.ItemType == ItemType.Jewel)
 			{
 				if (_goEtc != null)
 					_goEtc.SetActive(false);
 				if (_goEquipJewel != null)
 					_goEquipJewel.SetActive(true);
 
-				if (_itemBaseClient.ItemType == ITEMTYPE.EQUIPMENT)
+				if (_itemBaseClient.ItemType == ItemType.Equipment)
 					_lblEnhanceLv.text = (_itemBaseClient.EnhanceLevel > 0) ? Text.Str("+", _itemBaseClient.EnhanceLevel) : string.Empty;
 				else
 					_lblEnhanceLv.text = string.Empty;
 
 				if (_sprElement != null)
 				{
-					if (_itemBaseClient.ItemType == ITEMTYPE.JEWEL)
+					if (_itemBaseClient.ItemType == ItemType.Jewel)
 						_sprElement.gameObject.SetActive(true);
 					else
 						_sprElement.gameObject.SetActive(false);

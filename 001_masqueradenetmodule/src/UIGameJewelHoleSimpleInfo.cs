@@ -44,7 +44,7 @@ public class UIGameJewelHoleSimpleInfo : UIScrollListBase
         string color                = ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.GetTextColorHexBy(iData.ItemType, iData.StarLevel);
         // The name is wrapped in an NGUI color tag chosen by item type and star level and closed
         // with "[-]".
-        _lblInfo.text               = Text.Str(color, iData.StringIndex, "[-]");
+        _lblInfo.text               = Text.Str(color, Singleton<DataMgr>.Inst.GetStringNameData(iData.StringIndex), "[-]");
 
         if (null != _sprAdd)	{ _sprAdd.gameObject.SetActive(false); }
         if (null != _goLock)    { _goLock.SetActive(false); }

@@ -85,7 +85,7 @@ public class UIInfiniteTowerFloorSimpleInfo : UIScrollListBase
 			// The frame is reset to the None grade before the icon is chosen. Gold and ruby use
 			// fixed icons; any other type is looked up by ClearRewardItem_Index.
 			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.SetImageStarGrade(ItemType.None, 0, ref this.RequirableItemBg, false);
-			ItemType clearRewardItem_Type = data.ClearRewardItem_Type;
+			ItemType clearRewardItem_Type = (ItemType)data.ClearRewardItem_Type;
 			switch (clearRewardItem_Type)
 			{
 			case ItemType.Gold:

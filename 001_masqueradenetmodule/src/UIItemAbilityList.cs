@@ -180,10 +180,10 @@ public class UIItemAbilityList : MonoBehaviour
 
 		// 메인 어빌 - 오브
 		if (_afterJewelItemData != null)
-			applyAbility(ref _mainAbility[0], _beforeJewelItemData.StructMainAbilityGroup.MainAbility_Type, _beforeEquipItemData.StarGrade,
+			applyAbility(ref _mainAbility[0], (ABILITY)_beforeJewelItemData.StructMainAbilityGroup.MainAbility_Type, _beforeEquipItemData.StarGrade,
 				_beforeJewelItemData.StructMainAbilityGroup.MainAbility_Value, ref _mainNextAbilValue[0], _afterJewelItemData.StructMainAbilityGroup.MainAbility_Value);
 		else
-			applyAbility(ref _mainAbility[0], _beforeJewelItemData.StructMainAbilityGroup.MainAbility_Type, _beforeEquipItemData.StarGrade,
+			applyAbility(ref _mainAbility[0], (ABILITY)_beforeJewelItemData.StructMainAbilityGroup.MainAbility_Type, _beforeEquipItemData.StarGrade,
 				_beforeJewelItemData.StructMainAbilityGroup.MainAbility_Value, ref _mainNextAbilValue[0], 0.0f, false, true);
 		
 		// Jewels have a single main ability, so every slot after the first is hidden.
@@ -195,12 +195,12 @@ public class UIItemAbilityList : MonoBehaviour
 	}
 
 	private void applyAbility(ref UIGameAbilitySimpleInfo abilControl, 
-		Ability abilityType, int starGrade, float mainValue,
+		ABILITY abilityType, int starGrade, float mainValue,
 		ref UILabel nextMaxValueControl, float nextMaxValue,
 		bool special = false, bool isMaxLv = false)
 	{
-		// Ability.Null hides the slot and leaves its next-value label untouched.
-		if (abilityType == Ability.Null)
+		// ABILITY.NONE hides the slot and leaves its next-value label untouched.
+		if (abilityType == ABILITY.NONE)
 			abilControl.gameObject.SetActive(false);
 		else
 		{

@@ -66,7 +66,7 @@ public class UIItemNaviSimpleInfo : UIScrollListBase
 		
 		// Spot types that are neither Main nor a main spot keep whatever name the label already
 		// had.
-		if (spotData.Data.SpotType == SpotType.Main)
+		if (spotData.Data.SpotType == SPOTTYPE.MAIN)
 		{
 			_nameLabel.text = Singleton<DataMgr>.Inst.GetStringNameData(spotData.Data.StringIndex);
 		}
@@ -133,7 +133,7 @@ public class UIItemNaviSimpleInfo : UIScrollListBase
 				// on it.
 				ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.SetCurrSpot(spotData);
 
-				if (spotData.Data.SpotType == SpotType.Main)
+				if (spotData.Data.SpotType == SPOTTYPE.MAIN)
 				{
 					MonoBehaviourSingleton<LobbyMgr>.Inst.ShowCity();
 				}

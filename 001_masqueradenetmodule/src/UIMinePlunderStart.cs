@@ -73,7 +73,7 @@ public class UIMinePlunderStart : BasePopup
             for (int i = 0; i < res.mItemList.Count; i++)
             {
                 // Every item that is not Equipment is treated as a jewel.
-                if (GlobalFunction.GetItemType(res.mItemList[i]) == ItemType.Equipment)
+                if (GlobalFunction.GetItemType(res.mItemList[i]) == ITEMTYPE.EQUIPMENT)
                     ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.ListEquip.Add(res.mItemList[i]);
                 else
                     ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.ListJewel.Add(res.mItemList[i]);

@@ -210,7 +210,7 @@ public class UIMineProgress : BasePopup
 		{
 			MaterialItemData materialData = Singleton<DataMgr>.Inst.GetMaterialItemData(_viewMineStatus.mAddItemID);
 			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.SetItemIcon(materialData.ResourceName, ref _sprItemImg);
-			_lblItemName.text = Text.Str(materialData.StringIndex, "x", _viewMineStatus.mAddItemCount);
+			_lblItemName.text = Text.Str(Singleton<DataMgr>.Inst.GetStringNameData(materialData.StringIndex), "x", _viewMineStatus.mAddItemCount);
 		}
 
 		return true;

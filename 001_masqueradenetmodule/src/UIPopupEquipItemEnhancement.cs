@@ -377,7 +377,7 @@ public class UIPopupEquipItemEnhancement : BasePopup
 	private void updateAbilityInfo()
 	{
 		// 특수 능력 아이템
-		if (_equipItemClient.ItemData.StructSpecialAbilityGroup.SpecialAbility_Type == CharAblInfo.INVALID)
+		if (_equipItemClient.ItemData.StructSpecialAbilityGroup.SpecialAbility_Type == ABILITY.NONE)
 		{
 			_specialAbility.gameObject.SetActive(false);
 		}
@@ -393,7 +393,7 @@ public class UIPopupEquipItemEnhancement : BasePopup
 		// 강화 - 주 능력치 현재 레벨 및 다음 레벨 표기
 		for (int i = 0; i < _equipItemClient.ItemData.StructMainAbilityGroup.Length; ++i)
 		{
-			if (_equipItemClient.ItemData.StructMainAbilityGroup[i].MainAbility_Type == CharAblInfo.INVALID)
+			if (_equipItemClient.ItemData.StructMainAbilityGroup[i].MainAbility_Type == ABILITY.NONE)
 			{
 				_mainAbility[i].gameObject.SetActive(false);
 			}
@@ -1019,7 +1019,7 @@ public class UIPopupEquipItemEnhancement : BasePopup
 		// 권능 강화 - 주 능력치 현재 레벨 및 다음 레벨 표기
 		for (int i = 0; i < _equipItemClient.ItemData.StructMainAbilityGroup.Length; ++i)
 		{
-			if (_equipItemClient.ItemData.StructMainAbilityGroup[i].MainAbility_Type == CharAblInfo.INVALID)
+			if (_equipItemClient.ItemData.StructMainAbilityGroup[i].MainAbility_Type == ABILITY.NONE)
 			{
 				_mainAbility[i].gameObject.SetActive(false);
 			}

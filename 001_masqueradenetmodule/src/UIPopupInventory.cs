@@ -568,7 +568,7 @@ public class UIPopupInventory : BasePopup
 		if (item == null)
 			return;
 
-		if (item.ItemType == ITEMTYPE.EQUIPMENT)
+		if (item.ItemType == ItemType.Equipment)
 		{
 			EquipItem_Client equipItem = item as EquipItem_Client;
 			if (equipItem.IsEquipped == true)

@@ -87,7 +87,7 @@ public class UIPopupItemNavi : BasePopup
                 return false;
             }
 
-            if (_itemData.ItemType == ItemType.Equipment) {
+            if ((ItemType)_itemData.ItemType == ItemType.Equipment) {
                 EquipItemData equipItemData = (EquipItemData)_itemData;
                 // The cast above throws rather than giving null, so this check never fails; the CP
                 // label below also uses equipItemData.
@@ -105,7 +105,7 @@ public class UIPopupItemNavi : BasePopup
                 NGUITools.SetActive(_cpLabel.gameObject, false);
                 NGUITools.SetActive(_cpSprite.gameObject, false);
             }
-            _itemNameLabel.text		= _itemData.StringIndex;
+            _itemNameLabel.text		= Singleton<DataMgr>.Inst.GetStringNameData(_itemData.StringIndex);
             _itemIcon.InitByDataID(this.gameObject, _itemData.Index, false, true);
 		
             int invenItemCount      = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetItemCount(_itemData.ItemType, itemUniqueIndex);
@@ -192,7 +192,7 @@ public class UIPopupItemNavi : BasePopup
         _locationInfoDic.Add(Location.Infinite, new List<int>());
         _locationInfoDic.Add(Location.Event, new List<int>());
 
-		switch(itemData.ItemType) {
+		switch((ItemType)itemData.ItemType) {
 		case ItemType.Equipment: {
 			EquipItemData equData = (EquipItemData)itemData;
 			for(int i = 0; i < equData.StructLocationGroup.Length; i++) {

@@ -279,7 +279,7 @@ public class UIPopupJewelItemEnhance : BasePopup
 						   false );
 
 		_mainNextAbilValue.text	= (_isMaxLevel == false) 
-								? GlobalFunction.ChangeAbilityToString( _jewelItemDataNext.StructMainAbilityGroup.MainAbility_Type,_jewelItemDataNext.StructMainAbilityGroup.MainAbility_Value ) 
+								? GlobalFunction.ChangeAbilityToString( (ABILITY)_jewelItemDataNext.StructMainAbilityGroup.MainAbility_Type,_jewelItemDataNext.StructMainAbilityGroup.MainAbility_Value ) 
 								: "-";
 
 		refreshSuccessRate();

@@ -113,7 +113,7 @@ public class UIPopupShopAwesomeItemDetailInfo : BasePopup
 		}
 
 		// 가격정보
-		switch ( _shopItemClient.Data.Currency )
+		switch ( (Currency)_shopItemClient.Data.Currency )
 		{
 		case Currency.Cash:
 			{
@@ -164,7 +164,7 @@ public class UIPopupShopAwesomeItemDetailInfo : BasePopup
 			return;
 
 		// Only Cash items are bought here, so other currencies do nothing on click.
-		if ( _shopItemClient.Data.Currency == Currency.Cash )
+		if ( _shopItemClient.Data.Currency == CURRENCY.CASH )
 		{
 			string product_ID = Singleton<DataMgr>.Inst.GetProductID(_shopItemClient.Data.PriceValue);
 			// Without a mapped store product ID, the purchase is not started and the flag stays
@@ -240,7 +240,7 @@ public class UIPopupShopAwesomeItemDetailInfo : BasePopup
 		_isConfirmBuyItemMoney = true;
 
 		// Package, upgradepackage and firstpurchasemonthly all use the package purchase request.
-		if ( _shopItemClient.Data.SellingType == SellingType.Package || _shopItemClient.Data.SellingType == SellingType.upgradepackage ||  _shopItemClient.Data.SellingType == SellingType.firstpurchasemonthly )
+		if ( _shopItemClient.Data.SellingType == SELLINGTYPE.PACKAGE || _shopItemClient.Data.SellingType == SELLINGTYPE.UPGRADEPACKAGE ||  _shopItemClient.Data.SellingType == SELLINGTYPE.FIRSTPURCHASEMONTHLY )
 		{
 			string productCurrency = string.Empty;
 			float productPrice = 0;
@@ -291,7 +291,7 @@ public class UIPopupShopAwesomeItemDetailInfo : BasePopup
 			LobbyInfo.General_CityInfo.mNonReadPostCnt += recvPkt.mAddPostCount;
 			MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPage( BASE_PAGE.CityTopMenu, "onSetPostBadge", LobbyInfo.General_CityInfo.mNonReadPostCnt );
 		}
-		else if ( _shopItemClient.Data.SellingType == SellingType.dailyruby )
+		else if ( _shopItemClient.Data.SellingType == SELLINGTYPE.DAILYRUBY )
 		{
 			string productCurrency = string.Empty;
 			float productPrice = 0;

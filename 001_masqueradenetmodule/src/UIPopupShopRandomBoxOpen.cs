@@ -167,9 +167,9 @@ public class UIPopupShopRandomBoxOpen : BasePopup
 				_useGachaTicket = (bool)paramList[4];
 				_buyCount = (short)paramList[5];
 
-				_curCurrency = _shopData.Currency;
+				_curCurrency = (Currency)_shopData.Currency;
 
-				switch (_shopData.Currency)
+				switch (_curCurrency)
 				{
 					case Currency.Ruby:
 						_sprMoneyType.spriteName = "icon_ruby";
@@ -393,7 +393,7 @@ public class UIPopupShopRandomBoxOpen : BasePopup
 
 		// The re-entry flag is cleared before base exit. The popup closes here without going
 		// through Confirm.
-		if(!GlobalFunction.CheckGoodsInSufficient(_curCurrency, (int)_buyRepeatDCRate))
+		if(!GlobalFunction.CheckGoodsInSufficient((CURRENCY)_curCurrency, (int)_buyRepeatDCRate))
 		{
 			_isOnClick_Buy_Repeat = false;
 			//-----사는 버튼을 눌렀을 때 키고, 해결되지 못했을 때 꺼야 한다.

@@ -110,7 +110,7 @@ public class UIPopupShopSpecialPopup : BasePopup
 		}
 
 		// Only cash packages are handled. Other currencies do nothing.
-		if (_shopData.Currency == Currency.Cash)
+		if (_shopData.Currency == CURRENCY.CASH)
 		{
 			string productID = Singleton<DataMgr>.Inst.GetProductID(_shopData.PriceValue);
 			if (string.IsNullOrEmpty(productID))

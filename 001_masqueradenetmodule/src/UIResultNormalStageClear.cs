@@ -90,8 +90,8 @@ public class UIResultNormalStageClear : MonoBehaviour
 			StageData stageData = Singleton<DataMgr>.Inst.GetStageData(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetCurrSpot().StageID);
 			if(stageData != null)
 			{
-				_starGroup.gameObject.SetActive( stageData.StageType == StageType.Main);
-				if( stageData.StageType == StageType.Main)
+				_starGroup.gameObject.SetActive( stageData.StageType == STAGETYPE.MAIN);
+				if( stageData.StageType == STAGETYPE.MAIN)
 				{
 					_starGroup.SetClearTime( stageData.ClearTime_2Star, stageData.ClearTime_3Star);
 				}
@@ -105,7 +105,7 @@ public class UIResultNormalStageClear : MonoBehaviour
 			
 			// 결과 정보
 			// 처리할 것 : 별 정보
-			if(stageData != null && stageData.StageType == StageType.Main)
+			if(stageData != null && stageData.StageType == STAGETYPE.MAIN)
 			{
 				_starGroup.PlayStar( _resClearStage.mClearLevel);
 			}
@@ -313,7 +313,7 @@ public class UIResultNormalStageClear : MonoBehaviour
 	
 	private void onClickRewardItemSimpleInfo(int index)
 	{
-		if( GlobalFunction.GetItemType( _showRewardItemList[index].mID) != ItemType.Equipment)
+		if( GlobalFunction.GetItemType( _showRewardItemList[index].mID) != ITEMTYPE.EQUIPMENT)
 		{
 			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowUITooltipItemDetailInfo( _showRewardItemList[index].mID);
 		}

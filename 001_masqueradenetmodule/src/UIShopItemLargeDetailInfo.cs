@@ -92,7 +92,7 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
             _lblProductDesc.text = Singleton<DataMgr>.Inst.GetStringDescData(_shopItemClient.Data.StringIndex);
 
             //가격
-            switch (_shopItemClient.Data.Currency) {
+            switch ((Currency)_shopItemClient.Data.Currency) {
                 case Currency.Cash:
                     _sprPriceType.spriteName = string.Empty;
                     _lblCashPrice.text = Singleton<DataMgr>.Inst.GetCashData(_shopItemClient.Data.PriceValue);
@@ -131,7 +131,7 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
             }
             else {
                 //30000001 이 아닐 때
-                if (_shopItemClient.Data.SellingType == SellingType.RandomBox) {
+                if (_shopItemClient.Data.SellingType == SELLINGTYPE.RANDOMBOX) {
                     // RemainFreeTime -1 means the box has no free timer and is sold only for its
                     // price; 0 means a free open is ready now; any positive value starts the
                     // countdown in Update.
@@ -141,8 +141,8 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
                         _goFree.SetActive(false);
                         // Cash items show the store button, all other currencies the game-currency
                         // buy button; exactly one of the two is active.
-                        _goBtnBuy.SetActive(_shopItemClient.Data.Currency != Currency.Cash);
-                        _goBtnCash.SetActive(_shopItemClient.Data.Currency == Currency.Cash);
+                        _goBtnBuy.SetActive(_shopItemClient.Data.Currency != CURRENCY.CASH);
+                        _goBtnCash.SetActive(_shopItemClient.Data.Currency == CURRENCY.CASH);
                     }
                     else {
                         if (_shopItemClient.RemainFreeTime == 0) {
@@ -164,8 +164,8 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
                     _goCost.SetActive(true);
                     _lblTime.gameObject.SetActive(false);
                     _goFree.SetActive(false);
-                    _goBtnBuy.SetActive(_shopItemClient.Data.Currency != Currency.Cash);
-                    _goBtnCash.SetActive(_shopItemClient.Data.Currency == Currency.Cash);
+                    _goBtnBuy.SetActive(_shopItemClient.Data.Currency != CURRENCY.CASH);
+                    _goBtnCash.SetActive(_shopItemClient.Data.Currency == CURRENCY.CASH);
                 }
             }
 
@@ -232,7 +232,7 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
         }
 
         //RandomBox
-        if (_shopItemClient.Data.SellingType != SellingType.RandomBox)
+        if (_shopItemClient.Data.SellingType != SELLINGTYPE.RANDOMBOX)
         {//예외처리
             _isOnClick_Free_BuyItem = false;
             return;
@@ -250,7 +250,7 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
     /// </summary>
     public void OnClick_Cost_BuyItem()
     {
-        if (_shopItemClient.Data.SellingType == SellingType.RandomBox)
+        if (_shopItemClient.Data.SellingType == SELLINGTYPE.RANDOMBOX)
         {
             // Random boxes are blocked while the inventory is full, since opened slots add items;
             // package items skip this check.
@@ -260,7 +260,7 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
             }
         }
 
-        if (_shopItemClient.Data.Currency == Currency.Cash)
+        if (_shopItemClient.Data.Currency == CURRENCY.CASH)
         {
             string productId = Singleton<DataMgr>.Inst.GetProductID(_shopItemClient.Data.PriceValue);
 
@@ -336,11 +336,11 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
 
         // Random box and monthly package receipts are closed as failed without sending them to the
         // server.
-        if (_shopItemClient.Data.SellingType == SellingType.RandomBox)
+        if (_shopItemClient.Data.SellingType == SELLINGTYPE.RANDOMBOX)
         {
             ImmortalMonoBehaviourSingleton<HiveMgr>.Inst.Inapp_Finish(isSuccess: false);
         }
-        else if (_shopItemClient.Data.SellingType == SellingType.MonthlyPackage)
+        else if (_shopItemClient.Data.SellingType == SELLINGTYPE.MONTHLYPACKAGE)
         {//monthlyPackage는 영수증 처리 과정 없으니 여길 들어올 수 없다
             ImmortalMonoBehaviourSingleton<HiveMgr>.Inst.Inapp_Finish(isSuccess: false);
         }
@@ -416,7 +416,7 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
             return;
         }
 
-        if (_shopItemClient.Data.SellingType != SellingType.RandomBox)
+        if (_shopItemClient.Data.SellingType != SELLINGTYPE.RANDOMBOX)
         {
             masquerade_netmodule.Res_Shop_BuyPackageItem res_Shop_BuyPackageItem
                             = NetModule.Shop_BuyPackageItem(_shopItemClient.Data.Index, _shopItemClient.MoneyType, _shopItemClient.RealPrice);
@@ -455,7 +455,7 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
         }
         
         //상점 갱신
-        if (_shopItemClient.Data.Currency == Currency.FriendShipPoint || _shopItemClient.Data.Currency == Currency.ArenaPoint)
+        if ((Currency)_shopItemClient.Data.Currency == Currency.FriendShipPoint || (Currency)_shopItemClient.Data.Currency == Currency.ArenaPoint)
         {
             _parentUI.SendMessage("refreshPoint", SendMessageOptions.DontRequireReceiver);
         }
@@ -496,7 +496,7 @@ public class UIShopItemLargeDetailInfo : UIScrollListBase
             return null;
         }
 
-        if (_shopItemClient.Data.Currency == Currency.FriendShipPoint || _shopItemClient.Data.Currency == Currency.ArenaPoint)
+        if ((Currency)_shopItemClient.Data.Currency == Currency.FriendShipPoint || (Currency)_shopItemClient.Data.Currency == Currency.ArenaPoint)
         {
             _parentUI.SendMessage("refreshPoint", SendMessageOptions.DontRequireReceiver);
         }

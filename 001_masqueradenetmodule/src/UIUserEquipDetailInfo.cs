@@ -155,9 +155,9 @@ public class UIUserEquipDetailInfo : MonoBehaviour
         int enhanceLevel = GlobalFunction.GetItemEnhanceLevel(_equipItemId);
         // The "+ level" suffix appears only for enhance levels above 0.
         if (enhanceLevel <= 0)
-            _itemName.text = Text.Str(Singleton<DataMgr>.Inst.GetStringNameData(maskData.Index), " ", equipItemData.StringIndex);
+            _itemName.text = Text.Str(Singleton<DataMgr>.Inst.GetStringNameData(maskData.Index), " ", Singleton<DataMgr>.Inst.GetStringNameData(equipItemData.StringIndex));
         else
-            _itemName.text = Text.Str(Singleton<DataMgr>.Inst.GetStringNameData(maskData.Index), " ", equipItemData.StringIndex, " + ", enhanceLevel);
+            _itemName.text = Text.Str(Singleton<DataMgr>.Inst.GetStringNameData(maskData.Index), " ", Singleton<DataMgr>.Inst.GetStringNameData(equipItemData.StringIndex), " + ", enhanceLevel);
 
 		_itemIconInfo.InitByDataID(gameObject, _equipItemId, false, true);
     }
@@ -182,7 +182,7 @@ public class UIUserEquipDetailInfo : MonoBehaviour
         // StructMainAbilityGroup must not be longer than _mainAbilityInfos.
         for (int i = 0; i < equipItemData.StructMainAbilityGroup.Length; i++)
         {
-            if (equipItemData.StructMainAbilityGroup[i].MainAbility_Type != Ability.NONE)
+            if (equipItemData.StructMainAbilityGroup[i].MainAbility_Type != ABILITY.NONE)
             {
                 _mainAbilityInfos[i].gameObject.SetActive(true);
 
@@ -229,7 +229,7 @@ public class UIUserEquipDetailInfo : MonoBehaviour
             }
             // The special ability is shown only for owned equipment, as it sits inside the
             // equipItemInfo check.
-            if(equipItemData.StructSpecialAbilityGroup.SpecialAbility_Type != Ability.NONE)
+            if(equipItemData.StructSpecialAbilityGroup.SpecialAbility_Type != ABILITY.NONE)
             {
                 _specialAbilityInfos.gameObject.SetActive(true);
                 _specialAbilityInfos.Init(equipItemData.StructSpecialAbilityGroup.SpecialAbility_Type,
