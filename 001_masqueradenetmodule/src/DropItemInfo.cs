@@ -1,5 +1,7 @@
 using System;
 
+namespace masquerade_netmodule
+{
 public class DropItemInfo
 {
 	public Int32 mDropIdx;
@@ -9,4 +11,5 @@ public class DropItemInfo
 	/// All four fields, including the type, are plain Int32 values with no enum.
 	/// </summary>
 	public Int32 mDropItemType;
+}
 }

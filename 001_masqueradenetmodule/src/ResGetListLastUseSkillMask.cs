@@ -4,5 +4,5 @@ public class ResGetListLastUseSkillMask : ResBase
 	/// <summary>
 	/// One entry per LastUseSkillMask; the list starts empty rather than null.
 	/// </summary>
-	public List<LastUseSkillMask> mListLastUseSkillMask = new List<LastUseSkillMask>();
+	public List<masquerade_netmodule.LastUseSkillMask> mListLastUseSkillMask = new List<masquerade_netmodule.LastUseSkillMask>();
 }

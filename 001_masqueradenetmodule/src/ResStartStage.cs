@@ -7,5 +7,5 @@ public class ResStartStage : ResBase
 	/// Byte count, 0 to 255; the continue and revival replies send it as Int32.
 	/// </summary>
 	public Byte mRemainContinueCount;
-	public List<DropItemInfo> mlistDropItem = new List<DropItemInfo>();
+	public List<masquerade_netmodule.DropItemInfo> mlistDropItem = new List<masquerade_netmodule.DropItemInfo>();
 }

@@ -11,6 +11,8 @@ public class Res_GambleHammer_Use : ResBase
 	/// </summary>
 	public List<ItemInfo> mListRemoveItem = new List<ItemInfo>();
 	public Int16 mRemainFreeGambleCnt;
+	public Int16 mRemainGambleCnt;
+	public Int64 mItemVersion;
 	public Int32 mRemainRuby;
 	public Int32 mRemainGold;
 	public List<Int32> mListNewMask = new List<Int32>();

@@ -1,4 +1,6 @@
 using System;
+namespace masquerade_netmodule
+{
 public class Res_Item_Transcendence : ResBase
 {
 	public Int32 mGameMoney;
@@ -10,4 +12,5 @@ public class Res_Item_Transcendence : ResBase
 	/// </summary>
 	public Int16 mTranscendenceLv;
 	public Int64 removeItemIdx;
+}
 }

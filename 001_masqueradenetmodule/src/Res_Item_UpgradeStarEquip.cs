@@ -13,7 +13,7 @@ public class Res_Item_UpgradeStarEquip : ResBase
 	/// <summary>
 	/// Every list starts empty, so a fresh instance can be iterated without a null check.
 	/// </summary>
-	public List<ItemSubAbility> mlistSubAbility = new List<ItemSubAbility>();
+	public List<masquerade_netmodule.ItemSubAbility> mlistSubAbility = new List<masquerade_netmodule.ItemSubAbility>();
 	public Int64 mMeterialIdx;
 	public Int32 mMeterialID;
 	public Int16 mMeterialCount;

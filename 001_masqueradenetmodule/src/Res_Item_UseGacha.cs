@@ -11,7 +11,7 @@ public class Res_Item_UseGacha : ResBase
 	/// Draw results have their own list, apart from the three added-item lists; all start empty,
 	/// not null.
 	/// </summary>
-	public List<Gacha_Result> mListGacha_Result = new List<Gacha_Result>();
+	public List<masquerade_netmodule.Gacha_Result> mListGacha_Result = new List<masquerade_netmodule.Gacha_Result>();
 	public List<Int32> mNewMask = new List<Int32>();
 	public Int32 mRemainFP;
 	public Int64 mItemVersion;

@@ -1,4 +1,6 @@
 using System;
+namespace masquerade_netmodule
+{
 public class Res_Mask_Upgrade : ResBase
 {
 	public Int32 mOldMaskID;
@@ -9,4 +11,5 @@ public class Res_Mask_Upgrade : ResBase
 	/// Remaining count is Int16, capped at 32767, while the item index is Int64.
 	/// </summary>
 	public Int16 mRemainSpriteItemCount;
+}
 }

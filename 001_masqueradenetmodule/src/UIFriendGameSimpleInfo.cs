@@ -45,7 +45,7 @@ public class UIFriendGameSimpleInfo : UIScrollListBase
 	/// than only on.
 	/// </summary>
 	public void Init(GameObject parent
-						, UserInfo userInfo
+						, masquerade_netmodule.UserInfo userInfo
 						, CharacterClass charClass
 						, bool isSendGift
 						, bool isBadge

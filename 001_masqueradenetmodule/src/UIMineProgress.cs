@@ -246,7 +246,7 @@ public class UIMineProgress : BasePopup
 		for (int i = 0; i < _viewMineStatus.mlistPlunderMineUser.Count; ++i)
 		{
 			HunterDetailInfo hunterInfo = new HunterDetailInfo();
-			hunterInfo.Info = new UserInfo();
+			hunterInfo.Info = new masquerade_netmodule.UserInfo();
 			hunterInfo.Info.mUserIdx = _viewMineStatus.mlistPlunderMineUser[i].mUserIdx;
 			hunterInfo.Info.mUsingCharacterID = _viewMineStatus.mlistPlunderMineUser[i].mUsingCharacterID;
 			hunterInfo.Info.mMetaData = _viewMineStatus.mlistPlunderMineUser[i].mMetaInfo;

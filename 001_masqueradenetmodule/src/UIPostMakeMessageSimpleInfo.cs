@@ -22,7 +22,7 @@ public class UIPostMakeMessageSimpleInfo : UIScrollListBase
 		_parentUI = null;
 	}
 	
-	public	void Init(UIPopupPost parent, UserInfo userInfo, CharacterClass charClass, bool isCheck)
+	public	void Init(UIPopupPost parent, masquerade_netmodule.UserInfo userInfo, CharacterClass charClass, bool isCheck)
 	{
 		_parentUI = parent;
 		

@@ -38,7 +38,7 @@ public class UIPromoteFriendSimpleInfo : UIScrollListBase
 
 	public void Init(UIPopupFriends parent
 						, int index
-						, UserInfo userInfo
+						, masquerade_netmodule.UserInfo userInfo
 						, CharacterClass charClass
 						, bool activeAddFriend
 						, SORT_TYPE sortType)

@@ -39,7 +39,7 @@ public class UIReqFriendSimpleInfo : UIScrollListBase
     }
 	public void Init(UIPopupFriends parent
 						, int index
-						, UserInfo userInfo
+						, masquerade_netmodule.UserInfo userInfo
 						, CharacterClass charClass
 						, bool activeAddFriend
 						, bool isBadge

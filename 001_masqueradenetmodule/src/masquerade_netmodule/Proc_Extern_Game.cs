@@ -158,6 +158,7 @@ public class Res_Shop_BuyPackageItem : ResBase
     public int mRemainRuby;
     public int mRemainGold;
     public int mRemainFP;
+    public int mRemainArenaPoint;
     public int mRemainStamina;
     public int mRemainTopaz;
     public int mRemainEventMoney;
@@ -197,6 +198,7 @@ public class Res_Shop_BuyGachaItem : ResBase
     public int mRemainRuby;
     public int mRemainGold;
     public int mRemainFP;
+    public int mRemainArenaPoint;
     public int mRemainTopaz;
     public int mRemainEventMoney;
     public int mRemainStamina;
@@ -301,6 +303,7 @@ public class Res_Shop_BuyEventGachaItem : ResBase
     public int mRemainRuby;
     public int mRemainGold;
     public int mRemainFP;
+    public int mRemainArenaPoint;
     public int mRemainTopaz;
     public int mRemainEventMoney;
     public int mRemainGachaTicket;
@@ -328,6 +331,7 @@ public class Res_Shop_ReceiveEventGachaItem : ResBase
     public int mRemainRuby;
     public int mRemainGold;
     public int mRemainFP;
+    public int mRemainArenaPoint;
     public int mRemainTopaz;
     public int mRemainEventMoney;
     public int mRemainStamina;

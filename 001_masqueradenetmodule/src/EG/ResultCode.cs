@@ -1,0 +1,7 @@
+namespace EG
+{
+	public enum ResultCode
+	{
+		SUCCESS = 0,
+	}
+}

@@ -1,0 +1,4 @@
+public enum ERROR_TYPE
+{
+	ERROR_OK = 0,
+}

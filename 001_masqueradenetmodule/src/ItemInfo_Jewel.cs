@@ -1,0 +1,7 @@
+using System;
+
+public class ItemInfo_Jewel : ItemInfo
+{
+	public Int16 mForceBonus;
+	public Int64 mInstallEquipIdx;
+}

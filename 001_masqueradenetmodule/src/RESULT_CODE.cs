@@ -1,0 +1,4 @@
+public enum RESULT_CODE
+{
+	SUCCESS = 0,
+}

@@ -1,0 +1,7 @@
+namespace masquerade_netmodule
+{
+    public class City_BuffInfo
+    {
+        public int mRemainTime;
+    }
+}

@@ -1,0 +1,8 @@
+namespace masquerade_netmodule
+{
+    public class CorpBattleUser
+    {
+        public long mUserIdx;
+        public int mKillCount;
+    }
+}

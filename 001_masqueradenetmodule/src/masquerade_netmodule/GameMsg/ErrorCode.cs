@@ -1,0 +1,7 @@
+namespace masquerade_netmodule.GameMsg
+{
+    public enum ErrorCode
+    {
+        SUCCESS = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace masquerade_netmodule
+{
+    public class Res_Chestbox_CompleteImmediately : ResBase
+    {
+        public int mRemainRuby;
+    }
+}

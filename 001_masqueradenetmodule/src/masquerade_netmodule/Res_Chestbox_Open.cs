@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace masquerade_netmodule
+{
+    public class Res_Chestbox_Open : ResBase
+    {
+        public int mAddGold;
+        public int mAddRuby;
+        public int mRemainGold;
+        public int mRemainRuby;
+        public long mItemVersion;
+        public List<ItemInfo> mListAddItem = new List<ItemInfo>();
+        public List<ItemInfo_Jewel> mListAddItem_Jewel = new List<ItemInfo_Jewel>();
+        public List<ItemInfo_Equip> mListAddItem_Equip = new List<ItemInfo_Equip>();
+        public List<int> mNewMask = new List<int>();
+    }
+}

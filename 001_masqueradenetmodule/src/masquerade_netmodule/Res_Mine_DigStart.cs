@@ -1,0 +1,6 @@
+namespace masquerade_netmodule
+{
+    public class Res_Mine_DigStart : ResBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace masquerade_netmodule
+{
+    public class Res_Preset_InstallMask : ResBase
+    {
+        public int mMaskID;
+    }
+}

@@ -1,0 +1,6 @@
+namespace masquerade_netmodule
+{
+    public class Res_SNS_Facebook_Login : ResBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace masquerade_netmodule
+{
+    public class Res_WeekDungeon_StartStage : ResBase
+    {
+        public string mPlaySessionKey;
+        public int mNextContinueNeedRuby;
+        public int mRemainContinueCount;
+    }
+}

@@ -1,0 +1,8 @@
+namespace masquerade_netmodule
+{
+    public class SearchMap_Dispatch_Result
+    {
+        public int mSearchMapID;
+        public int mRemainTime;
+    }
+}

@@ -1,0 +1,8 @@
+namespace masquerade_netmodule
+{
+    public class SubAbility_UserInfo
+    {
+        public int mSubAbilityID;
+        public float mValue;
+    }
+}
