@@ -10,6 +10,7 @@ namespace GameServer
     public sealed class Server
     {
         HttpSide _http;
+        TcpSide _tcp;
 
         public int HttpPort { get; private set; }
         public int TcpPort { get; private set; }
@@ -23,12 +24,14 @@ namespace GameServer
             server.HttpPort = httpPort != 0 ? httpPort : FreePort();
             server.TcpPort = tcpPort != 0 ? tcpPort : FreePort();
             server._http = new HttpSide(server.HttpPort, server.TcpPort, dataDir);
+            server._tcp = new TcpSide(server.TcpPort, new GameCalls());
             return server;
         }
 
         public void Stop()
         {
             _http.Stop();
+            _tcp.Stop();
         }
 
         public static int FreePort()

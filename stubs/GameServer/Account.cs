@@ -1,0 +1,44 @@
+// Stand-in for the game server's account store: what the server keeps for one sign-in.
+using System.Collections.Generic;
+using masquerade_netmodule;
+
+namespace GameServer
+{
+    public sealed class Account
+    {
+        public long UserIdx;
+        public string SignInID;
+        public string Session;
+        public string Name = string.Empty;
+        // The character in play (SetSelectCharacter) and the one shown to others (the preset leader).
+        public int SelectCharID;
+        public int PresentCharID;
+
+        public int Gold, Ruby, Topaz, Stamina, FriendPoint, EventMoney;
+        public int WorldBossTicket, CorpsBattleTicket;
+        public int ChestboxSlots;
+
+        // 0 off, 1 on, as GetPushSetting answers them.
+        public byte PushAll = 1, NightPush = 0, Notice = 1, Search = 1, CorpsBattle = 1;
+
+        public readonly List<CharacterInfo> Characters = new List<CharacterInfo>();
+        public readonly Dictionary<int, List<LastUseSkillMask>> Presets = new Dictionary<int, List<LastUseSkillMask>>();
+
+        // Raised on every change of the item lists.
+        public long ItemVersion = 1;
+        public readonly List<ItemInfo> Items = new List<ItemInfo>();
+        public readonly List<ItemInfo_Equip> Equips = new List<ItemInfo_Equip>();
+        public readonly List<ItemInfo_Jewel> Jewels = new List<ItemInfo_Jewel>();
+        long _lastItemIdx;
+
+        public long NewItemIdx()
+        {
+            return ++_lastItemIdx;
+        }
+
+        public CharacterInfo FindCharacter(int charID)
+        {
+            return Characters.Find(c => c.mCharID == charID);
+        }
+    }
+}

@@ -1,0 +1,228 @@
+// Stand-in for the game server's request handling: takes one request line of the game protocol
+// ({"call", "session", "req"}, as NetModule sends it) and answers with the response object,
+// computed from the request and the signed-in account. A call it does not know answers an error
+// code, never a made-up success.
+using System;
+using System.Collections.Generic;
+using masquerade_netmodule;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public sealed class GameCalls
+    {
+        // Error codes the client shows as string ids (ShowServerErrorMessageBox).
+        public const int ErrUnknownCall = 90001;
+        public const int ErrNotSignedIn = 90002;
+        public const int ErrDualLogin = 90003;
+        public const int ErrBadRequest = 90004;
+        public const int ErrNameEmpty = 90005;
+        public const int ErrNameTaken = 90006;
+        public const int ErrNoCharacter = 90007;
+
+        delegate object Handler(Account account, JObject req);
+
+        readonly object _lock = new object();
+        readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
+        readonly Dictionary<string, Account> _sessions = new Dictionary<string, Account>();
+        readonly Dictionary<string, Handler> _handlers;
+        long _lastUserIdx;
+
+        public GameCalls()
+        {
+            _handlers = new Dictionary<string, Handler>
+            {
+                { "NET_GetDualLogin", (a, r) => new ResBase() },
+                { "General_GetUserInfo", GetUserInfo },
+                { "General_GetCharacterList", GetCharacterList },
+                { "ChangeUserName", ChangeUserName },
+                { "SetSelectCharacter", SetSelectCharacter },
+                { "GetPushSetting", GetPushSetting },
+                { "General_GetCityInfo", GetCityInfo },
+                { "Event_GetAttendanceInfo", GetAttendanceInfo },
+                { "GetItemList", (a, r) => new ResGetItemList { mItemVersion = a.ItemVersion, mItemList = a.Items } },
+                { "GetEquipItemList", (a, r) => new ResGetEquipItemList { mItemVersion = a.ItemVersion, mItemList = a.Equips } },
+                { "GetJewelItemList", (a, r) => new ResGetJewelItemList { mItemVersion = a.ItemVersion, mItemList = a.Jewels } },
+                { "Preset_GetList", (a, r) => new Res_Preset_GetList { mListLastUseSkillMask = a.Presets[a.SelectCharID] } },
+                { "Preset_GetPresentInfo", GetPresentInfo },
+                { "Stage_GetStamina", (a, r) => new Res_Stage_GetStamina { mStamnia = (short)a.Stamina } },
+                { "Worldboss_GetMyTicketInfo", (a, r) => new Res_Worldboss_GetMyTicketInfo { mRemainTicket = a.WorldBossTicket } },
+                { "CorpsBattle_GetList", (a, r) => new Res_CorpsBattle_GetList { mCorpsBattleTicket = a.CorpsBattleTicket } },
+                { "WanderShop_ViewStatusInfo", (a, r) => new Res_WanderShop_ViewStatusInfo() },
+                { "Shop_GetGachaItemInfo", (a, r) => new Res_Shop_GetGachaItemInfo() },
+                { "Mine_GetList", (a, r) => new Res_Mine_GetList() },
+                { "Chestbox_ViewStatusInfo", (a, r) => new Res_Chestbox_ViewStatusInfo { mMaxChestBoxSlot = (byte)a.ChestboxSlots } },
+                { "Quest_GetListSearchMap", (a, r) => new Res_Quest_GetListSearchMap() },
+            };
+        }
+
+        public string Answer(string line)
+        {
+            object res;
+            try
+            {
+                JObject message = JObject.Parse(line);
+                string call = (string)message["call"] ?? string.Empty;
+                string session = (string)message["session"] ?? string.Empty;
+                JObject req = message["req"] as JObject ?? new JObject();
+                lock (_lock)
+                {
+                    res = Dispatch(call, session, req);
+                }
+            }
+            catch (JsonException)
+            {
+                res = Error(ErrBadRequest);
+            }
+            return JsonConvert.SerializeObject(res);
+        }
+
+        object Dispatch(string call, string session, JObject req)
+        {
+            if (call == "General_Login_Hive")
+            {
+                return Login(req);
+            }
+            Handler handler;
+            if (!_handlers.TryGetValue(call, out handler))
+            {
+                return Error(ErrUnknownCall);
+            }
+            Account account;
+            if (!_sessions.TryGetValue(session, out account))
+            {
+                return Error(ErrNotSignedIn);
+            }
+            // The account signed in again since: this session no longer holds it.
+            if (account.Session != session)
+            {
+                return Error(ErrDualLogin);
+            }
+            return handler(account, req);
+        }
+
+        static ResBase Error(int code)
+        {
+            return new ResBase { mResult = code };
+        }
+
+        // The account is keyed by the platform id (vid), or the device id (uid) when there is none;
+        // the first sign-in creates it.
+        object Login(JObject req)
+        {
+            string vid = (string)req["mVID"];
+            string signInID = !string.IsNullOrEmpty(vid) ? vid : (string)req["mUID"];
+            if (string.IsNullOrEmpty(signInID))
+            {
+                return Error(ErrBadRequest);
+            }
+            Res_General_Login_Hive res = new Res_General_Login_Hive();
+            Account account;
+            if (!_accounts.TryGetValue(signInID, out account))
+            {
+                account = new Account { UserIdx = ++_lastUserIdx, SignInID = signInID };
+                Seed.Fill(account);
+                _accounts[signInID] = account;
+                res.mNewAccount = 1;
+            }
+            account.Session = Guid.NewGuid().ToString("N");
+            _sessions[account.Session] = account;
+            res.mSessionKey = account.Session;
+            return res;
+        }
+
+        object GetUserInfo(Account a, JObject req)
+        {
+            return new Res_General_GetUserInfo
+            {
+                mUserIdx = a.UserIdx,
+                mName = a.Name,
+                mPresentCharID = a.PresentCharID,
+                mSelectCharID = a.SelectCharID,
+                mGold = a.Gold,
+                mRuby = a.Ruby,
+                mTopaz = a.Topaz,
+                mStamina = a.Stamina,
+                mFriendPoint = a.FriendPoint,
+                mEventMoney = a.EventMoney,
+            };
+        }
+
+        object GetCharacterList(Account a, JObject req)
+        {
+            return new Res_General_GetCharacterlist { mCharacterList = a.Characters };
+        }
+
+        object ChangeUserName(Account a, JObject req)
+        {
+            string name = ((string)req["mUserName"] ?? string.Empty).Trim();
+            if (name.Length == 0)
+            {
+                return Error(ErrNameEmpty);
+            }
+            foreach (Account other in _accounts.Values)
+            {
+                if (other != a && string.Equals(other.Name, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return Error(ErrNameTaken);
+                }
+            }
+            a.Name = name;
+            return new ResBase();
+        }
+
+        object SetSelectCharacter(Account a, JObject req)
+        {
+            int charID = (int?)req["mCharID"] ?? 0;
+            if (a.FindCharacter(charID) == null)
+            {
+                return Error(ErrNoCharacter);
+            }
+            a.SelectCharID = charID;
+            return new ResBase();
+        }
+
+        object GetPushSetting(Account a, JObject req)
+        {
+            return new Res_General_GetPushSetting
+            {
+                mPushAll = a.PushAll,
+                mNightPush = a.NightPush,
+                mNotice = a.Notice,
+                mSearch = a.Search,
+                mCorpsBattle = a.CorpsBattle,
+            };
+        }
+
+        // Counts of what the account holds: the server keeps no mail, mines, searches, buffs or
+        // monthly items yet, and a check-in is open (remaining time 0).
+        object GetCityInfo(Account a, JObject req)
+        {
+            return new Res_General_GetCityInfo();
+        }
+
+        // No attendance event runs; the next check-in opens with the next day (UTC).
+        object GetAttendanceInfo(Account a, JObject req)
+        {
+            return new Res_Event_GetAttendanceInfo { mNextAttendTime = SecondsToNextDay() };
+        }
+
+        object GetPresentInfo(Account a, JObject req)
+        {
+            LastUseSkillMask preset = a.Presets[a.PresentCharID][0];
+            return new Res_Preset_GetPresentInfo
+            {
+                mPresentCharID = a.PresentCharID,
+                mPresentPresetName = preset.mPresetName,
+                mSaveType = (byte)preset.mSaveType,
+            };
+        }
+
+        static int SecondsToNextDay()
+        {
+            DateTime now = DateTime.UtcNow;
+            return (int)(now.Date.AddDays(1) - now).TotalSeconds;
+        }
+    }
+}
