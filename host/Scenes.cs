@@ -15,6 +15,11 @@ namespace Host
             { "Start", new[] { "GameMgr:GameMgr", "HiveMgr:HiveMgr", "GameUIMgr:GameUIMgr", "AudioMgr:AudioMgr", "Loading:Loading",
                 "StageMgr:StageMgr", "XignCodeMgr:XignCodeMgr", "GameLaunchTool:GameLaunchTool" } },
             { "Title", new[] { "UI Root:UIRoot", "UI Root/UITitle:UITitle", "PatchMgr:PatchMgr" } },
+            { "Lobby", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "DeepLinkMgr:DeepLinkMgr",
+                "UINaviDepthMgr:UINaviDepthMgr", "LobbyChar1:LobbyChar#LobbyChar1", "LobbyChar2:LobbyChar#LobbyChar2",
+                "LobbyChar3:LobbyChar#LobbyChar3", "CameraForRT:Camera#CameraForRT", "UI Root/LobbyMgr:LobbyMgr" } },
+            { "FieldMapUI", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "UINaviDepthMgr:UINaviDepthMgr",
+                "UI Root/LobbyMgr:LobbyMgr", "UI Root/UISceneFieldMap:UISceneFieldMap" } },
         };
 
         public static void Register()
