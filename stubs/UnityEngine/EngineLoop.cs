@@ -541,6 +541,27 @@ namespace UnityEngine
             }
         }
 
+        // What Instantiate does with a script: a new object (its field initializers run) that takes
+        // the serialized fields of the original; lists and arrays are copied, not shared.
+        internal static MonoBehaviour CopyScript(MonoBehaviour original)
+        {
+            MonoBehaviour copy = (MonoBehaviour)Activator.CreateInstance(original.GetType(), true);
+            copy.name = original.name;
+            copy.enabled = original.enabled;
+            for (Type t = original.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f)) continue;
+                    object value = f.GetValue(original);
+                    if (value is Array) value = ((Array)value).Clone();
+                    else if (value is System.Collections.IList && value.GetType().IsGenericType) value = Activator.CreateInstance(value.GetType(), value);
+                    f.SetValue(copy, value);
+                }
+            }
+            return copy;
+        }
+
         static bool IsSerialized(FieldInfo f)
         {
             if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) return false;

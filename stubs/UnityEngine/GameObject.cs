@@ -252,7 +252,7 @@ namespace UnityEngine
             map[this] = copy;
             foreach (Component c in _components)
             {
-                Component cc = (Component)c.CloneShallow();
+                Component cc = c is MonoBehaviour ? EngineLoop.CopyScript((MonoBehaviour)c) : (Component)c.CloneShallow();
                 cc._gameObject = copy;
                 if (cc is MonoBehaviour) ((MonoBehaviour)cc).ResetRuntimeState();
                 copy._components.Add(cc);
