@@ -600,11 +600,6 @@ public class GameUIMgr : ImmortalMonoBehaviourSingleton<GameUIMgr>
 		sprite.spriteName = spriteName;
 	}
 
-	public void SetImageByCharacterClass(ref UISprite sprite, CHARACTERCLASS charClass)
-	{
-		sprite.spriteName = Text.Str("char_", charClass.ToString().ToLowerInvariant());
-	}
-
 	public void SetImageByCharacterClass(ref UISprite sprite, CharacterClass charClass)
 	{
 		sprite.spriteName = Text.Str("char_", charClass.ToString().ToLowerInvariant());
