@@ -1,6 +1,17 @@
 using UnityEngine;
 
 public class BasePage : MonoBehaviour {
+	/// <summary>
+	/// The lobby's pages by class name, as LobbyMgr.SendMessageToPage takes them.
+	/// </summary>
+	public enum PAGE {
+		UICity,
+		UICityMenu,
+		UICityTopMenu,
+		UIFieldMapMenu,
+		UIPageSelectClass,
+	}
+
 	protected Vector3 _originPosition;
 
 	protected UIPanel	_myPanel;

@@ -632,7 +632,7 @@ internal class CorpBattleUserInfo_Client
 
 	public int Number = 1;
 }
-public class UIDailyDungeon : BasePopup
+public class UIPopupDailyDungeon : BasePopup
 {
 	public DefaultDelegate DeleOnShow;
 

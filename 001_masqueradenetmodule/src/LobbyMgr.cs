@@ -34,6 +34,9 @@ public class LobbyMgr : MonoBehaviourSingleton<LobbyMgr>
 
 #endregion
 
+    public const int SECONDS_IN_AN_HOUR = 3600;
+    public const int SECONDS_IN_A_MINUTE = 60;
+
     public string LoginID = string.Empty;
     public List<CorpBattleInfo> ListCorpsBattle;
     public Res_Mine_GetList Res_Mine_GetList = null;
@@ -76,6 +79,11 @@ public class LobbyMgr : MonoBehaviourSingleton<LobbyMgr>
     public BasePopup GetUIPopupBy(string popupClassName)
     {
         return MonoBehaviourSingleton<UIWndMgr>.Inst.GetBasePopup(popupClassName);
+    }
+
+    public BasePopup GetUIPopupBy(BASE_POPUP popup)
+    {
+        return GetUIPopupBy(UIWndMgr.GetPopupName(popup));
     }
 
     IEnumerator Start()
@@ -321,6 +329,11 @@ public class LobbyMgr : MonoBehaviourSingleton<LobbyMgr>
         }
     }
 
+    public void OpenUIPopup(BASE_POPUP popup, params object[] paramList)
+    {
+        OpenUIPopup(UIWndMgr.GetPopupName(popup), paramList);
+    }
+
     public void OpenUIPopup(string popupClassName, Vector3 startPos, params object[] paramList)
     {
         StartCoroutine(openUIPopupAsync(popupClassName, startPos, paramList));
@@ -358,6 +371,11 @@ public class LobbyMgr : MonoBehaviourSingleton<LobbyMgr>
     public void OpenUIPopupAlign(string popupClassName, int align, bool modaless, int offset_x, int offset_y, params object[] paramList)
     {
         StartCoroutine(OpenUIPopupAlignAsync(popupClassName, align, modaless, offset_x, offset_y, paramList));
+    }
+
+    public void OpenUIPopupAlign(BASE_POPUP popup, int align, bool modaless, params object[] paramList)
+    {
+        OpenUIPopupAlign(UIWndMgr.GetPopupName(popup), align, modaless, 0, 0, paramList);
     }
 
     IEnumerator OpenUIPopupAlignAsync(string popupClassName, int align, bool modaless, int offset_x, int offset_y, params object[] paramList)
@@ -599,6 +617,11 @@ public class LobbyMgr : MonoBehaviourSingleton<LobbyMgr>
         {
             CrashReportToolWrapper.LogHandledException(e);
         }
+    }
+
+    public void CloseUIPopup(BASE_POPUP popup)
+    {
+        CloseUIPopup(UIWndMgr.GetPopupName(popup));
     }
 
     public void CloseUIPopup(BasePopup target)
@@ -881,6 +904,16 @@ public class LobbyMgr : MonoBehaviourSingleton<LobbyMgr>
         {
             CrashReportToolWrapper.LogHandledException(e);
         }
+    }
+
+    public void SendMessageToPage(BASE_PAGE page, string methodName, System.Object value = null)
+    {
+        SendMessageToPage(UIWndMgr.GetPageName(page), methodName, value);
+    }
+
+    public void SendMessageToPopup(BASE_POPUP popup, string methodName, System.Object value = null)
+    {
+        SendMessageToPopup(UIWndMgr.GetPopupName(popup), methodName, value);
     }
 
     public void SendMessageToPopup(string popupClassName, string methodName, System.Object value = null)

@@ -778,6 +778,6 @@ public class UICityTopMenu : BasePage
 	public void OnClick_OpenWanderShop()
 	{
 		_btnWanderShop.gameObject.SetActive(false);
-		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupWanderMerchant");
+		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIWanderMerchant");
 	}
 }

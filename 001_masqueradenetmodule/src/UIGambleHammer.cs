@@ -330,8 +330,8 @@ public class UIGambleHammer : BasePopup
 
         Debug.Log("##[Info]## 다시하기 버튼 연결");
 
-        LobbyInfo.NextLobbyPage = BASE_PAGE.FieldMap;
-        LobbyInfo.NextLobbyPopup = BASE_POPUP.StartStage;
+        LobbyInfo.NextLobbyPage = UIWndMgr.GetPageName(BASE_PAGE.FieldMap);
+        LobbyInfo.NextLobbyPopup = UIWndMgr.GetPopupName(BASE_POPUP.StartStage);
 
         LobbyInfo.NextLobbyPopupParamList = new object[3]
         {
@@ -357,8 +357,8 @@ public class UIGambleHammer : BasePopup
 
         Debug.Log("##[Info]## 다음 스테이지 버튼 연결");
 
-        LobbyInfo.NextLobbyPage = BASE_PAGE.FieldMap;
-        LobbyInfo.NextLobbyPopup = BASE_POPUP.StartStage;
+        LobbyInfo.NextLobbyPage = UIWndMgr.GetPageName(BASE_PAGE.FieldMap);
+        LobbyInfo.NextLobbyPopup = UIWndMgr.GetPopupName(BASE_POPUP.StartStage);
 
         // The spot is set before GetCurrSpot is read into the parameter list.
         ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.SetCurrSpot((int) _nextStagePopupInfo[0]);

@@ -72,7 +72,7 @@ public class UIMsgBoxGoodsInSufficient : MonoBehaviour
 			}
 			// For stamina, the special-package popup opens on top of the shop; pressing No still
 			// opens that package.
-			MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupShopSpecialPackage", 0);
+			MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupShopSpecialPopup", 0);
 			break;
 		}
 
@@ -85,7 +85,7 @@ public class UIMsgBoxGoodsInSufficient : MonoBehaviour
 		switch(_msgType)
 		{
 		case 3:
-			MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupShopSpecialPackage", 0);
+			MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupShopSpecialPopup", 0);
 			break;
 		}
 	}

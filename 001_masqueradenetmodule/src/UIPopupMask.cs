@@ -417,7 +417,7 @@ public class UIPopupMask : BasePopup
 
 	public void OnClick_Costum_Button()
 	{
-		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupCostume");
+		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopUpCostume");
 	}
 
 	public void OnClick_Tab_Mask()
@@ -550,7 +550,7 @@ public class UIPopupMask : BasePopup
 		if ( _selectedMaskPieceIndex == -1 )
 			return;
 
-		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupItemSell", _listMaskPiece[_selectedMaskPieceIndex]);
+		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupItemSales", _listMaskPiece[_selectedMaskPieceIndex]);
 	}
 
 	public void OnClick_Costume_Visable()

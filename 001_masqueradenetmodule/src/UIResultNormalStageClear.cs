@@ -774,8 +774,8 @@ public class UIResultNormalStageClear : MonoBehaviour
 	public void OnClick_RetryGame()
 		{
 			Debug.Log("##[Info]## 다시하기 버튼 연결");
-			LobbyInfo.NextLobbyPage = BASE_PAGE.FieldMap;
-			LobbyInfo.NextLobbyPopup = BASE_POPUP.StartStage;
+			LobbyInfo.NextLobbyPage = UIWndMgr.GetPageName(BASE_PAGE.FieldMap);
+			LobbyInfo.NextLobbyPopup = UIWndMgr.GetPopupName(BASE_POPUP.StartStage);
 			// The popup parameters are the spot, the quest and the stage ID. Retry passes no
 			// quest.
 			LobbyInfo.NextLobbyPopupParamList = new object[]{
@@ -789,8 +789,8 @@ public class UIResultNormalStageClear : MonoBehaviour
 		public void OnClick_NextStage()
 		{
 			Debug.Log("##[Info]## 다음 스테이지 버튼 연결");
-			LobbyInfo.NextLobbyPage = BASE_PAGE.FieldMap;
-			LobbyInfo.NextLobbyPopup = BASE_POPUP.StartStage;
+			LobbyInfo.NextLobbyPage = UIWndMgr.GetPageName(BASE_PAGE.FieldMap);
+			LobbyInfo.NextLobbyPopup = UIWndMgr.GetPopupName(BASE_POPUP.StartStage);
 			// The current spot must be switched first, because the parameter list reads it through
 			// GetCurrSpot.
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.SetCurrSpot( _nextSpotIndex);

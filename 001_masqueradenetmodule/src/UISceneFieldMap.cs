@@ -164,7 +164,7 @@ public class UISceneFieldMap : BasePage
 		SpotInfo_Client cityspot = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetCurCitySpot();
 		ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.SetCurrSpot(cityspot);
 		ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.MySpace = MYSPACE.Lobby;
-		LobbyInfo.NextLobbyPage = BASE_PAGE.City;
+		LobbyInfo.NextLobbyPage = UIWndMgr.GetPageName(BASE_PAGE.City);
 		// Page and space are set before loading so the lobby opens on the city page.
 		ImmortalMonoBehaviourSingleton<Loading>.Inst.LoadLobby(MYSPACE.Lobby, cityspot.Data.Theme, false,true);
 	}

@@ -1,0 +1,1 @@
+public delegate void DelegateObject(object obj);
