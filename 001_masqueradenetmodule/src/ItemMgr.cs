@@ -119,10 +119,10 @@ public class ItemMgr
 				}
 				continue;
 			}
-			BaseItem_Client item = createItem(list[i]);
-			if (item != null && list[i].mCnt > 0)
+			BaseItem_Client added = createItem(list[i]);
+			if (added != null && list[i].mCnt > 0)
 			{
-				_items.Add(item);
+				_items.Add(added);
 			}
 		}
 	}
