@@ -28,22 +28,22 @@ public class Loading : ImmortalMonoBehaviourSingleton<Loading>
     /// MYSPACE.Title goes back to the title; the lobby and the field map are both in the lobby
     /// scene, whose LobbyMgr shows the page for the player's space.
     /// </summary>
-    public void LoadLobby(MYSPACE mySpace, THEME theme)
+    public void LoadLobby(MYSPACE mySpace, Theme theme)
     {
         LoadLobby(mySpace, theme, true);
     }
 
-    public void LoadLobby(MYSPACE mySpace, THEME theme, bool isShowLoading)
+    public void LoadLobby(MYSPACE mySpace, Theme theme, bool isShowLoading)
     {
         LoadLobby(mySpace, theme, isShowLoading, false);
     }
 
-    public void LoadLobby(MYSPACE mySpace, THEME theme, bool isShowLoading, bool isFade)
+    public void LoadLobby(MYSPACE mySpace, Theme theme, bool isShowLoading, bool isFade)
     {
         LoadScene(mySpace == MYSPACE.Title ? TitleSceneName : LobbySceneName, isShowLoading, isFade);
     }
 
-    public void LoadLobby(MYSPACE mySpace, THEME theme, bool isShowLoading, OPERATIONPOINT operationPoint, int tutorialID, bool isFade, bool isRepeat)
+    public void LoadLobby(MYSPACE mySpace, Theme theme, bool isShowLoading, OPERATIONPOINT operationPoint, int tutorialID, bool isFade, bool isRepeat)
     {
         LoadLobby(mySpace, theme, isShowLoading, isFade);
     }
