@@ -18,9 +18,9 @@ public class NSUIBadgeButton : MonoBehaviour
 		set { _lblText.text = value; }
 	}
 
-	public void ShowBadegeNew(bool show)
+	public void ShowBadegeNew(bool flag)
 	{
-		_goBadgeNew.SetActive(show);
+		_goBadgeNew.SetActive(flag);
 	}
 
 	public void SetBadgeCount(int count)
