@@ -52,6 +52,20 @@ public class ResourceMgr : MonoBehaviourSingleton<ResourceMgr>
 		return notPooled ? (GameObject)Instantiate(prefab) : prefab.Spawn();
 	}
 
+	/// <summary>
+	/// A pooled copy of a particle effect; in battle it follows its owner when asked to.
+	/// </summary>
+	public EffectGameObject LoadParticle(GameObject prefab, CommonChar owner, SkillComp skill, bool isFollowOwner)
+	{
+		GameObject go = LoadGameObject(prefab);
+		if (go == null)
+			return null;
+
+		if (isFollowOwner && owner != null)
+			go.transform.SetParent(owner.transform, false);
+		return go.GetComponent<EffectGameObject>();
+	}
+
 	public UIGameItemSimpleIconInfo LoadUIGameItemSimpleIconInfo(Transform parent)
 	{
 		GameObject go = instantiate(PATH_ITEM_SIMPLE_ICON, parent);

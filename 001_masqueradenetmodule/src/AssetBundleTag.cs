@@ -1,0 +1,7 @@
+/// <summary>
+/// Tags made from bundle names (GlobalFunction.MakeAssetBundleTag); none for a name with no tag.
+/// </summary>
+public enum AssetBundleTag
+{
+    none,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A character in battle.
+/// </summary>
+public class CommonChar : MonoBehaviour
+{
+}

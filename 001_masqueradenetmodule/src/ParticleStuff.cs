@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// A particle effect's prefab.
+/// </summary>
+[System.Serializable]
+public class ParticleStuff
+{
+    public GameObject ParticleObj;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A skill of a character in battle.
+/// </summary>
+public class SkillComp : MonoBehaviour
+{
+}
