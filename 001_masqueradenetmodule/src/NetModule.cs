@@ -6,7 +6,7 @@ using masquerade_netmodule;
 /// The game server's calls. Each one sends its request under its own name through NET() and
 /// returns the server's answer, or null when the server cannot be reached.
 /// </summary>
-public static class NetModule
+public static partial class NetModule
 {
 	public static string ServerIP;
 	public static int ServerPort;
@@ -130,6 +130,14 @@ public static class NetModule
 		return Send<ResGetJewelItemList>(null);
 	}
 
+	/// <summary>
+	/// The owned masks with the equipment in their slots, loaded with the item lists.
+	/// </summary>
+	public static ResGetMaskList GetMaskList()
+	{
+		return Send<ResGetMaskList>(null);
+	}
+
 	public static Res_Item_Intensify_Equip Item_Intensify_Equip(long equipIdx, List<long> listMaterial)
 	{
 		return Send<Res_Item_Intensify_Equip>(new { mEquipIdx = equipIdx, mListMaterial = listMaterial });
@@ -197,6 +205,14 @@ public static class NetModule
 #endregion
 
 #region Presets
+	/// <summary>
+	/// The skills of the character in play.
+	/// </summary>
+	public static ResGetSkillList GetSkillList()
+	{
+		return Send<ResGetSkillList>(null);
+	}
+
 	public static Res_Preset_GetList Preset_GetList()
 	{
 		return Send<Res_Preset_GetList>(null);
@@ -248,6 +264,22 @@ public static class NetModule
 	public static Res_GambleHammer_Use GambleHammer_Use(Req_GambleHammer_Use req)
 	{
 		return Send<Res_GambleHammer_Use>(req);
+	}
+
+	/// <summary>
+	/// The spots the character in play has opened, with their clear levels.
+	/// </summary>
+	public static ResGetSpotList GetSpotList()
+	{
+		return Send<ResGetSpotList>(null);
+	}
+
+	/// <summary>
+	/// The quests of the character in play, with their status.
+	/// </summary>
+	public static ResGetQuestList GetQuestList()
+	{
+		return Send<ResGetQuestList>(null);
 	}
 
 	public static Res_Quest_GetListSearchMap Quest_GetListSearchMap()
