@@ -17,12 +17,19 @@ namespace GameServer
         public int Gold, Ruby, Topaz, Stamina, FriendPoint, EventMoney;
         public int WorldBossTicket, CorpsBattleTicket;
         public int ChestboxSlots;
+        public int GambleCount;
 
         // 0 off, 1 on, as GetPushSetting answers them.
         public byte PushAll = 1, NightPush = 0, Notice = 1, Search = 1, CorpsBattle = 1;
 
         public readonly List<CharacterInfo> Characters = new List<CharacterInfo>();
         public readonly Dictionary<int, List<LastUseSkillMask>> Presets = new Dictionary<int, List<LastUseSkillMask>>();
+        // Per character: its skills, the spots it has opened and its quests.
+        public readonly Dictionary<int, List<SkillInfo>> Skills = new Dictionary<int, List<SkillInfo>>();
+        public readonly Dictionary<int, List<SpotInfo>> Spots = new Dictionary<int, List<SpotInfo>>();
+        public readonly Dictionary<int, List<QuestInfo>> Quests = new Dictionary<int, List<QuestInfo>>();
+        // The masks owned, with the equipment set in their slots.
+        public readonly List<MaskInfo> Masks = new List<MaskInfo>();
 
         // Raised on every change of the item lists.
         public long ItemVersion = 1;

@@ -27,10 +27,13 @@ namespace GameServer
         readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
         readonly Dictionary<string, Account> _sessions = new Dictionary<string, Account>();
         readonly Dictionary<string, Handler> _handlers;
+        readonly string _dataDir;
         long _lastUserIdx;
 
-        public GameCalls()
+        // dataDir: the game data the new accounts are seeded from (Seed).
+        public GameCalls(string dataDir)
         {
+            _dataDir = dataDir;
             _handlers = new Dictionary<string, Handler>
             {
                 { "NET_GetDualLogin", (a, r) => new ResBase() },
@@ -44,6 +47,11 @@ namespace GameServer
                 { "GetItemList", (a, r) => new ResGetItemList { mItemVersion = a.ItemVersion, mItemList = a.Items } },
                 { "GetEquipItemList", (a, r) => new ResGetEquipItemList { mItemVersion = a.ItemVersion, mItemList = a.Equips } },
                 { "GetJewelItemList", (a, r) => new ResGetJewelItemList { mItemVersion = a.ItemVersion, mItemList = a.Jewels } },
+                { "GetMaskList", (a, r) => new ResGetMaskList { mMaskList = a.Masks } },
+                { "GetSkillList", (a, r) => OfSelected(a, a.Skills, list => new ResGetSkillList { mListSkill = list }) },
+                { "GetSpotList", (a, r) => OfSelected(a, a.Spots, list => new ResGetSpotList { mListSpot = list }) },
+                { "GetQuestList", (a, r) => OfSelected(a, a.Quests, list => new ResGetQuestList { mListQuest = list }) },
+                { "GambleHammer_GetInfo", (a, r) => new Res_GambleHammer_GetInfo { mRemainGambleCnt = (short)a.GambleCount } },
                 { "Preset_GetList", (a, r) => new Res_Preset_GetList { mListLastUseSkillMask = a.Presets[a.SelectCharID] } },
                 { "Preset_GetPresentInfo", GetPresentInfo },
                 { "Stage_GetStamina", (a, r) => new Res_Stage_GetStamina { mStamnia = (short)a.Stamina } },
@@ -102,6 +110,13 @@ namespace GameServer
             return handler(account, req);
         }
 
+        // What the character in play holds; an error while none is chosen.
+        static object OfSelected<T>(Account a, Dictionary<int, List<T>> perCharacter, Func<List<T>, object> answer)
+        {
+            List<T> list;
+            return perCharacter.TryGetValue(a.SelectCharID, out list) ? answer(list) : Error(ErrNoCharacter);
+        }
+
         static ResBase Error(int code)
         {
             return new ResBase { mResult = code };
@@ -122,7 +137,7 @@ namespace GameServer
             if (!_accounts.TryGetValue(signInID, out account))
             {
                 account = new Account { UserIdx = ++_lastUserIdx, SignInID = signInID };
-                Seed.Fill(account);
+                Seed.Fill(account, _dataDir);
                 _accounts[signInID] = account;
                 res.mNewAccount = 1;
             }

@@ -1,6 +1,9 @@
-// Stand-in for the game server's new-account defaults: what a first sign-in starts with. The ids
-// follow the game's id scheme (item id = type digit, then kind; the thousands digit is the star
-// grade) and must match the rows in data/.
+// Stand-in for the game server's new-account defaults: what a first sign-in starts with, taken
+// from the game data in data/tables: one character of each playable class (PCData) with the mask
+// of its class (MaskItemData) holding its starting equipment in the slots of their parts, its
+// starting skills, its start spot open and the quests that accept themselves at the start
+// (QuestData); the balances of the first class's row, and the daily gamble-hammer count
+// (FormulaData GambleHammer_DailyLimit).
 using System.Collections.Generic;
 using masquerade_netmodule;
 
@@ -8,39 +11,74 @@ namespace GameServer
 {
     public static class Seed
     {
-        // One character of each class: Lambast, Phaedra, Reaper.
-        public static readonly int[] CharacterIDs = { 101, 102, 103 };
-
-        public const int Gold = 10000;
-        public const int Ruby = 100;
-        public const int Stamina = 60;
         public const int WorldBossTicket = 3;
         public const int CorpsBattleTicket = 3;
         public const int ChestboxSlots = 4;
 
-        // A one-star weapon for each class, and drilling tools (GlobalConst.matDrillingToolID).
-        public static readonly int[] EquipIDs = { 101011000, 102011000, 103011000 };
+        // Drilling tools (GlobalConst.matDrillingToolID).
         public static readonly int[,] Items = { { 602011000, 5 } };
 
-        public static void Fill(Account account)
+        public static void Fill(Account account, string dataDir)
         {
-            foreach (int charID in CharacterIDs)
+            List<Dictionary<string, string>> masks = DataTable.Rows(dataDir, "MaskItemData");
+            List<Dictionary<string, string>> equips = DataTable.Rows(dataDir, "EquipItemData");
+            foreach (Dictionary<string, string> pc in DataTable.Rows(dataDir, "PCData"))
             {
-                account.Characters.Add(new CharacterInfo { mCharID = charID, mLevel = 1 });
-                account.Presets[charID] = new List<LastUseSkillMask> { new LastUseSkillMask { mSaveType = 1, mPresetName = string.Empty } };
+                if (pc["CharacterType"] != "1") continue;
+                int charID = int.Parse(pc["Index"]);
+                if (account.Characters.Count == 0)
+                {
+                    account.SelectCharID = charID;
+                    account.PresentCharID = charID;
+                    account.Gold = int.Parse(pc["StartGold"]);
+                    account.Ruby = int.Parse(pc["StartRuby"]);
+                    account.Stamina = int.Parse(pc["StartActionPoint"]);
+                }
+
+                Dictionary<string, string> maskRow = masks.Find(m => m["Limit_CharacterClass"] == pc["CharacterClass"]);
+                MaskInfo mask = null;
+                if (maskRow != null)
+                {
+                    mask = new MaskInfo { mMaskID = int.Parse(maskRow["Index"]) };
+                    account.Masks.Add(mask);
+                }
+                account.Characters.Add(new CharacterInfo { mCharID = charID, mLevel = 1, mUseMaskID = mask != null ? mask.mMaskID : 0 });
+                foreach (int equipID in DataTable.Ints(pc["DefaultEquipIndex"]))
+                {
+                    Dictionary<string, string> equipRow = equips.Find(e => e["Index"] == equipID.ToString());
+                    if (equipRow == null) continue;
+                    ItemInfo_Equip equip = new ItemInfo_Equip { mID = equipID, mIdx = account.NewItemIdx(), mCnt = 1 };
+                    if (mask != null)
+                    {
+                        equip.mMaskID = mask.mMaskID;
+                        mask.mEquipIdx[int.Parse(equipRow["MinorParts"])] = equip.mIdx;
+                    }
+                    account.Equips.Add(equip);
+                }
+
+                List<SkillInfo> skills = new List<SkillInfo>();
+                foreach (int skillID in DataTable.Ints(pc["DefaultActiveSkillIndex"] + "," + pc["DefaultPassiveSkill_Index"]))
+                {
+                    skills.Add(new SkillInfo { mSkillID = skillID, mSkillLevel = 1 });
+                }
+                account.Skills[charID] = skills;
+                account.Spots[charID] = new List<SpotInfo> { new SpotInfo { mSpotID = int.Parse(pc["StartSpotIndex"]) } };
+                List<QuestInfo> quests = new List<QuestInfo>();
+                foreach (Dictionary<string, string> quest in DataTable.Rows(dataDir, "QuestData"))
+                {
+                    if (quest["IsAutoAccept"] == "true" && DataTable.Ints(quest["PrevQuestIndex"]).Count == 0)
+                    {
+                        quests.Add(new QuestInfo { mQuestID = int.Parse(quest["Index"]), mStatus = 1 });
+                    }
+                }
+                account.Quests[charID] = quests;
+                account.Presets[charID] = new List<LastUseSkillMask> { new LastUseSkillMask { mSaveType = 1, mPresetName = string.Empty, mMaskID = mask != null ? mask.mMaskID : 0 } };
             }
-            account.SelectCharID = CharacterIDs[0];
-            account.PresentCharID = CharacterIDs[0];
-            account.Gold = Gold;
-            account.Ruby = Ruby;
-            account.Stamina = Stamina;
             account.WorldBossTicket = WorldBossTicket;
             account.CorpsBattleTicket = CorpsBattleTicket;
             account.ChestboxSlots = ChestboxSlots;
-            foreach (int equipID in EquipIDs)
-            {
-                account.Equips.Add(new ItemInfo_Equip { mID = equipID, mIdx = account.NewItemIdx(), mCnt = 1 });
-            }
+            Dictionary<string, string> gamble = DataTable.Rows(dataDir, "FormulaData").Find(f => f["Key"] == "GambleHammer_DailyLimit");
+            account.GambleCount = gamble != null ? int.Parse(gamble["Value"]) : 0;
             for (int i = 0; i < Items.GetLength(0); i++)
             {
                 account.Items.Add(new ItemInfo { mID = Items[i, 0], mIdx = account.NewItemIdx(), mCnt = (short)Items[i, 1] });

@@ -24,7 +24,7 @@ namespace GameServer
             server.HttpPort = httpPort != 0 ? httpPort : FreePort();
             server.TcpPort = tcpPort != 0 ? tcpPort : FreePort();
             server._http = new HttpSide(server.HttpPort, server.TcpPort, dataDir);
-            server._tcp = new TcpSide(server.TcpPort, new GameCalls());
+            server._tcp = new TcpSide(server.TcpPort, new GameCalls(dataDir));
             return server;
         }
 
