@@ -518,9 +518,10 @@ public class ItemMgr
 	/// </summary>
 	public static void ApplyEquippedItemsToCharProp(CharacterProperty charProp = null, int maskID = -1, int costumeID = -1, List<EquipItem_Client> equipList = null, List<SkillInfo> skillList = null)
 	{
-		UserInfo userInfo = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo;
-		ItemMgr itemMgr = userInfo.GetItemMgr();
+		// Another player's character comes with everything given: the player's own data is not read.
 		bool isMine = equipList == null;
+		UserInfo userInfo = (isMine || charProp == null || maskID == -1 || costumeID == -1 || skillList == null) ? ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo : null;
+		ItemMgr itemMgr = (userInfo != null) ? userInfo.GetItemMgr() : null;
 		if (charProp == null)
 		{
 			if (userInfo.ActiveCharacterSlot == null)
