@@ -351,16 +351,19 @@ public class UserInfo
 
 	#region Loading
 	/// <summary>
-	/// Loads what the lobby shows: the account record, then the active character's data
-	/// (RequestDataByCharacter). onDone gets 0, the server's error, or -1 when it cannot be reached.
+	/// Loads what the lobby shows: the account record and its corps-battle tickets, then the active
+	/// character's data (RequestDataByCharacter). onDone gets 0, the server's error, or -1 when it
+	/// cannot be reached.
 	/// </summary>
 	public void RequestData(Action<int> onDone)
 	{
 		Res_General_GetUserInfo res = NetModule.General_GetUserInfo();
-		int error = resultOf(res);
+		Res_CorpsBattle_GetList resCorpsBattle = NetModule.CorpsBattle_GetList();
+		int error = (resultOf(res) != 0) ? resultOf(res) : resultOf(resCorpsBattle);
 		if (error == 0)
 		{
 			BaseInfo = res;
+			TicketCropsBattle = resCorpsBattle.mCorpsBattleTicket;
 			GlobalConst.GOLD_MAX = (int)Singleton<DataMgr>.Inst.GetFormulaValue(Formula.Gold_Max);
 			GlobalConst.RUBY_MAX = (int)Singleton<DataMgr>.Inst.GetFormulaValue(Formula.Ruby_Max);
 			GlobalConst.FRIENDSHIPPOINT_MAX = (int)Singleton<DataMgr>.Inst.GetFormulaValue(Formula.Friendshippoint_Max);
