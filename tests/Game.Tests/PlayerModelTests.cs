@@ -12,17 +12,28 @@ using Xunit;
 public class PlayerModelTests : IClassFixture<DataMgrFixture>, IDisposable
 {
     readonly GameObject _gameMgr;
+    readonly UserInfo _savedUserInfo;
     readonly UserInfo _userInfo = new UserInfo();
 
+    // The player is GameMgr's UserInfo: a GameMgr that another test left running lends its place.
     public PlayerModelTests(DataMgrFixture data)
     {
-        _gameMgr = new GameObject("GameMgr");
-        _gameMgr.AddComponent<GameMgr>().UserInfo = _userInfo;
+        if (GameMgr.Inst == null)
+        {
+            _gameMgr = new GameObject("GameMgr");
+            _gameMgr.AddComponent<GameMgr>();
+        }
+        _savedUserInfo = GameMgr.Inst.UserInfo;
+        GameMgr.Inst.UserInfo = _userInfo;
     }
 
     public void Dispose()
     {
-        UnityEngine.Object.DestroyImmediate(_gameMgr);
+        GameMgr.Inst.UserInfo = _savedUserInfo;
+        if (_gameMgr != null)
+        {
+            UnityEngine.Object.DestroyImmediate(_gameMgr);
+        }
     }
 
     static Server StartServer()
