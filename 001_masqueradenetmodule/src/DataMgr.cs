@@ -464,6 +464,8 @@ public class DataMgr : Singleton<DataMgr>
 		return next(_stageList, _stageList.FindIndex(d => d.Index == stageId));
 	}
 
+	public List<SpotData> GetSpotDataList() { return _spotList; }
+
 	/// <summary>
 	/// The spot that follows this one in the table, or null after the last.
 	/// </summary>

@@ -15,6 +15,7 @@ public class ResourceMgr : MonoBehaviourSingleton<ResourceMgr>
 	const string PATH_BADGE = "UI/Controls/UIBadge";
 	const string PATH_NAVI_PIECE = "UI/FieldMap/UINaviPiece";
 	const string PATH_HP_BAR = "UI/InGame/HPBar";
+	const string PATH_QUEST_INDICATOR = "UI/Lobby/UIQuestIndicator";
 
 	/// <summary>
 	/// The dark panel behind a popup; BasePopup sets its depth and gives it back with Recycle.
@@ -82,6 +83,15 @@ public class ResourceMgr : MonoBehaviourSingleton<ResourceMgr>
 	{
 		GameObject go = instantiate(PATH_NAVI_PIECE, uiRoot());
 		return go != null ? go.GetComponent<UINaviPiece>() : null;
+	}
+
+	/// <summary>
+	/// A quest marker over the city, pooled (the city gives it back with Recycle).
+	/// </summary>
+	public UIQuestIndicator LoadQuestIndicator(Transform parent)
+	{
+		GameObject go = spawn(PATH_QUEST_INDICATOR, parent);
+		return go != null ? go.GetComponent<UIQuestIndicator>() : null;
 	}
 
 	public UIProgressBar LoadHPBar()
