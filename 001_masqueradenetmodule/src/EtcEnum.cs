@@ -322,6 +322,8 @@ public class UIChatSimpleInfo : UIScrollListBase
 
 	private List<Vector2> _listPosNumber = new List<Vector2>();
 
+	protected short ChatType;
+
 	public UILabel LabelContent => _lblContent;
 
 	private void OnDestroy()
@@ -365,7 +367,7 @@ public class UIChatSimpleInfo : UIScrollListBase
 			{
 				continue;
 			}
-			_parentUI.OnClickChatItem(ListItem.Index, i);
+			_parentUI.OnClickChatItem(ListItem.Index, i, ChatType);
 		}
 	}
 }

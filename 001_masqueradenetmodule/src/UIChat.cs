@@ -1657,7 +1657,7 @@ public class UIChat : MonoBehaviour
             return;
         }
 
-        UIScrollChatToggleLanguage uIScrollChatToggleLanguage = item.Target.GetComponent<UIScrollChatToggleLanguage>();
+        UIChatMultiLanguageInfo uIScrollChatToggleLanguage = item.Target.GetComponent<UIChatMultiLanguageInfo>();
         if (uIScrollChatToggleLanguage == null)
             return;
 

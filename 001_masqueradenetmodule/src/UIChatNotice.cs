@@ -53,7 +53,7 @@ public class UIChatNotice : MonoBehaviour
 		{
 		case (int)eCHAT_TYPE.NORMAL:
 		{
-			chatDetailInfo = UIChat.CreateChatDetailInfo((int)chatInfo.mChatType, 111404, // [사용자] %s : %s
+			chatDetailInfo = UIChat.CreateChatDetailInfo(chatInfo.mChatType, 111404, // [사용자] %s : %s
 				ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.UITextColorOption.ColorTextNormal,
 				Singleton<DataMgr>.Inst.BannedWords.CheckBannedWord(chatInfo.mMessage),	// 대화 내부는 비속어 있으면 치환
 				chatInfo.mUserName, chatInfo.mUserIdx);
@@ -61,7 +61,7 @@ public class UIChatNotice : MonoBehaviour
 		break;
 		case (int)eCHAT_TYPE.GUILD:
 		{
-			chatDetailInfo = UIChat.CreateChatDetailInfo((int)chatInfo.mChatType, 111405, // [사용자] %s : %s
+			chatDetailInfo = UIChat.CreateChatDetailInfo(chatInfo.mChatType, 111405, // [사용자] %s : %s
 				ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.UITextColorOption.ColorTextGuild,
 				Singleton<DataMgr>.Inst.BannedWords.CheckBannedWord(chatInfo.mMessage),	// 대화 내부는 비속어 있으면 치환
 				chatInfo.mUserName, chatInfo.mUserIdx);
