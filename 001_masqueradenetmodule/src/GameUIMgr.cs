@@ -821,6 +821,7 @@ public class GameUIMgr : ImmortalMonoBehaviourSingleton<GameUIMgr>
 				continue;
 
 			countChatBadge(res.mChatList);
+			showChatNotice(res.mChatList);
 			_listRecvChat.AddRange(res.mChatList);
 			// The panel takes the lines once it has shown its earlier ones; until then they wait
 			// here.
@@ -845,6 +846,22 @@ public class GameUIMgr : ImmortalMonoBehaviourSingleton<GameUIMgr>
 		}
 		if (guild != _badgeGuildChat || whisper != _badgeWhisperChat)
 			showChatBadge();
+	}
+
+	/// <summary>
+	/// Each new line also runs on the chat line of the lobby menus (UIChatNotice), which keeps the
+	/// operator notices among them.
+	/// </summary>
+	void showChatNotice(List<ChatInfo> chatList)
+	{
+		if (MonoBehaviourSingleton<LobbyMgr>.Inst == null)
+			return;
+
+		foreach (ChatInfo info in chatList)
+		{
+			MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPage("UICityMenu", "OnRefreshChatNotice", info);
+			MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPage("UIFieldMapMenu", "OnRefreshChatNotice", info);
+		}
 	}
 
 	void showChatBadge()

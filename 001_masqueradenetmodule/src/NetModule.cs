@@ -561,6 +561,14 @@ public static partial class NetModule
 		return Send<Res_Chat_SendMessage>(req);
 	}
 
+	/// <summary>
+	/// The chat lines since the last ones this account was given, in the asked languages.
+	/// </summary>
+	public static Res_Chat_GetMessage GetMessageByChat(Req_Chat_GetMessage req)
+	{
+		return Send<Res_Chat_GetMessage>(req);
+	}
+
 	public static Res_SNS_Facebook_Login SNS_Facebook_Login(Req_SNS_Facebook_Login req)
 	{
 		return Send<Res_SNS_Facebook_Login>(req);
