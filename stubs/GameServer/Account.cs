@@ -22,6 +22,11 @@ namespace GameServer
         // 0 off, 1 on, as GetPushSetting answers them.
         public byte PushAll = 1, NightPush = 0, Notice = 1, Search = 1, CorpsBattle = 1;
 
+        // The chat channel it is in, and the place in the server's chat log up to which it has been
+        // given the lines.
+        public long ChatChannelID = 1;
+        public long LastChatSeq;
+
         public readonly List<CharacterInfo> Characters = new List<CharacterInfo>();
         public readonly Dictionary<int, List<LastUseSkillMask>> Presets = new Dictionary<int, List<LastUseSkillMask>>();
         // Per character: its skills, the spots it has opened and its quests.

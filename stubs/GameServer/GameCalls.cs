@@ -20,6 +20,13 @@ namespace GameServer
         public const int ErrNameEmpty = 90005;
         public const int ErrNameTaken = 90006;
         public const int ErrNoCharacter = 90007;
+        public const int ErrNoSuchUser = 90008;
+        public const int ErrNoGuild = 90009;
+
+        // The chat tab a line is sent from (UIChat.TabType) and the chat types the lines go out
+        // with (ChatInfo.mChatType, as UIChat reads them).
+        const int TabNormal = 2, TabGuild = 4, TabWhisper = 8;
+        const short ChatNormal = 1, ChatWhisperSent = 201, ChatWhisperReceived = 202;
 
         delegate object Handler(Account account, JObject req);
 
@@ -27,6 +34,9 @@ namespace GameServer
         readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
         readonly Dictionary<string, Account> _sessions = new Dictionary<string, Account>();
         readonly Dictionary<string, Handler> _handlers;
+        readonly List<ChatLine> _chatLog = new List<ChatLine>();
+        // The operators' notices per language; no operator tool fills them here.
+        readonly Dictionary<string, List<Chat_Notice>> _notices = new Dictionary<string, List<Chat_Notice>>();
         readonly string _dataDir;
         long _lastUserIdx;
 
@@ -62,6 +72,11 @@ namespace GameServer
                 { "Mine_GetList", (a, r) => new Res_Mine_GetList() },
                 { "Chestbox_ViewStatusInfo", (a, r) => new Res_Chestbox_ViewStatusInfo { mMaxChestBoxSlot = (byte)a.ChestboxSlots } },
                 { "Quest_GetListSearchMap", (a, r) => new Res_Quest_GetListSearchMap() },
+                { "GetChannelIDByChat", (a, r) => new Res_Chat_GetChannelID { mChannelID = a.ChatChannelID } },
+                { "EnterChannelByChat", EnterChannel },
+                { "GetNoticeMessageByChat", GetNoticeMessage },
+                { "SendMessageByChat", SendMessage },
+                { "GetMessageByChat", GetMessage },
             };
         }
 
@@ -232,6 +247,106 @@ namespace GameServer
                 mPresentPresetName = preset.mPresetName,
                 mSaveType = (byte)preset.mSaveType,
             };
+        }
+
+        object EnterChannel(Account a, JObject req)
+        {
+            long channelID = (long?)req["mChannelID"] ?? 0;
+            if (channelID <= 0)
+            {
+                return Error(ErrBadRequest);
+            }
+            a.ChatChannelID = channelID;
+            return new Res_Chat_EnterChannel { mEnterChannelID = channelID };
+        }
+
+        object GetNoticeMessage(Account a, JObject req)
+        {
+            List<Chat_Notice> notices;
+            _notices.TryGetValue((string)req["mLanguage"] ?? string.Empty, out notices);
+            return new Res_Chat_GetNoticeMessage { mNotice = notices ?? new List<Chat_Notice>() };
+        }
+
+        // A channel line goes into the log under the sender's name, language and channel. A whisper
+        // goes in twice: to the named user under the sender's name, and back to the sender under
+        // the receiver's name. The server keeps no guilds, so a guild line has nobody to go to.
+        object SendMessage(Account a, JObject req)
+        {
+            string message = (string)req["mMessage"];
+            string language = (string)req["mLanguage"] ?? string.Empty;
+            if (string.IsNullOrEmpty(message))
+            {
+                return Error(ErrBadRequest);
+            }
+            switch ((int?)req["mType"] ?? 0)
+            {
+                case TabNormal:
+                    AddChatLine(ChatNormal, a, message, language, a.ChatChannelID, 0);
+                    return new Res_Chat_SendMessage();
+                case TabWhisper:
+                    Account to = FindByName((string)req["mWhisperUserName"]);
+                    if (to == null)
+                    {
+                        return Error(ErrNoSuchUser);
+                    }
+                    AddChatLine(ChatWhisperReceived, a, message, language, 0, to.UserIdx);
+                    AddChatLine(ChatWhisperSent, to, message, language, 0, a.UserIdx);
+                    return new Res_Chat_SendMessage();
+                case TabGuild:
+                    return Error(ErrNoGuild);
+                default:
+                    return Error(ErrBadRequest);
+            }
+        }
+
+        void AddChatLine(short chatType, Account named, string message, string language, long channelID, long toUserIdx)
+        {
+            ChatInfo info = new ChatInfo
+            {
+                mChatType = chatType,
+                mChatSeqID = _chatLog.Count + 1,
+                mUserIdx = named.UserIdx,
+                mUserName = named.Name,
+                mMessage = message,
+            };
+            _chatLog.Add(new ChatLine { Info = info, Language = language, ChannelID = channelID, ToUserIdx = toUserIdx });
+        }
+
+        Account FindByName(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return null;
+            }
+            foreach (Account other in _accounts.Values)
+            {
+                if (string.Equals(other.Name, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return other;
+                }
+            }
+            return null;
+        }
+
+        // The lines after the last one this account was given: those of its channel in the asked
+        // languages, and the whispers for it.
+        object GetMessage(Account a, JObject req)
+        {
+            List<string> languages = req.ToObject<Req_Chat_GetMessage>().mLanguage;
+            Res_Chat_GetMessage res = new Res_Chat_GetMessage();
+            for (int i = (int)a.LastChatSeq; i < _chatLog.Count; i++)
+            {
+                ChatLine line = _chatLog[i];
+                bool forMe = line.ToUserIdx != 0
+                    ? line.ToUserIdx == a.UserIdx
+                    : line.ChannelID == a.ChatChannelID && languages.Contains(line.Language);
+                if (forMe)
+                {
+                    res.mChatList.Add(line.Info);
+                }
+            }
+            a.LastChatSeq = _chatLog.Count;
+            return res;
         }
 
         static int SecondsToNextDay()
