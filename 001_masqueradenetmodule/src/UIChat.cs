@@ -104,7 +104,7 @@ public class UIChat : MonoBehaviour
 
     public float IntervalChatUpdate = 2f;  //채팅 갱신정보 업데이트 시간
     private masquerade_netmodule.Req_Chat_GetNoticeMessage _reqGetNoticeMessage = new masquerade_netmodule.Req_Chat_GetNoticeMessage();
-    private masquerade_netmodule.Req_Chat_GetMessage _reqChatGetMessage = new masquerade_netmodule.Req_Chat_GetMessage();
+    private masquerade_netmodule.Req_Chat_GetMessage _reqChatGetMessage;
 
     private float _saveTimeSendMessage;  //마지막으로  보낸 채팅 시간
 
