@@ -47,7 +47,7 @@ public class AssetBundleMgr : Singleton<AssetBundleMgr>
 
 	public AssetBundle LoadAssetBundle(string assetBundleName, AssetBundleGroup abGroup = AssetBundleGroup.Normal, bool loadAB = false)
 	{
-		int foundIdx = ListABInfo.FindIndex(ab => ab.Path.Equals(assetBundleName));
+		int foundIdx = ListABInfo.FindIndex(info => info.Path.Equals(assetBundleName));
 		if (foundIdx == -1)
 		{
 			return null;

@@ -6,7 +6,7 @@ using masquerade_netmodule;
 /// The game server's calls. Each one sends its request under its own name through NET() and
 /// returns the server's answer, or null when the server cannot be reached.
 /// </summary>
-public static partial class NetModule
+public static class NetModule
 {
 	public static string ServerIP;
 	public static int ServerPort;
@@ -40,11 +40,32 @@ public static partial class NetModule
 	}
 
 	/// <summary>
-	/// The wire call behind GetCharacterList, which fills the client's character slots from it.
+	/// Fills the player's characters from the server and makes the character in play
+	/// (BaseInfo.mSelectCharID, 0 while none is chosen) the active one. When the call fails it shows
+	/// the disconnection or the server error box and returns false.
 	/// </summary>
-	public static Res_General_GetCharacterlist General_GetCharacterList()
+	public static bool GetCharacterList()
 	{
-		return Send<Res_General_GetCharacterlist>(null);
+		Res_General_GetCharacterlist res = Send<Res_General_GetCharacterlist>(null);
+		if (res == null)
+		{
+			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowDisconnectedMsgbox(false);
+			return false;
+		}
+		if (res.mResult != 0)
+		{
+			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowServerErrorMessageBox(res.mResult, null, false, false);
+			return false;
+		}
+
+		UserInfo userInfo = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo;
+		userInfo.CharacterList.Clear();
+		for (int i = 0; i < res.mCharacterList.Count; i++)
+		{
+			userInfo.CharacterList.Add(new CharacterSlot(res.mCharacterList[i]));
+		}
+		userInfo.ActiveCharacterID = userInfo.BaseInfo.mSelectCharID;
+		return true;
 	}
 
 	/// <summary>
@@ -559,6 +580,14 @@ public static partial class NetModule
 	public static Res_Chat_SendMessage SendMessageByChat(Req_Chat_SendMessage req)
 	{
 		return Send<Res_Chat_SendMessage>(req);
+	}
+
+	/// <summary>
+	/// The chat lines since the last ones this account was given, in the asked languages.
+	/// </summary>
+	public static Res_Chat_GetMessage GetMessageByChat(Req_Chat_GetMessage req)
+	{
+		return Send<Res_Chat_GetMessage>(req);
 	}
 
 	public static Res_SNS_Facebook_Login SNS_Facebook_Login(Req_SNS_Facebook_Login req)
