@@ -9,12 +9,13 @@ namespace Host
 {
     public static class Scenes
     {
-        // "path:Class#Tag" (class and tag optional).
+        // "path:Class#Tag" (class and tag optional); a trailing "!" makes the object start hidden.
         static readonly Dictionary<string, string[]> _content = new Dictionary<string, string[]>
         {
             { "Start", new[] { "GameMgr:GameMgr", "HiveMgr:HiveMgr", "GameUIMgr:GameUIMgr", "AudioMgr:AudioMgr", "Loading:Loading",
                 "StageMgr:StageMgr", "XignCodeMgr:XignCodeMgr", "GameLaunchTool:GameLaunchTool" } },
-            { "Title", new[] { "UI Root:UIRoot", "UI Root/UITitle:UITitle", "PatchMgr:PatchMgr" } },
+            { "Title", new[] { "UI Root:UIRoot", "UI Root/UITitle:UITitle", "UI Root/UITitle/_goLoginPanel!",
+                "UI Root/UITitle/_goNickNameInputPanel!", "PatchMgr:PatchMgr" } },
             { "Lobby", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "DeepLinkMgr:DeepLinkMgr",
                 "UINaviDepthMgr:UINaviDepthMgr", "LobbyChar1:LobbyChar#LobbyChar1", "LobbyChar2:LobbyChar#LobbyChar2",
                 "LobbyChar3:LobbyChar#LobbyChar3", "CameraForRT:Camera#CameraForRT", "UI Root/LobbyMgr:LobbyMgr" } },
@@ -35,14 +36,15 @@ namespace Host
         {
             foreach (string spec in objects)
             {
-                string tag = null, className = null, path = spec;
+                bool hidden = spec.EndsWith("!");
+                string tag = null, className = null, path = spec.TrimEnd('!');
                 int hash = path.IndexOf('#');
                 if (hash >= 0) { tag = path.Substring(hash + 1); path = path.Substring(0, hash); }
                 int colon = path.IndexOf(':');
                 if (colon >= 0) { className = path.Substring(colon + 1); path = path.Substring(0, colon); }
                 Type type = className == null ? null : FindType(className);
                 if (className != null && type == null) Console.Error.WriteLine("[host] scene object " + path + ": class " + className + " is not in the build");
-                EngineLoop.Place(path, type, tag);
+                EngineLoop.Place(path, type, tag).SetActive(!hidden);
             }
         }
 

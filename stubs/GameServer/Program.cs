@@ -2,7 +2,7 @@
 // launcher's version check and the patch files, and a TCP port for the game protocol.
 // Usage: dotnet run --project stubs/GameServer [-- --http PORT --tcp PORT --data DIR]
 using System;
-using System.IO;
+using System.Threading;
 
 namespace GameServer
 {
@@ -20,10 +20,10 @@ namespace GameServer
             }
             Server server = Server.Start(httpPort, tcpPort, dataDir);
             Console.WriteLine("game server stand-in: http 127.0.0.1:" + server.HttpPort + ", tcp 127.0.0.1:" + server.TcpPort + ", data " + dataDir);
-            Console.WriteLine("close standard input (Ctrl+D) to stop");
-            while (Console.In.ReadLine() != null)
-            {
-            }
+            Console.WriteLine("Ctrl+C stops it");
+            ManualResetEvent stop = new ManualResetEvent(false);
+            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+            stop.WaitOne();
             server.Stop();
             return 0;
         }

@@ -1,0 +1,42 @@
+using System.IO;
+using Xunit;
+
+/// <summary>
+/// The start as a player goes through it: the launcher's version check, the patch, the title's
+/// sign-in buttons, guest sign-in, sign-out and the account id rule.
+/// </summary>
+public class StartTests
+{
+    [Fact]
+    public void TheLauncherReachesTheTitleWhereAGuestSignsInAndOut()
+    {
+        using (Play play = new Play())
+        {
+            string title = play.Do("wait 3", "screen");
+            Assert.Contains("scene: Title", title);
+            Assert.Contains("label UI Root/UITitle/_lblVersion: Ver:1.0.0(1)(SEA)", title);
+            Assert.Contains("button UI Root/UITitle/_goHiveGuestButton", title);
+            Assert.True(File.Exists(Path.Combine(play.DataPath, "assetbundles/assets/resources/gamedata/GameData.bytes")));
+
+            Assert.Contains("Play as a guest?", play.Do("click UITitle.OnClick_HiveGuestLogin", "screen"));
+            string signedIn = play.Do("press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1", "screen");
+            Assert.Contains("button UI Root/UITitle/_goGameStartButton", signedIn);
+            Assert.DoesNotContain("_goHiveGuestButton", signedIn);
+
+            string signedOut = play.Do("click UITitle.OnClick_HiveLogout", "screen");
+            Assert.Contains("button UI Root/UITitle/_goHiveGuestButton", signedOut);
+            Assert.DoesNotContain("_goGameStartButton", signedOut);
+        }
+    }
+
+    [Fact]
+    public void AnAccountIdThatBreaksTheNicknameRuleGetsTheCodesMessage()
+    {
+        using (Play play = new Play())
+        {
+            string screen = play.Do("wait 3", "click UITitle.OnClick_HiveLogin", "input UITitle._inputAccountLoginID x!", "click UITitle.OnClick_OK_Login", "screen");
+            Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: \"x!\" cannot be used.", screen);
+            Assert.DoesNotContain("_goGameStartButton", screen);
+        }
+    }
+}
