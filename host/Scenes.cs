@@ -52,7 +52,7 @@ namespace Host
         {
             foreach (Assembly a in new[] { Assembly.Load("Game"), typeof(GameObject).Assembly })
             {
-                Type t = a.GetType(name, false);
+                Type t = a.GetType(name, false) ?? a.GetType("UnityEngine." + name, false);
                 if (t != null) return t;
             }
             return null;

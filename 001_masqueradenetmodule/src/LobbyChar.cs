@@ -36,7 +36,7 @@ public class LobbyChar : MonoBehaviour
 	/// <summary>
 	/// 로비에서 보여질 캐릭터의 정보를 구성하여 세팅
 	/// </summary>
-	public void InitData(int slotIndex, CharacterClass charClass, int maskID, byte costumeVisable, int costumeID, string assetBundleName, string defaultSkinName, bool showSelectClass, DelegateInt callbackSelectClass, bool dontPlayIdle = false, DefaultDelegate callbackFinishChange = null)
+	public void InitData(int slotIndex, CharacterClass charClass, int maskID, byte costumeVisable, int costumeID, string assetBundleName, string defaultSkinName, bool showSelectClass = false, DelegateInt callbackSelectClass = null, bool dontPlayIdle = false, DefaultDelegate callbackFinishChange = null)
 	{
 		_slotIndex = slotIndex;
 		_onSelectClass = callbackSelectClass;

@@ -575,23 +575,30 @@ namespace UnityEngine
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (type == typeof(GameObject) || type == typeof(Transform))
             {
-                Transform t = PlaceholderChild(name, parent);
+                Transform t = PlaceholderChild(name, parent, 1);
                 return type == typeof(GameObject) ? (object)t.gameObject : t;
             }
             if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
-                return PlaceholderChild(name, parent).gameObject.GetComponent(type);
+                return PlaceholderChild(name, parent, 2).gameObject.GetComponent(type);
             }
             return null;
         }
 
-        static Transform PlaceholderChild(string name, Transform parent)
+        // A component field's blank object sits in a blank group of its own name (as a prefab's
+        // widgets sit in their groups), so code that reaches its parent touches only that group.
+        static Transform PlaceholderChild(string name, Transform parent, int depth)
         {
-            GameObject go = new GameObject(name, true);
-            go._placeholder = true;
-            go.transform._parent = parent;
-            parent._children.Add(go.transform);
-            return go.transform;
+            Transform group = parent;
+            for (int i = 0; i < depth; i++)
+            {
+                GameObject go = new GameObject(name, true);
+                go._placeholder = true;
+                go.transform._parent = group;
+                group._children.Add(go.transform);
+                group = go.transform;
+            }
+            return group;
         }
     }
 }

@@ -193,8 +193,9 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
+            // As in the engine, an inactive object gets no messages.
             bool received = false;
-            foreach (Component c in _components.ToArray())
+            foreach (Component c in activeInHierarchy ? _components.ToArray() : new Component[0])
             {
                 if (c is MonoBehaviour && !c._destroyed) received |= EngineLoop.SendTo(c, methodName, value);
             }
