@@ -530,7 +530,9 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (!IsSerialized(f) || f.GetValue(c) != null) continue;
-                        object value = BlankValue(f.FieldType, f.Name, c.transform);
+                        object value = f.FieldType.IsArray
+                            ? BlankArray(f, c.transform, c.GetType().Assembly)
+                            : BlankValue(f.FieldType, f.Name, c.transform, c.GetType().Assembly);
                         if (value != null) f.SetValue(c, value);
                     }
                 }
@@ -568,7 +570,24 @@ namespace UnityEngine
             return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
         }
 
-        static object BlankValue(Type type, string name, Transform parent)
+        // How many objects the art holds in a serialized array, where the code counts on a number of
+        // them that only the art gives; any other array stays empty.
+        static readonly Dictionary<string, int> _artArrayLengths = new Dictionary<string, int>
+        {
+            // the category tabs, HOTEVENT 0 to TOPAZSHOP 5 (UIPopupShop.showShopCategory)
+            { "UIPopupShop._toggleButtons", 6 },
+        };
+
+        static Array BlankArray(FieldInfo f, Transform parent, Assembly owner)
+        {
+            int length;
+            _artArrayLengths.TryGetValue(f.DeclaringType.Name + "." + f.Name, out length);
+            Array array = Array.CreateInstance(f.FieldType.GetElementType(), length);
+            for (int i = 0; i < length; i++) array.SetValue(BlankValue(f.FieldType.GetElementType(), f.Name + i, parent, owner), i);
+            return array;
+        }
+
+        static object BlankValue(Type type, string name, Transform parent, Assembly owner)
         {
             if (type == typeof(string)) return "";
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
@@ -576,13 +595,29 @@ namespace UnityEngine
             if (type == typeof(GameObject) || type == typeof(Transform))
             {
                 Transform t = PlaceholderChild(name, parent);
+                t.gameObject._fieldOf = owner;
                 return type == typeof(GameObject) ? (object)t.gameObject : t;
             }
             if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
-                return PlaceholderChild(name, parent).gameObject.GetComponent(type);
+                Transform t = PlaceholderChild(name, parent);
+                t.gameObject._fieldOf = owner;
+                return t.gameObject.GetComponent(type);
             }
             return null;
+        }
+
+        // A blank group ("grp" and the object's name) put in the object's place, holding it.
+        internal static void InsertGroup(Transform t)
+        {
+            Transform parent = t._parent;
+            GameObject group = new GameObject("grp" + t.name, true);
+            group._placeholder = true;
+            group._isAsset = t.gameObject._isAsset;
+            group.transform._parent = parent;
+            parent._children[parent._children.IndexOf(t)] = group.transform;
+            t._parent = group.transform;
+            group.transform._children.Add(t);
         }
 
         static Transform PlaceholderChild(string name, Transform parent)

@@ -13,6 +13,9 @@ namespace UnityEngine
         internal bool _dontDestroyOnLoad;
         internal bool _isAsset;
         internal bool _placeholder;
+        // A serialized field's blank object: the assembly of the script that holds the field, until
+        // that script's code reaches up from it (Transform.parent).
+        internal System.Reflection.Assembly _fieldOf;
         Transform _transform;
         string _tag = "Untagged";
 
@@ -247,6 +250,7 @@ namespace UnityEngine
             copy._components.Clear();
             copy._activeSelf = _activeSelf;
             copy._placeholder = _placeholder;
+            copy._fieldOf = _fieldOf;
             copy._tag = _tag;
             copy.layer = layer;
             map[this] = copy;

@@ -2,6 +2,8 @@
 // rotation and scale. World values add the parents' local positions (no rotation or scale).
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -14,9 +16,23 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
+        // In the art a field's object often sits in a group of its own (a badge, a panel) that the
+        // code switches through its parent; a placeholder has it right under the script's object.
+        // So when the script's own code first asks for the parent of a field's blank object, that
+        // group is made blank between them.
         public Transform parent
         {
-            get { return _parent; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                Assembly owner = gameObject._fieldOf;
+                if (owner != null && owner == Assembly.GetCallingAssembly() && owner != typeof(Transform).Assembly && _parent != null)
+                {
+                    gameObject._fieldOf = null;
+                    EngineLoop.InsertGroup(this);
+                }
+                return _parent;
+            }
             set { SetParent(value, true); }
         }
 
@@ -29,6 +45,7 @@ namespace UnityEngine
         {
             if (_parent == newParent) return;
             GameObject go = gameObject;
+            go._fieldOf = null;
             bool wasLive = go.IsLive, wasActive = go.activeInHierarchy;
             if (_parent != null) _parent._children.Remove(this);
             else EngineLoop.RemoveRoot(go);
