@@ -85,7 +85,7 @@ public class UIPopupMask : BasePopup
 					} );
 
 		// 마스크 조각 리스트
-		_listMaskPiece = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetMaterialItemList(ITEMTYPE.MASKPIECE, 0, (int)WhereIFrom.eMask);		
+		_listMaskPiece = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetMaterialItemList(ITEMTYPE.MASKPIECE, 0, GlobalConst.MaxStarGrade);		
 		// Pieces are ordered by item Index so that _selectedMaskPieceIndex stays stable across
 		// refreshMaskPieceList, which rebuilds and re-sorts the list.
 		_listMaskPiece.Sort( delegate( MaterialItem_Client maskPiece1, MaterialItem_Client maskPiece2 )
@@ -384,7 +384,7 @@ public class UIPopupMask : BasePopup
 	// 마스크조각 리스트창 정보 리프래시
 	void refreshMaskPieceList()
 	{ 
-		_listMaskPiece = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetMaterialItemList(ITEMTYPE.MASKPIECE, 0, (int)WhereIFrom.eMask);		
+		_listMaskPiece = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetMaterialItemList(ITEMTYPE.MASKPIECE, 0, GlobalConst.MaxStarGrade);		
 		_listMaskPiece.Sort( delegate( MaterialItem_Client maskPiece1, MaterialItem_Client maskPiece2 )
 		                    {
 								return maskPiece1.ItemData.Index.CompareTo(maskPiece2.ItemData.Index);

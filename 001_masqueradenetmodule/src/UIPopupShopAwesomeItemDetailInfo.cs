@@ -85,7 +85,7 @@ public class UIPopupShopAwesomeItemDetailInfo : BasePopup
 		}
 		else if ( _imgPoduct != null )
 		{
-			_imgPoduct.mainTexture = AssetBundleMgr.LoadAsset<Texture2D>("ui/texture/shop", "UI/texture/shop/" + productImg, true, ".png" );
+			_imgPoduct.mainTexture = AssetBundleMgr.LoadAsset<Texture2D>("ui/texture/shop", "UI/texture/shop/" + productImg, ".png", true );
 		}
 
 		if ( _sprBack != null )
@@ -94,7 +94,7 @@ public class UIPopupShopAwesomeItemDetailInfo : BasePopup
 		}
 		else if ( _imgBack != null )
 		{
-			_imgBack.mainTexture = AssetBundleMgr.LoadAsset<Texture2D>("ui/texture/shop", "UI/texture/shop/" + _shopItemClient.Data.BackImg, true, ".png" );
+			_imgBack.mainTexture = AssetBundleMgr.LoadAsset<Texture2D>("ui/texture/shop", "UI/texture/shop/" + _shopItemClient.Data.BackImg, ".png", true );
 		}
 	}
 
