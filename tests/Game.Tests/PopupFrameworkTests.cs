@@ -85,6 +85,22 @@ public class PopupFrameworkTests : IClassFixture<LobbyWindowFixture>
     }
 
     [Fact]
+    public void TheVIPPopupListsEveryLevelAndMarksThePlayersOwn()
+    {
+        _lobby.OpenUIPopup("UIPopupVIPLevel");
+        BasePopup popup = _lobby.GetUIPopupBy("UIPopupVIPLevel");
+        Assert.True(_lobby.IsShowUIPopupBy("UIPopupVIPLevel"));
+        Assert.Equal(new[] { "VIP 0", "VIP 1", "VIP 2" }, Texts(popup.gameObject, "_lblName"));
+        Assert.Equal(new[] { "0", "100", "500" }, Texts(popup.gameObject, "_lblNeedExp"));
+        UIVIPLevelSimpleInfo[] rows = popup.GetComponentsInChildren<UIVIPLevelSimpleInfo>();
+        Assert.True(rows[0].transform.Find("_goCurrent").gameObject.activeSelf);
+        Assert.False(rows[1].transform.Find("_goCurrent").gameObject.activeSelf);
+
+        _lobby.OnClick_ExitByFirstPopup();
+        Assert.False(_lobby.IsExistOpenPopup());
+    }
+
+    [Fact]
     public void MessageBoxesShowTheirTextsAndAnswerThroughTheirButtons()
     {
         GameUIMgr ui = ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst;
