@@ -530,7 +530,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (!IsSerialized(f) || f.GetValue(c) != null) continue;
-                        object value = BlankValue(f.FieldType, f.Name, c.transform);
+                        object value = f.FieldType.IsArray ? BlankArray(f, c.transform) : BlankValue(f.FieldType, f.Name, c.transform);
                         if (value != null) f.SetValue(c, value);
                     }
                 }
@@ -566,6 +566,23 @@ namespace UnityEngine
         {
             if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+        }
+
+        // How many objects the art holds in a serialized array, where the code counts on a number of
+        // them that only the art gives; any other array stays empty.
+        static readonly Dictionary<string, int> _artArrayLengths = new Dictionary<string, int>
+        {
+            // the category tabs, HOTEVENT 0 to TOPAZSHOP 5 (UIPopupShop.showShopCategory)
+            { "UIPopupShop._toggleButtons", 6 },
+        };
+
+        static Array BlankArray(FieldInfo f, Transform parent)
+        {
+            int length;
+            _artArrayLengths.TryGetValue(f.DeclaringType.Name + "." + f.Name, out length);
+            Array array = Array.CreateInstance(f.FieldType.GetElementType(), length);
+            for (int i = 0; i < length; i++) array.SetValue(BlankValue(f.FieldType.GetElementType(), f.Name + i, parent), i);
+            return array;
         }
 
         static object BlankValue(Type type, string name, Transform parent)
