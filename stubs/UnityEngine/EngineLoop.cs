@@ -597,6 +597,12 @@ namespace UnityEngine
             }
             if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
+                // A game script that the object or one it sits in carries is the one the art links.
+                for (Transform t = parent; t != null && type.Assembly != typeof(EngineLoop).Assembly; t = t._parent)
+                {
+                    Component own = t.gameObject._components.Find(c => type.IsInstanceOfType(c));
+                    if (own != null) return own;
+                }
                 return PlaceholderChild(name, parent, 2).gameObject.GetComponent(type);
             }
             return null;

@@ -39,6 +39,10 @@ public class CityMenuTests
             OpensAndCloses(play, "UICityTopMenu.OnClickShopRubyPlus", "UIPopupShop", "_lblProductName: 100 Rubies");
             OpensAndCloses(play, "UICityTopMenu.OnClickShopStaminaPlus", "UIPopupShop", "_lblProductName: Stamina Potion");
             OpensAndCloses(play, "UICityTopMenu.OnClickCropsBattle", "UICorpsBattle", "_lblRankName: Bronze corps");
+            OpensAndCloses(play, "UICityMenu.OnClick_Menu_Mission", "UIPopupMission", "UIPopupMission/_lblRemainTime: ");
+            OpensAndCloses(play, "UICityTopMenu.OnClick_OpenWanderShop", "UIWanderMerchant", "UIWanderMerchant/CostCount: 20");
+            OpensAndCloses(play, "UICity.OnClick_ChangeFrame", "UIPopupChangeFrame", "_lblName: Bronze frame");
+            OpensAndCloses(play, "UICity.OnClick_VIPLevel", "UIPopupVIPLevel", "_lblName: VIP 1");
 
             // summoning a corps battle is a later feature: the server's answer in the code's error box
             string summoned = play.Do("click UICityTopMenu.OnClickCropsBattle", "wait 1", "click UIScrollCorpsBattleSummon.OnClick_Summon", "screen");

@@ -1,0 +1,30 @@
+using Xunit;
+
+/// <summary>
+/// The way into the lobby: a new guest's city shows the server's numbers once the lobby has counted
+/// its init steps, and the class page plays with the class chosen on it.
+/// </summary>
+public class LobbyTests
+{
+    [Fact]
+    public void ANewGuestReachesTheCityWithTheServersNumbersAndChoosesItsClass()
+    {
+        using (Play play = new Play())
+        {
+            string city = play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
+                "input UITitle._inputNickName Dana", "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3", "screen");
+            Assert.Contains("scene: Lobby\npages: UICity, UICityMenu, UICityTopMenu\npopups: \n", city);
+            Assert.Contains("UICity/_lblNickName: Dana", city);
+            Assert.Contains("UICity/_lblLevel: 1", city);
+            Assert.Contains("UICityTopMenu/_lblGold: 1,000", city);
+            Assert.Contains("UICityTopMenu/_lblCash: 100", city);
+            Assert.True(MonoBehaviourSingleton<LobbyMgr>.Inst.IsComplete);
+
+            Assert.Contains("_lblClassList: 0. Lambast *\\n1. Phaedra\\n2. Reaper", play.Do("click UICityMenu.OnClick_Menu_Class", "screen"));
+            play.Do("click UIPageSelectClass.OnClick_SelectClass 1", "wait 3");
+            Assert.Equal(CharacterClass.Phaedra, GameMgr.Inst.UserInfo.ActiveCharacterClass);
+            Assert.Contains("1. Phaedra *", play.Do("click UICityMenu.OnClick_Menu_Class", "screen"));
+            Assert.Contains("pages: UICity, UICityMenu, UICityTopMenu\n", play.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "screen"));
+        }
+    }
+}
