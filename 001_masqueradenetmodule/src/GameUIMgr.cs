@@ -572,6 +572,8 @@ public class GameUIMgr : ImmortalMonoBehaviourSingleton<GameUIMgr>
 		label.text = Text.Str(color, min.ToString("#,0"), " ~ ", max.ToString("#,0"), "[-]");
 	}
 
+	private const int STRING_ID_ENHANCE_GUIDE = 105500;
+
 	/// <summary>
 	/// Asks the player to raise their power while attack or armor is under the recommended
 	/// minimum; empty otherwise.
@@ -579,7 +581,7 @@ public class GameUIMgr : ImmortalMonoBehaviourSingleton<GameUIMgr>
 	public static string GetCommentEnhanceGuide(int recommendedAttackMin, int attack, int recommendedArmorMin, int armor)
 	{
 		if (attack < recommendedAttackMin || armor < recommendedArmorMin)
-			return "#전투력을 올리세요!";
+			return Singleton<DataMgr>.Inst.GetStringNameData(STRING_ID_ENHANCE_GUIDE);
 		return string.Empty;
 	}
 
