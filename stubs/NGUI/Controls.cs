@@ -108,7 +108,6 @@ public class UIInput : UIWidgetContainer
     public static UIInput current;
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public string defaultText = "";
     public bool isSelected;
     string _value = "";
@@ -232,16 +231,10 @@ public class UIScrollView : MonoBehaviour
     public delegate void OnDragNotification();
 
     public OnDragNotification onDragStarted;
-    public OnDragNotification onDragFinished;
 
     public UIPanel panel
     {
         get { return GetComponent<UIPanel>(); }
-    }
-
-    public void ResetPosition()
-    {
-        transform.localPosition = Vector3.zero;
     }
 }
 

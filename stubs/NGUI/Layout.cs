@@ -16,7 +16,6 @@ public class UIRoot : MonoBehaviour
 public class UIPanel : UIRect
 {
     public int depth;
-    public int sortingOrder;
     public Vector2 clipOffset;
 }
 

@@ -24,12 +24,6 @@ public abstract class UITweener : UIWidgetContainer
     float _amountPerDelta = 1f;
     float _delayLeft;
 
-    public float tweenFactor
-    {
-        get { return _factor; }
-        set { Sample(Mathf.Clamp01(value), false); }
-    }
-
     protected virtual void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;

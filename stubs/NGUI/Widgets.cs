@@ -104,8 +104,6 @@ public class UITexture : UIBasicSprite
 
 public class UIAtlas : MonoBehaviour
 {
-    public readonly List<string> spriteList = new List<string>();
-
     // A blank atlas holds every sprite that is asked for.
     public object GetSprite(string name)
     {

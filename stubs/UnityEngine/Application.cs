@@ -8,7 +8,6 @@ namespace UnityEngine
 
         public static string persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data");
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static string lastOpenedURL;
         public static bool quitRequested;
 
         public static string loadedLevelName
@@ -23,7 +22,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            lastOpenedURL = url;
             Debug.Log("OpenURL " + url);
         }
 

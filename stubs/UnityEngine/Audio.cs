@@ -11,7 +11,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public AudioClip lastOneShot;
         bool _playing;
 
         public bool isPlaying
@@ -31,7 +30,6 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip oneShot, float volumeScale)
         {
-            lastOneShot = oneShot;
         }
     }
 }

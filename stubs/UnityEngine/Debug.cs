@@ -6,11 +6,9 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool Quiet;
-
         static void Write(string level, object message)
         {
-            if (!Quiet) Console.Error.WriteLine("[" + level + "] " + message);
+            Console.Error.WriteLine("[" + level + "] " + message);
         }
 
         public static void Log(object message)

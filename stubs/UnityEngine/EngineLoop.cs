@@ -88,6 +88,7 @@ namespace UnityEngine
             Exceptions.Clear();
             Time.Reset();
             Input.touches = new Touch[0];
+            Application.quitRequested = false;
         }
 
         // ---- the frame ----

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
@@ -55,11 +54,10 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random _random = new System.Random(1);
+        static readonly System.Random _random = new System.Random(1);
 
         public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)_random.NextDouble() * (max - min); }
         public static float value { get { return (float)_random.NextDouble(); } }
-        public static void InitState(int seed) { _random = new System.Random(seed); }
     }
 }

@@ -64,12 +64,6 @@ namespace UnityEngine
             if (Values.Remove(key)) Save();
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         public static void SetInt(string key, int value)
         {
             Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
@@ -85,19 +79,6 @@ namespace UnityEngine
             KeyValuePair<char, string> v;
             int result;
             if (Values.TryGetValue(key, out v) && v.Key == 'i' && int.TryParse(v.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result)) return result;
-            return defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            KeyValuePair<char, string> v;
-            float result;
-            if (Values.TryGetValue(key, out v) && v.Key == 'f' && float.TryParse(v.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out result)) return result;
             return defaultValue;
         }
 

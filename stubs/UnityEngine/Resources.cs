@@ -71,10 +71,6 @@ namespace UnityEngine
             if (script != null && typeof(MonoBehaviour).IsAssignableFrom(script)) go.AddComponent(script);
             return go;
         }
-
-        public static void UnloadUnusedAssets()
-        {
-        }
     }
 
     public class AssetBundle : Object

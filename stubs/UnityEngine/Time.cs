@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float unscaledTime { get { return _unscaledTime; } }
         public static float unscaledDeltaTime { get { return _unscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return _unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return _time; } }
         public static int frameCount { get { return _frameCount; } }
 
         internal static void Advance(float step)

@@ -131,11 +131,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
-        public Vector3 lossyScale
-        {
-            get { return localScale; }
-        }
-
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
