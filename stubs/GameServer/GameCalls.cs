@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
-    public sealed class GameCalls
+    public sealed partial class GameCalls
     {
         // Error codes the client shows as string ids (ShowServerErrorMessageBox).
         public const int ErrUnknownCall = 90001;
