@@ -48,6 +48,21 @@ namespace GameServer
             return ++_lastItemIdx;
         }
 
+        public ItemInfo FindItem(long itemIdx)
+        {
+            return Items.Find(i => i.mIdx == itemIdx);
+        }
+
+        public ItemInfo_Equip FindEquip(long itemIdx)
+        {
+            return Equips.Find(e => e.mIdx == itemIdx);
+        }
+
+        public ItemInfo_Jewel FindJewel(long itemIdx)
+        {
+            return Jewels.Find(j => j.mIdx == itemIdx);
+        }
+
         public CharacterInfo FindCharacter(int charID)
         {
             return Characters.Find(c => c.mCharID == charID);

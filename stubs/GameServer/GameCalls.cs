@@ -22,6 +22,11 @@ namespace GameServer
         public const int ErrNoCharacter = 90007;
         public const int ErrNoSuchUser = 90008;
         public const int ErrNoGuild = 90009;
+        // What an item call spends and the account lacks.
+        public const int ErrNoSuchItem = 90010;
+        public const int ErrNotEnoughGold = 90011;
+        public const int ErrNotEnoughRuby = 90012;
+        public const int ErrNotEnoughMaterial = 90013;
 
         // The chat tab a line is sent from (UIChat.TabType) and the chat types the lines go out
         // with (ChatInfo.mChatType, as UIChat reads them).
