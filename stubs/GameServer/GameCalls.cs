@@ -79,6 +79,8 @@ namespace GameServer
                 { "Mine_GetList", (a, r) => new Res_Mine_GetList() },
                 { "Chestbox_ViewStatusInfo", (a, r) => new Res_Chestbox_ViewStatusInfo { mMaxChestBoxSlot = (byte)a.ChestboxSlots } },
                 { "Quest_GetListSearchMap", (a, r) => new Res_Quest_GetListSearchMap() },
+                { "Equip_Install", EquipInstall },
+                { "Item_Sell", ItemSell },
                 { "GetChannelIDByChat", (a, r) => new Res_Chat_GetChannelID { mChannelID = a.ChatChannelID } },
                 { "EnterChannelByChat", EnterChannel },
                 { "GetNoticeMessageByChat", GetNoticeMessage },
