@@ -216,6 +216,14 @@ public class GlobalFunction
 		return ((exp) / GetItemEnhanceExpPerStarGrade(starGrade)) + 1;
 	}
 
+	/// <summary>
+	/// The enhance level that an item id carries in its last three digits: 101011002 gives 2.
+	/// </summary>
+	public static int	GetItemEnhanceLevel(int itemID)
+	{
+		return itemID % 1000;
+	}
+
 	//////////////////////////////////////////////////////////////////////////
 	/// level로 아이템의 강화 수치만큼 EXP를 구합니다.
 	//////////////////////////////////////////////////////////////////////////

@@ -199,6 +199,15 @@ public static class NetModule
 		return Send<Res_Item_Sell>(new { mListSellItem = listSellItem });
 	}
 
+	/// <summary>
+	/// Puts the equipment on in its part's slot of the active character's mask, or takes it off
+	/// when it is worn there.
+	/// </summary>
+	public static Res_Equip_Install Equip_Install(long equipIdx)
+	{
+		return Send<Res_Equip_Install>(new { mEquipIdx = equipIdx });
+	}
+
 	public static Res_Equip_UpgradeStar Equip_UpgradeStar(long equipIdx, long materialIdx, short needPowder, int cost)
 	{
 		return Send<Res_Equip_UpgradeStar>(new { mEquipIdx = equipIdx, mMaterialIdx = materialIdx, mNeedPowder = needPowder, mCost = cost });

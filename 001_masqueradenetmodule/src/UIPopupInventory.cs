@@ -518,7 +518,7 @@ public class UIPopupInventory : BasePopup
 		UIPopupEquipItemDetailInfo popup = null;
 		for (int i = 0; i < _childInnerPopupList.Count; i++)
 		{
-			popup = (UIPopupEquipItemDetailInfo)_childInnerPopupList[i];
+			popup = _childInnerPopupList[i] as UIPopupEquipItemDetailInfo;
 			if (popup != null && popup.IsEquipped == true && popup.gameObject.activeInHierarchy == true)
 			{
 				// 인벤토리 아이템 능력치 정보를 표시중인 팝업이 있으면 타겟 아이템키를 변경 해준다.

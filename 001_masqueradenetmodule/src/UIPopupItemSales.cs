@@ -483,12 +483,12 @@ public class UIPopupItemSales : BasePopup
 
         //-------------------------- ui 적용
         if (_baseItemClient.ItemType == ItemType.Equipment) // 장비    
-            MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPopup(BASE_POPUP.Inventory, "refreshNewEquipItemListUI", null);
+            MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPopup(BASE_POPUP.Inventory, "refreshNewItemListUI", null);
         else if (_baseItemClient.ItemType == ItemType.Jewel) // 보석
-            MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPopup(BASE_POPUP.Inventory, "refreshNewJewelItemListUI", null);
+            MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPopup(BASE_POPUP.Inventory, "refreshNewItemListUI", null);
         else // 일반
         {
-            MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPopup(BASE_POPUP.Inventory, "refreshNewNeedsItemListUI", null);
+            MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPopup(BASE_POPUP.Inventory, "refreshNewItemListUI", null);
             MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPopup(BASE_POPUP.Inventory, "refreshNewEtcItemListUI", null);
         }
 

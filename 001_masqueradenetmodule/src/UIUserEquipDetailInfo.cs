@@ -1,12 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using masquerade_data;
 using masquerade_netmodule;
 using masquerade;
-using masquerade_global;
-using masquerade_enum;
-using masquerade_exception;
 
 /// <summary>
 /// Detail view of one equipment item: mask icon, name with enhance level, combat power, abilities
