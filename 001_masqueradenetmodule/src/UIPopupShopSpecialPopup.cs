@@ -65,8 +65,8 @@ public class UIPopupShopSpecialPopup : BasePopup
 			_lblDCRate.text = _shopData.DiscountRate;
 		}
 
-		_imgBack1.mainTexture = AssetBundleMgr.LoadAsset<Texture2D>("ui/texture/shop", Text.Str("UI/texture/shop/", _shopData.Product_Resource_Lbst, "_1"), true, ".png");
-		_imgBack2.mainTexture = AssetBundleMgr.LoadAsset<Texture2D>("ui/texture/shop", Text.Str("UI/texture/shop/", _shopData.Product_Resource_Lbst, "_2"), true, ".png");
+		_imgBack1.mainTexture = AssetBundleMgr.LoadAsset<Texture2D>("ui/texture/shop", Text.Str("UI/texture/shop/", _shopData.Product_Resource_Lbst, "_1"), ".png", true);
+		_imgBack2.mainTexture = AssetBundleMgr.LoadAsset<Texture2D>("ui/texture/shop", Text.Str("UI/texture/shop/", _shopData.Product_Resource_Lbst, "_2"), ".png", true);
 
 		_lblConfirm.text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(102297), _lblName.text);
 

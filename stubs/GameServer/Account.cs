@@ -43,6 +43,18 @@ namespace GameServer
         public readonly List<ItemInfo_Jewel> Jewels = new List<ItemInfo_Jewel>();
         long _lastItemIdx;
 
+        // The shop: how often each product was bought, the ticket scraps of the event random box and
+        // its last draw not received yet (slot, item), when the daily-ruby subscription can be
+        // claimed next (none while MinValue), and the wander merchant's stock, until when it stays
+        // and how often it was refreshed.
+        public readonly Dictionary<int, int> Purchases = new Dictionary<int, int>();
+        public int TicketScraps;
+        public readonly Dictionary<byte, ItemInfo> EventDraw = new Dictionary<byte, ItemInfo>();
+        public System.DateTime NextDailyRuby = System.DateTime.MinValue;
+        public List<ShopItem> WanderStock = new List<ShopItem>();
+        public System.DateTime WanderUntil = System.DateTime.MinValue;
+        public byte WanderRefreshCount;
+
         public long NewItemIdx()
         {
             return ++_lastItemIdx;

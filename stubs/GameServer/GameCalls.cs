@@ -72,7 +72,7 @@ namespace GameServer
                 { "Stage_GetStamina", (a, r) => new Res_Stage_GetStamina { mStamnia = (short)a.Stamina } },
                 { "Worldboss_GetMyTicketInfo", (a, r) => new Res_Worldboss_GetMyTicketInfo { mRemainTicket = a.WorldBossTicket } },
                 { "CorpsBattle_GetList", (a, r) => new Res_CorpsBattle_GetList { mCorpsBattleTicket = a.CorpsBattleTicket } },
-                { "WanderShop_ViewStatusInfo", (a, r) => new Res_WanderShop_ViewStatusInfo() },
+                { "WanderShop_ViewStatusInfo", WanderShopViewStatusInfo },
                 { "Shop_GetPackageItemInfo_Money", GetPackageItemInfoMoney },
                 { "Shop_GetPackageItemInfo", GetPackageItemInfo },
                 { "Shop_GetGachaItemInfo", GetGachaItemInfo },
@@ -84,6 +84,16 @@ namespace GameServer
                 { "GetNoticeMessageByChat", GetNoticeMessage },
                 { "SendMessageByChat", SendMessage },
                 { "GetMessageByChat", GetMessage },
+                { "Shop_BuyPackageItem", BuyPackageItem },
+                { "Shop_BuyGachaItem", BuyGachaItem },
+                { "Shop_BuyPackageItem_Money", BuyPackageItemMoney },
+                { "Shop_BuyMonthlyItem", BuyMonthlyItem },
+                { "Shop_RecvMonthlyItem", RecvMonthlyItem },
+                { "Shop_GetEventGachaItemInfo", GetEventGachaItemInfo },
+                { "Shop_BuyEventGachaItem", BuyEventGachaItem },
+                { "Shop_ReceiveEventGachaItem", ReceiveEventGachaItem },
+                { "WanderShop_RefreshItemList", WanderShopRefreshItemList },
+                { "WanderShop_BuyItem", WanderShopBuyItem },
             };
         }
 
@@ -254,77 +264,6 @@ namespace GameServer
                 mPresentPresetName = preset.mPresetName,
                 mSaveType = (byte)preset.mSaveType,
             };
-        }
-
-        // The shop's products come from the shop table (ShopData): those sold for cash, the random
-        // boxes, and the others for game currency at their table price. BuyCount limits how many an
-        // account may buy (0: no limit); the server keeps no purchases yet, so all are still open.
-        object GetPackageItemInfoMoney(Account a, JObject req)
-        {
-            Res_Shop_GetPackageItemInfo_Money res = new Res_Shop_GetPackageItemInfo_Money();
-            foreach (Dictionary<string, string> shop in ShopRows(ShopKind.Cash))
-            {
-                short limit = short.Parse(shop["BuyCount"]);
-                res.mPackageList.Add(new Shop_PackageInfo { mShopID = int.Parse(shop["Index"]), mMaxStockCnt = limit, mBuyCanCnt = limit });
-            }
-            return res;
-        }
-
-        object GetPackageItemInfo(Account a, JObject req)
-        {
-            Res_Shop_GetPackageItemInfo res = new Res_Shop_GetPackageItemInfo();
-            foreach (Dictionary<string, string> shop in ShopRows(ShopKind.GameCurrency))
-            {
-                int price = int.Parse(shop["PriceValue"]);
-                short limit = short.Parse(shop["BuyCount"]);
-                res.mPackageList.Add(new ShopItemInfo
-                {
-                    mShopItemID = int.Parse(shop["Index"]),
-                    mMoneyType = byte.Parse(shop["Currency"]),
-                    mOriginalPrice = price,
-                    mRealPrice = price,
-                    mMaxBuyCnt = limit,
-                    mCanBuyCnt = limit,
-                });
-            }
-            return res;
-        }
-
-        // A free random box can be opened now (0); a paid one has no free timer (-1).
-        object GetGachaItemInfo(Account a, JObject req)
-        {
-            Res_Shop_GetGachaItemInfo res = new Res_Shop_GetGachaItemInfo();
-            foreach (Dictionary<string, string> shop in ShopRows(ShopKind.RandomBox))
-            {
-                int price = int.Parse(shop["PriceValue"]);
-                short limit = short.Parse(shop["BuyCount"]);
-                res.mGachaList.Add(new GachaItemInfo
-                {
-                    mGachaItemID = int.Parse(shop["Index"]),
-                    mMoneyType = byte.Parse(shop["Currency"]),
-                    mOriginalPrice = price,
-                    mRealPrice = price,
-                    mRemainFreeTime = shop["SellingType"] == FreeRandomBox ? 0 : -1,
-                    mMaxBuyCount = limit,
-                    mCanBuyCount = limit,
-                });
-            }
-            return res;
-        }
-
-        enum ShopKind { Cash, RandomBox, GameCurrency }
-
-        // SELLINGTYPE RANDOMBOX and FREERANDOMBOX, CURRENCY CASH.
-        const string RandomBox = "3", FreeRandomBox = "4", Cash = "3";
-
-        List<Dictionary<string, string>> ShopRows(ShopKind kind)
-        {
-            return DataTable.Rows(_dataDir, "ShopData").FindAll(shop =>
-            {
-                bool box = shop["SellingType"] == RandomBox || shop["SellingType"] == FreeRandomBox;
-                if (box) return kind == ShopKind.RandomBox;
-                return kind == (shop["Currency"] == Cash ? ShopKind.Cash : ShopKind.GameCurrency);
-            });
         }
 
         object EnterChannel(Account a, JObject req)

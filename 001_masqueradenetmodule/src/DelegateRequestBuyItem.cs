@@ -1,0 +1,1 @@
+public delegate masquerade_netmodule.Res_Shop_BuyGachaItem DelegateRequestBuyItem(int dcPrice);
