@@ -99,6 +99,125 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheWanderMerchantSellsItsStockUntilItLeavesAndRestocksOnceForRubies()
+    {
+        using (Play play = EnterCity("Wander"))
+        {
+            string stock = play.Do("click UICityTopMenu.OnClick_OpenWanderShop", "wait 1", "screen");
+            Assert.Contains("_itemPrefab_0/ItemName: Power Stone", stock);
+            Assert.Contains("_itemPrefab_0/ItemCount: 3", stock);
+            Assert.Contains("_itemPrefab_0/CostGold: 100", stock);
+            Assert.Matches("UIWanderMerchant/RemainTime: The merchant leaves in [0-9]+ (min|s)\\.", stock);
+
+            string bought = play.Do("click UIWanderShopItemInfo.OnClick_Item", "click UIMsgBoxBuyItem.OnClick_Yes", "wait 1", "screen");
+            Assert.Contains("UICityTopMenu/_lblGold: 900", bought);
+            Assert.Contains("_itemPrefab_0/ItemCount: 2", bought);
+            Assert.Equal(1, GameMgr.Inst.UserInfo.GetItemMgr().GetItemCount(ITEMTYPE.MATERIAL, 601011000));
+
+            // a refresh restocks for 20 rubies, once
+            string refreshed = play.Do("click UIWanderMerchant.OnClick_Refresh", "click UIMsgBoxBuyItem.OnClick_Yes", "wait 1", "screen");
+            Assert.Contains("UICityTopMenu/_lblCash: 80", refreshed);
+            Assert.Contains("_itemPrefab_0/ItemCount: 3", refreshed);
+            Assert.DoesNotContain("UIWanderMerchant/CostCount", refreshed);
+            Assert.Equal(GameServer.GameCalls.ErrPurchaseLimit, NetModule.WanderShop_RefreshItemList().mResult);
+            Assert.Equal(80, Server().mRuby);
+        }
+    }
+
+    // Runs the commands with the store stand-in paying, as only a test may set it.
+    static string Paying(Play play, params string[] commands)
+    {
+        VelraRiaNative.Store.PaidForTests = true;
+        try
+        {
+            return play.Do(commands);
+        }
+        finally
+        {
+            VelraRiaNative.Store.PaidForTests = false;
+        }
+    }
+
+    [Fact]
+    public void ACashProductEndsUnpaidWithNothingGrantedAndOnlyAPaidStoreGrantsIt()
+    {
+        using (Play play = EnterCity("Cash"))
+        {
+            // the ruby tab opens on 100 rubies for cash
+            play.Do("click UICityMenu.OnClickShop", "wait 1", "click UIPopupShop.OnClick_Ruby");
+            string unpaid = play.Do("click UIShopItemLargeDetailInfo.OnClick_Cost_BuyItem", "wait 1", "screen");
+            Assert.Contains("UICityTopMenu/_lblCash: 100", unpaid);
+            Assert.DoesNotContain(" was bought.", unpaid);
+            Assert.Equal(100, Server().mRuby);
+
+            string paid = Paying(play, "click UIShopItemLargeDetailInfo.OnClick_Cost_BuyItem", "screen");
+            Assert.Contains("100 Rubies was bought.", paid);
+            Assert.Equal(200, Server().mRuby);
+
+            // a receipt that the store did not pay for this product is refused
+            ReceiptInfo forged = new ReceiptInfo { PID = "ruby_550", ReceiptData = "receipt" };
+            Assert.Equal(GameServer.GameCalls.ErrNotPaid, NetModule.Shop_BuyPackageItem_Money(30100001, forged, "", "USD", 0.99f).mResult);
+        }
+    }
+
+    [Fact]
+    public void TheSpecialPackageAndTheDailyRubyOfferGrantOnlyWhenPaidOnceEach()
+    {
+        using (Play play = EnterCity("Special"))
+        {
+            LobbyMgr lobby = MonoBehaviourSingleton<LobbyMgr>.Inst;
+            lobby.OpenUIPopup("UIPopupShopSpecialPopup", 30500001);
+            Assert.Contains("UIPopupShopSpecialPopup/_lblName: Beginner Pack", play.Do("screen"));
+            play.Do("click UIPopupShopSpecialPopup.OnClick_BuyItem", "wait 1");
+            Assert.Equal(100, Server().mRuby);
+
+            // the package's rubies, gold, power stones and stamina; a second one is past its limit
+            Assert.Contains("Beginner Pack was bought.", Paying(play, "click UIPopupShopSpecialPopup.OnClick_BuyItem", "screen"));
+            masquerade_netmodule.Res_General_GetUserInfo user = Server();
+            Assert.Equal(new[] { 400, 6000, 60 }, new[] { user.mRuby, user.mGold, (int)user.mStamina });
+            play.Do("wait 2");
+            lobby.OpenUIPopup("UIPopupShopSpecialPopup", 30500001);
+            Assert.Contains(Box + "This product cannot be bought any more.", Paying(play, "click UIPopupShopSpecialPopup.OnClick_BuyItem", "screen"));
+
+            // the daily rubies: the first day's at once, the next claim opens the next day
+            ShopItem_Client daily = new ShopItem_Client { Data = Singleton<DataMgr>.Inst.GetShopData(39999971) };
+            lobby.CloseAllPopup();
+            lobby.OpenUIPopup(BASE_POPUP.ShopAwesomeItemDetailInfo, lobby.gameObject, daily);
+            Paying(play, "click UIPopupShopAwesomeItemDetailInfo.OnClick_BuyItem", "wait 2");
+            Assert.Equal(500, GameMgr.Inst.UserInfo.Ruby);
+            Assert.True(LobbyInfo.General_CityInfo.mMonthlyRemainTime > 0);
+            lobby.OpenUIPopup("UIPopupShopMonthlyPackage", 39999971);
+            Assert.Contains(Box + "The next claim is not open yet.", play.Do("click UIPopupShopMonthlyPackage.OnClick_Exit", "screen"));
+            Assert.Equal(500, Server().mRuby);
+        }
+    }
+
+    [Fact]
+    public void APaidPurchaseLeftUnfinishedIsRestoredAtLobbyEntryAsTheFirstPurchase()
+    {
+        using (Play play = new Play())
+        {
+            play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
+                "input UITitle._inputNickName Restore", "click UITitle.OnClick_OK_CreateNickName");
+            // the store was paid, and the game closed before the server heard of it
+            VelraRiaNative.Store.PaidForTests = true;
+            try
+            {
+                HiveMgr.Inst.Inapp_Purchase("beginner_pack", 1, (arg, err) => { });
+            }
+            finally
+            {
+                VelraRiaNative.Store.PaidForTests = false;
+            }
+
+            string city = play.Do("click UITitle.OnClick_GameStart", "wait 3", "screen");
+            Assert.Contains(Box + "Beginner Pack was bought. The items were sent to your mailbox.", city);
+            Assert.Equal(400, Server().mRuby);
+            Assert.Equal((byte)1, typeof(LobbyMgr).GetField("_firstInAppPurchase", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MonoBehaviourSingleton<LobbyMgr>.Inst));
+        }
+    }
+
+    [Fact]
     public void TheGachaRevealShowsTheDrawOpensItAndLeadsToTheInventory()
     {
         using (Play play = EnterCity("Reveal"))
