@@ -218,6 +218,52 @@ public class ShopTests
     }
 
     [Fact]
+    public void APackagesContentsPopupListsWhatItGivesAndAnEmptyTabSaysSo()
+    {
+        using (Play play = EnterCity("Contents"))
+        {
+            MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupShopPackItemInfo", 40001);
+            string contents = play.Do("screen");
+            Assert.Contains("_itemPrefab_0/_lblName: Ruby 300", contents);
+            Assert.Contains("_itemPrefab_1/_lblName: Gold 5,000", contents);
+            Assert.Contains("_itemPrefab_2/_lblName: Power Stone 5", contents);
+            Assert.Contains("_itemPrefab_3/_lblName: Stamina 30", contents);
+
+            play.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "click UICityMenu.OnClickShop", "wait 1", "click UIPopupShop.OnClick_Equipment");
+            UIPopupShop shop = (UIPopupShop)MonoBehaviourSingleton<LobbyMgr>.Inst.GetUIPopupBy("UIPopupShop");
+            Assert.True(shop.transform.Find("_lblEmptyProductMsg").gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void TheEventRandomBoxDrawsForRubiesListsItsDrawersAndTurnsUnreceivedSlotsIntoTicketScraps()
+    {
+        using (Play play = EnterCity("Event"))
+        {
+            LobbyMgr lobby = MonoBehaviourSingleton<LobbyMgr>.Inst;
+            lobby.OpenUIPopup(BASE_POPUP.ShopRandomBox);
+            string box = play.Do("screen");
+            Assert.Contains("UIPopupShopRandomBox/_lblRandomBoxName: Equipment Box", box);
+            Assert.Contains("UIPopupShopRandomBox/_lblBuyOne: 50", box);
+            Assert.Contains("UIPopupShopRandomBox/_lblTicketScrapCount: x0", box);
+
+            play.Do("click UIPopupShopRandomBox.OnClick_OpenOneBox", "click UIMsgBoxBuyItem.OnClick_Yes");
+            Assert.Equal(50, GameMgr.Inst.UserInfo.Ruby);
+            // a ticket takes ten scraps, which the guest lacks
+            Assert.Contains(Box + "Not enough materials.", play.Do("click UIPopupShopRandomBox.OnClick_OpenBoxByTicket", "screen"));
+
+            // the drawn slot not received becomes a scrap and its item leaves the account
+            masquerade_netmodule.Res_Shop_ReceiveEventGachaItem received = NetModule.Shop_ReceiveEventGachaItem(30400001, new System.Collections.Generic.List<byte>());
+            Assert.Equal(1, received.mRemainTicketCount);
+            Assert.Equal(0, received.mListModifyItem[0].mItemCount);
+
+            lobby.CloseAllPopup();
+            lobby.OpenUIPopup(BASE_POPUP.ShopRandomBox);
+            Assert.Contains("_dragpanelWinUserList/_itemPrefab_0/_lblUserName: Event", play.Do("screen"));
+        }
+    }
+
+    [Fact]
     public void TheGachaRevealShowsTheDrawOpensItAndLeadsToTheInventory()
     {
         using (Play play = EnterCity("Reveal"))
