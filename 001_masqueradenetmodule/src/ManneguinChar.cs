@@ -131,6 +131,19 @@ public class ManneguinChar : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The mask worn with its skin of that star grade (the mask's default skin at grade 0).
+	/// </summary>
+	public void InitData(CharacterClass charClass, int maskIndex, int starGrade)
+	{
+		MaskData maskData = Singleton<DataMgr>.Inst.GetMaskData(maskIndex);
+		SkinItemData skin = null;
+		if (maskData != null)
+			skin = Singleton<DataMgr>.Inst.GetSkinItemData(starGrade == 0 ? maskData.Default_Skin : maskData.Reward_UnlockSkin_Index[starGrade - 1]);
+
+		InitDataByMask(charClass, maskIndex, skin != null ? skin.ResourceName : string.Empty);
+	}
+
 	private void changeSkin(CharacterClass charClass, string meshname, string materialName)
 	{
 		if (_baseBodyTrans != null)

@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Icon of a skill slot: the skill's picture, or an empty slot. An empty slot can be shown as not
-/// selectable, and a slot can carry the mark that the preset still needs a skill of its kind.
+/// selectable, and a slot can carry the mark that the preset still needs a skill of its kind. A
+/// click on a slot of the pre-battle preset (the screen given as parentUI) asks it to choose other
+/// skills (selectEquipOtherSkill).
 /// </summary>
 public class UIGameSkillIconInfo : MonoBehaviour
 {
@@ -13,9 +15,11 @@ public class UIGameSkillIconInfo : MonoBehaviour
 	[SerializeField] private GameObject _goAlarm = null;
 
 	private int _stringIndex = 0;
+	private GameObject _parentUI = null;
 
 	public void InitEmpty(GameObject parentUI, bool isDisable, bool showAlarm)
 	{
+		_parentUI = parentUI;
 		_stringIndex = 0;
 
 		_sprSkillIcon.spriteName = string.Empty;
@@ -34,6 +38,7 @@ public class UIGameSkillIconInfo : MonoBehaviour
 			return false;
 		}
 
+		_parentUI = parentUI;
 		show(skillData.StringIndex, skillData.AtlasName, skillData.ResourceName, isSelected, showAlarm);
 		return true;
 	}
@@ -47,8 +52,15 @@ public class UIGameSkillIconInfo : MonoBehaviour
 			return false;
 		}
 
+		_parentUI = parentUI;
 		show(skillData.StringIndex, skillData.AtlasName, skillData.ResourceName, isSelected, showAlarm);
 		return true;
+	}
+
+	public void OnClick_Skill()
+	{
+		if (_parentUI != null)
+			_parentUI.SendMessage("selectEquipOtherSkill", SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>

@@ -396,6 +396,11 @@ public class UIPopupCharPreset : BasePopup
         _curUseSkillMask = null;
         _maskItemClient = null;
 
+        // The screen that opened it (the pre-battle preset) shows the presets again.
+        if (_parentUI != null)
+        {
+            _parentUI.SendMessage("onChangedCharPreset", SendMessageOptions.DontRequireReceiver);
+        }
         _parentUI = null;
 
         LobbyMgr.Inst.SendMessageToPage(BASE_PAGE.CityMenu, "onRefreshCharacter", null);

@@ -35,6 +35,9 @@ namespace GameServer
         public readonly Dictionary<int, List<QuestInfo>> Quests = new Dictionary<int, List<QuestInfo>>();
         // The masks owned, with the equipment set in their slots.
         public readonly List<MaskInfo> Masks = new List<MaskInfo>();
+        // The costumes bought, and the preset slot shown to others (of PresentCharID).
+        public readonly List<int> Costumes = new List<int>();
+        public short PresentSaveType = 1;
 
         // Raised on every change of the item lists.
         public long ItemVersion = 1;

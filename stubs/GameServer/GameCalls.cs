@@ -79,6 +79,14 @@ namespace GameServer
                 { "Mine_GetList", (a, r) => new Res_Mine_GetList() },
                 { "Chestbox_ViewStatusInfo", (a, r) => new Res_Chestbox_ViewStatusInfo { mMaxChestBoxSlot = (byte)a.ChestboxSlots } },
                 { "Quest_GetListSearchMap", (a, r) => new Res_Quest_GetListSearchMap() },
+                { "Preset_InstallMask", (a, r) => WearMask(a, r, true) },
+                { "Mask_Use", (a, r) => WearMask(a, r, false) },
+                { "Preset_SetInfo", SetPreset },
+                { "Mask_Upgrade", UpgradeMask },
+                { "General_Costume_GetList", CostumeList },
+                { "General_Costume_Use", UseCostume },
+                { "General_Costume_Buy", BuyCostume },
+                { "General_GetOtherUserInfo", OtherUserInfo },
                 { "GetChannelIDByChat", (a, r) => new Res_Chat_GetChannelID { mChannelID = a.ChatChannelID } },
                 { "EnterChannelByChat", EnterChannel },
                 { "GetNoticeMessageByChat", GetNoticeMessage },
@@ -247,7 +255,7 @@ namespace GameServer
 
         object GetPresentInfo(Account a, JObject req)
         {
-            LastUseSkillMask preset = a.Presets[a.PresentCharID][0];
+            LastUseSkillMask preset = a.Presets[a.PresentCharID].Find(p => p.mSaveType == a.PresentSaveType) ?? a.Presets[a.PresentCharID][0];
             return new Res_Preset_GetPresentInfo
             {
                 mPresentCharID = a.PresentCharID,

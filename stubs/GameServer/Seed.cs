@@ -3,7 +3,7 @@
 // of its class (MaskItemData) holding its starting equipment in the slots of their parts, its
 // starting skills, its start spot open and the quests that accept themselves at the start
 // (QuestData); the balances of the first class's row, and the daily gamble-hammer count
-// (FormulaData GambleHammer_DailyLimit).
+// (FormulaData GambleHammer_DailyLimit); drilling tools and mask pieces.
 using System.Collections.Generic;
 using masquerade_netmodule;
 
@@ -15,8 +15,8 @@ namespace GameServer
         public const int CorpsBattleTicket = 3;
         public const int ChestboxSlots = 4;
 
-        // Drilling tools (GlobalConst.matDrillingToolID).
-        public static readonly int[,] Items = { { 602011000, 5 } };
+        // Drilling tools (GlobalConst.matDrillingToolID), and the pieces of one mask upgrade.
+        public static readonly int[,] Items = { { 602011000, 5 }, { 603011000, 10 } };
 
         public static void Fill(Account account, string dataDir)
         {

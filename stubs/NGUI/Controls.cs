@@ -110,6 +110,8 @@ public class UIInput : UIWidgetContainer
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public string defaultText = "";
     public bool isSelected;
+    // The label that shows what is typed.
+    public UILabel label;
     string _value = "";
 
     public string value
@@ -119,6 +121,7 @@ public class UIInput : UIWidgetContainer
         {
             if (_value == (value ?? "")) return;
             _value = value ?? "";
+            if (label != null) label.text = _value;
             UIInput previous = current;
             current = this;
             try

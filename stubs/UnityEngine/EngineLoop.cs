@@ -530,6 +530,8 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
+                        int number;
+                        if (f.FieldType == typeof(int) && _artNumbers.TryGetValue(t.Name + "." + f.Name, out number)) f.SetValue(c, number);
                         if (!IsSerialized(f) || f.GetValue(c) != null) continue;
                         object value = f.FieldType.IsArray ? BlankArray(f, c.transform) : BlankValue(f.FieldType, f.Name, c.transform);
                         if (value != null) f.SetValue(c, value);
@@ -575,6 +577,26 @@ namespace UnityEngine
         {
             // the category tabs, HOTEVENT 0 to TOPAZSHOP 5 (UIPopupShop.showShopCategory)
             { "UIPopupShop._toggleButtons", 6 },
+            // a mask's eight equipment slots (OnClick_EquipSlot_0..7) and six skins (OnClick_Skin_1..6)
+            { "UIMaskDetailInfo._equipItemsPerMask", 8 },
+            { "UIAlbumMaskListSimpleInfo._masks", 6 }, { "UIAlbumMaskListSimpleInfo._maskSkinIcons", 6 },
+            { "UIAlbumMaskListSimpleInfo._locks", 6 }, { "UIAlbumMaskListSimpleInfo._maskSkills", 6 },
+            { "UIAlbumMaskListSimpleInfo._maskSkillValue", 6 },
+            // the four preset slots with two active and three passive skills (the tab handlers)
+            { "UIPopupCharPreset.PresentPresetImgs", 4 }, { "UIPopupCharPreset._presetToggles", 4 },
+            { "UIPopupCharPreset._presetLocks", 4 },
+            { "UIPopupCharPreset._activeSkillInfos", 2 }, { "UIPopupCharPreset._passiveSkillInfos", 3 },
+            { "UIGameSkillPreset._toggleButtons", 4 },
+            { "UIGameSkillPreset._activeSkillInfos", 2 }, { "UIGameSkillPreset._passiveSkillInfos", 3 },
+            // the costume screen's three mannequins and its three category tabs
+            { "UIPopUpCostume._arrCostumItem", 3 }, { "UIPopUpCostume._goCameraRenderTexture", 3 },
+            { "UIPopUpCostume._toggleButtons", 3 },
+        };
+
+        // The numbers the art sets in a script's serialized fields, where the code counts on them.
+        static readonly Dictionary<string, int> _artNumbers = new Dictionary<string, int>
+        {
+            { "UIPopUpCostume._mannequinCount", 3 },
         };
 
         static Array BlankArray(FieldInfo f, Transform parent)

@@ -139,6 +139,12 @@ namespace UnityEngine
                 {
                     Object value = f.GetValue(c) as Object;
                     Object mapped;
+                    Array array = f.GetValue(c) as Array;
+                    for (int i = 0; array != null && i < array.Length; i++)
+                    {
+                        Object element = array.GetValue(i) as Object;
+                        if (!ReferenceEquals(element, null) && map.TryGetValue(element, out mapped)) array.SetValue(mapped, i);
+                    }
                     if (!ReferenceEquals(value, null) && map.TryGetValue(value, out mapped)) f.SetValue(c, mapped);
                 }
             }

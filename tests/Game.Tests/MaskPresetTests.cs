@@ -1,0 +1,247 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Masks, costumes, presets, the album and the character and user details, through the city's
+/// menus (and, where the screen that holds a piece is another feature's, that piece placed as its
+/// screen would hold it) against the server stand-in, which keeps what they change.
+/// </summary>
+public class MaskPresetTests
+{
+    const string Popup = "UI Root/LobbyMgr/_wndRoot/";
+
+    static string NewGuest(Play play, string name)
+    {
+        return play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
+            "input UITitle._inputNickName " + name, "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3");
+    }
+
+    // The program started again on the same device: the guest signs in by itself.
+    static void StartAgain(Play play)
+    {
+        play.Restart();
+        play.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3");
+    }
+
+    // The first active component of that class under an object of that name.
+    static T Row<T>(string under) where T : Component
+    {
+        foreach (GameObject root in EngineLoop.Roots)
+        {
+            foreach (T c in root.GetComponentsInChildren<T>())
+            {
+                for (Transform t = c.transform; t != null; t = t.parent)
+                {
+                    if (t.name == under) return c;
+                }
+            }
+        }
+        return null;
+    }
+
+    static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    }
+
+    static CharacterInfo Worn()
+    {
+        return ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.ActiveCharacterSlot.Info;
+    }
+
+    // The pre-battle preset switch, as the stage, tower and dungeon screens hold it, over the city.
+    static UIGameSkillPreset PlaceSkillPreset()
+    {
+        UIGameSkillPreset preset = EngineLoop.Place("UI Root/UIGameSkillPreset", typeof(UIGameSkillPreset), null).GetComponent<UIGameSkillPreset>();
+        preset.Init();
+        return preset;
+    }
+
+    [Fact]
+    public void TheMaskScreenListsTheMasksAndTheirPieces()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Mia");
+            string masks = play.Do("click UICityMenu.OnClick_Sub_Mask", "wait 1", "screen");
+            Assert.Contains(Popup + "UIPopupMask/_labelMaskCount: 3/3", masks);
+            Assert.Contains(Popup + "UIPopupMask/_labelEquipMaskLevel: 0", masks);
+
+            string pieces = play.Do("click UIPopupMask.OnClick_Tab_MaskPiece", "screen");
+            Assert.Contains("UIPopupMask/_dragPanelMaskPieces/_itemPrefab_0/_lblCount: × 10", pieces);
+        }
+    }
+
+    [Fact]
+    public void AMaskEquippedFromItsInfoStaysWornAfterTheProgramStartsAgain()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Ned");
+            string info = play.Do("click UICityMenu.OnClick_Sub_Mask", "wait 1", "click UIPopupMask.OnClick_CurMask_DetailInfo", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupMask, UIPopupMaskItemInfoEquip\n", info);
+
+            string equipped = play.Do("click UIPopupMaskItemInfoEquip.OnClick_Equip", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupMask\n", equipped);
+
+            StartAgain(play);
+            Assert.Equal(201011000, Worn().mUseMaskID);
+            Assert.Contains(Popup + "UIPopupMask/_labelEquipMaskLevel: 0", play.Do("click UICityMenu.OnClick_Sub_Mask", "wait 1", "screen"));
+        }
+    }
+
+    [Fact]
+    public void AMaskUpgradeRaisesItsLevelForItsPiecesAndGoldAndWithoutPiecesShowsTheBox()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Una");
+            play.Do("click UICityMenu.OnClick_Sub_Mask", "wait 1", "click UIPopupMask.OnClick_CurMask_DetailInfo", "wait 1",
+                "click UIPopupMaskItemInfoEquip.OnClick_Enhance", "wait 1");
+            string upgraded = play.Do("click UIPopupMaskItemEnhance.OnClick_Enhance", "wait 3", "screen");
+            Assert.Contains("UIPopupMaskItemEnhance/_lblCurLevel: 1/5", upgraded);
+            Assert.Contains("UIPopupMaskItemEnhance/_lblMaskPieceCount: 0/10", upgraded);
+            Assert.Contains("UICityTopMenu/_lblGold: 500", upgraded);
+
+            string lacking = play.Do("click UIPopupMaskItemEnhance.OnClick_Enhance", "screen");
+            Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: Not enough mask pieces.", lacking);
+
+            StartAgain(play);
+            Assert.Equal(201011001, Worn().mUseMaskID);
+            Assert.Equal(500, ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.Gold);
+            Assert.Equal(0, ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetItemCount(ITEMTYPE.MASKPIECE, 603011000));
+        }
+    }
+
+    [Fact]
+    public void ACostumeIsBoughtForItsPriceWornAndHiddenAndStaysSoAfterTheProgramStartsAgain()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Cora");
+            string costumes = play.Do("click UICityMenu.OnClick_Sub_Mask", "wait 1", "click UIPopupMask.OnClick_Costum_Button", "wait 1",
+                "click UIPopUpCostume.OnClickNormal", "screen");
+            Assert.Contains("UIPopUpCostume/_lbHaveCostumNum: 0/2", costumes);
+            Assert.Contains("UIPopUpCostume/_arrCostumItem0/_costumName: Knight's Jacket", costumes);
+
+            string bought = play.Do("click Costum_Item.OnClick_Buy", "click UIMsgBoxBuyItem.OnClick_Yes", "screen");
+            Assert.Contains("UIPopUpCostume/_lbHaveCostumNum: 1/2", bought);
+            Assert.Contains("UICityTopMenu/_lblGold: 500", bought);
+
+            play.Do("click Costum_Item.OnClick_Equip", "wait 2");
+            Assert.Equal(160004, Worn().mCostumeID);
+            play.Do("click UIPopUpCostume.OnClick_Exit", "click UIPopupMask.OnClick_Costume_Visable");
+
+            StartAgain(play);
+            Assert.Equal(160004, Worn().mCostumeID);
+            Assert.Equal((byte)EEquipVisable.UNSHOW, Worn().mCostumeVisable);
+        }
+    }
+
+    [Fact]
+    public void APresetTakesAMaskANameAndSkillsThatItKeepsAfterTheProgramStartsAgain()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Pia");
+            PlaceSkillPreset();
+            string preset = play.Do("click UIGameSkillIconInfo.OnClick_Skill", "wait 1", "click UIPopupCharPreset.OnClick_Tab2", "screen");
+            Assert.Contains("popups: UIPopupCharPreset\n", preset);
+            Assert.Contains("UIPopupCharPreset/_presetName: Preset 2", preset);
+
+            Row<UIGameMaskItemIconInfo>("_dragpanelMasks").OnClick_MaskItem();
+            // the name field shows what is typed in the preset's name label, as the art links them
+            UIPopupCharPreset popup = Row<UIPopupCharPreset>("_wndRoot");
+            Field<UIInput>(popup, "_inputPresetName").label = Field<UILabel>(popup, "_presetName");
+            play.Do("input UIPopupCharPreset._inputPresetName Hunt", "click UIPopupCharPreset.OnSubmitPresetName",
+                "click UIGameSkillSimpleInfo.OnClick_Skill", "click UIPopupCharPreset.OnClick_ActiveSkill2");
+            Assert.Contains("UIPopupCharPreset/_presetName: Hunt", play.Do("screen"));
+
+            StartAgain(play);
+            masquerade_netmodule.LastUseSkillMask second = NetModule.Preset_GetList().mListLastUseSkillMask.Find(p => p.mSaveType == 2);
+            Assert.Equal("Hunt", second.mPresetName);
+            Assert.Equal(201011000, second.mMaskID);
+            Assert.Equal(new[] { 0, 1460360001 }, second.mActiveSkillID);
+        }
+    }
+
+    [Fact]
+    public void ThePreBattleSwitchPlaysWithThePresetOfItsTab()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Sam");
+            NetModule.Preset_SetInfo(2, "Two", 0, 201011000, new[] { 1460360001, 0 }, new[] { 0, 0, 0 });
+            UIGameSkillPreset preset = PlaceSkillPreset();
+            string two = play.Do("click UIGameSkillPreset.OnClick_Tab2", "screen");
+            Assert.Contains("UIGameSkillPreset/_presetName: Two", two);
+
+            preset.ApplyPreset();
+            UserInfo user = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo;
+            Assert.Equal(201011000, user.SelectedMaskID);
+            List<int> skills = (List<int>)typeof(UserInfo).GetField("_selectedActiveSkills", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(user);
+            Assert.Equal(new[] { 1460360001, 0 }, skills);
+        }
+    }
+
+    [Fact]
+    public void TheAlbumListsTheMasksAndShowsAMaskAtAGrade()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Abe");
+            string album = play.Do("click UICityMenu.OnClick_Menu_Album", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupAlbum\n", album);
+            Assert.Contains("UIPopupAlbum/_maskListPanel/_itemPrefab_0/_maskName: Knight Mask", album);
+            Assert.Contains("UIPopupAlbum/_maskListPanel/_itemPrefab_1/_maskName: Sage Mask", album);
+            Assert.Contains("UIPopupAlbum/_maskListPanel/_itemPrefab_2/_maskName: Reaper Mask", album);
+
+            string mask = play.Do("click UIAlbumMaskListSimpleInfo.OnClick_Skin_1", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupAlbum, UIPopupAlbumMaskInfo\n", mask);
+            Assert.Contains("UIPopupAlbumMaskInfo/_uiMaskDetailInfo/_maskName: Knight Mask", mask);
+            Assert.Contains("UIPopupAlbumMaskInfo/_uiAlbumMaskDetailInfo/_maskDescLabel: The mask of a knight of old.", mask);
+
+            string equip = play.Do("click UIMaskDetailInfo.OnClick_EquipSlot_0", "screen");
+            Assert.Contains("UIPopupAlbumMaskInfo/_uiAlbumEquipDetailInfo/_lblName: ", equip);
+            Assert.DoesNotContain("_uiAlbumMaskDetailInfo/_maskDescLabel", equip);
+        }
+    }
+
+    [Fact]
+    public void TheCharacterDetailShowsTheCharacterOfThePlayer()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Dee");
+            string detail = play.Do("click UICityMenu.OnClick_Sub_Mask", "wait 1", "click UIPopupMask.OnClick_Char_DetailInfo", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupMask, UIPopupCharDetailInfo\n", detail);
+            Assert.Contains("UIPopupCharDetailInfo/_charFace/_lblLevel: Lv.1 Dee", detail);
+            Assert.Contains("UIPopupCharDetailInfo/_expRate: 0.00%", detail);
+        }
+    }
+
+    [Fact]
+    public void AnotherUsersDetailOpensFromTheChatAndComparesWithThePlayer()
+    {
+        using (Play bob = new Play())
+        {
+            NewGuest(bob, "Bob");
+            bob.Do("click UICityTopMenu.OnClickChatting", "wait 1", "click UIChat.OnClick_TabNormal", "input UIChat._inputChat hi there",
+                "click UIChat.OnSubmit_SendMessage", "wait 1");
+
+            Play alice = new Play(bob.Server);
+            NewGuest(alice, "Alice");
+            string chat = alice.Do("click UICityTopMenu.OnClickChatting", "wait 1", "click UIChat.OnClick_TabNormal", "wait 3", "screen");
+            Assert.Contains("[u]Bob[/u]:hi there", chat);
+
+            string detail = alice.Do("click UIChat.OnClickChatItem 0 1 1", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupUserDetailInfo\n", detail);
+            Assert.Contains("UIPopupUserDetailInfo/_labelNameAndLevel: Lv. 1 Bob", detail);
+
+            string compare = alice.Do("click UIPopupUserDetailInfo.OnClick_Compare", "wait 1", "screen");
+            Assert.Contains("UIPopupUserCompare", compare);
+        }
+    }
+}
