@@ -241,7 +241,30 @@ public class MaskPresetTests
             Assert.Contains("UIPopupUserDetailInfo/_labelNameAndLevel: Lv. 1 Bob", detail);
 
             string compare = alice.Do("click UIPopupUserDetailInfo.OnClick_Compare", "wait 1", "screen");
-            Assert.Contains("UIPopupUserCompare", compare);
+            Assert.Contains("popups: UIPopupUserDetailInfo, UIPopupUserCompare\n", compare);
+            Assert.Contains("UIPopupUserCompare/_rightUserLabel: Alice", compare);
+        }
+    }
+
+    [Fact]
+    public void TheSkillTooltipsShowASkillAndCloseOnTheirBackground()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Tia");
+            UITooltipSkillDetailInfo tooltip = EngineLoop.Place("UI Root/UITooltipSkillDetailInfo", typeof(UITooltipSkillDetailInfo), null).GetComponent<UITooltipSkillDetailInfo>();
+            tooltip.Init(false, 1470010001, "Knight Mask", 1);
+            string shown = play.Do("screen");
+            Assert.Contains("UITooltipSkillDetailInfo/_name: Might", shown);
+            Assert.Contains("UITooltipSkillDetailInfo/_howtoGet: [00FF00]Knight Mask[-]", shown);
+            play.Do("press UI Root/UIPopupBackground");
+            Assert.False(tooltip.gameObject.activeSelf);
+
+            UITooltipGetSkillDetailInfo got = EngineLoop.Place("UI Root/UITooltipGetSkillDetailInfo", typeof(UITooltipGetSkillDetailInfo), null).GetComponent<UITooltipGetSkillDetailInfo>();
+            got.Init(1470010001);
+            Assert.Contains("UITooltipGetSkillDetailInfo/_skillName: Might", play.Do("screen"));
+            play.Do("click UITooltipGetSkillDetailInfo.OnClick_Confirm");
+            Assert.False(got.gameObject.activeSelf);
         }
     }
 }
