@@ -139,6 +139,18 @@ namespace UnityEngine
                 {
                     Object value = f.GetValue(c) as Object;
                     Object mapped;
+                    // an array of the original is copied before its elements are pointed into the copy
+                    Array array = f.GetValue(c) as Array;
+                    if (array != null && f.FieldType.IsArray)
+                    {
+                        array = (Array)array.Clone();
+                        f.SetValue(c, array);
+                    }
+                    for (int i = 0; array != null && i < array.Length; i++)
+                    {
+                        Object element = array.GetValue(i) as Object;
+                        if (!ReferenceEquals(element, null) && map.TryGetValue(element, out mapped)) array.SetValue(mapped, i);
+                    }
                     if (!ReferenceEquals(value, null) && map.TryGetValue(value, out mapped)) f.SetValue(c, mapped);
                 }
             }

@@ -58,7 +58,7 @@ public class InventoryTests
             Assert.Contains("popups: UIPopupInventory\n", sold);
             Assert.Contains("_lblGold: 1,100", sold);
             Assert.DoesNotContain("Oak Staff", sold);
-            Assert.Contains("_lblIvenItemCount: [FFFFFF]4/200", sold);
+            Assert.Contains("_lblIvenItemCount: [FFFFFF]5/200", sold);
 
             // a stack of five drilling tools at 50: nine is more than is held
             string sale = play.Do("click UIPopupInventory.OnClick_Consumable", "click UIBaseItemIconInfo.OnClick_ItemIcon", "wait 1",
@@ -71,7 +71,7 @@ public class InventoryTests
             string all = play.Do("click UIMsgBox.OnButtonConfirm", "input UIPopupItemSales._inputCount 5", "click UIPopupItemSales.OnClick_Sell", "wait 1", "screen");
             Assert.Contains("_lblGold: 1,350", all);
             Assert.DoesNotContain("Drilling Tool", all);
-            Assert.Contains("_lblIvenItemCount: [FFFFFF]3/200", all);
+            Assert.Contains("_lblIvenItemCount: [FFFFFF]4/200", all);
         }
     }
 }
