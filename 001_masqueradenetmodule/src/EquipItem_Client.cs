@@ -18,9 +18,10 @@ public class EquipItem_Client : BaseItem_Client
 	public override int EnhanceMaxLevel { get { return ItemData.UpgradeLevel_Max + ItemInfo.mAddReinforce; } }
 
 	/// <summary>
-	/// The cap of transcendence, the enhancement past EnhanceMaxLevel.
+	/// The cap of transcendence, the enhancement past EnhanceMaxLevel: UltimateUpgradeLevel_Max
+	/// levels more (10 + 5 gives 15, as UIItemAbilityList counts it).
 	/// </summary>
-	public int OverEnhanceMaxLevel { get { return ItemData.UltimateUpgradeLevel_Max; } }
+	public int OverEnhanceMaxLevel { get { return EnhanceMaxLevel + ItemData.UltimateUpgradeLevel_Max; } }
 
 	public override byte IsLock
 	{

@@ -10,6 +10,9 @@ public class GallevioItemSortType : GallevioUISortPopupList
 	public override void Init(int startIndex, DelegatePopupListChange fnChange)
 	{
 		_fnChange = fnChange;
+		// The list reports its change to OnChangeSortType, so choosing the start entry below sorts
+		// once through fnChange.
+		EventDelegate.Set(onChange, OnChangeSortType);
 		
 		Clear();
 		AddItem(Singleton<DataMgr>.Inst.GetStringNameData(BASE_STRING.sort_star_acc), SORT_TYPE.StarGrade_Ascending);		

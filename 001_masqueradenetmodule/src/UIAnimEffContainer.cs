@@ -3,11 +3,12 @@ using UnityEngine;
 /// <summary>
 /// Holds the animations of a UI effect. Init hides it; Play shows it, runs the named clip and, when
 /// the clip ends, calls back once, hiding the effect again when hideOnFinish is set. A clip lasts
-/// the container's duration.
+/// the container's duration, longer than the second into it at which the reforge popup changes the
+/// piece.
 /// </summary>
 public class UIAnimEffContainer : MonoBehaviour
 {
-	[SerializeField] private float _duration = 1f;
+	[SerializeField] private float _duration = 2f;
 
 	private DefaultDelegate _onFinished;
 	private bool _hideOnFinish;

@@ -29,4 +29,34 @@ public class UIPopupEquipItemDetailInfo : BasePopup
 		_lblLevel.text = Text.Str("+", _equipItemClient.EnhanceLevel);
 		return true;
 	}
+
+	public void OnClick_Enhancement()
+	{
+		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup(BASE_POPUP.EquipItemEnhancement, false, _equipItemClient.ItemIdx);
+	}
+
+	public void OnClick_OverEnhancement()
+	{
+		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup(BASE_POPUP.EquipItemEnhancement, true, _equipItemClient.ItemIdx);
+	}
+
+	public void OnClick_Upgrade()
+	{
+		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup(BASE_POPUP.EquipItemUpgrade, _equipItemClient);
+	}
+
+	public void OnClick_Reforge()
+	{
+		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupEquipItemReforge", _equipItemClient);
+	}
+
+	public void OnClick_Reinforce()
+	{
+		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupEquipItemReinforce", _equipItemClient);
+	}
+
+	public void OnClick_SubAbilityReset()
+	{
+		MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup(BASE_POPUP.EquipItemSubAbilityReset, _equipItemClient.ItemIdx);
+	}
 }

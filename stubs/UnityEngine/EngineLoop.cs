@@ -575,6 +575,17 @@ namespace UnityEngine
         {
             // the category tabs, HOTEVENT 0 to TOPAZSHOP 5 (UIPopupShop.showShopCategory)
             { "UIPopupShop._toggleButtons", 6 },
+            // the six material slots (OnClick_MaterialItem1..6) and the item's three main abilities
+            { "UIPopupEquipItemEnhancement._materialItemIconInfos", 6 },
+            { "UIPopupEquipItemEnhancement._materialEffs", 6 },
+            { "UIPopupEquipItemEnhancement._materialEffsSel", 6 },
+            { "UIPopupEquipItemEnhancement._mainAbility", 3 },
+            { "UIPopupEquipItemEnhancement._mainNextAbilValue", 3 },
+            // the five sub-ability slots (OnClick_SubAbility1..5_Lock)
+            { "UIPopupEquipItemSubAbilityReset._lockButtons", 5 },
+            { "UIPopupEquipItemSubAbilityReset._subAbilityInfos", 5 },
+            { "UIPopupEquipItemSubAbilityReset._itemResetEff", 5 },
+            { "UIPopupEquipItemSubAbilityResetResult._subAbilityInfos", 5 },
         };
 
         static Array BlankArray(FieldInfo f, Transform parent)

@@ -130,7 +130,8 @@ namespace UnityEngine
             return original is GameObject ? copy : map[original];
         }
 
-        // Copies of fields that pointed into the copied tree point into the copy, as the engine does.
+        // Copies of fields (and of the entries of array fields) that pointed into the copied tree
+        // point into the copy, as the engine does.
         static void RemapFields(Component c, Dictionary<Object, Object> map)
         {
             for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
@@ -140,6 +141,11 @@ namespace UnityEngine
                     Object value = f.GetValue(c) as Object;
                     Object mapped;
                     if (!ReferenceEquals(value, null) && map.TryGetValue(value, out mapped)) f.SetValue(c, mapped);
+                    Object[] array = f.GetValue(c) as Object[];
+                    for (int i = 0; array != null && i < array.Length; i++)
+                    {
+                        if (!ReferenceEquals(array[i], null) && map.TryGetValue(array[i], out mapped)) array[i] = mapped;
+                    }
                 }
             }
         }
