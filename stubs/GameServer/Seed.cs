@@ -2,9 +2,11 @@
 // from the game data in data/tables: one character of each playable class (PCData) with the mask
 // of its class (MaskItemData) holding its starting equipment in the slots of their parts, its
 // starting skills, its start spot open and the quests that accept themselves at the start
-// (QuestData); the balances of the first class's row, and the daily gamble-hammer count
-// (FormulaData GambleHammer_DailyLimit).
+// (QuestData); the balances of the first class's row, the daily gamble-hammer count
+// (FormulaData GambleHammer_DailyLimit), the materials and the spare pieces of the equipment
+// upgrades (EquipItemData, their sub abilities from SubAbilityData).
 using System.Collections.Generic;
+using System.Globalization;
 using masquerade_netmodule;
 
 namespace GameServer
@@ -15,8 +17,14 @@ namespace GameServer
         public const int CorpsBattleTicket = 3;
         public const int ChestboxSlots = 4;
 
-        // Drilling tools (GlobalConst.matDrillingToolID).
-        public static readonly int[,] Items = { { 602011000, 5 } };
+        // Drilling tools (GlobalConst.matDrillingToolID), and the power stones and meteor powder that
+        // the equipment upgrades spend.
+        public static readonly int[,] Items = { { 602011000, 5 }, { 601011000, 3 }, { 604011000, 5 } };
+
+        // Spare pieces that the upgrade screens work on, past the enhance and star levels they ask
+        // for: two copies of a star 7 sword at its cap (transcendence, reforge, reinforce) and a
+        // star 6 hood at +10 (star upgrade, sub-ability reset).
+        public static readonly int[] UpgradeEquips = { 101017010, 101017010, 102016010 };
 
         public static void Fill(Account account, string dataDir)
         {
@@ -82,6 +90,21 @@ namespace GameServer
             for (int i = 0; i < Items.GetLength(0); i++)
             {
                 account.Items.Add(new ItemInfo { mID = Items[i, 0], mIdx = account.NewItemIdx(), mCnt = (short)Items[i, 1] });
+            }
+            // A spare piece comes with as many sub abilities as its row's NoOfRandomOption: the first
+            // ones of its star, at their lowest value.
+            List<Dictionary<string, string>> subAbilities = DataTable.Rows(dataDir, "SubAbilityData");
+            foreach (int equipID in UpgradeEquips)
+            {
+                Dictionary<string, string> equipRow = equips.Find(e => e["Index"] == equipID.ToString());
+                if (equipRow == null) continue;
+                ItemInfo_Equip equip = new ItemInfo_Equip { mID = equipID, mIdx = account.NewItemIdx(), mCnt = 1 };
+                List<Dictionary<string, string>> ofStar = subAbilities.FindAll(r => r["StarGrade"] == equipRow["StarGrade"]);
+                for (int i = 0; i < ofStar.Count && i < int.Parse(equipRow["NoOfRandomOption"]); i++)
+                {
+                    equip.mlistSubAbility.Add(new ItemSubAbility { subAbilityID = int.Parse(ofStar[i]["Index"]), ability_value = float.Parse(ofStar[i]["Ability_MinValue"], CultureInfo.InvariantCulture) });
+                }
+                account.Equips.Add(equip);
             }
         }
     }
