@@ -31,6 +31,7 @@ namespace GameServer
         // The kind of an item is its index's digit at 10^8 (ITEMTYPE EQUIPMENT, JEWEL).
         const int EquipmentType = 1, JewelType = 5;
 
+        // The server's own random, for draws and success rates.
         readonly Random _random = new Random();
         // Per event box, the accounts that drew from it, the latest first.
         readonly Dictionary<int, List<EventGachaWinUserInfo>> _eventDrawers = new Dictionary<int, List<EventGachaWinUserInfo>>();

@@ -591,6 +591,17 @@ namespace UnityEngine
             // the costume screen's three mannequins and its three category tabs
             { "UIPopUpCostume._arrCostumItem", 3 }, { "UIPopUpCostume._goCameraRenderTexture", 3 },
             { "UIPopUpCostume._toggleButtons", 3 },
+            // the six material slots (OnClick_MaterialItem1..6) and the item's three main abilities
+            { "UIPopupEquipItemEnhancement._materialItemIconInfos", 6 },
+            { "UIPopupEquipItemEnhancement._materialEffs", 6 },
+            { "UIPopupEquipItemEnhancement._materialEffsSel", 6 },
+            { "UIPopupEquipItemEnhancement._mainAbility", 3 },
+            { "UIPopupEquipItemEnhancement._mainNextAbilValue", 3 },
+            // the five sub-ability slots (OnClick_SubAbility1..5_Lock)
+            { "UIPopupEquipItemSubAbilityReset._lockButtons", 5 },
+            { "UIPopupEquipItemSubAbilityReset._subAbilityInfos", 5 },
+            { "UIPopupEquipItemSubAbilityReset._itemResetEff", 5 },
+            { "UIPopupEquipItemSubAbilityResetResult._subAbilityInfos", 5 },
         };
 
         // The numbers the art sets in a script's serialized fields, where the code counts on them.

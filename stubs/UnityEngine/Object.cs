@@ -130,7 +130,8 @@ namespace UnityEngine
             return original is GameObject ? copy : map[original];
         }
 
-        // Copies of fields that pointed into the copied tree point into the copy, as the engine does.
+        // Copies of fields (and of the entries of array fields) that pointed into the copied tree
+        // point into the copy, as the engine does.
         static void RemapFields(Component c, Dictionary<Object, Object> map)
         {
             for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)

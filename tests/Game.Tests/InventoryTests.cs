@@ -21,23 +21,23 @@ public class InventoryTests
         {
             Assert.Contains("UIPopupInventory/_lblOffence: 85", OpenInventory(play, "Wearer"));
 
-            // the first row of the weapon tab: another class's staff, not worn
+            // the first row of the weapon tab: a spare sword at +10, not worn
             string detail = play.Do("click UIBaseItemIconInfo.OnClick_ItemIcon", "wait 1", "screen");
             Assert.Contains("popups: UIPopupInventory, UIPopupEquipItemDetailInfo\n", detail);
-            Assert.Contains("UIPopupEquipItemDetailInfo/_lblName: Oak Staff", detail);
-            Assert.Contains("UIPopupEquipItemDetailInfo/_mainAbilityInfo/_lblValue: 27", detail);
+            Assert.Contains("UIPopupEquipItemDetailInfo/_lblName: Iron Sword", detail);
+            Assert.Contains("UIPopupEquipItemDetailInfo/_lblLevel: +10", detail);
+            Assert.Contains("UIPopupEquipItemDetailInfo/_mainAbilityInfo/_lblValue: 175", detail);
             Assert.DoesNotContain("_lblEquipped", detail);
 
-            // on: the sword comes out of the weapon slot into the list
+            // on: the worn +0 sword comes out of the weapon slot into the list
             string on = play.Do("click UIPopupEquipItemDetailInfo.OnClick_EquipItem", "wait 1", "screen");
-            Assert.Contains("UIPopupInventory/_lblOffence: 87", on);
+            Assert.Contains("UIPopupInventory/_lblOffence: 235", on);
             Assert.Contains("UIPopupEquipItemDetailInfo/_lblEquipped: Equipped", on);
-            Assert.Contains("_itemPrefab_0/_lblItemName: Iron Sword", on);
 
-            // off: the weapon slot is left empty
+            // off: the weapon slot is left empty, and the sword is back in the list
             string off = play.Do("click UIPopupEquipItemDetailInfo.OnClick_EquipItem", "wait 1", "screen");
             Assert.Contains("UIPopupInventory/_lblOffence: 60", off);
-            Assert.Contains("_itemPrefab_2/_lblItemName: Bone Scythe", off);
+            Assert.Contains("_itemPrefab_4/_lblItemName: Bone Scythe", off);
 
             play.Restart();
             string again = play.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3", "click UICityMenu.OnClick_Sub_Inventory", "wait 1", "screen");
@@ -52,13 +52,12 @@ public class InventoryTests
         {
             OpenInventory(play, "Seller");
 
-            // a piece of equipment from its detail: the staff, 100 gold
+            // a piece of equipment from its detail: the spare sword at +10, 2,000 gold
             string sold = play.Do("click UIBaseItemIconInfo.OnClick_ItemIcon", "wait 1", "click UIPopupEquipItemDetailInfo.OnClick_Sell", "wait 1",
                 "click UIPopupItemSales.OnClick_Sell", "wait 1", "screen");
             Assert.Contains("popups: UIPopupInventory\n", sold);
-            Assert.Contains("_lblGold: 1,100", sold);
-            Assert.DoesNotContain("Oak Staff", sold);
-            Assert.Contains("_lblIvenItemCount: [FFFFFF]5/200", sold);
+            Assert.Contains("_lblGold: 3,000", sold);
+            Assert.Contains("_lblIvenItemCount: [FFFFFF]10/200", sold);
 
             // a stack of five drilling tools at 50: nine is more than is held
             string sale = play.Do("click UIPopupInventory.OnClick_Consumable", "click UIBaseItemIconInfo.OnClick_ItemIcon", "wait 1",
@@ -66,12 +65,19 @@ public class InventoryTests
             Assert.Contains("UIPopupItemSales/_costValue: 250", sale);
             string refused = play.Do("input UIPopupItemSales._inputCount 9", "click UIPopupItemSales.OnClick_Sell", "wait 1", "screen");
             Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: Not enough materials.", refused);
-            Assert.Contains("_lblGold: 1,100", refused);
+            Assert.Contains("_lblGold: 3,000", refused);
 
             string all = play.Do("click UIMsgBox.OnButtonConfirm", "input UIPopupItemSales._inputCount 5", "click UIPopupItemSales.OnClick_Sell", "wait 1", "screen");
-            Assert.Contains("_lblGold: 1,350", all);
+            Assert.Contains("_lblGold: 3,250", all);
             Assert.DoesNotContain("Drilling Tool", all);
-            Assert.Contains("_lblIvenItemCount: [FFFFFF]4/200", all);
+            Assert.Contains("_lblIvenItemCount: [FFFFFF]9/200", all);
+
+            // mask pieces from the mask screen, at 10
+            string pieces = play.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "click UICityMenu.OnClick_Sub_Mask", "wait 1", "click UIPopupMask.OnClick_Tab_MaskPiece",
+                "click UIGameMaskPieceItemIconInfo.OnClick_MaskPiece", "click UIPopupMask.OnClick_Sell_MaskPiece", "wait 1",
+                "input UIPopupItemSales._inputCount 3", "click UIPopupItemSales.OnClick_Sell", "wait 1", "screen");
+            Assert.Contains("_lblGold: 3,280", pieces);
+            Assert.Equal(7, GameMgr.Inst.UserInfo.GetItemMgr().GetItemCount(ITEMTYPE.MASKPIECE, 603011000));
         }
     }
 }

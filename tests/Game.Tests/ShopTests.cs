@@ -112,7 +112,8 @@ public class ShopTests
             string bought = play.Do("click UIWanderShopItemInfo.OnClick_Item", "click UIMsgBoxBuyItem.OnClick_Yes", "wait 1", "screen");
             Assert.Contains("UICityTopMenu/_lblGold: 900", bought);
             Assert.Contains("_itemPrefab_0/ItemCount: 2", bought);
-            Assert.Equal(1, GameMgr.Inst.UserInfo.GetItemMgr().GetItemCount(ITEMTYPE.MATERIAL, 601011000));
+            // the three power stones of a new account and the one bought
+            Assert.Equal(4, GameMgr.Inst.UserInfo.GetItemMgr().GetItemCount(ITEMTYPE.MATERIAL, 601011000));
 
             // a refresh restocks for 20 rubies, once
             string refreshed = play.Do("click UIWanderMerchant.OnClick_Refresh", "click UIMsgBoxBuyItem.OnClick_Yes", "wait 1", "screen");
