@@ -198,6 +198,15 @@ public class GlobalFunction
 	}
 
 	//////////////////////////////////////////////////////////////////////////
+	/// The enhance level an item id carries: its last three digits (GetChangedItemEnhanceLevel
+	/// writes them), as BaseItem_Client.EnhanceLevel reads it.
+	//////////////////////////////////////////////////////////////////////////
+	public static int GetItemEnhanceLevel(int itemID)
+	{
+		return itemID % 1000;
+	}
+
+	//////////////////////////////////////////////////////////////////////////
 	/// EXP로 아이템의 강화 레벨을 구합니다.
 	/// 1. maxLv을 몇개의 강화 레벨로 나누는가.	:: enhanceCount
 	/// 2. 강화 레벨당 EXP가 몇인가.				:: expPerEnhanceLv

@@ -73,7 +73,7 @@ public class UIGameJewelHoleSimpleInfo : UIScrollListBase
         _itemIcon.InitByIID(parentUI, jewelIdx);
 
         string color                = ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.GetTextColorHexBy(_jewelItemClient.ItemType, _jewelItemClient.StarLevel);
-        _lblInfo.text               = Text.Str(color, _jewelItemClient.ItemData.StringIndex, "[-]");
+        _lblInfo.text               = Text.Str(color, _jewelItemClient.Name, "[-]");
 
         if (null != _sprAdd)	{ _sprAdd.gameObject.SetActive(false); }
         if (null != _goLock)    { _goLock.SetActive(false); }

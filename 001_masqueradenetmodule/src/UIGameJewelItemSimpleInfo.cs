@@ -86,7 +86,7 @@ public class UIGameJewelItemSimpleInfo : UIScrollListBase
         if (null != _jewelItemName)
         {
             string color        = ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.GetTextColorHexBy(jewelItemData.ItemType, jewelItemData.StarLevel);
-            _jewelItemName.text = Text.Str(color, jewelItemData.StringIndex, "[-]");
+            _jewelItemName.text = Text.Str(color, Singleton<DataMgr>.Inst.GetStringNameData(jewelItemData.StringIndex), "[-]");
         }
             
         // The upgrade level is read from the last two digits of the item index, e.g. index 12305

@@ -33,7 +33,7 @@ public class UIMsgBoxMaterial : MonoBehaviour
 		_goOneButtons.SetActive(type == MODAL_TYPE.YESNO ? false : true);
 		_goTwoButtons.SetActive(type == MODAL_TYPE.YESNO ? true : false);
 
-		_materialName.text = Singleton<DataMgr>.Inst.GetStringNameData(matItemID);
+		_materialName.text = Singleton<DataMgr>.Inst.GetItemName(matItemID);
 
 		// Missing material comes before missing gold in the message; when both are met, the
 		// material template is shown.

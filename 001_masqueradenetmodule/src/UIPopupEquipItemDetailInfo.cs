@@ -29,4 +29,14 @@ public class UIPopupEquipItemDetailInfo : BasePopup
 		_lblLevel.text = Text.Str("+", _equipItemClient.EnhanceLevel);
 		return true;
 	}
+
+	/// <summary>
+	/// Opens the jewel sockets of the item shown; they send "refreshJewelHole" back here when they
+	/// close.
+	/// </summary>
+	public void OnClick_JewelEquipment()
+	{
+		if (_equipItemClient != null)
+			MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup(BASE_POPUP.JewelItemEquipment, _equipItemClient.ItemIdx);
+	}
 }

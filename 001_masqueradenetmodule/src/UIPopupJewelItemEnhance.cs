@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using GameDataEnum;
 using masquerade_netmodule;
 using UnityEngine;
-using GameStruct;
 
 /// <summary>
 /// Popup for upgrading one jewel with up to six material jewels. _isOnClick_Enhancement locks input

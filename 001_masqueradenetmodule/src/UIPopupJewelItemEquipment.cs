@@ -817,14 +817,15 @@ public class UIPopupJewelItemEquipment : BasePopup
 	}
 	
 	/// <summary>
-	/// Keeps the chosen list position for the highlight and the item index to install, then redraws
-	/// the panel so the highlight moves.
+	/// Keeps the chosen list position for the highlight and the item index to install, redraws the
+	/// panel so the highlight moves, and offers the open sockets' arrows to set it in.
 	/// </summary>
 	private void onSelectJewelItemSimpleInfo(GameJewelItemSimpleInfoArg arg)
 	{
 		_selectedIndex = arg.Index;
 		_jewelItemIdexForAdd = arg.ItemIdx;
 		_dragpanel_JewelList.Refresh();
+		showArrowUI(true);
 	}
 	#endregion
 

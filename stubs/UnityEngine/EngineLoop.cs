@@ -575,6 +575,20 @@ namespace UnityEngine
         {
             // the category tabs, HOTEVENT 0 to TOPAZSHOP 5 (UIPopupShop.showShopCategory)
             { "UIPopupShop._toggleButtons", 6 },
+            // the three jewel sockets with their buttons, effects and arrows, the five element tabs
+            // with their values (UIPopupJewelItemEquipment), the six enhance materials
+            // (UIPopupJewelItemEnhance)
+            { "UIPopupJewelItemEquipment._jewelItemHoles", 3 },
+            { "UIPopupJewelItemEquipment._removeJewelButtons", 3 },
+            { "UIPopupJewelItemEquipment._addJewelHoleButtons", 3 },
+            { "UIPopupJewelItemEquipment._equipEffs", 3 },
+            { "UIPopupJewelItemEquipment._goArrows", 3 },
+            { "UIPopupJewelItemEquipment._jewelTypeTabs", 5 },
+            { "UIPopupJewelItemEquipment._lblEleAttackPower", 5 },
+            { "UIPopupJewelItemEquipment._lblEleDefensePower", 5 },
+            { "UIPopupJewelItemEnhance._materialJewelItemIconInfos", 6 },
+            { "UIPopupJewelItemEnhance._materialEffs", 6 },
+            { "UIPopupJewelItemEnhance._materialEffsSel", 6 },
         };
 
         static Array BlankArray(FieldInfo f, Transform parent)

@@ -130,7 +130,8 @@ namespace UnityEngine
             return original is GameObject ? copy : map[original];
         }
 
-        // Copies of fields that pointed into the copied tree point into the copy, as the engine does.
+        // Copies of fields (and of their arrays' items) that pointed into the copied tree point into
+        // the copy, as the engine does.
         static void RemapFields(Component c, Dictionary<Object, Object> map)
         {
             for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
@@ -140,6 +141,15 @@ namespace UnityEngine
                     Object value = f.GetValue(c) as Object;
                     Object mapped;
                     if (!ReferenceEquals(value, null) && map.TryGetValue(value, out mapped)) f.SetValue(c, mapped);
+                    Array array = f.GetValue(c) as Array;
+                    if (array == null || !typeof(Object).IsAssignableFrom(f.FieldType.GetElementType())) continue;
+                    array = (Array)array.Clone();
+                    for (int i = 0; i < array.Length; i++)
+                    {
+                        Object item = array.GetValue(i) as Object;
+                        if (!ReferenceEquals(item, null) && map.TryGetValue(item, out mapped)) array.SetValue(mapped, i);
+                    }
+                    f.SetValue(c, array);
                 }
             }
         }
