@@ -2,8 +2,9 @@
 // from the game data in data/tables: one character of each playable class (PCData) with the mask
 // of its class (MaskItemData) holding its starting equipment in the slots of their parts, its
 // starting skills, its start spot open and the quests that accept themselves at the start
-// (QuestData); the balances of the first class's row, and the daily gamble-hammer count
-// (FormulaData GambleHammer_DailyLimit).
+// (QuestData); the balances of the first class's row, the daily gamble-hammer count
+// (FormulaData GambleHammer_DailyLimit), drilling tools, and a few loose jewels of the jewel table
+// (JewelItemData) for the socket and jewel enhance screens.
 using System.Collections.Generic;
 using masquerade_netmodule;
 
@@ -17,6 +18,10 @@ namespace GameServer
 
         // Drilling tools (GlobalConst.matDrillingToolID).
         public static readonly int[,] Items = { { 602011000, 5 } };
+
+        // Jewels and how many of each, one item apiece: fire jewels to set and to enhance with, and
+        // one of another colour.
+        public static readonly int[,] Jewels = { { 501011000, 3 }, { 502011000, 1 } };
 
         public static void Fill(Account account, string dataDir)
         {
@@ -82,6 +87,15 @@ namespace GameServer
             for (int i = 0; i < Items.GetLength(0); i++)
             {
                 account.Items.Add(new ItemInfo { mID = Items[i, 0], mIdx = account.NewItemIdx(), mCnt = (short)Items[i, 1] });
+            }
+            List<Dictionary<string, string>> jewels = DataTable.Rows(dataDir, "JewelItemData");
+            for (int i = 0; i < Jewels.GetLength(0); i++)
+            {
+                if (!jewels.Exists(j => j["Index"] == Jewels[i, 0].ToString())) continue;
+                for (int n = 0; n < Jewels[i, 1]; n++)
+                {
+                    account.Jewels.Add(new ItemInfo_Jewel { mID = Jewels[i, 0], mIdx = account.NewItemIdx(), mCnt = 1 });
+                }
             }
         }
     }
