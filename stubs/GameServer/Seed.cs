@@ -4,7 +4,8 @@
 // starting skills, its start spot open and the quests that accept themselves at the start
 // (QuestData); the balances of the first class's row, the daily gamble-hammer count
 // (FormulaData GambleHammer_DailyLimit), drilling tools and mask pieces, the materials and the
-// spare pieces of the equipment upgrades (EquipItemData, their sub abilities from SubAbilityData).
+// spare pieces of the equipment upgrades (EquipItemData, their sub abilities from SubAbilityData),
+// and a few loose jewels of the jewel table (JewelItemData) for the socket and jewel enhance screens.
 using System.Collections.Generic;
 using System.Globalization;
 using masquerade_netmodule;
@@ -25,6 +26,10 @@ namespace GameServer
         // for: two copies of a star 7 sword at its cap (transcendence, reforge, reinforce) and a
         // star 6 hood at +10 (star upgrade, sub-ability reset).
         public static readonly int[] UpgradeEquips = { 101017010, 101017010, 102016010 };
+
+        // Jewels and how many of each, one item apiece: fire jewels to set and to enhance with, and
+        // one of another colour.
+        public static readonly int[,] Jewels = { { 501011000, 3 }, { 502011000, 1 } };
 
         public static void Fill(Account account, string dataDir)
         {
@@ -105,6 +110,15 @@ namespace GameServer
                     equip.mlistSubAbility.Add(new ItemSubAbility { subAbilityID = int.Parse(ofStar[i]["Index"]), ability_value = float.Parse(ofStar[i]["Ability_MinValue"], CultureInfo.InvariantCulture) });
                 }
                 account.Equips.Add(equip);
+            }
+            List<Dictionary<string, string>> jewels = DataTable.Rows(dataDir, "JewelItemData");
+            for (int i = 0; i < Jewels.GetLength(0); i++)
+            {
+                if (!jewels.Exists(j => j["Index"] == Jewels[i, 0].ToString())) continue;
+                for (int n = 0; n < Jewels[i, 1]; n++)
+                {
+                    account.Jewels.Add(new ItemInfo_Jewel { mID = Jewels[i, 0], mIdx = account.NewItemIdx(), mCnt = 1 });
+                }
             }
         }
     }

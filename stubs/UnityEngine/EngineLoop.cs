@@ -602,6 +602,20 @@ namespace UnityEngine
             { "UIPopupEquipItemSubAbilityReset._subAbilityInfos", 5 },
             { "UIPopupEquipItemSubAbilityReset._itemResetEff", 5 },
             { "UIPopupEquipItemSubAbilityResetResult._subAbilityInfos", 5 },
+            // the three jewel sockets with their buttons, effects and arrows, the five element tabs
+            // with their values (UIPopupJewelItemEquipment), the six enhance materials
+            // (UIPopupJewelItemEnhance)
+            { "UIPopupJewelItemEquipment._jewelItemHoles", 3 },
+            { "UIPopupJewelItemEquipment._removeJewelButtons", 3 },
+            { "UIPopupJewelItemEquipment._addJewelHoleButtons", 3 },
+            { "UIPopupJewelItemEquipment._equipEffs", 3 },
+            { "UIPopupJewelItemEquipment._goArrows", 3 },
+            { "UIPopupJewelItemEquipment._jewelTypeTabs", 5 },
+            { "UIPopupJewelItemEquipment._lblEleAttackPower", 5 },
+            { "UIPopupJewelItemEquipment._lblEleDefensePower", 5 },
+            { "UIPopupJewelItemEnhance._materialJewelItemIconInfos", 6 },
+            { "UIPopupJewelItemEnhance._materialEffs", 6 },
+            { "UIPopupJewelItemEnhance._materialEffsSel", 6 },
         };
 
         // The numbers the art sets in a script's serialized fields, where the code counts on them.

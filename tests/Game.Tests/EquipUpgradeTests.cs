@@ -99,7 +99,7 @@ public class EquipUpgradeTests
     {
         using (Play play = new Play())
         {
-            Assert.Contains("_lblIvenItemCount: [FFFFFF]11/200", OpenDetail(play, Star7Sword));
+            Assert.Contains("_lblIvenItemCount: [FFFFFF]15/200", OpenDetail(play, Star7Sword));
             string opened = play.Do("click UIPopupEquipItemDetailInfo.OnClick_Reinforce", "wait 1", "screen");
             Assert.Contains("UIPopupEquipItemReinforce/_lblNextLevel: [FFD700]+20[-]", opened);
 
@@ -112,7 +112,7 @@ public class EquipUpgradeTests
             string reinforced = play.Do("click UIMsgBox.OnButtonYes", "wait 2.5", "screen");
             Assert.Contains("popups: UIPopupInventory, UIPopupEquipItemDetailInfo\n", reinforced);
             Assert.Contains("UICityTopMenu/_lblGold: 500", reinforced);
-            Assert.Contains("_lblIvenItemCount: [FFFFFF]10/200", reinforced);
+            Assert.Contains("_lblIvenItemCount: [FFFFFF]14/200", reinforced);
         }
     }
 

@@ -57,7 +57,7 @@ public class InventoryTests
                 "click UIPopupItemSales.OnClick_Sell", "wait 1", "screen");
             Assert.Contains("popups: UIPopupInventory\n", sold);
             Assert.Contains("_lblGold: 3,000", sold);
-            Assert.Contains("_lblIvenItemCount: [FFFFFF]10/200", sold);
+            Assert.Contains("_lblIvenItemCount: [FFFFFF]14/200", sold);
 
             // a stack of five drilling tools at 50: nine is more than is held
             string sale = play.Do("click UIPopupInventory.OnClick_Consumable", "click UIBaseItemIconInfo.OnClick_ItemIcon", "wait 1",
@@ -70,7 +70,7 @@ public class InventoryTests
             string all = play.Do("click UIMsgBox.OnButtonConfirm", "input UIPopupItemSales._inputCount 5", "click UIPopupItemSales.OnClick_Sell", "wait 1", "screen");
             Assert.Contains("_lblGold: 3,250", all);
             Assert.DoesNotContain("Drilling Tool", all);
-            Assert.Contains("_lblIvenItemCount: [FFFFFF]9/200", all);
+            Assert.Contains("_lblIvenItemCount: [FFFFFF]13/200", all);
 
             // mask pieces from the mask screen, at 10
             string pieces = play.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "click UICityMenu.OnClick_Sub_Mask", "wait 1", "click UIPopupMask.OnClick_Tab_MaskPiece",
