@@ -63,6 +63,9 @@ public class DataMgr : Singleton<DataMgr>
 	private Dictionary<int, ShopSubscriptionData> _shopSubscription = new Dictionary<int, ShopSubscriptionData>();
 	private List<CashData> _cashList = new List<CashData>();
 
+	private List<MissionData> _missionList = new List<MissionData>();
+	private List<AchievementData> _achievementList = new List<AchievementData>();
+
 	public BannedWordFilter BannedWords { get; private set; }
 
 	public DataMgr()
@@ -205,6 +208,9 @@ public class DataMgr : Singleton<DataMgr>
 		_shopPackage = byKey(readTable(r, x => { ShopPackageData d = new ShopPackageData(); d.Read(x); return d; }), d => d.Index);
 		_shopSubscription = byKey(readTable(r, x => { ShopSubscriptionData d = new ShopSubscriptionData(); d.Read(x); return d; }), d => d.Index);
 		_cashList = readTable(r, x => { CashData d = new CashData(); d.Read(x); return d; });
+
+		_missionList = readTable(r, x => { MissionData d = new MissionData(); d.Read(x); return d; });
+		_achievementList = readTable(r, x => { AchievementData d = new AchievementData(); d.Read(x); return d; });
 	}
 
 	/// <summary>
@@ -528,6 +534,9 @@ public class DataMgr : Singleton<DataMgr>
 	{
 		return _pushList;
 	}
+
+	public List<MissionData> GetMissionDataList() { return _missionList; }
+	public List<AchievementData> GetAchievementDataList() { return _achievementList; }
 
 	public List<VIPData> GetVIPDataList()
 	{

@@ -9,6 +9,7 @@ public class HiveFriendInfo
     public string NickName;
     public string ProfileImageURL;
     public string Country;
+    public bool MessageBlocked;
     public string Message;
     public string CreateTime;
     public List<NameInfo> AppList;

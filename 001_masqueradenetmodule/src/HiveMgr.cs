@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using VelraRia;
 
@@ -158,6 +159,36 @@ public class HiveMgr : ImmortalMonoBehaviourSingleton<HiveMgr>
     public void Sns_Friends_InviteMe_Facebook(int page, CompletionHandler handler)
     {
         handler(null, new Error(Error.Code.Sns_NotLoggedIn, "Not signed in to the social network."));
+    }
+
+    /// <summary>
+    /// The platform friends: "friends" their HiveFriendInfo, "invited" the nicknames of those
+    /// already invited.
+    /// </summary>
+    public void Sns_Friends_Hive(CompletionHandler handler)
+    {
+        List<HiveFriendInfo> friends = new List<HiveFriendInfo>();
+        List<string> invited = new List<string>();
+        foreach (string id in VelraRiaNative.Sns.Friends())
+        {
+            friends.Add(new HiveFriendInfo { NickName = id, ProfileImageURL = string.Empty });
+            if (VelraRiaNative.Sns.IsInvited(id))
+                invited.Add(id);
+        }
+        Parameter arg = new Parameter();
+        arg.Add("friends", friends);
+        arg.Add("invited", invited);
+        handler(arg, null);
+    }
+
+    public void Sns_Invite_Hive(HiveFriendInfo friend, CompletionHandler handler)
+    {
+        if (!VelraRiaNative.Sns.Invite(friend.NickName))
+        {
+            handler(null, new Error(Error.Code.Sns_NotLoggedIn, "That player is no friend on the platform."));
+            return;
+        }
+        handler(new Parameter(), null);
     }
 
     public void Promotion_Show_Event(bool isAuto)

@@ -322,6 +322,14 @@ public static class NetModule
 		return Send<Res_Mission_Reward>(new { mMissionID = missionID });
 	}
 
+	/// <summary>
+	/// The account's progress in the missions and the achievements.
+	/// </summary>
+	public static Res_Mission_GetList Mission_GetList()
+	{
+		return Send<Res_Mission_GetList>(null);
+	}
+
 	public static Res_Mission_CheckComplete GetMission_CheckComplete()
 	{
 		return Send<Res_Mission_CheckComplete>(null);
@@ -571,6 +579,42 @@ public static class NetModule
 		return Send<masquerade_netmodule.ResBase>(new { mUserIdx = userIdx });
 	}
 
+	/// <summary>
+	/// The players who asked this account as a friend.
+	/// </summary>
+	public static Res_Friend_GetLinkList Friend_GetRequestList()
+	{
+		return Send<Res_Friend_GetLinkList>(null);
+	}
+
+	/// <summary>
+	/// Players this account may ask as friends.
+	/// </summary>
+	public static Res_Friend_GetLinkList Friend_GetRecommendList()
+	{
+		return Send<Res_Friend_GetLinkList>(null);
+	}
+
+	public static masquerade_netmodule.ResBase Friend_AcceptLink(long userIdx)
+	{
+		return Send<masquerade_netmodule.ResBase>(new { mUserIdx = userIdx });
+	}
+
+	public static masquerade_netmodule.ResBase Friend_DenyLink(long userIdx)
+	{
+		return Send<masquerade_netmodule.ResBase>(new { mUserIdx = userIdx });
+	}
+
+	public static masquerade_netmodule.ResBase Friend_DeleteLink(long userIdx)
+	{
+		return Send<masquerade_netmodule.ResBase>(new { mUserIdx = userIdx });
+	}
+
+	public static Res_Friend_GiveGift Friend_GiveGift(List<long> listUserIdx)
+	{
+		return Send<Res_Friend_GiveGift>(new Req_Friend_GiveGift { mGiveGiftUserList = listUserIdx });
+	}
+
 	public static Res_Chat_GetChannelID GetChannelIDByChat()
 	{
 		return Send<Res_Chat_GetChannelID>(null);
@@ -607,6 +651,42 @@ public static class NetModule
 	public static Res_SNS_Facebook_NotifyInviter SNS_Facebook_NotifyInviter(Req_SNS_Facebook_NotifyInviter req)
 	{
 		return Send<Res_SNS_Facebook_NotifyInviter>(req);
+	}
+#endregion
+
+#region Social
+	/// <summary>
+	/// The posts from users (Req_Post_GetListUser) or from the game (Req_Post_GetListSystem); type
+	/// 0 the sent ones, 1 the received ones.
+	/// </summary>
+	public static Res_Post_GetList Post_GetListUser(byte type)
+	{
+		return Send<Res_Post_GetList>(new Req_Post_GetListUser { mType = type });
+	}
+
+	public static Res_Post_GetList Post_GetListSystem(byte type)
+	{
+		return Send<Res_Post_GetList>(new Req_Post_GetListSystem { mType = type });
+	}
+
+	public static Res_Post_Read Post_Read(long postIdx)
+	{
+		return Send<Res_Post_Read>(new Req_Post_Read { mPostIdx = postIdx });
+	}
+
+	public static Res_Post_ReceiveGift Post_ReceiveGift(List<long> listPostIdx)
+	{
+		return Send<Res_Post_ReceiveGift>(new Req_Post_ReceiveGift { mPostListIdx = listPostIdx });
+	}
+
+	public static masquerade_netmodule.ResBase Post_Delete(long postIdx)
+	{
+		return Send<masquerade_netmodule.ResBase>(new Req_Post_Delete { mPostIdx = postIdx });
+	}
+
+	public static masquerade_netmodule.ResBase Post_Send(string title, string message, List<long> listReceiverUserIdx)
+	{
+		return Send<masquerade_netmodule.ResBase>(new Req_Post_Send { mTitle = title, mMessage = message, mReceiverUserList = listReceiverUserIdx });
 	}
 #endregion
 }

@@ -21,6 +21,7 @@ public class UserInfo
 	private SpotInfo_Client _curSpot;
 	private List<QuestInfo_Client> _quests = new List<QuestInfo_Client>();
 	private Dictionary<MissionType, List<MissionInfo_Client>> _missions = new Dictionary<MissionType, List<MissionInfo_Client>>();
+	private List<AchievementInfo_Client> _achievements = new List<AchievementInfo_Client>();
 	private List<ActiveSkill_Client> _activeSkills = new List<ActiveSkill_Client>();
 	private List<PassiveSkill_Client> _supportSkills = new List<PassiveSkill_Client>();
 	private List<PassiveSkill_Client> _passiveSkills = new List<PassiveSkill_Client>();
@@ -767,11 +768,34 @@ public class UserInfo
 		return (master != null) ? master.Data.MissionType : missionType;
 	}
 
+	public List<AchievementInfo_Client> GetListAchievement()
+	{
+		return _achievements;
+	}
+
 	/// <summary>
-	/// Marks the missions the server reports complete as ready for their reward (mReward 1).
+	/// Builds the mission lists (by MissionType) and the achievement list from the tables with the
+	/// account's progress (0 points where the server has none), then marks the missions the server
+	/// reports complete as ready for their reward (mReward 1).
 	/// </summary>
 	public void RequestMissionList()
 	{
+		Res_Mission_GetList resList = NetModule.Mission_GetList();
+		if (resList == null || resList.mResult != 0)
+		{
+			return;
+		}
+		_missions.Clear();
+		foreach (MissionData data in Singleton<DataMgr>.Inst.GetMissionDataList())
+		{
+			GetListMissionDetail(data.MissionType).Add(new MissionInfo_Client { Data = data, Info = progressOf(resList, data.Index) });
+		}
+		_achievements.Clear();
+		foreach (AchievementData data in Singleton<DataMgr>.Inst.GetAchievementDataList())
+		{
+			_achievements.Add(new AchievementInfo_Client { Data = data, Info = progressOf(resList, data.Index) });
+		}
+
 		Res_Mission_CheckComplete res = NetModule.GetMission_CheckComplete();
 		if (res == null || res.mResult != 0)
 		{
@@ -787,6 +811,11 @@ public class UserInfo
 				}
 			}
 		}
+	}
+
+	private static Mission_Info progressOf(Res_Mission_GetList res, int missionID)
+	{
+		return res.mListMission.Find(info => info.mMissionID == missionID) ?? new Mission_Info { mMissionID = missionID };
 	}
 
 	/// <summary>

@@ -43,6 +43,18 @@ namespace GameServer
         public readonly List<ItemInfo_Jewel> Jewels = new List<ItemInfo_Jewel>();
         long _lastItemIdx;
 
+        // Friends and the friend requests received (by UserIdx), the day (UTC) each friend was last
+        // sent a gift, and a number raised on every change of them (the city's friend badge).
+        public readonly List<long> Friends = new List<long>();
+        public readonly List<long> FriendRequests = new List<long>();
+        public readonly Dictionary<long, System.DateTime> GiftSentDay = new Dictionary<long, System.DateTime>();
+        public long FriendVersion;
+        // The mail box, with the message of each post that has one (by mPostIdx).
+        public readonly List<Post_Info> Posts = new List<Post_Info>();
+        public readonly Dictionary<long, string> PostMessages = new Dictionary<long, string>();
+        // The progress in the missions and achievements (by their index in the tables).
+        public readonly Dictionary<int, Mission_Info> Missions = new Dictionary<int, Mission_Info>();
+
         public long NewItemIdx()
         {
             return ++_lastItemIdx;

@@ -81,6 +81,24 @@ namespace GameServer
                 { "Quest_GetListSearchMap", (a, r) => new Res_Quest_GetListSearchMap() },
                 { "Equip_Install", EquipInstall },
                 { "Item_Sell", ItemSell },
+                { "Friend_GetLinkList", (a, r) => UserList(a.Friends) },
+                { "Friend_GetRequestList", (a, r) => UserList(a.FriendRequests) },
+                { "Friend_GetRecommendList", GetRecommendList },
+                { "Friend_RequestLink", RequestLink },
+                { "Friend_AcceptLink", AcceptLink },
+                { "Friend_DenyLink", DenyLink },
+                { "Friend_DeleteLink", DeleteLink },
+                { "Friend_GiveGift", GiveGift },
+                { "General_GetOtherUserInfo", GetOtherUserInfo },
+                { "Post_GetListUser", (a, r) => PostList(a, r, PostFromUser) },
+                { "Post_GetListSystem", (a, r) => PostList(a, r, PostFromGame) },
+                { "Post_Read", ReadPost },
+                { "Post_ReceiveGift", ReceiveGift },
+                { "Post_Delete", DeletePost },
+                { "Post_Send", SendPost },
+                { "Mission_GetList", (a, r) => new Res_Mission_GetList { mListMission = new List<Mission_Info>(a.Missions.Values) } },
+                { "GetMission_CheckComplete", CheckMissionComplete },
+                { "GetMission_Reward", MissionReward },
                 { "GetChannelIDByChat", (a, r) => new Res_Chat_GetChannelID { mChannelID = a.ChatChannelID } },
                 { "EnterChannelByChat", EnterChannel },
                 { "GetNoticeMessageByChat", GetNoticeMessage },
@@ -131,7 +149,9 @@ namespace GameServer
             {
                 return Error(ErrDualLogin);
             }
-            return handler(account, req);
+            object res = handler(account, req);
+            CountProgress(account, call, res);
+            return res;
         }
 
         // What the character in play holds; an error while none is chosen.
@@ -164,6 +184,7 @@ namespace GameServer
                 Seed.Fill(account, _dataDir);
                 _accounts[signInID] = account;
                 res.mNewAccount = 1;
+                AddWelcomePost(account);
             }
             account.Session = Guid.NewGuid().ToString("N");
             _sessions[account.Session] = account;
@@ -234,11 +255,12 @@ namespace GameServer
             };
         }
 
-        // Counts of what the account holds: the server keeps no mail, mines, searches, buffs or
-        // monthly items yet, and a check-in is open (remaining time 0).
+        // Counts of what the account holds: its unread mail, rewards waiting and friend changes
+        // (SocialCityInfo); the server keeps no mines, searches, buffs or monthly items yet, and a
+        // check-in is open (remaining time 0).
         object GetCityInfo(Account a, JObject req)
         {
-            return new Res_General_GetCityInfo();
+            return SocialCityInfo(a, new Res_General_GetCityInfo());
         }
 
         // No attendance event runs; the next check-in opens with the next day (UTC).

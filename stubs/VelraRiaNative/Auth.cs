@@ -44,6 +44,7 @@ namespace VelraRiaNative
             string key = Prefix + "account." + accountID;
             if (!PlayerPrefs.HasKey(key)) PlayerPrefs.SetString(key, password ?? "");
             if (PlayerPrefs.GetString(key, "") != (password ?? "")) return null;
+            Sns.AddAccount(accountID);
             return Remember(MakeSession(accountID, false));
         }
 

@@ -1,0 +1,7 @@
+namespace masquerade_netmodule
+{
+    public class Res_Post_Read : ResBase
+    {
+        public string mMessage;
+    }
+}
