@@ -1,9 +1,12 @@
+/// <summary>
+/// A message box's answer. The box answers YES for its OK button too, so OK is YES.
+/// </summary>
 public enum MSGBOX_RESULT
 {
     YES,
     NO,
-    OK,
-    CONFIRM,
+    OK = YES,
+    CONFIRM = 3,
     YES_BUTTON,
     YES_BTN,
 }

@@ -129,6 +129,27 @@ public class SocialTests
     }
 
     [Fact]
+    public void AnotherPlatformAccountOfTheDeviceIsInvitedOnce()
+    {
+        using (Play play = new Play())
+        {
+            string friends = play.Do("wait 3", "click UITitle.OnClick_HiveLogin", "input UITitle._inputAccountLoginID alpha", "input UITitle._inputAccountPassword pw",
+                "click UITitle.OnClick_OK_Login", "wait 1", "click UITitle.OnClick_HiveLogout",
+                "click UITitle.OnClick_HiveLogin", "input UITitle._inputAccountLoginID beta", "input UITitle._inputAccountPassword pw", "click UITitle.OnClick_OK_Login", "wait 1",
+                "input UITitle._inputNickName Beta", "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3",
+                "click UICityMenu.OnClick_Menu_Friend", "wait 1", "screen");
+            Assert.Contains("UIPopupFriends/_dragPnl_SNSInviteList/_itemPrefab_0/_lblNickName: alpha", friends);
+
+            Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: Invite alpha to the game?", play.Do("click UIFriendSNSInviteSimpleInfo.OnClick", "screen"));
+            // invited: the row takes no second invite, also when the popup opens again
+            string again = play.Do("click UIMsgBox.OnButtonYes", "click UIFriendSNSInviteSimpleInfo.OnClick", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1",
+                "click UICityMenu.OnClick_Menu_Friend", "wait 1", "click UIFriendSNSInviteSimpleInfo.OnClick", "screen");
+            Assert.Contains("_dragPnl_SNSInviteList/_itemPrefab_0/_lblNickName: alpha", again);
+            Assert.DoesNotContain("message box", again);
+        }
+    }
+
+    [Fact]
     public void TheQuestListShowsTheAccountsQuests()
     {
         using (Play play = new Play())
