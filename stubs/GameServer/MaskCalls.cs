@@ -149,12 +149,7 @@ namespace GameServer
         // mask's slots, its costume and its skills.
         object OtherUserInfo(Account a, JObject req)
         {
-            long userIdx = (long?)req["mUserIdx"] ?? 0;
-            Account other = null;
-            foreach (Account each in _accounts.Values)
-            {
-                if (each.UserIdx == userIdx) other = each;
-            }
+            Account other = FindByIdx(UserIdxOf(req));
             CharacterInfo character = other != null ? other.FindCharacter(other.PresentCharID) : null;
             if (character == null) return Error(ErrNoSuchUser);
             List<SkillInfo> skills;
