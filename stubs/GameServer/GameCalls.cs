@@ -193,6 +193,19 @@ namespace GameServer
             return new ResBase { mResult = code };
         }
 
+        // A row of a table by its Index, or null.
+        Dictionary<string, string> Row(string table, int index)
+        {
+            return DataTable.Rows(_dataDir, table).Find(row => row["Index"] == index.ToString());
+        }
+
+        // A FormulaData value by its key; 0 when the table has none.
+        double FormulaValue(string key)
+        {
+            Dictionary<string, string> row = DataTable.Rows(_dataDir, "FormulaData").Find(f => f["Key"] == key);
+            return row != null ? double.Parse(row["Value"], System.Globalization.CultureInfo.InvariantCulture) : 0;
+        }
+
         // The account is keyed by the platform id (vid), or the device id (uid) when there is none;
         // the first sign-in creates it.
         object Login(JObject req)

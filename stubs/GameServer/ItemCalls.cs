@@ -17,7 +17,7 @@ namespace GameServer
         object EquipInstall(Account a, JObject req)
         {
             ItemInfo_Equip equip = a.FindEquip((long?)req["mEquipIdx"] ?? 0);
-            Dictionary<string, string> row = equip != null ? ItemDataRow("EquipItemData", equip.mID) : null;
+            Dictionary<string, string> row = equip != null ? Row("EquipItemData", equip.mID) : null;
             if (row == null)
             {
                 return Error(ErrNoSuchItem);
@@ -107,16 +107,11 @@ namespace GameServer
             return (ItemInfo)a.FindEquip(itemIdx) ?? (ItemInfo)a.FindJewel(itemIdx) ?? a.FindItem(itemIdx);
         }
 
-        Dictionary<string, string> ItemDataRow(string table, int itemID)
-        {
-            return DataTable.Rows(_dataDir, table).Find(r => r["Index"] == itemID.ToString());
-        }
-
         int SellingGold(int itemID)
         {
             foreach (string table in SellingTables)
             {
-                Dictionary<string, string> row = ItemDataRow(table, itemID);
+                Dictionary<string, string> row = Row(table, itemID);
                 if (row != null) return int.Parse(row["SellingGold"]);
             }
             return 0;

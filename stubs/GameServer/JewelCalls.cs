@@ -22,7 +22,7 @@ namespace GameServer
         object MakeJewelHole(Account a, JObject req)
         {
             ItemInfo_Equip equip = a.FindEquip((long?)req["mEquipIdx"] ?? 0);
-            Dictionary<string, string> row = equip != null ? ItemRow("EquipItemData", equip.mID) : null;
+            Dictionary<string, string> row = equip != null ? Row("EquipItemData", equip.mID) : null;
             if (row == null)
             {
                 return Error(ErrNoSuchItem);
@@ -35,7 +35,7 @@ namespace GameServer
             int needTools = At(DataTable.Ints(row["NeedToolForAddSocket"]), socket);
             int needGold = At(DataTable.Ints(row["NeedGoldForAddSocket"]), socket);
             ItemInfo tool = a.FindItem((long?)req["mDrillingToolIdx"] ?? 0);
-            Dictionary<string, string> toolRow = tool != null ? ItemRow("MaterialItemData", tool.mID) : null;
+            Dictionary<string, string> toolRow = tool != null ? Row("MaterialItemData", tool.mID) : null;
             if (toolRow == null || toolRow["ItemType"] != DrillingTool || tool.mCnt < needTools)
             {
                 return Error(ErrNotEnoughMaterial);
@@ -111,7 +111,7 @@ namespace GameServer
             {
                 return Error(ErrNoSuchItem);
             }
-            int cost = (int)FormulaOf("Cost_JewelRemove_" + Star(jewel.mID));
+            int cost = (int)FormulaValue("Cost_JewelRemove_" + Star(jewel.mID));
             if (a.Ruby < cost)
             {
                 return Error(ErrNotEnoughRuby);
@@ -128,12 +128,12 @@ namespace GameServer
         object IntensifyJewel(Account a, JObject req)
         {
             ItemInfo_Jewel jewel = a.FindJewel((long?)req["mJewelIdx"] ?? 0);
-            Dictionary<string, string> row = jewel != null ? ItemRow("JewelItemData", jewel.mID) : null;
+            Dictionary<string, string> row = jewel != null ? Row("JewelItemData", jewel.mID) : null;
             if (row == null)
             {
                 return Error(ErrNoSuchItem);
             }
-            if (int.Parse(row["EnhanceLevel"]) >= int.Parse(row["UpgradeLevel_Max"]) || ItemRow("JewelItemData", jewel.mID + 1) == null)
+            if (int.Parse(row["EnhanceLevel"]) >= int.Parse(row["UpgradeLevel_Max"]) || Row("JewelItemData", jewel.mID + 1) == null)
             {
                 return Error(ErrBadRequest);
             }
@@ -160,9 +160,9 @@ namespace GameServer
                     return Error(ErrNotEnoughMaterial);
                 }
                 int gap = Star(jewel.mID) - Star(material.mID);
-                rate += gap >= 0 && gap <= 5 ? FormulaOf("Upgrade_Rate_StarGap_" + gap + "_Jw") : 0;
+                rate += gap >= 0 && gap <= 5 ? FormulaValue("Upgrade_Rate_StarGap_" + gap + "_Jw") : 0;
             }
-            int cost = (int)FormulaOf("Upgrade_BaseCost_ForJewel_" + Star(jewel.mID)) * materials.Count;
+            int cost = (int)FormulaValue("Upgrade_BaseCost_ForJewel_" + Star(jewel.mID)) * materials.Count;
             if (a.Gold < cost)
             {
                 return Error(ErrNotEnoughGold);
@@ -203,18 +203,6 @@ namespace GameServer
         static int At(List<int> values, int index)
         {
             return index < values.Count ? values[index] : 0;
-        }
-
-        Dictionary<string, string> ItemRow(string table, int itemID)
-        {
-            return DataTable.Rows(_dataDir, table).Find(r => r["Index"] == itemID.ToString());
-        }
-
-        // A FormulaData value by its key; 0 when the table has none.
-        double FormulaOf(string key)
-        {
-            Dictionary<string, string> row = DataTable.Rows(_dataDir, "FormulaData").Find(f => f["Key"] == key);
-            return row != null ? double.Parse(row["Value"], System.Globalization.CultureInfo.InvariantCulture) : 0;
         }
     }
 }

@@ -12,11 +12,6 @@ namespace GameServer
 {
     public sealed partial class GameCalls
     {
-        Dictionary<string, string> MaskRow(int maskID)
-        {
-            return DataTable.Rows(_dataDir, "MaskItemData").Find(m => m["Index"] == maskID.ToString());
-        }
-
         // The character in play wears the mask (the preset it plays with takes it).
         object WearMask(Account a, JObject req, bool answerMask)
         {
@@ -54,9 +49,9 @@ namespace GameServer
         {
             int maskID = (int?)req["mMaskID"] ?? 0;
             MaskInfo mask = a.Masks.Find(m => m.mMaskID == maskID);
-            Dictionary<string, string> row = MaskRow(maskID);
+            Dictionary<string, string> row = Row("MaskItemData", maskID);
             if (mask == null || row == null) return Error(ErrNoSuchItem);
-            if (MaskRow(maskID + 1) == null || maskID % 1000 >= int.Parse(row["EnhanceLV_Max"])) return Error(ErrBadRequest);
+            if (Row("MaskItemData", maskID + 1) == null || maskID % 1000 >= int.Parse(row["EnhanceLV_Max"])) return Error(ErrBadRequest);
             int pieceCount = int.Parse(row["NoOfMaterial"]), cost = int.Parse(row["CostOfMaskUp"]);
             ItemInfo piece = a.FindItem((long?)req["mPieceItemIdx"] ?? 0);
             if (piece == null || piece.mID.ToString() != row["MaterialIndex"] || piece.mCnt < pieceCount) return Error(ErrNotEnoughMaterial);

@@ -52,17 +52,6 @@ namespace GameServer
             return shop["SellingType"] == RandomBox || shop["SellingType"] == FreeRandomBox;
         }
 
-        Dictionary<string, string> Row(string table, int index)
-        {
-            return DataTable.Rows(_dataDir, table).Find(row => row["Index"] == index.ToString());
-        }
-
-        float Formula(string key)
-        {
-            Dictionary<string, string> row = DataTable.Rows(_dataDir, "FormulaData").Find(f => f["Key"] == key);
-            return row != null ? float.Parse(row["Value"], System.Globalization.CultureInfo.InvariantCulture) : 0f;
-        }
-
         // BuyCount limits how often an account may buy a product (0: no limit); a random box's
         // BuyCount is the boxes one purchase opens, so boxes have no limit.
         static short Limit(Dictionary<string, string> shop)
@@ -274,7 +263,7 @@ namespace GameServer
             int price = (int?)req["mPrice"] ?? -1;
             int tablePrice = int.Parse(shop["PriceValue"]);
             int currency = int.Parse(shop["Currency"]);
-            float oneMore = Formula(currency == Ruby ? "OneMore_DiscountRate_Ruby" : "OneMore_DiscountRate_Gold");
+            float oneMore = (float)FormulaValue(currency == Ruby ? "OneMore_DiscountRate_Ruby" : "OneMore_DiscountRate_Gold");
             bool free = price == 0 && shop["SellingType"] == FreeRandomBox;
             if (count < 1 || !(free || price == tablePrice || price == (int)(tablePrice * oneMore)))
             {
@@ -347,7 +336,7 @@ namespace GameServer
             }
             if ((int?)req["mMoneyType"] == TicketMoney)
             {
-                if (price != count * (int)Formula("SCRAPOFTICKET_MAX"))
+                if (price != count * (int)(float)FormulaValue("SCRAPOFTICKET_MAX"))
                 {
                     return Error(ErrBadRequest);
                 }
@@ -359,7 +348,7 @@ namespace GameServer
             }
             else
             {
-                if (price != tablePrice * count && price != tablePrice * (count - 1) && price != (int)(tablePrice * count * Formula("RandomBox_OneMore_DiscountRate")))
+                if (price != tablePrice * count && price != tablePrice * (count - 1) && price != (int)(tablePrice * count * (float)FormulaValue("RandomBox_OneMore_DiscountRate")))
                 {
                     return Error(ErrBadRequest);
                 }
@@ -582,7 +571,7 @@ namespace GameServer
             {
                 return Error(ErrPurchaseLimit);
             }
-            int error = Pay(a, Ruby, (int)Formula("Merchant_RefreshRuby_1st"));
+            int error = Pay(a, Ruby, (int)(float)FormulaValue("Merchant_RefreshRuby_1st"));
             if (error != 0)
             {
                 return Error(error);

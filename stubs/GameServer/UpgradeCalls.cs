@@ -25,8 +25,8 @@ namespace GameServer
             {
                 return Error(ErrNoSuchItem);
             }
-            Dictionary<string, string> row = EquipRow(equip.mID);
-            if (EquipRow(equip.mID + 1) == null || EnhanceLevel(equip) >= EnhanceCap(equip, row) || materials.Count == 0 || materials.Count > 6)
+            Dictionary<string, string> row = Row("EquipItemData", equip.mID);
+            if (Row("EquipItemData", equip.mID + 1) == null || EnhanceLevel(equip) >= EnhanceCap(equip, row) || materials.Count == 0 || materials.Count > 6)
             {
                 return Error(ErrBadRequest);
             }
@@ -86,16 +86,16 @@ namespace GameServer
             {
                 return Error(ErrNoSuchItem);
             }
-            Dictionary<string, string> row = EquipRow(equip.mID);
+            Dictionary<string, string> row = Row("EquipItemData", equip.mID);
             int level = EnhanceLevel(equip);
             int cap = EnhanceCap(equip, row);
-            if (EquipRow(equip.mID + 1) == null || level < cap || level >= cap + int.Parse(row["UltimateUpgradeLevel_Max"]))
+            if (Row("EquipItemData", equip.mID + 1) == null || level < cap || level >= cap + int.Parse(row["UltimateUpgradeLevel_Max"]))
             {
                 return Error(ErrBadRequest);
             }
             ItemInfo_Equip material = a.FindEquip((long?)req["mMaterialIdx"] ?? 0);
             if (material == null || material == equip || IsWorn(a, material.mIdx)
-                || EquipRow(material.mID)["MaskIndex"] != row["MaskIndex"] || GlobalFunction.GetItemStarLevel(material.mID) != GlobalFunction.GetItemStarLevel(equip.mID))
+                || Row("EquipItemData", material.mID)["MaskIndex"] != row["MaskIndex"] || GlobalFunction.GetItemStarLevel(material.mID) != GlobalFunction.GetItemStarLevel(equip.mID))
             {
                 return Error(ErrNotEnoughMaterial);
             }
@@ -130,8 +130,8 @@ namespace GameServer
             {
                 return Error(ErrNoSuchItem);
             }
-            Dictionary<string, string> row = EquipRow(equip.mID);
-            Dictionary<string, string> next = EquipRow(equip.mID + 1000);
+            Dictionary<string, string> row = Row("EquipItemData", equip.mID);
+            Dictionary<string, string> next = Row("EquipItemData", equip.mID + 1000);
             if (next == null || EnhanceLevel(equip) < FormulaValue("ENABLESTARUP_ENHANCELVMIN"))
             {
                 return Error(ErrBadRequest);
@@ -158,7 +158,7 @@ namespace GameServer
             {
                 return Error(ErrNoSuchItem);
             }
-            Dictionary<string, string> row = EquipRow(equip.mID);
+            Dictionary<string, string> row = Row("EquipItemData", equip.mID);
             int current = equip.mReforgeID != 0 ? equip.mReforgeID : int.Parse(row["ReforgeIndex"]);
             Dictionary<string, string> next = DataTable.Rows(_dataDir, "ReforgeData").Find(r => r["Index"] == (current + 1).ToString());
             if (next == null || GlobalFunction.GetItemStarLevel(equip.mID) < 6 || EnhanceLevel(equip) < FormulaValue("ENABLEREFORGE_ENHANCELVMIN"))
@@ -187,7 +187,7 @@ namespace GameServer
             {
                 return Error(ErrNoSuchItem);
             }
-            if (GlobalFunction.GetItemStarLevel(equip.mID) != 7 || EnhanceLevel(equip) != EnhanceCap(equip, EquipRow(equip.mID)))
+            if (GlobalFunction.GetItemStarLevel(equip.mID) != 7 || EnhanceLevel(equip) != EnhanceCap(equip, Row("EquipItemData", equip.mID)))
             {
                 return Error(ErrBadRequest);
             }
@@ -332,17 +332,6 @@ namespace GameServer
         static int EnhanceCap(ItemInfo_Equip equip, Dictionary<string, string> row)
         {
             return int.Parse(row["UpgradeLevel_Max"]) + equip.mAddReinforce;
-        }
-
-        Dictionary<string, string> EquipRow(int itemID)
-        {
-            return DataTable.Rows(_dataDir, "EquipItemData").Find(r => r["Index"] == itemID.ToString());
-        }
-
-        double FormulaValue(string key)
-        {
-            Dictionary<string, string> row = DataTable.Rows(_dataDir, "FormulaData").Find(f => f["Key"] == key);
-            return row != null ? double.Parse(row["Value"], CultureInfo.InvariantCulture) : 0;
         }
     }
 }
