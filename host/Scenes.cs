@@ -9,6 +9,13 @@ namespace Host
 {
     public static class Scenes
     {
+        // The stage scenes that Loading.LoadStage loads (the BackGroundScene_Name of the stage,
+        // dungeon and tower tables): InGameMain puts the stage art and the player into them; the
+        // in-game UI's touch area is the box of InGameUIHandler.
+        static readonly string[] _stage = { "ResourceMgr:ResourceMgr", "DropItemEffectMgr:DropItemEffectMgr", "InputMgr:InputMgr",
+            "UI Root:UIRoot", "UI Root/InGameUIHandler:InGameUIHandler", "UI Root/InGameUIHandler:BoxCollider",
+            "UI Root/HPBarMgr:HPBarMgr", "UI Root/BuffTextMgr:BuffTextMgr", "InGameMain:InGameMain" };
+
         // "path:Class#Tag" (class and tag optional); a trailing "!" makes the object start hidden.
         static readonly Dictionary<string, string[]> _content = new Dictionary<string, string[]>
         {
@@ -21,6 +28,9 @@ namespace Host
                 "LobbyChar3:LobbyChar#LobbyChar3", "CameraForRT:Camera#CameraForRT", "UI Root/LobbyMgr:LobbyMgr" } },
             { "FieldMapUI", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "UINaviDepthMgr:UINaviDepthMgr",
                 "UI Root/LobbyMgr:LobbyMgr", "UI Root/UISceneFieldMap:UISceneFieldMap" } },
+            { "Stage_EasternLerad", _stage },
+            { "Dungeon_Gold", _stage },
+            { "Tower", _stage },
         };
 
         public static void Register()

@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 
+/// <summary>
+/// One row of the active skill table: what the damage formula reads, and the skill object that
+/// runs the skill with its arguments.
+/// </summary>
 public class ActiveSkillData
 {
 	public int Index;
@@ -14,6 +18,12 @@ public class ActiveSkillData
 	public ABILITY CriticalDamageAbility;
 	public string AtlasName;
 	public string ResourceName;
+	public SkillObjectType SkillObjectType;
+	public int NumberOfTarget;
+	public float SkillDmgRate;
+	public float[] SkillObject_Arg;
+	public float[] SubSkillObject_Arg;
+	public int NextSkillIndex;
 
 	public void Read(BinaryReader reader)
 	{
@@ -30,6 +40,20 @@ public class ActiveSkillData
 			CriticalDamageAbility = (ABILITY)reader.ReadInt32();
 			AtlasName = reader.ReadString();
 			ResourceName = reader.ReadString();
+			SkillObjectType = (SkillObjectType)reader.ReadInt32();
+			NumberOfTarget = reader.ReadInt32();
+			SkillDmgRate = reader.ReadSingle();
+			SkillObject_Arg = new float[5];
+			for (int i = 0; i < 5; i++)
+			{
+				SkillObject_Arg[i] = reader.ReadSingle();
+			}
+			SubSkillObject_Arg = new float[4];
+			for (int i = 0; i < 4; i++)
+			{
+				SubSkillObject_Arg[i] = reader.ReadSingle();
+			}
+			NextSkillIndex = reader.ReadInt32();
 		}
 		catch (Exception ex)
 		{

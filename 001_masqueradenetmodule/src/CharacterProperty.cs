@@ -2,22 +2,41 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A playable character's stats: the class stats of its level (EXPData), plus what its AbilityMgr
-/// holds from mask, costume, equipment and skills.
+/// A character's stats: for a playable character the class stats of its level (EXPData), for a
+/// monster its NPCData row; plus what its AbilityMgr holds from mask, costume, equipment and skills.
 /// </summary>
 public class CharacterProperty
 {
 	private PCData _pcData;
+	private NPCData _npcData;
 	private AbilityMgr _abilityMgr = new AbilityMgr();
 
 	public int Level;
 
-	public CharacterClass CharClass { get { return _pcData.CharacterClass; } }
+	public CharacterClass CharClass { get { return _npcData != null ? CharacterClass.NPC : _pcData.CharacterClass; } }
+
+	public CharacterGrade Grade { get { return _npcData != null ? _npcData.CharacterGrade : _pcData.CharacterGrade; } }
+
+	public CharacterType CharType { get { return _npcData != null ? _npcData.CharacterType : _pcData.CharacterType; } }
 
 	public CharacterProperty(PCData pcData, int level)
 	{
 		_pcData = pcData;
 		Level = level;
+	}
+
+	/// <summary>
+	/// A monster of the NPC table at the level of the room it stands in.
+	/// </summary>
+	public CharacterProperty(NPCData npcData, int level)
+	{
+		_npcData = npcData;
+		Level = level;
+	}
+
+	public NPCData GetNPCData()
+	{
+		return _npcData;
 	}
 
 	public AbilityMgr GetAbilityMgr()
@@ -29,6 +48,10 @@ public class CharacterProperty
 	// nearest level below that does.
 	private EXPData.CLASSSTATGROUP classStat()
 	{
+		if (_npcData != null)
+		{
+			return npcStat();
+		}
 		for (int level = Level; level > 0; level--)
 		{
 			EXPData data = Singleton<DataMgr>.Inst.GetExpData(level);
@@ -45,6 +68,22 @@ public class CharacterProperty
 			}
 		}
 		return new EXPData.CLASSSTATGROUP();
+	}
+
+	// A monster's stats in the class stat form; its attack is the middle of its range.
+	private EXPData.CLASSSTATGROUP npcStat()
+	{
+		EXPData.CLASSSTATGROUP stat = new EXPData.CLASSSTATGROUP();
+		stat.CharacterClass = CharacterClass.NPC;
+		stat.Life = _npcData.Life;
+		stat.Attack = (_npcData.AttackMin + _npcData.AttackMax) * 0.5f;
+		stat.Armor = _npcData.Armor;
+		stat.ChanceToBlock = _npcData.ChanceToBlock;
+		stat.CriticalHitChance = _npcData.CriticalHitChance;
+		stat.CriticalDamage = _npcData.CiriticalDamage;
+		stat.MoveSpeed = _npcData.MoveSpeed;
+		stat.AttackSpeed = _npcData.AttackSpeed;
+		return stat;
 	}
 
 	private float ability(ABILITY type)
@@ -84,6 +123,101 @@ public class CharacterProperty
 	public float GetBaseArmorPower(bool isPvP = false, bool isGvG = false, bool isBossVictim = false)
 	{
 		return (classStat().Armor + ability(ABILITY.INC_ARMOR)) * (1f + ability(Ability.Multiply_Armor));
+	}
+
+	/// <summary>
+	/// The share of a hit that armor takes away, against an attacker of that level: armor /
+	/// (armor + Factor_ArmorScale × level), so it nears 1 but never reaches it.
+	/// </summary>
+	public float GetArmorPower(bool isPvP, bool isGvG, bool isBossVictim, int attackerLevel)
+	{
+		float armor = GetBaseArmorPower(isPvP, isGvG, isBossVictim);
+		float scale = Singleton<DataMgr>.Inst.GetFormulaValue(Formula.Factor_ArmorScale) * Mathf.Max(1, attackerLevel);
+		return armor <= 0f ? 0f : armor / (armor + scale);
+	}
+
+	public float GetMoveSpeed()
+	{
+		return classStat().MoveSpeed * (1f + ability(Ability.Multiply_MoveSpeed)) + ability(Ability.Add_MoveSpeed);
+	}
+
+	public float GetSkillDmgRate()
+	{
+		return ability(Ability.Add_SkillDmgRate);
+	}
+
+	public float GetSkillDmgRate(ABILITY type)
+	{
+		return ability(type);
+	}
+
+	/// <summary>
+	/// The rate rise of one kind of skill, kept in ten-thousandths (10000 is 100%).
+	/// </summary>
+	public float GetSkillDmgRate(SkillType type)
+	{
+		switch (type)
+		{
+			case SkillType.Base: return ability(Ability.Multiply_DmgRateWithBaseType) / 10000f;
+			case SkillType.Mount: return ability(Ability.Multiply_DmgRateWithMountType) / 10000f;
+			case SkillType.SwipeUp: return ability(Ability.Multiply_DmgRateWithSwipeUpType) / 10000f;
+			case SkillType.SwipeDown: return ability(Ability.Multiply_DmgRateWithSwipeDownType) / 10000f;
+			case SkillType.Special: return ability(Ability.Multiply_DmgRateWithSpecialType) / 10000f;
+		}
+		return 0f;
+	}
+
+	public float GetCriticalHitChance(ABILITY type)
+	{
+		return ability(type);
+	}
+
+	public float GetCriticalDamage(ABILITY type)
+	{
+		return ability(type);
+	}
+
+	public float GetMeleeDamageRate()
+	{
+		return ability(Ability.Multiply_Damage);
+	}
+
+	public float GetRangeDamageRate()
+	{
+		return ability(Ability.Multiply_Damage);
+	}
+
+	/// <summary>
+	/// The extra damage rate against that kind of monster.
+	/// </summary>
+	public float GetDmgRateByMobType(MonsterType type)
+	{
+		switch (type)
+		{
+			case MonsterType.Normal: return ability(Ability.Add_DmgRateToNormalType);
+			case MonsterType.Giant: return ability(Ability.Add_DmgRateToGiantType);
+			case MonsterType.Human: return ability(Ability.Add_DmgRateToHumanType);
+			case MonsterType.Corps: return ability(Ability.Add_DmgRateToCorpsType);
+		}
+		return 0f;
+	}
+
+	/// <summary>
+	/// The extra damage this character takes from melee hits (negative: less).
+	/// </summary>
+	public float GetResistMeleeRate()
+	{
+		return ability(Ability.Add_DmgRateFromMeleeAttack);
+	}
+
+	public float GetResistRangeRate()
+	{
+		return ability(Ability.Add_DmgRateFromRangeAttack);
+	}
+
+	public float GetElementAttackPower(ElementType element)
+	{
+		return GetFinalElementAttPower(element);
 	}
 
 	public float GetLife()

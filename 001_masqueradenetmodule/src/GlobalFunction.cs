@@ -135,6 +135,11 @@ public class GlobalFunction
 	//////////////////////////////////////////////////////////////////////////
 	/// 캐릭터 상태 플래그를 체크합니다.
 	//////////////////////////////////////////////////////////////////////////
+	public static bool IsStatus(STATUS status, Status value)
+	{
+		return IsStatus(status, (STATUS)value);
+	}
+
 	public static bool IsStatus(STATUS status, STATUS value)
 	{
 		// For free flags, every requested bit must be present. For an exclusive group, the group's

@@ -49,11 +49,13 @@ public class Loading : ImmortalMonoBehaviourSingleton<Loading>
     }
 
     /// <summary>
-    /// Enters a battle: the stage's background scene.
+    /// Enters a battle: the stage's background scene, whose InGameMain puts in the stage art of
+    /// prefabName.
     /// </summary>
     public void LoadStage(string sceneName, string prefabName, bool isShowLoading = false, OPERATIONPOINT operationPoint = OPERATIONPOINT.Max, int tutorialID = 0)
     {
         ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.MySpace = MYSPACE.InGame;
+        ImmortalMonoBehaviourSingleton<StageMgr>.Inst.StagePrefabName = prefabName;
         LoadScene(sceneName, isShowLoading, false);
     }
 

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Makes the shared pieces that screens add at run time from their prefabs: the popup background,
-/// the preview cameras, mask meshes, item icons and badges. Pieces that are taken back with
-/// Recycle come from a pool; the rest are plain copies.
+/// the preview cameras, mask meshes, item icons and badges, and in battle the effects, HP bars and
+/// buff texts. Pieces that are taken back with Recycle come from a pool; the rest are plain copies.
 /// </summary>
 public class ResourceMgr : MonoBehaviourSingleton<ResourceMgr>
 {
@@ -15,6 +15,7 @@ public class ResourceMgr : MonoBehaviourSingleton<ResourceMgr>
 	const string PATH_BADGE = "UI/Controls/UIBadge";
 	const string PATH_NAVI_PIECE = "UI/FieldMap/UINaviPiece";
 	const string PATH_HP_BAR = "UI/InGame/HPBar";
+	const string PATH_BUFF_TEXT = "UI/InGame/UIBuffText";
 	const string PATH_QUEST_INDICATOR = "UI/Lobby/UIQuestIndicator";
 
 	/// <summary>
@@ -67,6 +68,25 @@ public class ResourceMgr : MonoBehaviourSingleton<ResourceMgr>
 		return go.GetComponent<EffectGameObject>();
 	}
 
+	public EffectGameObject LoadParticle(GameObject prefab, CommonChar owner, SkillComp skill)
+	{
+		return LoadParticle(prefab, owner, skill, false);
+	}
+
+	/// <summary>
+	/// A pooled copy of a particle effect, placed in the world.
+	/// </summary>
+	public EffectGameObject LoadParticle(GameObject prefab, Vector3 position, Quaternion rotation, CommonChar owner)
+	{
+		EffectGameObject effect = LoadParticle(prefab, owner, null, false);
+		if (effect != null)
+		{
+			effect.transform.position = position;
+			effect.transform.rotation = rotation;
+		}
+		return effect;
+	}
+
 	public UIGameItemSimpleIconInfo LoadUIGameItemSimpleIconInfo(Transform parent)
 	{
 		GameObject go = instantiate(PATH_ITEM_SIMPLE_ICON, parent);
@@ -98,6 +118,12 @@ public class ResourceMgr : MonoBehaviourSingleton<ResourceMgr>
 	{
 		GameObject go = instantiate(PATH_HP_BAR, null);
 		return go != null ? go.GetComponent<UIProgressBar>() : null;
+	}
+
+	public UIBuffText LoadBuffText()
+	{
+		GameObject go = instantiate(PATH_BUFF_TEXT, null);
+		return go != null ? go.GetComponent<UIBuffText>() : null;
 	}
 
 	Transform uiRoot()

@@ -261,10 +261,20 @@ public class UICamera : MonoBehaviour
     public static BoolDelegate onPress;
     public static VectorDelegate onDrag;
 
-    // No widget is laid out on a screen, so no touch lands on the UI.
+    // The UI object under a screen point: the last active one under the UI root whose collider's
+    // box holds the point, in UI units with the screen's centre at 0.
     public static bool Raycast(Vector3 inPos)
     {
         hoveredObject = null;
-        return false;
+        UIRoot root = Object.FindObjectOfType<UIRoot>();
+        if (root == null) return false;
+        Vector3 point = new Vector3(inPos.x - Screen.width / 2f, inPos.y - Screen.height / 2f, 0f);
+        foreach (Collider c in root.GetComponentsInChildren<Collider>())
+        {
+            Bounds box = c.bounds;
+            if (c.enabled && c.gameObject.activeInHierarchy && point.x >= box.min.x && point.x <= box.max.x && point.y >= box.min.y && point.y <= box.max.y)
+                hoveredObject = c.gameObject;
+        }
+        return hoveredObject != null;
     }
 }

@@ -519,7 +519,8 @@ namespace UnityEngine
         }
 
         // A prefab's serialized fields (public or [SerializeField]) that hold objects get blank
-        // objects, named after the field, as children of the placeholder.
+        // objects, named after the field, as children of the placeholder; a field of a serializable
+        // class of the game gets one with its own fields filled so.
         internal static void FillSerializedFields(Component c)
         {
             if (_placeholderDepth > 3) return;
@@ -575,6 +576,10 @@ namespace UnityEngine
         {
             // the category tabs, HOTEVENT 0 to TOPAZSHOP 5 (UIPopupShop.showShopCategory)
             { "UIPopupShop._toggleButtons", 6 },
+            // PoisonShield's effects: three shields, then their three breaks (PoisonShield.CreateShield)
+            { "SkillFXData.ExtraFXs", 6 },
+            // an effect's particle (the shields' ExtraFXs[i].Fx[0])
+            { "FXStuff.Fx", 1 },
         };
 
         static Array BlankArray(FieldInfo f, Transform parent)
@@ -595,6 +600,20 @@ namespace UnityEngine
             {
                 Transform t = PlaceholderChild(name, parent, 1);
                 return type == typeof(GameObject) ? (object)t.gameObject : t;
+            }
+            if (type.IsClass && type.IsSerializable && type.Assembly != typeof(EngineLoop).Assembly && type.Assembly != typeof(object).Assembly
+                && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                // A serializable class of the game: its serialized fields as blank as a script's.
+                object value = Activator.CreateInstance(type);
+                _placeholderDepth++;
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (_placeholderDepth <= 4 && IsSerialized(f) && f.GetValue(value) == null)
+                        f.SetValue(value, f.FieldType.IsArray ? BlankArray(f, parent) : BlankValue(f.FieldType, f.Name, parent));
+                }
+                _placeholderDepth--;
+                return value;
             }
             if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
