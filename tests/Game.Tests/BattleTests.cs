@@ -163,4 +163,48 @@ public class BattleTests
             Assert.NotNull(GameObject.Find("UIResultNormalStageClear"));
         }
     }
+
+    [Fact]
+    public void TheDamageFollowsAttackArmorAndCriticalAndThePvPFactorHalvesIt()
+    {
+        using (Play play = EnterCity("Damage"))
+        {
+            SpawnMob[] waves = StartStage(play, true);
+            CommonChar player = InGameMain.Inst.GamePlayer, bandit = Monster(waves[0]);
+            CharacterProperty attacker = player.CharProp;
+            // the combo skill: rate 1, melee; the bandit's armor 5 against level 1 with the scale 100
+            float hit = attacker.GetAttackPower() * (1f - 5f / 105f) * (1f + attacker.GetMeleeDamageRate());
+            float critical = attacker.GetCriticalDamage();
+            DamageInfo info = new DamageInfo { Attacker = player, Victim = bandit, ActiveSKillData = DataMgr.Inst.GetActiveSkillData(1460360001), SkillDmgRate = 1f };
+            for (int i = 0; i < 20; i++)
+            {
+                DamageResult result = new DamageResult();
+                float damage = DamageCalculator.Calculate(info, ref result);
+                float rate = result.IsCritical ? critical : 1f;
+                Assert.InRange(damage, hit * 0.9f * rate - 0.01f, hit * rate + 0.01f);
+            }
+
+            GameMgr.Inst.StageType = STAGE_TYPE.PVP_PLUNDER;
+            DamageResult pvp = new DamageResult();
+            float halved = DamageCalculator.Calculate(info, ref pvp);
+            float pvpRate = pvp.IsCritical ? critical : 1f;
+            Assert.InRange(halved, hit * 0.45f * pvpRate - 0.01f, hit * 0.5f * pvpRate + 0.01f);
+        }
+    }
+
+    [Fact]
+    public void AZoneTriggerTakesThePlayerOnToTheNextStage()
+    {
+        using (Play play = EnterCity("Zone"))
+        {
+            StartStage(play, true);
+            GameObject zone = new GameObject("TriggerZone");
+            zone.transform.SetParent(StageMgr.Inst.Stage.transform, false);
+            zone.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
+            Set(zone.AddComponent<TriggerZone>(), "_nextSceneName", "Dungeon_Gold");
+            Set(zone.GetComponent<TriggerZone>(), "_stagePrefabName", "Dungeon_Gold_1");
+            Assert.Contains("scene: Dungeon_Gold", play.Do("frames 2", "screen"));
+            Assert.Equal("Dungeon_Gold_1(Clone)", StageMgr.Inst.Stage.name);
+        }
+    }
 }
