@@ -98,12 +98,16 @@ public class BattleTests
     }
 
     [Fact]
-    public void AStageLoadsItsSceneWithThePlayerAndClearsAtOnceWithoutKeyMonsters()
+    public void AStageLoadsItsSceneWithThePlayerATouchFiresItsSkillAndItClearsWithoutKeyMonsters()
     {
         using (Play play = EnterCity("Clear"))
         {
             StartStage(play, false);
-            string screen = play.Do("frames 2", "screen");
+            // the first frame of the stage: the game starts, the touch fires the combo skill's
+            // bullet, and with no key monster in the blank art the stage is cleared
+            play.Do("touch Began " + Centre);
+            Assert.NotNull(GameObject.Find("Bullet(Clone)"));
+            string screen = play.Do("screen");
             Assert.Contains("scene: Stage_EasternLerad", screen);
             CommonChar player = InGameMain.Inst.GamePlayer;
             Assert.Equal(GameMgr.Inst.UserInfo.ActiveCharacterSlot.CharProp, player.CharProp);
