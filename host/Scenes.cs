@@ -23,7 +23,7 @@ namespace Host
                 "StageMgr:StageMgr", "XignCodeMgr:XignCodeMgr", "GameLaunchTool:GameLaunchTool" } },
             { "Title", new[] { "UI Root:UIRoot", "UI Root/UITitle:UITitle", "UI Root/UITitle/_goLoginPanel!",
                 "UI Root/UITitle/_goNickNameInputPanel!", "PatchMgr:PatchMgr" } },
-            { "Lobby", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "DeepLinkMgr:DeepLinkMgr",
+            { "Lobby", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "DeepLinkMgr:DeepLinkMgr", "GameCenterMgr:GameCenterMgr",
                 "UINaviDepthMgr:UINaviDepthMgr", "LobbyChar1:LobbyChar#LobbyChar1", "LobbyChar2:LobbyChar#LobbyChar2",
                 "LobbyChar3:LobbyChar#LobbyChar3", "CameraForRT:Camera#CameraForRT", "UI Root/LobbyMgr:LobbyMgr" } },
             { "FieldMapUI", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "UINaviDepthMgr:UINaviDepthMgr",

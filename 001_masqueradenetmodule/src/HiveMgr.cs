@@ -32,10 +32,15 @@ public class HiveMgr : ImmortalMonoBehaviourSingleton<HiveMgr>
     private Parameter _pendingPurchase;
 
     /// <summary>
-    /// Resumes a session still signed in, else asks for the guest or account sign-in buttons.
+    /// Starts the SDK with the tracker settings of this platform (VelraRiaTrackerSetting), then
+    /// resumes a session still signed in, else asks for the guest or account sign-in buttons.
     /// </summary>
     public bool Initialize()
     {
+        Parameter startArg = new Parameter();
+        VelraRiaTrackerSettingUtil.ApplyVelraRiaTrackingSetting(startArg);
+        Debug.Log(Text.Str("HiveMgr: SDK start ", MiniJSON.Json.Serialize(startArg)));
+
         VelraRiaNative.Session session = VelraRiaNative.Auth.Initialize();
         if (session == null)
         {
@@ -140,7 +145,7 @@ public class HiveMgr : ImmortalMonoBehaviourSingleton<HiveMgr>
         arg.Add("useNotice", useNotice);
         arg.Add("useNight", useNight);
         foreach (var option in arg)
-            VelraRiaNative.Push.Options[option.Key] = (bool)option.Value;
+            VelraRiaNative.Push.SetOption(option.Key, (bool)option.Value);
         handler(arg, null);
     }
 

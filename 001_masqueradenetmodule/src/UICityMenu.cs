@@ -436,7 +436,7 @@ public class UICityMenu : BasePage
 	#region GameCenter
 	public void OnClick_GameCenter()
 	{
-		
+		MonoBehaviourSingleton<GameCenterMgr>.Inst.Initialize();
 	}
 	#endregion
 

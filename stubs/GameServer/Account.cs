@@ -21,6 +21,8 @@ namespace GameServer
 
         // 0 off, 1 on, as GetPushSetting answers them.
         public byte PushAll = 1, NightPush = 0, Notice = 1, Search = 1, CorpsBattle = 1;
+        // The answer given to each survey, by the survey's index.
+        public readonly Dictionary<int, byte> SurveyAnswers = new Dictionary<int, byte>();
 
         // The chat channel it is in, and the place in the server's chat log up to which it has been
         // given the lines.

@@ -116,6 +116,7 @@ namespace GameServer
                 { "Mission_GetList", (a, r) => new Res_Mission_GetList { mListMission = new List<Mission_Info>(a.Missions.Values) } },
                 { "GetMission_CheckComplete", CheckMissionComplete },
                 { "GetMission_Reward", MissionReward },
+                { "General_SetSurveyInfo", SetSurveyInfo },
                 { "GetChannelIDByChat", (a, r) => new Res_Chat_GetChannelID { mChannelID = a.ChatChannelID } },
                 { "EnterChannelByChat", EnterChannel },
                 { "GetNoticeMessageByChat", GetNoticeMessage },
@@ -303,10 +304,12 @@ namespace GameServer
             return SocialCityInfo(a, new Res_General_GetCityInfo());
         }
 
-        // No attendance event runs; the next check-in opens with the next day (UTC).
+        // The attendance event is the first of the event table (none when it is empty); the next
+        // check-in opens with the next day (UTC).
         object GetAttendanceInfo(Account a, JObject req)
         {
-            return new Res_Event_GetAttendanceInfo { mNextAttendTime = SecondsToNextDay() };
+            List<Dictionary<string, string>> events = DataTable.Rows(_dataDir, "EventData");
+            return new Res_Event_GetAttendanceInfo { mNextAttendTime = SecondsToNextDay(), mNextAttendanceID = events.Count > 0 ? int.Parse(events[0]["Index"]) : 0 };
         }
 
         object GetPresentInfo(Account a, JObject req)

@@ -2,10 +2,17 @@
 // EngineLoop.ResourcesPath (data/Resources) when a file is there; otherwise a prefab is a blank
 // placeholder object named after the path's last part, carrying the project MonoBehaviour of that
 // name if there is one. A placeholder makes the children and components that the code asks for.
+// A ".asset" file is a saved ScriptableObject, as JSON: "m_Script" names its class, the other keys
+// its serialized fields.
 // No asset bundle is ever present, so callers fall back to Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine
 {
@@ -36,6 +43,7 @@ namespace UnityEngine
         static Object Find(string path, Type type)
         {
             string file = TextFile(path);
+            if (file != null && file.EndsWith(".asset", StringComparison.Ordinal)) return Asset(file, path);
             if (file != null && (type == typeof(Object) || type == typeof(TextAsset)))
             {
                 return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
@@ -51,6 +59,37 @@ namespace UnityEngine
             GameObject prefab = Prefab(path);
             if (typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type);
             return prefab;
+        }
+
+        static ScriptableObject Asset(string file, string path)
+        {
+            string json = File.ReadAllText(file);
+            ScriptableObject asset = ScriptableObject.CreateInstance(EngineLoop.ProjectType((string)JObject.Parse(json)["m_Script"]));
+            asset.name = Path.GetFileName(path);
+            JsonConvert.PopulateObject(json, asset, new JsonSerializerSettings { ContractResolver = new SerializedFields() });
+            foreach (FieldInfo field in asset.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                ISerializationCallbackReceiver receiver = field.GetValue(asset) as ISerializationCallbackReceiver;
+                if (receiver != null) receiver.OnAfterDeserialize();
+            }
+            return asset;
+        }
+
+        // The fields the engine saves: public ones and those marked SerializeField.
+        sealed class SerializedFields : DefaultContractResolver
+        {
+            protected override List<MemberInfo> GetSerializableMembers(Type type)
+            {
+                return type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField), false)).Cast<MemberInfo>().ToList();
+            }
+
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                JsonProperty property = base.CreateProperty(member, memberSerialization);
+                property.Writable = true;
+                return property;
+            }
         }
 
         static string TextFile(string path)
