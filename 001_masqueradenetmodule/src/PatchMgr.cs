@@ -1,23 +1,21 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
-/// Downloads the game data files from the CDN (GlobalConst.PatchURL) into the folder DataMgr reads,
-/// reporting each file's progress to the title screen.
+/// Downloads the bundle list (GlobalConst.AssetBundleListName) from the CDN (GlobalConst.PatchURL),
+/// registers its bundles with AssetBundleMgr and downloads each into the bundle folder, where
+/// DataMgr reads the game data, reporting each file's progress to the title screen.
 /// </summary>
 public class PatchMgr : MonoBehaviourSingleton<PatchMgr>
 {
-    public static readonly string[] PatchFiles = { "GameData.bytes", "StringData.bytes" };
 
     private DelegatePatchProcess _onProgress;
     private DefaultDelegate _onComplete;
     private GameObject _owner;
 
-    public static string PatchFolder
-    {
-        get { return GlobalConst.PersistentDataPath + "/assetbundles/assets/resources/gamedata/"; }
-    }
 
     public void StartPatch(GameObject owner, DelegatePatchProcess onProgress, DefaultDelegate onComplete)
     {
@@ -37,20 +35,34 @@ public class PatchMgr : MonoBehaviourSingleton<PatchMgr>
 
     private IEnumerator processPatch()
     {
-        Directory.CreateDirectory(PatchFolder);
-        for (int i = 0; i < PatchFiles.Length; i++)
+        List<AssetBundleInfo> bundles = null;
+        using (WWW www = new WWW(Text.Str(GlobalConst.PatchURL, GlobalConst.AssetBundleListName)))
         {
-            _onProgress(Text.Str(PatchFiles[i], " (", i + 1, "/", PatchFiles.Length, ")"), (float)i / PatchFiles.Length);
-            using (WWW www = new WWW(Text.Str(GlobalConst.PatchURL, PatchFiles[i])))
+            yield return www;
+            if (www.error != null)
+            {
+                Singleton<UISimpleMsgBox>.Inst.Show(Text.Str(GlobalConst.AssetBundleListName, "\n", www.error), MODAL_TYPE.OK, onRetry);
+                yield break;
+            }
+            bundles = JsonConvert.DeserializeObject<List<AssetBundleInfo>>(www.text);
+        }
+        Singleton<AssetBundleMgr>.Inst.ListABInfo = bundles;
+        for (int i = 0; i < bundles.Count; i++)
+        {
+            string fileName = Path.GetFileName(bundles[i].Path);
+            _onProgress(Text.Str(fileName, " (", i + 1, "/", bundles.Count, ")"), (float)i / bundles.Count);
+            using (WWW www = new WWW(Text.Str(GlobalConst.PatchURL, bundles[i].Path)))
             {
                 yield return www;
                 // A failed download can be tried again from the message box.
                 if (www.error != null)
                 {
-                    Singleton<UISimpleMsgBox>.Inst.Show(Text.Str(PatchFiles[i], "\n", www.error), MODAL_TYPE.OK, onRetry);
+                    Singleton<UISimpleMsgBox>.Inst.Show(Text.Str(fileName, "\n", www.error), MODAL_TYPE.OK, onRetry);
                     yield break;
                 }
-                File.WriteAllBytes(PatchFolder + PatchFiles[i], www.bytes);
+                string file = Text.Str(GlobalConst.PersistentDataPath, "/assetbundles/", bundles[i].Path);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllBytes(file, www.bytes);
             }
         }
         _onProgress(string.Empty, 1f);

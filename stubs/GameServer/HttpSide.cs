@@ -86,11 +86,21 @@ namespace GameServer
                 + "\"server_url\":\"127.0.0.1\",\"server_port\":\"" + _tcpPort + "\"}]";
         }
 
+        // The bundle list (GlobalConst.AssetBundleListName) names the patch files by their path in
+        // the client's bundle folder, with their hash and size; the game data is all they hold.
         byte[] PatchFile(string name)
         {
-            if (name == "GameData.bytes") return DataPacker.Pack(_dataDir, "GameData.tables");
-            if (name == "StringData.bytes") return DataPacker.Pack(_dataDir, "StringData.tables");
-            return null;
+            if (name == "assets/resources/gamedata/GameData.bytes") return DataPacker.Pack(_dataDir, "GameData.tables");
+            if (name == "assets/resources/gamedata/StringData.bytes") return DataPacker.Pack(_dataDir, "StringData.tables");
+            if (name != "AssetBundleList.json") return null;
+            StringBuilder list = new StringBuilder();
+            foreach (string file in new[] { "assets/resources/gamedata/GameData.bytes", "assets/resources/gamedata/StringData.bytes" })
+            {
+                byte[] body = PatchFile(file);
+                string hash = BitConverter.ToString(System.Security.Cryptography.MD5.HashData(body)).Replace("-", "").ToLowerInvariant();
+                list.Append(list.Length == 0 ? "[" : ",").Append("{\"Path\":\"" + file + "\",\"Hash\":\"" + hash + "\",\"SizeData\":" + body.Length + "}");
+            }
+            return Encoding.UTF8.GetBytes(list.Append("]").ToString());
         }
     }
 }

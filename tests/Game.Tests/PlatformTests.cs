@@ -90,6 +90,23 @@ public class PlatformTests
     }
 
     [Fact]
+    public void ThePatchRegistersTheListedBundlesAndArtOutsideThemComesFromResources()
+    {
+        using (Play play = new Play())
+        {
+            play.Do(ToLobby);
+            AssetBundleMgr bundles = Singleton<AssetBundleMgr>.Inst;
+            Assert.Equal(new[] { "assets/resources/gamedata/GameData.bytes", "assets/resources/gamedata/StringData.bytes" }, bundles.ListABInfo.ConvertAll(b => b.Path));
+            Assert.NotNull(bundles.LoadAssetBundle("assets/resources/gamedata/GameData.bytes"));
+            Assert.True(bundles.ListLoadedABInfo.ContainsKey("assets/resources/gamedata/GameData.bytes"));
+            bundles.UnloadAll();
+            Assert.Empty(bundles.ListLoadedABInfo);
+            Assert.Null(bundles.LoadAssetBundle("assets/resources/ui/lobby/uipopupbackground"));
+            Assert.Equal("UIPopupBackground", AssetBundleMgr.LoadAsset<GameObject>("assets/resources/ui/lobby/uipopupbackground", "UI/Lobby/UIPopupBackground").name);
+        }
+    }
+
+    [Fact]
     public void ACouponLinkIsRedeemedAtLobbyEntryAndAFailureShowsItsCode()
     {
         AndroidPlugins.Activity.DeepLinkCoupon = true;
