@@ -300,7 +300,7 @@ namespace GameServer
         // check-in is open (remaining time 0).
         object GetCityInfo(Account a, JObject req)
         {
-            return SocialCityInfo(a, new Res_General_GetCityInfo());
+            return SocialCityInfo(a, new Res_General_GetCityInfo { mListShopID = CashOffers(a) });
         }
 
         // No attendance event runs; the next check-in opens with the next day (UTC).

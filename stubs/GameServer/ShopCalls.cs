@@ -180,6 +180,13 @@ namespace GameServer
             return res;
         }
 
+        // The cash offers the account may still buy: the cash products of a limited count that it
+        // has not bought out (the city's list, which the offer popups look for).
+        List<int> CashOffers(Account a)
+        {
+            return ShopRows(ShopKind.Cash).FindAll(shop => Limit(shop) > 0 && !LimitReached(a, shop)).ConvertAll(shop => int.Parse(shop["Index"]));
+        }
+
         object GetPackageItemInfo(Account a, JObject req)
         {
             Res_Shop_GetPackageItemInfo res = new Res_Shop_GetPackageItemInfo();
@@ -524,12 +531,12 @@ namespace GameServer
         }
 
         // The wander merchant stays until the next day (UTC), then comes with fresh stock and its
-        // refresh open again: one slot per product of no shop tab (ShopData Category 0), holding
-        // as many of its package's item as the package gives, at the product's price.
+        // refresh open again: one slot per product of no shop tab (ShopData Category 0) that is not
+        // for cash, holding as many of its package's item as the package gives, at its price.
         void Restock(Account a)
         {
             a.WanderStock = new List<ShopItem>();
-            foreach (Dictionary<string, string> shop in DataTable.Rows(_dataDir, "ShopData").FindAll(s => s["Category"] == MerchantCategory))
+            foreach (Dictionary<string, string> shop in DataTable.Rows(_dataDir, "ShopData").FindAll(s => s["Category"] == MerchantCategory && s["Currency"] != Cash))
             {
                 Dictionary<string, string> package = Row("ShopPackageData", int.Parse(shop["Index_Min"]));
                 List<int> content = package != null ? DataTable.Ints(package["StructPRODUCTGROUP"]) : new List<int>();

@@ -617,6 +617,11 @@ namespace UnityEngine
             { "UIPopupJewelItemEnhance._materialJewelItemIconInfos", 6 },
             { "UIPopupJewelItemEnhance._materialEffs", 6 },
             { "UIPopupJewelItemEnhance._materialEffsSel", 6 },
+            // the cash offers' rewards: the first package amount, then one per level the popup lists
+            // (10 to 30; 35 to 45 with their gold), and a monthly bundle's five package groups
+            { "UIPopupShopBeginner._lblLv", 6 }, { "UIPopupShopBeginner._lblGetValue", 6 },
+            { "UIPopupShopBeginner2._lblLv", 5 }, { "UIPopupShopBeginner2._lblGetValue", 5 },
+            { "UIPopupShopBeginner2._lblGetValueGold", 5 }, { "UIPopupShopLimitedMonthly._lblNames", 5 },
             // PoisonShield's effects: three shields, then their three breaks (PoisonShield.CreateShield)
             { "SkillFXData.ExtraFXs", 6 },
             // an effect's particle (the shields' ExtraFXs[i].Fx[0])
@@ -627,6 +632,10 @@ namespace UnityEngine
         static readonly Dictionary<string, int> _artNumbers = new Dictionary<string, int>
         {
             { "UIPopUpCostume._mannequinCount", 3 },
+            // the shop ids of the beginner and growth packs and the base of the monthly bundles'
+            // (ShopData: 307000MM is month MM's)
+            { "UIPopupShopBeginner._shopID", 30500001 }, { "UIPopupShopBeginner2._shopID", 30500002 },
+            { "UIPopupShopLimitedMonthly._shopIDMonthly", 30700000 },
         };
 
         static Array BlankArray(FieldInfo f, Transform parent)

@@ -29,7 +29,8 @@ public class CityMenuTests
             string city = play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
                 "input UITitle._inputNickName Menu", "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3", "screen");
             Assert.Matches("pages: .*UICityMenu", city);
-            Assert.Contains(NoPopup, city);
+            play.CloseOffers();
+            Assert.Contains(NoPopup, play.Do("screen"));
 
             OpensAndCloses(play, "UICityMenu.OnClick_Sub_Inventory", "UIPopupInventory", "_lblCharLvAndClass: Lv.1 Menu");
             OpensAndCloses(play, "UICityMenu.OnClick_Sub_Mask", "UIPopupMask", "_labelMaskCount: 3/3");

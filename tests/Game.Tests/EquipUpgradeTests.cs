@@ -15,8 +15,9 @@ public class EquipUpgradeTests
     static string OpenDetail(Play play, params string[] pick)
     {
         play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
-            "input UITitle._inputNickName Smith", "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3",
-            "click UICityMenu.OnClick_Sub_Inventory", "wait 1");
+            "input UITitle._inputNickName Smith", "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3");
+        play.CloseOffers();
+        play.Do("click UICityMenu.OnClick_Sub_Inventory", "wait 1");
         play.Do(pick);
         return play.Do("wait 1", "screen");
     }

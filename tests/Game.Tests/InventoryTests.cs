@@ -9,9 +9,10 @@ public class InventoryTests
 {
     static string OpenInventory(Play play, string name)
     {
-        return play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
-            "input UITitle._inputNickName " + name, "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3",
-            "click UICityMenu.OnClick_Sub_Inventory", "wait 1", "screen");
+        play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
+            "input UITitle._inputNickName " + name, "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3");
+        play.CloseOffers();
+        return play.Do("click UICityMenu.OnClick_Sub_Inventory", "wait 1", "screen");
     }
 
     [Fact]

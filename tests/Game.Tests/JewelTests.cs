@@ -32,6 +32,7 @@ public class JewelTests
         using (Play play = new Play())
         {
             play.Do(ToLobby);
+            play.CloseOffers();
             string opened = play.Do("click UICityMenu.OnClick_Sub_Inventory", "wait 1", "click UIEquipmentSlot.OnClick_Icon", "wait 1",
                 "click UIPopupEquipItemDetailInfo.OnClick_JewelEquipment", "wait 1", "screen");
             Assert.Contains("popups: UIPopupInventory, UIPopupEquipItemDetailInfo, UIPopupJewelItemEquipment\n", opened);
@@ -87,6 +88,7 @@ public class JewelTests
         {
             // a fire jewel's detail from the sword's sockets, and its enhancement from there
             play.Do(ToLobby);
+            play.CloseOffers();
             play.Do("click UICityMenu.OnClick_Sub_Inventory", "wait 1", "click UIEquipmentSlot.OnClick_Icon", "wait 1",
                 "click UIPopupEquipItemDetailInfo.OnClick_JewelEquipment", "wait 1", "click UIPopupJewelItemEquipment.OnClick_Red_JewelTab",
                 "click UIGameJewelItemSimpleInfo.OnClick_JewelItem", "wait 1", "click UIPopupItemDetailInfo.OnClick_JewelEnhance");

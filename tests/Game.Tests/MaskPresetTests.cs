@@ -12,10 +12,11 @@ public class MaskPresetTests
 {
     const string Popup = "UI Root/LobbyMgr/_wndRoot/";
 
-    static string NewGuest(Play play, string name)
+    static void NewGuest(Play play, string name)
     {
-        return play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
+        play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
             "input UITitle._inputNickName " + name, "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3");
+        play.CloseOffers();
     }
 
     // The program started again on the same device: the guest signs in by itself.
@@ -23,6 +24,7 @@ public class MaskPresetTests
     {
         play.Restart();
         play.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3");
+        play.CloseOffers();
     }
 
     // The first active component of that class under an object of that name.

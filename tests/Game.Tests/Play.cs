@@ -44,6 +44,16 @@ public sealed class Play : IDisposable
         return output.ToString();
     }
 
+    // Closes the offers that the lobby entry opens over the city (LobbyMgr.ShowBanner) as a player
+    // does: the back key on the top one and yes to its question, until none is open.
+    public string CloseOffers()
+    {
+        StringBuilder output = new StringBuilder();
+        while (MonoBehaviourSingleton<LobbyMgr>.Inst.IsExistOpenPopup())
+            output.Append(Do("click LobbyMgr.OnClick_ExitByFirstPopup", "click UIMsgBox.OnButtonYes", "wait 1"));
+        return output.ToString();
+    }
+
     // Starts the program again on the same data folder, as a second start of the same device.
     public void Restart()
     {

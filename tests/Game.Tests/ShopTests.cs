@@ -12,11 +12,18 @@ public class ShopTests
 {
     const string Box = "message box GameUIMgr/_uiMsgBox/_contents: ";
 
+    // A new guest's first entry into the city: the screen, with the offers that it opens.
+    static string Arrive(Play play, string name)
+    {
+        return play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
+            "input UITitle._inputNickName " + name, "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3", "screen");
+    }
+
     static Play EnterCity(string name)
     {
         Play play = new Play();
-        play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
-            "input UITitle._inputNickName " + name, "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3");
+        Arrive(play, name);
+        play.CloseOffers();
         return play;
     }
 

@@ -8,14 +8,18 @@ public class SocialTests
 {
     static string NewPlayer(Play play, string name)
     {
-        return play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
-            "input UITitle._inputNickName " + name, "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3", "screen");
+        play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
+            "input UITitle._inputNickName " + name, "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3");
+        play.CloseOffers();
+        return play.Do("screen");
     }
 
     static string Again(Play play)
     {
         play.Restart();
-        return play.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3", "screen");
+        play.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3");
+        play.CloseOffers();
+        return play.Do("screen");
     }
 
     // Alice and Bob are friends (Bob asked, Alice accepted) and Alice plays again.
