@@ -226,6 +226,48 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheBeginnerOfferShowsAtLobbyEntryAndOnlyAPaidStoreGrantsItAndEndsIt()
+    {
+        using (Play play = new Play())
+        {
+            string city = Arrive(play, "Growth");
+            Assert.Contains("UIPopupShopBeginner/_lblName: Beginner Pack", city);
+            // the package's 300 rubies, and the growth pack's rubies at level 10
+            Assert.Contains("UIPopupShopBeginner/_lblGetValue0: 300", city);
+            Assert.Contains("UIPopupShopBeginner/_lblGetValue1: 100", city);
+            play.Do("click UIPopupShopBeginner.OnClick_BuyItem", "wait 1");
+            Assert.Equal(100, Server().mRuby);
+
+            Assert.Contains(Box + "Beginner Pack was bought.", Paying(play, "click UIPopupShopBeginner.OnClick_BuyItem", "screen"));
+            Assert.Equal(400, Server().mRuby);
+            // the next start offers the growth pack alone (the hourly offers were shown this hour)
+            play.Restart();
+            Assert.Contains("popups: UIPopupShopBeginner2\n", play.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3", "screen"));
+        }
+    }
+
+    [Fact]
+    public void TheMonthlyBundleShowsAtLobbyEntryAndOnlyAPaidStoreGrantsItAndEndsIt()
+    {
+        using (Play play = new Play())
+        {
+            // the device last showed it an hour ago
+            PlayerPrefs.SetInt("UIPopupShopLimitedMonthly", (System.DateTime.Now.Hour + 23) % 24);
+            string city = Arrive(play, "Monthly");
+            Assert.Contains("UIPopupShopLimitedMonthly/_lblNames1: 30,000 gold", city);
+            play.Do("click UIPopupShopLimitedMonthly.OnClick_BuyItem", "wait 1");
+            Assert.Equal(1000, Server().mGold);
+
+            Assert.Contains(" Bundle was bought.", Paying(play, "click UIPopupShopLimitedMonthly.OnClick_BuyItem", "screen"));
+            Assert.Equal(31000, Server().mGold);
+            play.Restart();
+            play.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3");
+            // October sells November's
+            Assert.DoesNotContain(30700000 + (System.DateTime.Now.Month == 10 ? 11 : System.DateTime.Now.Month), LobbyInfo.General_CityInfo.mListShopID);
+        }
+    }
+
+    [Fact]
     public void APackagesContentsPopupListsWhatItGivesAndAnEmptyTabSaysSo()
     {
         using (Play play = EnterCity("Contents"))
