@@ -301,7 +301,7 @@ namespace GameServer
         // check-in is open (remaining time 0).
         object GetCityInfo(Account a, JObject req)
         {
-            return SocialCityInfo(a, new Res_General_GetCityInfo());
+            return SocialCityInfo(a, new Res_General_GetCityInfo { mListShopID = CashOffers(a) });
         }
 
         // The attendance event is the first of the event table (none when it is empty); the next

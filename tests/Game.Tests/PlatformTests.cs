@@ -163,6 +163,7 @@ public class PlatformTests
         using (Play play = new Play())
         {
             play.Do(ToLobby);
+            play.CloseOffers();
             Assert.Contains("popups: UIPopupInventory\n", play.Do("click GameMgr.GotoFromQuickAction 2", "wait 1", "screen"));
             Assert.Contains("popups: UIPopupInventory, UIPopupMask\n", play.Do("click GameMgr.GotoFromQuickAction 3", "wait 1", "screen"));
             Assert.Matches("pages: .*UIFieldMapMenu", play.Do("click LobbyMgr.CloseAllPopup", "click GameMgr.GotoFromQuickAction 1", "wait 2", "screen"));
