@@ -371,7 +371,7 @@ public class UIChatSimpleInfo : UIScrollListBase
 		}
 	}
 }
-public class UICorpsBattleParticipantInfo : UIScrollListBase
+public class UIScrollCorpsBattlePartyUser : UIScrollListBase
 {
 	public UISprite GradeImg;
 
@@ -395,6 +395,15 @@ public class UICorpsBattleParticipantInfo : UIScrollListBase
 		_sprCharImg = null;
 		CharNickName = null;
 		KillText = null;
+	}
+
+	/// <summary>
+	/// A party member of a corps battle at its rank, with its share of the raid's monsters.
+	/// </summary>
+	public bool Init(int rank, masquerade_netmodule.CorpBattleUser user, float killRate)
+	{
+		PCData pcData = Singleton<DataMgr>.Inst.GetPCData(user.mCharID);
+		return Init(null, rank, (pcData != null) ? pcData.CharacterClass : CharacterClass.None, user.mBadgeID, user.mUserName, user.mKillCount, killRate);
 	}
 
 	public bool Init(GameObject parentUI, int grade, CharacterClass charClass, int badgeID, string charName, int killCount, float killRate)

@@ -38,12 +38,69 @@ public class InGameUIHandler : MonoBehaviourSingleton<InGameUIHandler>
 			case STAGE_TYPE.Normal: resultName = "UIResultNormalStageClear"; break;
 			case STAGE_TYPE.DailyDungeon: resultName = "UIResultDailyDungeon"; break;
 			case STAGE_TYPE.PVP_PLUNDER: resultName = "UIResultMinePlunder"; break;
+			case STAGE_TYPE.CorpsBattle:
+			case STAGE_TYPE.CorpsBattleBoss:
+			case STAGE_TYPE.InfiniteTower:
+				endStageToLobby();
+				return;
 		}
 		if (resultName == null)
 			return;
 
 		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(PATH_RESULT + resultName), transform);
 		go.name = resultName;
+		UIResultDailyDungeon resultDailyDungeon = go.GetComponent<UIResultDailyDungeon>();
+		if (resultDailyDungeon != null)
+			resultDailyDungeon.Init();
+	}
+
+	/// <summary>
+	/// The modes without a result screen of their own: the cleared stage's end goes to the server,
+	/// and the lobby opens again on the mode's popup (the corps battle on its raids in progress, the
+	/// tower on the floor now reached).
+	/// </summary>
+	void endStageToLobby()
+	{
+		GameMgr gameMgr = ImmortalMonoBehaviourSingleton<GameMgr>.Inst;
+		StageMgr stageMgr = ImmortalMonoBehaviourSingleton<StageMgr>.Inst;
+		masquerade_netmodule.ResBase res;
+		string nextPopup = "UICorpsBattle";
+		if (gameMgr.StageType == STAGE_TYPE.InfiniteTower)
+		{
+			masquerade_netmodule.Res_InfiniteTop_EndStage resTower = NetModule.InfiniteTop_EndStage(new masquerade_netmodule.Req_InfiniteTop_EndStage { mPlayStageID = gameMgr.UserInfo.InfiniteTowerPositionSpotID, mPlaySessionKey = gameMgr.BattleSesssionKey, mWin = (byte)masquerade.data_result.ResultType.Win, mClearTime = stageMgr.GetClearTimeForNetModule(), mComboCount = stageMgr.MaxComboCount, mKillNPCCount = stageMgr.TotalMonsterKillCount });
+			// the floor's clear reward
+			if (resTower != null && resTower.mResult == 0)
+			{
+				gameMgr.UserInfo.Gold = resTower.mRemainGold;
+				gameMgr.UserInfo.GetItemMgr().AddListItem(resTower.mItemVersion, resTower.mListAddItem_Equip, resTower.mListAddItem, resTower.mNewMask);
+			}
+			res = resTower;
+			nextPopup = "UIInfiniteTower";
+		}
+		else
+		{
+			if (gameMgr.StageType == STAGE_TYPE.CorpsBattle)
+				res = NetModule.CorpsBattle_EndGame(new masquerade_netmodule.Req_CorpsBattle_EndGame { mCorpBattleIdx = gameMgr.CorpsBattleServerIdx, mCorpPlaySessionKey = gameMgr.BattleSesssionKey, mDefeatNPCCount = stageMgr.TotalMonsterKillCount, mClearTime = stageMgr.GetClearTimeForNetModule(), mComboCount = stageMgr.MaxComboCount });
+			else
+				res = NetModule.CorpsBattle_EndBossGame(new masquerade_netmodule.Req_CorpsBattle_EndBossGame { mCorpBattleIdx = gameMgr.CorpsBattleServerIdx, mCorpPlaySessionKey = gameMgr.BattleSesssionKey, mKillBoss = 1, mClearTime = stageMgr.GetClearTimeForNetModule(), mComboCount = stageMgr.MaxComboCount, mKillNPCCount = stageMgr.TotalMonsterKillCount });
+		}
+		if (res == null)
+		{
+			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowDisconnectedMsgbox();
+			stageMgr.ForceDestroy();
+			return;
+		}
+		if (res.mResult != 0)
+		{
+			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowServerErrorMessageBox(res.mResult, OnMsgBoxResultToFieldMap);
+			return;
+		}
+		LobbyInfo.NextLobbyPage = "UICity";
+		LobbyInfo.NextLobbyPopup = nextPopup;
+		if (gameMgr.IsStageOfCorps())
+			LobbyInfo.NextLobbyPopupParamList = new object[] { UICorpsBattle.TabType.TAB_Playing };
+		ImmortalMonoBehaviourSingleton<Loading>.Inst.LoadLobby(MYSPACE.Lobby, gameMgr.UserInfo.MyCity);
+		stageMgr.ForceDestroy();
 	}
 
 	public void OnButtonToFieldMap()

@@ -370,6 +370,16 @@ public static class NetModule
 		return Send<Res_InfiniteTop_GetFriendsInfo>(null);
 	}
 
+	public static Res_InfiniteTop_EndStage InfiniteTop_EndStage(Req_InfiniteTop_EndStage req)
+	{
+		return Send<Res_InfiniteTop_EndStage>(req);
+	}
+
+	public static Res_PVP_GetMyInfo PVP_GetMyInfo()
+	{
+		return Send<Res_PVP_GetMyInfo>(null);
+	}
+
 	public static Res_PVP_ResetTicket PVP_ResetTicket()
 	{
 		return Send<Res_PVP_ResetTicket>(null);
@@ -410,6 +420,16 @@ public static class NetModule
 	public static Res_CorpsBattle_RewardGame CorpsBattle_RewardGame(long corpBattleIdx)
 	{
 		return Send<Res_CorpsBattle_RewardGame>(new Req_CorpsBattle_RewardGame { mCorpBattleIdx = corpBattleIdx });
+	}
+
+	public static masquerade_netmodule.ResBase CorpsBattle_EndGame(Req_CorpsBattle_EndGame req)
+	{
+		return Send<masquerade_netmodule.ResBase>(req);
+	}
+
+	public static masquerade_netmodule.ResBase CorpsBattle_EndBossGame(Req_CorpsBattle_EndBossGame req)
+	{
+		return Send<masquerade_netmodule.ResBase>(req);
 	}
 #endregion
 

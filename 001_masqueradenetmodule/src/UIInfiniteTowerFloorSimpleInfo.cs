@@ -118,7 +118,7 @@ public class UIInfiniteTowerFloorSimpleInfo : UIScrollListBase
 	{
 		if (this._parent != null)
 		{
-			this._parent.ShowFriendList(this._index);
+			this._parent.ShowFriendList(this._floor);
 		}
 	}
 

@@ -16,6 +16,16 @@ namespace GameServer
 
         public int Gold, Ruby, Topaz, Stamina, FriendPoint, EventMoney;
         public int WorldBossTicket, CorpsBattleTicket;
+        // The challenge modes: the day (UTC) the daily counts are for, the daily dungeon's tickets,
+        // the tower's floor (its stage), tickets and when its tickets last recovered, the arena's
+        // points, searching points and charges, and the challenge stage in play (its key and row).
+        public System.DateTime ChallengeDay;
+        public int DungeonTickets;
+        public int TowerStageID, TowerTickets;
+        public System.DateTime TowerTicketSince;
+        public int ArenaPoint, ArenaBrowsing, ArenaResetTickets;
+        public string ChallengeSessionKey;
+        public int ChallengeStageID;
         public int ChestboxSlots;
         public int GambleCount;
 

@@ -617,6 +617,8 @@ namespace UnityEngine
             { "UIPopupJewelItemEnhance._materialJewelItemIconInfos", 6 },
             { "UIPopupJewelItemEnhance._materialEffs", 6 },
             { "UIPopupJewelItemEnhance._materialEffsSel", 6 },
+            // the daily dungeon's day tabs, Mon 0 to Sun 6 (DayType), and its three levels
+            { "UIPopupDailyDungeon._weekToggles", 7 }, { "UIPopupDailyDungeon._dailyDungeons", 3 },
             // PoisonShield's effects: three shields, then their three breaks (PoisonShield.CreateShield)
             { "SkillFXData.ExtraFXs", 6 },
             // an effect's particle (the shields' ExtraFXs[i].Fx[0])

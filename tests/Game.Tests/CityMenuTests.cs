@@ -1,9 +1,8 @@
 using Xunit;
 
 /// <summary>
-/// The city's menus: each button opens its popup over the city with what it lists, closing it
-/// returns to the city, and a call that belongs to a later feature ends in the code's own error
-/// box with the server's answer.
+/// The city's menus: each button opens its popup over the city with what it lists, and closing it
+/// returns to the city.
 /// </summary>
 public class CityMenuTests
 {
@@ -44,9 +43,9 @@ public class CityMenuTests
             OpensAndCloses(play, "UICity.OnClick_ChangeFrame", "UIPopupChangeFrame", "_lblName: Bronze frame");
             OpensAndCloses(play, "UICity.OnClick_VIPLevel", "UIPopupVIPLevel", "_lblName: VIP 1");
 
-            // summoning a corps battle is a later feature: the server's answer in the code's error box
+            // a corps battle summoned from the top menu's popup: the code's box names it
             string summoned = play.Do("click UICityTopMenu.OnClickCropsBattle", "wait 1", "click UIScrollCorpsBattleSummon.OnClick_Summon", "screen");
-            Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: The server does not know this request.", summoned);
+            Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: The Ogre Chief of the Bronze corps has been summoned.", summoned);
             Assert.Contains("popups: UICorpsBattle\n", summoned);
         }
     }

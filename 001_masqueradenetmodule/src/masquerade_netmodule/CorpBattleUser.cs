@@ -4,5 +4,8 @@ namespace masquerade_netmodule
     {
         public long mUserIdx;
         public int mKillCount;
+        public string mUserName;
+        public int mCharID;
+        public int mBadgeID;
     }
 }
