@@ -622,6 +622,8 @@ namespace UnityEngine
             { "UIPopupShopBeginner._lblLv", 6 }, { "UIPopupShopBeginner._lblGetValue", 6 },
             { "UIPopupShopBeginner2._lblLv", 5 }, { "UIPopupShopBeginner2._lblGetValue", 5 },
             { "UIPopupShopBeginner2._lblGetValueGold", 5 }, { "UIPopupShopLimitedMonthly._lblNames", 5 },
+            // the daily dungeon's day tabs, Mon 0 to Sun 6 (DayType), and its three levels
+            { "UIPopupDailyDungeon._weekToggles", 7 }, { "UIPopupDailyDungeon._dailyDungeons", 3 },
             // PoisonShield's effects: three shields, then their three breaks (PoisonShield.CreateShield)
             { "SkillFXData.ExtraFXs", 6 },
             // an effect's particle (the shields' ExtraFXs[i].Fx[0])
