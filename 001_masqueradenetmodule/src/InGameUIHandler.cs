@@ -44,6 +44,10 @@ public class InGameUIHandler : MonoBehaviourSingleton<InGameUIHandler>
 
 		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(PATH_RESULT + resultName), transform);
 		go.name = resultName;
+		// The plunder's result reports the fight to the server: won when the stage was cleared.
+		UIResultMinePlunder plunderResult = go.GetComponent<UIResultMinePlunder>();
+		if (plunderResult != null)
+			plunderResult.Init(MonoBehaviourSingleton<InGameMain>.Inst.IsCleared);
 	}
 
 	public void OnButtonToFieldMap()

@@ -386,10 +386,10 @@ public class ItemMgr
 	/// <summary>
 	/// The count of the stack with this idx; 0 when there is none.
 	/// </summary>
-	public int GetItemCount(long itemIdx)
+	public short GetItemCount(long itemIdx)
 	{
 		BaseItem_Client item = GetBaseItemClientByItemIdx(itemIdx);
-		return (item != null) ? item.ItemCnt : 0;
+		return (item != null) ? item.ItemCnt : (short)0;
 	}
 
 	/// <summary>

@@ -185,7 +185,7 @@ public class ManneguinChar : MonoBehaviour
 		}
 	}
 
-	public void Show(bool isShow)
+	public void Show(bool isShow = true)
 	{
 		_parentRenderTexture.gameObject.SetActive(isShow);
 	}

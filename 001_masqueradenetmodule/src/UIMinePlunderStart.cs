@@ -61,26 +61,8 @@ public class UIMinePlunderStart : BasePopup
             // The game state must be fully set here before OnClick_Start_Plunder loads the stage
             // that reads it.
             ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PlunderIdx = res.mPlunderIdx;
-            ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.Nickname = _plunderMineInfo.mDefenseNickname;
-            ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.CharID = res.mDefenseCharID;
-            ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.CharLevel = res.mDefenseCharLevel;
-            ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.MaskID = res.mDefenseMaskID;
-
-            // New lists are created so equipment and jewels from an earlier PVP opponent are not
-            // carried over.
-            ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.ListEquip = new System.Collections.Generic.List<int>();
-            ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.ListJewel = new System.Collections.Generic.List<int>();
-            for (int i = 0; i < res.mItemList.Count; i++)
-            {
-                // Every item that is not Equipment is treated as a jewel.
-                if (GlobalFunction.GetItemType(res.mItemList[i]) == ITEMTYPE.EQUIPMENT)
-                    ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.ListEquip.Add(res.mItemList[i]);
-                else
-                    ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.ListJewel.Add(res.mItemList[i]);
-            }
-
-            ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.ListSkill = res.mSkillList;
-            ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.ListSubAbility = res.mSubAbility;
+            // The defender as the server sends it (its character, mask, equipment and skills).
+            ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo = res.mDefenseUserInfo;
 
             ImmortalMonoBehaviourSingleton<GameMgr>.Inst.MineIdx = _plunderMineInfo.mMineIdx;
 
@@ -95,15 +77,15 @@ public class UIMinePlunderStart : BasePopup
             MyChar.InitData(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.ActiveCharacterSlot.CharProp.CharClass, ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().ActiveMaskID, -1);
             MyChar.Show(true);
 
-            TargetClassName.text = Singleton<DataMgr>.Inst.GetStringNameData(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.CharID);
-            TargetName.text = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.Nickname;
+            TargetClassName.text = Singleton<DataMgr>.Inst.GetStringNameData(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.mCharID);
+            TargetName.text = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.mUserName;
             _lblTargetMeta.text = _plunderMineInfo.mDefenseMetaInfo.ToString();
 
-            PCData targetPcData = Singleton<DataMgr>.Inst.GetPCData(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.CharID);
+            PCData targetPcData = Singleton<DataMgr>.Inst.GetPCData(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.mCharID);
             // The target mannequin stays hidden if the character has no PCData entry.
             if (targetPcData != null)
             {
-                TargetChar.InitData(targetPcData.CharacterClass, ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.MaskID, ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.ListEquip);
+                TargetChar.InitData(targetPcData.CharacterClass, ImmortalMonoBehaviourSingleton<GameMgr>.Inst.PVPEnemyCharInfo.mMaskID, -1);
                 TargetChar.Show(true);
             }
 

@@ -12,6 +12,7 @@ public class UIWndMgr : MonoBehaviourSingleton<UIWndMgr>
 	public const string POPUP_PATH = "UI/Lobby/Popup/";
 	public const string PAGE_PATH = "UI/Lobby/Page/";
 
+	// Where the tree holds two versions of a mine screen, the id opens the fuller one (UIPopupMine*).
 	static readonly BasePopupInfo[] _basePopupInfos = new BasePopupInfo[]
 	{
 		new BasePopupInfo { ID = BASE_POPUP.Achievement, Name = "UIPopupAchievement" },
@@ -58,12 +59,12 @@ public class UIWndMgr : MonoBehaviourSingleton<UIWndMgr>
 		new BasePopupInfo { ID = BASE_POPUP.JewelItemEquipment, Name = "UIPopupJewelItemEquipment" },
 		new BasePopupInfo { ID = BASE_POPUP.MaskRewardSkillDetailInfo, Name = "UIPopupMaskRewardSkillDetailInfo" },
 		new BasePopupInfo { ID = BASE_POPUP.MaskList, Name = "UIPopupMaskList" },
-		new BasePopupInfo { ID = BASE_POPUP.Mine, Name = "UIMine" },
+		new BasePopupInfo { ID = BASE_POPUP.Mine, Name = "UIPopupMine" },
 		new BasePopupInfo { ID = BASE_POPUP.MineProgress, Name = "UIMineProgress" },
-		new BasePopupInfo { ID = BASE_POPUP.MinePlunderStart, Name = "UIMinePlunderStart" },
-		new BasePopupInfo { ID = BASE_POPUP.MinePlunderTarget, Name = "UIMinePlunderTarget" },
+		new BasePopupInfo { ID = BASE_POPUP.MinePlunderStart, Name = "UIPopupMinePlunderStart" },
+		new BasePopupInfo { ID = BASE_POPUP.MinePlunderTarget, Name = "UIPopupMinePlunderTarget" },
 		new BasePopupInfo { ID = BASE_POPUP.MinePlunderReady, Name = "UIMinePlunderReady" },
-		new BasePopupInfo { ID = BASE_POPUP.MineDefense, Name = "UIMineDefense" },
+		new BasePopupInfo { ID = BASE_POPUP.MineDefense, Name = "UIPopupMineDefense" },
 		new BasePopupInfo { ID = BASE_POPUP.MissingHunterInfo, Name = "UIMissingHunterInfo" },
 		new BasePopupInfo { ID = BASE_POPUP.Mission, Name = "UIPopupMission" },
 		new BasePopupInfo { ID = BASE_POPUP.Post, Name = "UIPopupPost" },

@@ -44,7 +44,7 @@ namespace GameServer
         public readonly List<ItemInfo> Items = new List<ItemInfo>();
         public readonly List<ItemInfo_Equip> Equips = new List<ItemInfo_Equip>();
         public readonly List<ItemInfo_Jewel> Jewels = new List<ItemInfo_Jewel>();
-        long _lastItemIdx;
+        long _lastItemIdx, _lastMineNo;
 
         // The shop: how often each product was bought, the ticket scraps of the event random box and
         // its last draw not received yet (slot, item), when the daily-ruby subscription can be
@@ -68,6 +68,18 @@ namespace GameServer
         public readonly Dictionary<long, string> PostMessages = new Dictionary<long, string>();
         // The progress in the missions and achievements (by their index in the tables).
         public readonly Dictionary<int, Mission_Info> Missions = new Dictionary<int, Mission_Info>();
+
+        // The mines (veins and plunder chances), the chest boxes held (by item id) and the ones set
+        // in the slots (by slot, with when each opens).
+        public readonly List<Mine> Mines = new List<Mine>();
+        public readonly Dictionary<int, int> Chestboxes = new Dictionary<int, int>();
+        public readonly Dictionary<byte, ChestboxInfo> AssignedChestboxes = new Dictionary<byte, ChestboxInfo>();
+        public readonly Dictionary<byte, System.DateTime> ChestboxOpenAt = new Dictionary<byte, System.DateTime>();
+
+        public long NewMineIdx()
+        {
+            return UserIdx * 1000 + ++_lastMineNo;
+        }
 
         public long NewItemIdx()
         {

@@ -76,8 +76,8 @@ namespace GameServer
                 { "Shop_GetPackageItemInfo_Money", GetPackageItemInfoMoney },
                 { "Shop_GetPackageItemInfo", GetPackageItemInfo },
                 { "Shop_GetGachaItemInfo", GetGachaItemInfo },
-                { "Mine_GetList", (a, r) => new Res_Mine_GetList() },
-                { "Chestbox_ViewStatusInfo", (a, r) => new Res_Chestbox_ViewStatusInfo { mMaxChestBoxSlot = (byte)a.ChestboxSlots } },
+                { "Mine_GetList", MineList },
+                { "Chestbox_ViewStatusInfo", ChestboxStatus },
                 { "Quest_GetListSearchMap", (a, r) => new Res_Quest_GetListSearchMap() },
                 { "Equip_Install", EquipInstall },
                 { "Item_Sell", ItemSell },
@@ -131,6 +131,16 @@ namespace GameServer
                 { "Shop_ReceiveEventGachaItem", ReceiveEventGachaItem },
                 { "WanderShop_RefreshItemList", WanderShopRefreshItemList },
                 { "WanderShop_BuyItem", WanderShopBuyItem },
+                { "Mine_DigStart", DigStart },
+                { "Mine_DigEnd", DigEnd },
+                { "Mine_ViewStatusInfo", MineStatus },
+                { "Mine_GetPlunderList", PlunderList },
+                { "Mine_PlunderStart", PlunderStart },
+                { "Mine_PlunderEnd", PlunderEnd },
+                { "SearchMap_GetListUnableFriend", UnableFriends },
+                { "Chestbox_Assign", AssignChestbox },
+                { "Chestbox_CompleteImmediately", CompleteChestbox },
+                { "Chestbox_Open", OpenChestbox },
             };
         }
 

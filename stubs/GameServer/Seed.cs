@@ -5,7 +5,8 @@
 // (QuestData); the balances of the first class's row, the daily gamble-hammer count
 // (FormulaData GambleHammer_DailyLimit), drilling tools and mask pieces, the materials and the
 // spare pieces of the equipment upgrades (EquipItemData, their sub abilities from SubAbilityData),
-// and a few loose jewels of the jewel table (JewelItemData) for the socket and jewel enhance screens.
+// and a few loose jewels of the jewel table (JewelItemData) for the socket and jewel enhance screens;
+// a vein to dig and a plunder chance (MineData, SearchData) and a few chest boxes.
 using System.Collections.Generic;
 using System.Globalization;
 using masquerade_netmodule;
@@ -31,8 +32,19 @@ namespace GameServer
         // one of another colour.
         public static readonly int[,] Jewels = { { 501011000, 3 }, { 502011000, 1 } };
 
+        // Chest boxes (UIChestbox's normal and rare box) and how many of each.
+        public static readonly int[,] Chestboxes = { { 900011000, 2 }, { 900012000, 1 } };
+
         public static void Fill(Account account, string dataDir)
         {
+            // A vein of the first mine row in the first search region, and a plunder chance there.
+            List<Dictionary<string, string>> mineRows = DataTable.Rows(dataDir, "MineData"), searchRows = DataTable.Rows(dataDir, "SearchData");
+            foreach (byte mineType in new byte[] { 0, 11 })
+            {
+                if (mineRows.Count == 0 || searchRows.Count == 0) break;
+                account.Mines.Add(new Mine { Info = new MineInfo { mMineIdx = account.NewMineIdx(), mMineID = int.Parse(mineRows[0]["Index"]), mSearchMapID = int.Parse(searchRows[0]["Index"]), mMineType = mineType } });
+            }
+            for (int i = 0; i < Chestboxes.GetLength(0); i++) account.Chestboxes[Chestboxes[i, 0]] = Chestboxes[i, 1];
             List<Dictionary<string, string>> masks = DataTable.Rows(dataDir, "MaskItemData");
             List<Dictionary<string, string>> equips = DataTable.Rows(dataDir, "EquipItemData");
             foreach (Dictionary<string, string> pc in DataTable.Rows(dataDir, "PCData"))

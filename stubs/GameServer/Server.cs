@@ -15,6 +15,7 @@ namespace GameServer
         public int HttpPort { get; private set; }
         public int TcpPort { get; private set; }
         public string DataDir { get; private set; }
+        public GameCalls Calls { get; private set; }
 
         // Port 0 takes a free loopback port.
         public static Server Start(int httpPort, int tcpPort, string dataDir)
@@ -24,7 +25,8 @@ namespace GameServer
             server.HttpPort = httpPort != 0 ? httpPort : FreePort();
             server.TcpPort = tcpPort != 0 ? tcpPort : FreePort();
             server._http = new HttpSide(server.HttpPort, server.TcpPort, dataDir);
-            server._tcp = new TcpSide(server.TcpPort, new GameCalls(dataDir));
+            server.Calls = new GameCalls(dataDir);
+            server._tcp = new TcpSide(server.TcpPort, server.Calls);
             return server;
         }
 

@@ -621,6 +621,10 @@ namespace UnityEngine
             { "SkillFXData.ExtraFXs", 6 },
             // an effect's particle (the shields' ExtraFXs[i].Fx[0])
             { "FXStuff.Fx", 1 },
+            // the chest box's four slots (the server's ChestboxSlots) and the plunder popups' three
+            // target slots
+            { "UIChestbox._chestBoxItems", 4 },
+            { "UIPopupMinePlunderTarget.PlunderTargetInfos", 3 }, { "UIMinePlunderTarget.PlunderTargetInfos", 3 },
         };
 
         // The numbers the art sets in a script's serialized fields, where the code counts on them.

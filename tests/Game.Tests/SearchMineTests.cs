@@ -1,0 +1,173 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The search hub's screens: the search map, the chest box and the mines (dig with a friend
+/// defending, its progress and collection, a plunder by another account and its result). The
+/// adventure hub that opens the search hub is not in the build yet, so each test opens
+/// "UIPopupSearch" with the LobbyMgr call that its button makes.
+/// </summary>
+public class SearchMineTests
+{
+    static Play NewPlayer(string name, Play other = null)
+    {
+        Play play = new Play(other != null ? other.Server : null);
+        play.Do("wait 3", "click UITitle.OnClick_HiveGuestLogin", "press UISimpleMsgBox(Clone)/grp_btn_two/btn_yes", "wait 1",
+            "input UITitle._inputNickName " + name, "click UITitle.OnClick_OK_CreateNickName", "click UITitle.OnClick_GameStart", "wait 3");
+        return play;
+    }
+
+    static string OpenSearch(Play play)
+    {
+        // What UIPopupAdventure.OnClick_Search does.
+        MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupSearch");
+        return play.Do("wait 1", "screen");
+    }
+
+    // Alice and Bob are friends (Bob asked, Alice accepted), and Alice plays.
+    static Play Friends(out Play bob)
+    {
+        Play alice = NewPlayer("Alice");
+        bob = NewPlayer("Bob", alice);
+        bob.Do("click UICityMenu.OnClick_Menu_Friend", "wait 1", "click UIPromoteFriendSimpleInfo.OnClick_Add", "wait 1");
+        alice.Restart();
+        alice.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3", "click UICityMenu.OnClick_Menu_Friend", "wait 1",
+            "click UIReqFriendSimpleInfo.OnClick_Add", "wait 1", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1");
+        return alice;
+    }
+
+    // The mine list's row of that place (the list puts a vein being dug after a plunder chance).
+    static UIScrollMineInfo MineRow(int place)
+    {
+        return Array.Find(UnityEngine.Object.FindObjectOfType<UIPopupMine>().GetComponentsInChildren<UIScrollMineInfo>(), row => row.name == "_itemPrefab_" + place);
+    }
+
+    [Fact]
+    public void AMineIsDugWithAFriendDefendingAndCollected()
+    {
+        Play bob;
+        using (Play alice = Friends(out bob))
+        {
+            OpenSearch(alice);
+            Assert.Contains("UIPopupMine/_dragPanelMineList/_itemPrefab_0/StatusText: An untouched vein", alice.Do("click UIPopupSearch.OnClick_Mine", "wait 1", "screen"));
+            MineRow(0).OnClick_MineInfo();
+            string defense = alice.Do("wait 1", "click UIScrollMineUserInfo.OnClick_Select", "wait 1", "screen");
+            Assert.Contains("UIPopupMineDefense/_lblMineName: Vein of Eastern Lerad", defense);
+            Assert.Contains("UIPopupMineDefense/_lblDefenseUserName: Bob", defense);
+
+            string digging = alice.Do("click UIPopupMineDefense.OnClick_OK", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupSearch, UIPopupMine\n", digging);
+            Assert.Contains("_itemPrefab_1/RemainTimeText: 12 hours left", digging);
+
+            // half the dig later: half its gold, and the friend cannot be sent elsewhere
+            alice.Server.Calls.ClockShift = TimeSpan.FromHours(6);
+            MineRow(1).OnClick_MineInfo();
+            string progress = alice.Do("wait 1", "screen");
+            Assert.Contains("UIMineProgress/_lblGold: Gold: 3,000 / 6,000", progress);
+            Assert.Contains("UIMineProgress/_lblConsumeTime: 6 hours left", progress);
+            Assert.Equal(2, NetModule.SearchMap_GetListUnableFriend().mlistUnableUsingFriend[0].mStatus);
+
+            alice.Do("click UIMineProgress.OnClick_OK", "wait 1");
+            alice.Server.Calls.ClockShift = TimeSpan.FromHours(12);
+            MineRow(1).OnClick_MineInfo();
+            Assert.Contains("UIMineProgress/_lblStatus: Digging is done.", alice.Do("wait 1", "screen"));
+            string collected = alice.Do("click UIMineProgress.OnClick_OK", "wait 1", "screen");
+            Assert.Contains("UICityTopMenu/_lblGold: 7,000", collected);
+            Assert.Contains("popups: UIPopupSearch, UIPopupMine\n", collected);
+            Assert.DoesNotContain("_itemPrefab_1/StatusText", collected);
+            Assert.Equal(7000, NetModule.General_GetUserInfo().mGold);
+        }
+    }
+
+    [Fact]
+    public void ASecondAccountPlundersTheFirstsMineAndReachesTheResult()
+    {
+        Play bob;
+        using (Play alice = Friends(out bob))
+        {
+            OpenSearch(alice);
+            alice.Do("click UIPopupSearch.OnClick_Mine", "wait 1");
+            MineRow(0).OnClick_MineInfo();
+            alice.Do("wait 1", "click UIScrollMineUserInfo.OnClick_Select", "click UIPopupMineDefense.OnClick_OK", "wait 1");
+            alice.Server.Calls.ClockShift = TimeSpan.FromHours(6);
+
+            bob.Restart();
+            bob.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3");
+            OpenSearch(bob);
+            Assert.Contains("_itemPrefab_1/StatusText: A chance to plunder", bob.Do("click UIPopupSearch.OnClick_Mine", "wait 1", "screen"));
+            MineRow(1).OnClick_MineInfo();
+            string targets = bob.Do("wait 1", "screen");
+            Assert.Contains("UIPopupMinePlunderTarget/PlunderTargetInfos0/OwnerCharName: Alice", targets);
+            Assert.Contains("UIPopupMinePlunderTarget/PlunderTargetInfos0/GoldCount: 600", targets);
+
+            // the countdown, then the fight with the defender, cleared on the blank art
+            Assert.Contains("UIPopupMinePlunderStart/_lblCountDown: 3", bob.Do("click UIMinePlunderTargetInfo.OnClick_Plunder", "wait 1", "screen"));
+            string result = bob.Do("wait 3", "screen");
+            Assert.Contains("scene: Stage_EasternLerad", result);
+            Assert.Contains("UIResultMinePlunder/_lblTitle: Plunder won", result);
+            Assert.Contains("UIResultMinePlunder/_lblGoldCount: 600", result);
+            Assert.Equal(1600, NetModule.General_GetUserInfo().mGold);
+            Assert.Contains("UICityTopMenu/_lblGold: 1,600", bob.Do("click UIResultMinePlunder.OnButtonToOutgame", "wait 3", "screen"));
+
+            // the owner sees the raider, and keeps what is left
+            alice.Restart();
+            alice.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3");
+            OpenSearch(alice);
+            alice.Do("click UIPopupSearch.OnClick_Mine", "wait 1");
+            MineRow(1).OnClick_MineInfo();
+            string raided = alice.Do("wait 1", "screen");
+            Assert.Contains("UIMineProgress/_dragPanelFriendList/_itemPrefab_0/Info1: Lv 1 Bob", raided);
+            Assert.Contains("UIMineProgress/_lblGold: Gold: 2,400 / 6,000", raided);
+        }
+    }
+
+    [Fact]
+    public void AChestBoxIsAssignedFinishedAtOnceForRubiesAndItsRewardsAreInTheInventory()
+    {
+        using (Play play = NewPlayer("Alice"))
+        {
+            OpenSearch(play);
+            string box = play.Do("click UIPopupSearch.OnClick_Chestbox", "wait 1", "screen");
+            Assert.Contains("UIChestbox/_lblNormalBoxCount: x 2", box);
+            string assigned = play.Do("click UIChestbox.OnClick_NormalBox", "wait 1", "screen");
+            Assert.Contains("UIChestbox/_chestBoxItems0/_lblRemainTime: 02:59:59", assigned);
+            Assert.Contains("UIChestbox/_chestBoxItems0/_cost: 30", assigned);
+            Assert.Contains("UIChestbox/_lblNormalBoxCount: x 1", assigned);
+
+            int held = Held(NetModule.GetItemList());
+            string opened = play.Do("click UIChestboxItem.OnClick_Select", "wait 1", "click UIMsgBox.OnButtonYes", "wait 2", "screen");
+            Assert.Contains("UIChestbox/_lblRewardTitle: Chest box", opened);
+            Assert.Contains("UIChestbox/_gridParentRewardItem/UIGameItemSimpleIconInfo/_lblItemName: ", opened);
+            Assert.Contains("UICityTopMenu/_lblCash: 70", opened);
+            masquerade_netmodule.ResGetItemList server = NetModule.GetItemList();
+            Assert.True(Held(server) > held);
+            ItemMgr items = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr();
+            foreach (ItemInfo item in server.mItemList) Assert.Equal(item.mCnt, items.GetItemCount(item.mIdx));
+        }
+    }
+
+    static int Held(masquerade_netmodule.ResGetItemList list)
+    {
+        int count = 0;
+        foreach (ItemInfo item in list.mItemList) count += item.mCnt;
+        return count;
+    }
+
+    [Fact]
+    public void ARareChestBoxTheRubiesDoNotPayForShowsTheRubyBox()
+    {
+        using (Play play = NewPlayer("Alice"))
+        {
+            OpenSearch(play);
+            play.Do("click UIPopupSearch.OnClick_Chestbox", "wait 1", "click UIChestbox.OnClick_RareBox", "wait 1");
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
+            string refused = play.Do("click UIChestboxItem.OnClick_Select", "wait 1", "screen");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
+            Assert.Contains("UIChestbox/_chestBoxItems0/_cost: 150", refused);
+            // the server refuses it as well
+            Assert.Equal(GameServer.GameCalls.ErrNotEnoughRuby, NetModule.Chestbox_CompleteImmediately(0).mResult);
+            Assert.Equal(100, NetModule.General_GetUserInfo().mRuby);
+        }
+    }
+}
