@@ -306,11 +306,11 @@ namespace GameServer
         }
 
         // Counts of what the account holds: its unread mail, rewards waiting and friend changes
-        // (SocialCityInfo); the server keeps no mines, searches, buffs or monthly items yet, and a
-        // check-in is open (remaining time 0).
+        // (SocialCityInfo), its mines and chest boxes ready (MineCityInfo); the server keeps no
+        // searches, buffs or monthly items yet, and a check-in is open (remaining time 0).
         object GetCityInfo(Account a, JObject req)
         {
-            return SocialCityInfo(a, new Res_General_GetCityInfo());
+            return MineCityInfo(a, SocialCityInfo(a, new Res_General_GetCityInfo()));
         }
 
         // No attendance event runs; the next check-in opens with the next day (UTC).

@@ -66,6 +66,17 @@ namespace GameServer
             return (RemainTime(mine) > 0 ? 0 : int.Parse(Row("MineData", mine.Info.mMineID)["Ruby"])) - mine.PlunderedRuby;
         }
 
+        // The mines held and whether a chest box in a slot is ready to open.
+        Res_General_GetCityInfo MineCityInfo(Account a, Res_General_GetCityInfo res)
+        {
+            res.mMineCount = a.Mines.Count;
+            foreach (byte slot in a.AssignedChestboxes.Keys)
+            {
+                if (ChestRemainTime(a, slot) == 0) res.mOpenChestCompleteCnt = 1;
+            }
+            return res;
+        }
+
         object MineList(Account a, JObject req)
         {
             Res_Mine_GetList res = new Res_Mine_GetList();

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -119,6 +120,30 @@ public class SearchMineTests
             string raided = alice.Do("wait 1", "screen");
             Assert.Contains("UIMineProgress/_dragPanelFriendList/_itemPrefab_0/Info1: Lv 1 Bob", raided);
             Assert.Contains("UIMineProgress/_lblGold: Gold: 2,400 / 6,000", raided);
+        }
+    }
+
+    static bool BadgeShown(string button)
+    {
+        object badge = typeof(UIPopupSearch).GetField(button, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UnityEngine.Object.FindObjectOfType<UIPopupSearch>());
+        return ((GameObject)typeof(NSUIBadgeButton).GetField("_goBadgeNew", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(badge)).activeSelf;
+    }
+
+    [Fact]
+    public void TheSearchHubBadgesTheChestBoxWhileABoxCanBeSetOrOpened()
+    {
+        using (Play play = NewPlayer("Alice"))
+        {
+            Assert.Contains("popups: UIPopupSearch\n", OpenSearch(play));
+            Assert.True(BadgeShown("_btnChestbox"));
+            Assert.Equal(2, NetModule.General_GetCityInfo().mMineCount);
+
+            // every box set and counting down: no badge
+            play.Do("click UIPopupSearch.OnClick_Chestbox", "wait 1", "click UIChestbox.OnClick_NormalBox", "click UIChestbox.OnClick_NormalBox",
+                "click UIChestbox.OnClick_RareBox", "wait 1", "click UIChestbox.OnClick_Exit", "wait 1");
+            Assert.False(BadgeShown("_btnChestbox"));
+            play.Server.Calls.ClockShift = TimeSpan.FromHours(3);
+            Assert.Equal(1, NetModule.General_GetCityInfo().mOpenChestCompleteCnt);
         }
     }
 
