@@ -52,6 +52,10 @@ public class InGameUIHandler : MonoBehaviourSingleton<InGameUIHandler>
 		UIResultDailyDungeon resultDailyDungeon = go.GetComponent<UIResultDailyDungeon>();
 		if (resultDailyDungeon != null)
 			resultDailyDungeon.Init();
+		// The plunder's result reports the fight to the server: won when the stage was cleared.
+		UIResultMinePlunder plunderResult = go.GetComponent<UIResultMinePlunder>();
+		if (plunderResult != null)
+			plunderResult.Init(MonoBehaviourSingleton<InGameMain>.Inst.IsCleared);
 	}
 
 	/// <summary>

@@ -76,8 +76,8 @@ namespace GameServer
                 { "Shop_GetPackageItemInfo_Money", GetPackageItemInfoMoney },
                 { "Shop_GetPackageItemInfo", GetPackageItemInfo },
                 { "Shop_GetGachaItemInfo", GetGachaItemInfo },
-                { "Mine_GetList", (a, r) => new Res_Mine_GetList() },
-                { "Chestbox_ViewStatusInfo", (a, r) => new Res_Chestbox_ViewStatusInfo { mMaxChestBoxSlot = (byte)a.ChestboxSlots } },
+                { "Mine_GetList", MineList },
+                { "Chestbox_ViewStatusInfo", ChestboxStatus },
                 { "Quest_GetListSearchMap", (a, r) => new Res_Quest_GetListSearchMap() },
                 { "Equip_Install", EquipInstall },
                 { "Item_Sell", ItemSell },
@@ -149,6 +149,16 @@ namespace GameServer
                 { "InfiniteTop_GetFriendsInfo", InfiniteTopGetFriendsInfo },
                 { "PVP_GetMyInfo", PVPGetMyInfo },
                 { "PVP_ResetTicket", PVPResetTicket },
+                { "Mine_DigStart", DigStart },
+                { "Mine_DigEnd", DigEnd },
+                { "Mine_ViewStatusInfo", MineStatus },
+                { "Mine_GetPlunderList", PlunderList },
+                { "Mine_PlunderStart", PlunderStart },
+                { "Mine_PlunderEnd", PlunderEnd },
+                { "SearchMap_GetListUnableFriend", UnableFriends },
+                { "Chestbox_Assign", AssignChestbox },
+                { "Chestbox_CompleteImmediately", CompleteChestbox },
+                { "Chestbox_Open", OpenChestbox },
             };
         }
 
@@ -314,11 +324,11 @@ namespace GameServer
         }
 
         // Counts of what the account holds: its unread mail, rewards waiting and friend changes
-        // (SocialCityInfo); the server keeps no mines, searches, buffs or monthly items yet, and a
-        // check-in is open (remaining time 0).
+        // (SocialCityInfo), its mines and chest boxes ready (MineCityInfo); the server keeps no
+        // searches, buffs or monthly items yet, and a check-in is open (remaining time 0).
         object GetCityInfo(Account a, JObject req)
         {
-            return SocialCityInfo(a, new Res_General_GetCityInfo { mListShopID = CashOffers(a) });
+            return MineCityInfo(a, SocialCityInfo(a, new Res_General_GetCityInfo { mListShopID = CashOffers(a) }));
         }
 
         // The attendance event is the first of the event table (none when it is empty); the next
