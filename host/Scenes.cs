@@ -26,7 +26,7 @@ namespace Host
             { "Lobby", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "DeepLinkMgr:DeepLinkMgr",
                 "UINaviDepthMgr:UINaviDepthMgr", "LobbyChar1:LobbyChar#LobbyChar1", "LobbyChar2:LobbyChar#LobbyChar2",
                 "LobbyChar3:LobbyChar#LobbyChar3", "CameraForRT:Camera#CameraForRT", "UI Root/LobbyMgr:LobbyMgr" } },
-            { "FieldMapUI", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "UINaviDepthMgr:UINaviDepthMgr",
+            { "FieldMapUI", new[] { "UI Root:UIRoot", "UIWndMgr:UIWndMgr", "ResourceMgr:ResourceMgr", "DeepLinkMgr:DeepLinkMgr", "UINaviDepthMgr:UINaviDepthMgr",
                 "UI Root/LobbyMgr:LobbyMgr", "UI Root/UISceneFieldMap:UISceneFieldMap" } },
             { "Stage_EasternLerad", _stage },
             { "Dungeon_Gold", _stage },

@@ -471,6 +471,31 @@ public class GlobalFunction
 		itemIcon.OnClickItemIcon = ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.OpenSimpleEquipItemTooltip;
 	}
 	
+	/// <summary>
+	/// Sells the junk items held that can be sold for their gold (Item_Sell), as the field map does
+	/// on entry.
+	/// </summary>
+	public static void ExchanageJunkItem()
+	{
+		List<SellItem> sellList = new List<SellItem>();
+		List<BaseItem_Client> items = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetConsumableItemList();
+		for (int i = 0; i < items.Count; i++)
+		{
+			if (items[i] is JunkItem_Client && items[i].IsSell)
+				sellList.Add(new SellItem { mItemIdx = items[i].ItemIdx, mCount = items[i].ItemCnt });
+		}
+		if (sellList.Count == 0)
+			return;
+
+		Res_Item_Sell res = NetModule.Item_Sell(sellList);
+		if (res == null || res.mResult != 0)
+			return;
+		ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.Gold = res.mGameMoney;
+		ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().ItemVersion = res.mItemVersion;
+		for (int i = 0; i < res.mListChangeItem.Count; i++)
+			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().ConsumeMaterial(res.mListChangeItem[i].mItemIdx, res.mListChangeItem[i].mCount);
+	}
+
 	//////////////////////////////////////////////////////////////////////////
 	// 보상 타입 아이템 리스트를 모두 보여 주는 공통 처리 코드 ( 쪼개기 와 개별 &일반 지급에 해당 )
 	// =>updateItem 만 하지만 , itemList 에서 레드결과는 빼주고 새로운 백업 리스트를 만들어 보여줌.

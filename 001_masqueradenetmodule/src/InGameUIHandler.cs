@@ -35,7 +35,7 @@ public class InGameUIHandler : MonoBehaviourSingleton<InGameUIHandler>
 		string resultName = null;
 		switch (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.StageType)
 		{
-			case STAGE_TYPE.Normal: resultName = "UIResultNormalStageClear"; break;
+			case STAGE_TYPE.Normal: resultName = "UIResultNormalStage"; break;
 			case STAGE_TYPE.DailyDungeon: resultName = "UIResultDailyDungeon"; break;
 			case STAGE_TYPE.PVP_PLUNDER: resultName = "UIResultMinePlunder"; break;
 		}

@@ -14,6 +14,7 @@ public class ResourceMgr : MonoBehaviourSingleton<ResourceMgr>
 	const string PATH_ITEM_SIMPLE_ICON = "UI/Controls/UIGameItemSimpleIconInfo";
 	const string PATH_BADGE = "UI/Controls/UIBadge";
 	const string PATH_NAVI_PIECE = "UI/FieldMap/UINaviPiece";
+	const string PATH_NAVI_QUEST_INDICATOR = "UI/FieldMap/UINaviQuestIndicator";
 	const string PATH_HP_BAR = "UI/InGame/HPBar";
 	const string PATH_BUFF_TEXT = "UI/InGame/UIBuffText";
 	const string PATH_QUEST_INDICATOR = "UI/Lobby/UIQuestIndicator";
@@ -103,6 +104,12 @@ public class ResourceMgr : MonoBehaviourSingleton<ResourceMgr>
 	{
 		GameObject go = instantiate(PATH_NAVI_PIECE, uiRoot());
 		return go != null ? go.GetComponent<UINaviPiece>() : null;
+	}
+
+	public UINaviQuestIndicator LoadNaviQuestIndicator(Transform parent)
+	{
+		GameObject go = instantiate(PATH_NAVI_QUEST_INDICATOR, parent);
+		return go != null ? go.GetComponent<UINaviQuestIndicator>() : null;
 	}
 
 	/// <summary>

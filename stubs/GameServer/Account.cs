@@ -18,6 +18,9 @@ namespace GameServer
         public int WorldBossTicket, CorpsBattleTicket;
         public int ChestboxSlots;
         public int GambleCount;
+        // The stage in play (0 when none), its spot and the drops chosen for it at its start.
+        public int PlayStageID, PlaySpotID;
+        public readonly List<DropItemInfo> PlayDrops = new List<DropItemInfo>();
 
         // 0 off, 1 on, as GetPushSetting answers them.
         public byte PushAll = 1, NightPush = 0, Notice = 1, Search = 1, CorpsBattle = 1;

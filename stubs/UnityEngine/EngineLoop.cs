@@ -617,6 +617,8 @@ namespace UnityEngine
             { "UIPopupJewelItemEnhance._materialJewelItemIconInfos", 6 },
             { "UIPopupJewelItemEnhance._materialEffs", 6 },
             { "UIPopupJewelItemEnhance._materialEffsSel", 6 },
+            // the gamble hammer's five wanted items of the class (UIGambleHammer.updateUIforDesireItemList)
+            { "UIGambleHammer._desireItems", 5 },
             // PoisonShield's effects: three shields, then their three breaks (PoisonShield.CreateShield)
             { "SkillFXData.ExtraFXs", 6 },
             // an effect's particle (the shields' ExtraFXs[i].Fx[0])

@@ -113,7 +113,7 @@ public class BattleTests
             Assert.Equal(GameMgr.Inst.UserInfo.ActiveCharacterSlot.CharProp, player.CharProp);
             Assert.True(player.CompareTag("Player"));
             Assert.True(InGameMain.Inst.IsCleared);
-            Assert.NotNull(GameObject.Find("UIResultNormalStageClear"));
+            Assert.NotNull(GameObject.Find("UIResultNormalStage"));
         }
     }
 
@@ -164,7 +164,7 @@ public class BattleTests
             play.Do("frames 1");
             Assert.True(InGameMain.Inst.IsCleared);
             Assert.Equal(2, StageMgr.Inst.TotalMonsterKillCount);
-            Assert.NotNull(GameObject.Find("UIResultNormalStageClear"));
+            Assert.NotNull(GameObject.Find("UIResultNormalStage"));
         }
     }
 
