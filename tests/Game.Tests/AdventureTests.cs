@@ -66,4 +66,66 @@ public class AdventureTests
             Assert.Equal(3, NetModule.GetSpotList().mListSpot.Find(s => s.mSpotID == Spot11).mClearLevel);
         }
     }
+
+    [Fact]
+    public void StartingWithoutTheStaminaShowsTheCodesBoxAndTheServerRefusesAStartItCannotPay()
+    {
+        using (Play play = EnterCity("Tired"))
+        {
+            play.Do("click UICityMenu.OnClickAdventure", "wait 1", "click UIPopupAdventure.OnClick_FieldMap", "wait 1",
+                "click UISpotMgr.OnClick_Spot " + Spot11, "wait 1");
+            GameMgr.Inst.UserInfo.Stamina = 4;
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
+            string box = play.Do("click UIPopupStartStage.OnGameStart", "wait 1", "screen");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
+            Assert.Contains("popups: UIPopupStartStage\n", box);
+            Assert.Equal(30, NetModule.Stage_GetStamina().mStamnia);
+
+            // each start spends the try's 2 until a try and a clear (5) are no longer covered
+            int starts = 0;
+            Res_Stage_StartGame res;
+            while ((res = NetModule.Stage_StartGame(Spot11, Stage11, 0)).mResult == 0) starts++;
+            Assert.Equal(13, starts);
+            Assert.Equal(GameServer.GameCalls.ErrNotEnoughStamina, res.mResult);
+            Assert.Equal(4, NetModule.Stage_GetStamina().mStamnia);
+        }
+    }
+
+    [Fact]
+    public void RetryAndNextStageReturnToTheFieldMapsStartPopupAndTheFieldMapGoesBackToTheCity()
+    {
+        using (Play play = EnterCity("Again"))
+        {
+            ClearStage11(play);
+            string retry = play.Do("click UIResultNormalStageClear.OnClick_RetryGame", "wait 3", "screen");
+            Assert.Contains("scene: FieldMapUI", retry);
+            Assert.Contains("UIPopupStartStage/_lblStageName: [1-1] Road to the Old Gate", retry);
+            Assert.Equal(Stage11, GameMgr.Inst.UserInfo.GetCurrSpot().StageID);
+
+            // the field-map scene's way back to the city
+            string city = play.Do("click UISceneFieldMap.OnClick_GoCity", "wait 3", "screen");
+            Assert.Contains("scene: Lobby", city);
+            Assert.Contains("pages: UICity, UICityMenu, UICityTopMenu\n", city);
+        }
+    }
+
+    [Fact]
+    public void TheGambleHammerTradesTheDropsForItemsOnceForAFreeTry()
+    {
+        using (Play play = EnterCity("Hammer"))
+        {
+            ClearStage11(play);
+            string hammer = play.Do("click UIResultNormalStageClear.OnClick_GambleHammer", "wait 1", "screen");
+            Assert.Contains("popups: UIGambleHammer", hammer);
+            int pieces = int.Parse(System.Text.RegularExpressions.Regex.Match(hammer, "_lblGambleItemCount: (\\d+)").Groups[1].Value);
+            Assert.Equal(3, NetModule.GambleHammer_GetInfo().mRemainGambleCnt);
+            long version = NetModule.GetItemList().mItemVersion;
+
+            string rolled = play.Do("click UIGambleHammer.OnClick_GambleHammer", "wait 2", "screen");
+            Assert.Equal(2, NetModule.GambleHammer_GetInfo().mRemainGambleCnt);
+            Assert.True(NetModule.GetItemList().mItemVersion > version);
+            int back = int.Parse(System.Text.RegularExpressions.Regex.Match(rolled, "_lblGambleItemCount: (\\d+)").Groups[1].Value);
+            Assert.InRange(back, pieces / 3, (int)(pieces / 1.5f));
+        }
+    }
 }
