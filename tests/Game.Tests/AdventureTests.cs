@@ -128,4 +128,23 @@ public class AdventureTests
             Assert.InRange(back, pieces / 3, (int)(pieces / 1.5f));
         }
     }
+
+    [Fact]
+    public void TheRepeatBattleStartsAThreeStarStageAgainUntilItIsStopped()
+    {
+        using (Play play = EnterCity("Repeat"))
+        {
+            ClearStage11(play);
+            play.Do("click UIResultNormalStageClear.OnClick_RetryGame", "wait 3");
+            // cleared with three stars: the start popup offers the repeat battle
+            play.Do("click UIPopupStartStage.OnClick_RepeatBattle", "wait 4", "frames 2");
+            Assert.True(GameMgr.Inst.IsRepeatBattle);
+            Assert.Equal(20, NetModule.Stage_GetStamina().mStamnia);
+            // the result of the second clear starts the next round: back to the start popup, and on
+            play.Do("wait 4", "frames 2", "wait 4", "frames 2");
+            Assert.True(NetModule.Stage_GetStamina().mStamnia < 20);
+            play.Do("click GameUIMgr.OnClick_StopRepeatBattle");
+            Assert.False(GameMgr.Inst.IsRepeatBattle);
+        }
+    }
 }
