@@ -624,6 +624,8 @@ namespace UnityEngine
             { "UIPopupShopBeginner2._lblGetValueGold", 5 }, { "UIPopupShopLimitedMonthly._lblNames", 5 },
             // the daily dungeon's day tabs, Mon 0 to Sun 6 (DayType), and its three levels
             { "UIPopupDailyDungeon._weekToggles", 7 }, { "UIPopupDailyDungeon._dailyDungeons", 3 },
+            // the gamble hammer's five wanted items of the class (UIGambleHammer.updateUIforDesireItemList)
+            { "UIGambleHammer._desireItems", 5 },
             // PoisonShield's effects: three shields, then their three breaks (PoisonShield.CreateShield)
             { "SkillFXData.ExtraFXs", 6 },
             // an effect's particle (the shields' ExtraFXs[i].Fx[0])

@@ -150,9 +150,9 @@ public class ChallengeTests
     {
         using (Play play = EnterCity("Dungeon"))
         {
-            // as the adventure hub's daily dungeon button opens it (that hub is another screen's work)
-            LobbyMgr.Inst.OpenUIPopup("UIPopupDailyDungeon", 0);
-            Assert.Contains("UIPopupDailyDungeon/_ticketCountLabel: Tickets 3/3", play.Do("wait 1", "screen"));
+            // from the city's adventure hub
+            Assert.Contains("UIPopupDailyDungeon/_ticketCountLabel: Tickets 3/3",
+                play.Do("click UICityMenu.OnClickAdventure", "wait 1", "click UIPopupAdventure.OnClick_DailyDungeon", "wait 1", "screen"));
 
             // another day's dungeon is only shown
             DayType other = (DayType)(((int)System.DateTime.UtcNow.DayOfWeek + 7) % 7);
@@ -160,15 +160,16 @@ public class ChallengeTests
                 : other == DayType.Thu ? "Thursday" : other == DayType.Fri ? "Friday" : other == DayType.Sat ? "Saturday" : "Sunday"));
             Assert.Contains(Box + "Only today's dungeon is open.", play.Do("click UIPopupDailyDungeon.OnClick_Start", "screen"));
 
+            // today's dungeon again from the hub
+            play.Do("click UIMsgBox.OnButtonConfirm", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1", "click UIPopupAdventure.OnClick_DailyDungeon", "wait 1");
             for (int tickets = 2; tickets >= 0; tickets--)
             {
-                LobbyMgr.Inst.OpenUIPopup("UIPopupDailyDungeon", 0);
-                string result = play.Do("wait 1", "click UIPopupDailyDungeon.OnClick_Start", "frames 1", "wait 1", "screen");
+                string result = play.Do("click UIPopupDailyDungeon.OnClick_Start", "frames 1", "wait 1", "screen");
                 Assert.Contains("scene: Dungeon_Gold", result);
                 Assert.Contains("UIResultDailyDungeon/_rewardItem/_lblCount: × 3000", result);
                 Assert.Contains("UIResultDailyDungeon/_lblDailyDungeonGrade: Normal", result);
                 string back = play.Do("click UIResultDailyDungeon.OnClick_Exit", "wait 3", "screen");
-                Assert.Contains("popups: UIPopupDailyDungeon\n", back);
+                Assert.Contains("popups: UIPopupAdventure, UIPopupDailyDungeon\n", back);
                 Assert.Contains("UIPopupDailyDungeon/_ticketCountLabel: " + (tickets > 0 ? "Tickets " : "No tickets left (") + tickets + "/3", back);
             }
             Assert.Equal(10000, NetModule.General_GetUserInfo().mGold);

@@ -4,10 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The search hub's screens: the search map, the chest box and the mines (dig with a friend
-/// defending, its progress and collection, a plunder by another account and its result). The
-/// adventure hub that opens the search hub is not in the build yet, so each test opens
-/// "UIPopupSearch" with the LobbyMgr call that its button makes.
+/// The search hub's screens, opened from the city's adventure hub: the chest box and the mines
+/// (dig with a friend defending, its progress and collection, a plunder by another account and its
+/// result).
 /// </summary>
 public class SearchMineTests
 {
@@ -22,9 +21,7 @@ public class SearchMineTests
 
     static string OpenSearch(Play play)
     {
-        // What UIPopupAdventure.OnClick_Search does.
-        MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupSearch");
-        return play.Do("wait 1", "screen");
+        return play.Do("click UICityMenu.OnClickAdventure", "wait 1", "click UIPopupAdventure.OnClick_Search", "wait 1", "screen");
     }
 
     // Alice and Bob are friends (Bob asked, Alice accepted), and Alice plays.
@@ -61,7 +58,7 @@ public class SearchMineTests
             Assert.Contains("UIPopupMineDefense/_lblDefenseUserName: Bob", defense);
 
             string digging = alice.Do("click UIPopupMineDefense.OnClick_OK", "wait 1", "screen");
-            Assert.Contains("popups: UIPopupSearch, UIPopupMine\n", digging);
+            Assert.Contains("popups: UIPopupAdventure, UIPopupSearch, UIPopupMine\n", digging);
             Assert.Contains("_itemPrefab_1/RemainTimeText: 12 hours left", digging);
 
             // half the dig later: half its gold, and the friend cannot be sent elsewhere
@@ -78,7 +75,7 @@ public class SearchMineTests
             Assert.Contains("UIMineProgress/_lblStatus: Digging is done.", alice.Do("wait 1", "screen"));
             string collected = alice.Do("click UIMineProgress.OnClick_OK", "wait 1", "screen");
             Assert.Contains("UICityTopMenu/_lblGold: 7,000", collected);
-            Assert.Contains("popups: UIPopupSearch, UIPopupMine\n", collected);
+            Assert.Contains("popups: UIPopupAdventure, UIPopupSearch, UIPopupMine\n", collected);
             Assert.DoesNotContain("_itemPrefab_1/StatusText", collected);
             Assert.Equal(7000, NetModule.General_GetUserInfo().mGold);
         }
@@ -139,7 +136,7 @@ public class SearchMineTests
     {
         using (Play play = NewPlayer("Alice"))
         {
-            Assert.Contains("popups: UIPopupSearch\n", OpenSearch(play));
+            Assert.Contains("popups: UIPopupAdventure, UIPopupSearch\n", OpenSearch(play));
             Assert.True(BadgeShown("_btnChestbox"));
             Assert.Equal(2, NetModule.General_GetCityInfo().mMineCount);
 
