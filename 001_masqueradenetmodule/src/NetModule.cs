@@ -500,6 +500,26 @@ public static class NetModule
 	{
 		return Send<Res_SearchMap_FindUserInBar>(null);
 	}
+
+	public static Res_SearchMap_Dispatch SearchMap_Dispatch(List<SearchMap_Dispatch> searchMapList)
+	{
+		return Send<Res_SearchMap_Dispatch>(new Req_SearchMap_Dispatch { mSearchMapList = searchMapList });
+	}
+
+	public static Res_SearchMap_ConfirmResult SearchMap_ConfirmResult(List<long> confirmSearchMapList)
+	{
+		return Send<Res_SearchMap_ConfirmResult>(new Req_SearchMap_ConfirmResult { mConfirmSearchMapList = confirmSearchMapList });
+	}
+
+	public static Res_SearchMap_CompleteDispatchImmediately SearchMap_CompleteDispatchImmediately(long searchMapIdx)
+	{
+		return Send<Res_SearchMap_CompleteDispatchImmediately>(new Req_SearchMap_CompleteDispatchImmediately { mSearchMapIdx = searchMapIdx });
+	}
+
+	public static masquerade_netmodule.ResBase SearchMap_Wakeup_RestUser(List<long> wakeupUserList)
+	{
+		return Send<masquerade_netmodule.ResBase>(new Req_SearchMap_Wakeup_RestUser { mWakeupUserList = wakeupUserList });
+	}
 #endregion
 
 #region Shop

@@ -90,6 +90,12 @@ namespace GameServer
         public readonly Dictionary<int, int> Chestboxes = new Dictionary<int, int>();
         public readonly Dictionary<byte, ChestboxInfo> AssignedChestboxes = new Dictionary<byte, ChestboxInfo>();
         public readonly Dictionary<byte, System.DateTime> ChestboxOpenAt = new Dictionary<byte, System.DateTime>();
+        // The searches sent out and not yet confirmed, the friends resting after one (until when),
+        // the searches confirmed so far (the outcomes go in turn) and a friend lost in a bar (0: none).
+        public readonly List<SearchDispatch> Searches = new List<SearchDispatch>();
+        public readonly Dictionary<long, System.DateTime> RestingUntil = new Dictionary<long, System.DateTime>();
+        public int SearchCount;
+        public long MissingUserIdx;
 
         public long NewMineIdx()
         {

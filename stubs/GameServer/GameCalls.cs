@@ -162,6 +162,11 @@ namespace GameServer
                 { "Chestbox_Assign", AssignChestbox },
                 { "Chestbox_CompleteImmediately", CompleteChestbox },
                 { "Chestbox_Open", OpenChestbox },
+                { "SearchMap_Dispatch", DispatchSearch },
+                { "SearchMap_CompleteDispatchImmediately", CompleteSearch },
+                { "SearchMap_ConfirmResult", ConfirmSearch },
+                { "SearchMap_Wakeup_RestUser", WakeupRestUsers },
+                { "SearchMap_FindUserInBar", FindUserInBar },
             };
         }
 
@@ -331,7 +336,7 @@ namespace GameServer
         // searches, buffs or monthly items yet, and a check-in is open (remaining time 0).
         object GetCityInfo(Account a, JObject req)
         {
-            return MineCityInfo(a, SocialCityInfo(a, new Res_General_GetCityInfo { mListShopID = CashOffers(a) }));
+            return SearchCityInfo(a, MineCityInfo(a, SocialCityInfo(a, new Res_General_GetCityInfo { mListShopID = CashOffers(a) })));
         }
 
         // The attendance event is the first of the event table (none when it is empty); the next

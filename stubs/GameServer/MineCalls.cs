@@ -140,10 +140,10 @@ namespace GameServer
             return res;
         }
 
-        // Whether a friend defends one of the account's veins being dug.
+        // Whether a friend defends one of the account's veins being dug or is out on a search.
         bool IsBusy(Account a, long friendIdx)
         {
-            return a.Mines.Exists(m => m.DefenderIdx == friendIdx && RemainTime(m) > 0);
+            return a.Mines.Exists(m => m.DefenderIdx == friendIdx && RemainTime(m) > 0) || a.Searches.Exists(s => s.Friends.Contains(friendIdx));
         }
 
         // The veins of other accounts being dug, with what a won plunder takes from each.

@@ -4,9 +4,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The search hub's screens, opened from the city's adventure hub: the chest box and the mines
-/// (dig with a friend defending, its progress and collection, a plunder by another account and its
-/// result).
+/// The search hub's screens, opened from the city's adventure hub: the search map (a friend sent
+/// out, the result confirmed, finished at once, a friend lost in a bar looked for), the chest box
+/// and the mines (dig with a friend defending, its progress and collection, a plunder by another
+/// account and its result).
 /// </summary>
 public class SearchMineTests
 {
@@ -36,6 +37,79 @@ public class SearchMineTests
         alice.Do("click UICityMenu.OnClick_Menu_Friend", "wait 1",
             "click UIReqFriendSimpleInfo.OnClick_Add", "wait 1", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1");
         return alice;
+    }
+
+    // The search map, Eastern Lerad chosen.
+    static string OpenSearchMap(Play play)
+    {
+        OpenSearch(play);
+        return play.Do("click UIPopupSearch.OnClick_Search", "wait 1", "click UISearchMap.OnClick_SelectSearchMap EasternLerad", "screen");
+    }
+
+    const string SendBob = "click UISearchMapUserSimpleInfo.OnClick_Select";
+
+    [Fact]
+    public void AFriendIsSentOnASearchAndTheResultIsConfirmedIntoTheAccount()
+    {
+        Play bob;
+        using (Play alice = Friends(out bob))
+        {
+            string map = OpenSearchMap(alice);
+            Assert.Contains("UISearchMap/_lblRegionName: Eastern Lerad", map);
+            Assert.Contains("_detailInfo1: Lv 1 Bob", map);
+            string sent = alice.Do(SendBob, "click UISearchMap.OnClick_Dispatch", "wait 1", "screen");
+            Assert.Contains("UICityTopMenu/_lblGold: 900", sent);
+            Assert.Contains("_lblStatus: Out on a job", sent);
+            Assert.Equal(GameServer.GameCalls.ErrNotReady, NetModule.SearchMap_ConfirmResult(new System.Collections.Generic.List<long> { 1 }).mResult);
+
+            alice.Server.Calls.ClockShift = TimeSpan.FromHours(1);
+            string confirmed = alice.Do("click UISearchMap.OnClick_ConfirmResult", "wait 1", "screen");
+            Assert.Contains("_lblResult: 500", confirmed);
+            Assert.Contains("UICityTopMenu/_lblGold: 1,400", confirmed);
+            Assert.Contains("_lblStatus: Resting", confirmed);
+            Assert.Equal(1400, NetModule.General_GetUserInfo().mGold);
+        }
+    }
+
+    [Fact]
+    public void ASearchIsFinishedAtOnceForRubiesAndTheRubiesThatDoNotPayShowTheBox()
+    {
+        Play bob;
+        using (Play alice = Friends(out bob))
+        {
+            OpenSearchMap(alice);
+            string finished = alice.Do(SendBob, "click UISearchMap.OnClick_Dispatch", "click UISearchMap.OnClick_CompleteImmediately", "wait 1",
+                "click UISearchMap.OnClick_ConfirmResult", "wait 1", "screen");
+            Assert.Contains("UICityTopMenu/_lblCash: 20", finished);
+            Assert.Contains("_lblResult: 500", finished);
+
+            // Bob woken and sent again: 20 rubies do not finish it
+            string refused = alice.Do("click UISearchMap.OnClick_WakeupRestUser", SendBob, "click UISearchMap.OnClick_Dispatch",
+                "click UISearchMap.OnClick_CompleteImmediately", "wait 1", "screen");
+            Assert.Contains("Not enough rubies", refused);
+            Assert.Equal(20, NetModule.General_GetUserInfo().mRuby);
+        }
+    }
+
+    [Fact]
+    public void AFriendLostInABarIsLookedForThere()
+    {
+        Play bob;
+        using (Play alice = Friends(out bob))
+        {
+            OpenSearchMap(alice);
+            alice.Do(SendBob, "click UISearchMap.OnClick_Dispatch", "click UISearchMap.OnClick_CompleteImmediately", "click UISearchMap.OnClick_ConfirmResult",
+                "click UISearchMap.OnClick_WakeupRestUser", SendBob, "click UISearchMap.OnClick_Dispatch", "wait 1");
+            alice.Server.Calls.ClockShift = TimeSpan.FromHours(1);
+            Assert.Contains("_lblResult: Went missing", alice.Do("click UISearchMap.OnClick_ConfirmResult", "wait 1", "screen"));
+
+            string found = alice.Do("click UIMissingUserButton.OnClick_DetectMissingPerson", "wait 1", "screen");
+            Assert.Contains("UIMissingHunterInfo/CharNickName: Bob", found);
+            int gold = NetModule.General_GetUserInfo().mGold;
+            Assert.Contains(gold, new[] { 1100, 1300, 1500 });
+            Assert.Contains("UICityTopMenu/_lblGold: " + gold.ToString("#,0"), alice.Do("click UIMissingHunterInfo.OnClick_Exit", "wait 1", "screen"));
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UIMissingUserButton>());
+        }
     }
 
     // The mine list's row of that place (the list puts a vein being dug after a plunder chance).

@@ -2,6 +2,7 @@ namespace masquerade_netmodule
 {
     public class SearchMap_Dispatch_Result
     {
+        public long mSearchMapIdx;
         public int mSearchMapID;
         public int mRemainTime;
     }

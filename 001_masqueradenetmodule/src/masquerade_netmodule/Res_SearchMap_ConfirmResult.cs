@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace masquerade_netmodule
+{
+    public class Res_SearchMap_ConfirmResult : ResBase
+    {
+        public int mRemainGold;
+        public int mRemainRuby;
+        public long mItemVersion;
+        public List<SearchUserInfo> mlistSearchUserInfo = new List<SearchUserInfo>();
+        public List<ItemInfo> mListAddItem = new List<ItemInfo>();
+        public List<ItemInfo_Jewel> mListAddItem_Jewel = new List<ItemInfo_Jewel>();
+        public List<ItemInfo_Equip> mListAddItem_Equip = new List<ItemInfo_Equip>();
+    }
+}
