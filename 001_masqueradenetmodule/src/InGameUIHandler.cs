@@ -49,13 +49,11 @@ public class InGameUIHandler : MonoBehaviourSingleton<InGameUIHandler>
 
 		GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(PATH_RESULT + resultName), transform);
 		go.name = resultName;
-		UIResultDailyDungeon resultDailyDungeon = go.GetComponent<UIResultDailyDungeon>();
-		if (resultDailyDungeon != null)
-			resultDailyDungeon.Init();
+		if (resultName == "UIResultDailyDungeon")
+			go.GetComponent<UIResultDailyDungeon>().Init();
 		// The plunder's result reports the fight to the server: won when the stage was cleared.
-		UIResultMinePlunder plunderResult = go.GetComponent<UIResultMinePlunder>();
-		if (plunderResult != null)
-			plunderResult.Init(MonoBehaviourSingleton<InGameMain>.Inst.IsCleared);
+		if (resultName == "UIResultMinePlunder")
+			go.GetComponent<UIResultMinePlunder>().Init(MonoBehaviourSingleton<InGameMain>.Inst.IsCleared);
 	}
 
 	/// <summary>

@@ -88,7 +88,7 @@ public class UIAreaButton : MonoBehaviour
 			MonoBehaviourSingleton<LobbyMgr>.Inst.CloseUIPopup("UIPopupWorldMap");
 			// The world map popup is closed before the field map is told to open the last spot
 			// reached on this continent and tier.
-			MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPage(BasePage.PAGE.UIFieldMapMenu.ToString(), "OpenMap", ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetLastSpotByContinentType(_continentType, _areaLevel).Data);
+			MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPage(BasePage.PAGE.UIFieldMapMenu.ToString(), "changeMap", ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetLastSpotByContinentType(_continentType, _areaLevel).Data);
 		}
 	}
 }
