@@ -1,15 +1,17 @@
 using masquerade_netmodule;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The adventure as a new guest plays it: the hub, the field map, spot 1-1's start popup, the stage
 /// (on the blank art it clears in its first frame), the result the server's end of the stage gives,
-/// the ways back through the lobby's pending page and popup, the repeat battle, the gamble hammer
-/// and the item navigation.
+/// the ways back through the lobby's pending page and popup, the next stage of a running quest, the
+/// repeat battle, the gamble hammer, the field map's zones and tiers and the item navigation.
 /// </summary>
 public class AdventureTests
 {
-    const int Spot11 = 1301010000, Spot12 = 1301020000, Stage11 = 1201010001;
+    const int Spot11 = 1301010000, Spot12 = 1301020000, Spot13 = 1301030000, Stage11 = 1201010001, PowerStone = 601011000;
+    const string FieldMapMenu = "UI Root/LobbyMgr/_wndRoot/UIFieldMapMenu/";
 
     static Play EnterCity(string name)
     {
@@ -146,6 +148,75 @@ public class AdventureTests
             Assert.True(NetModule.Stage_GetStamina().mStamnia < 20);
             play.Do("click GameUIMgr.OnClick_StopRepeatBattle");
             Assert.False(GameMgr.Inst.IsRepeatBattle);
+        }
+    }
+
+    // A mark of an area tier's button (the blank art keeps each component in a group of its own).
+    static bool TierShows(string button, string mark)
+    {
+        return GameObject.Find(FieldMapMenu + "_uiMapLevel/_uiMapLevel/" + button + "/" + button + "/" + mark) != null;
+    }
+
+    [Fact]
+    public void TheFieldMapPagesToTheNextZoneAndBackAndShowsTheTiersNotYetOpenLocked()
+    {
+        using (Play play = EnterCity("Pages"))
+        {
+            string zone1 = play.Do("click UICityMenu.OnClickAdventure", "wait 1", "click UIPopupAdventure.OnClick_FieldMap", "wait 1", "screen");
+            Assert.Contains("button " + FieldMapMenu + "_nextMapButton\n", zone1);
+            Assert.DoesNotContain("_prevMapButton", zone1);
+            // the lowest tier is the current one, the middle and high tiers are not open yet
+            Assert.True(TierShows("_lowLevelButton", "_now") && TierShows("_midLevelButton", "_lock") && TierShows("_highLevelButton", "_lock"));
+
+            // the next zone (Northern Lerad) is the last in the table
+            string zone2 = play.Do("click UIFieldMapMenu.GotoNextMap", "wait 1", "screen");
+            Assert.Equal(Theme.NorthernLerad, UnityEngine.Object.FindObjectOfType<UIMap>().Theme);
+            Assert.Contains("button " + FieldMapMenu + "_prevMapButton\n", zone2);
+            Assert.DoesNotContain("_nextMapButton", zone2);
+
+            Assert.Contains("_nextMapButton", play.Do("click UIFieldMapMenu.GotoPrevMap", "wait 1", "screen"));
+            Assert.Equal(Theme.EasternLerad, UnityEngine.Object.FindObjectOfType<UIMap>().Theme);
+        }
+    }
+
+    [Fact]
+    public void TheNextStageOfARunningQuestStartsTheNextSpotsStage()
+    {
+        using (Play play = EnterCity("Onward"))
+        {
+            // quest 1 has spot 1-1 alone: no next stage
+            ClearStage11(play);
+            Assert.Null(GameObject.Find("_goNextStage"));
+            play.Do("click UIResultNormalStageClear.OnClick_ToFieldmap", "wait 3", "click UISpotMgr.OnClick_Spot " + Spot12, "wait 1");
+            // quest 2 goes on from spot 1-2 to spot 1-3
+            string result = play.Do("click UIPopupStartStage.OnGameStart", "wait 1", "frames 2", "wait 3", "screen");
+            Assert.DoesNotContain("message box", result);
+            Assert.NotNull(GameObject.Find("_goNextStage"));
+
+            string next = play.Do("click UIResultNormalStageClear.OnClick_NextStage", "wait 3", "screen");
+            Assert.Contains("UIPopupStartStage/_lblStageName: [1-3] Ogre Camp", next);
+            Assert.Contains("scene: Stage_EasternLerad", play.Do("click UIPopupStartStage.OnGameStart", "wait 1", "frames 2", "wait 3", "screen"));
+            Assert.Equal(3, NetModule.GetSpotList().mListSpot.Find(s => s.mSpotID == Spot13).mClearLevel);
+        }
+    }
+
+    [Fact]
+    public void TheItemNavigationTakesThePlayerToTheStartPopupOfASpotWhereTheItemIsFound()
+    {
+        using (Play play = EnterCity("Seeker"))
+        {
+            ClearStage11(play);
+            play.Do("click UIResultNormalStageClear.OnClick_ToFieldmap", "wait 3");
+            // nothing in the code opens it: by its id, with the item and no album button, as the art's button would
+            MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup(BASE_POPUP.ItemNavi, PowerStone, false);
+            string navi = play.Do("wait 1", "screen");
+            Assert.Contains("UIPopupItemNavi/_itemNameLabel: Power Stone", navi);
+            Assert.Contains("UIPopupItemNavi/_dragLocatioinList/_itemPrefab_0/_nameLabel: Burnt Farm Burnt Farm", navi);
+
+            string start = play.Do("click UIItemNaviSimpleInfo.OnClick_Location", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupItemNavi, UIPopupStartStage\n", start);
+            Assert.Contains("UIPopupStartStage/_lblStageName: [1-2] Burnt Farm", start);
+            Assert.Equal(Spot12, GameMgr.Inst.UserInfo.GetCurrSpot().Data.Index);
         }
     }
 }
