@@ -22,11 +22,12 @@ namespace GameServer
         {
             Server server = new Server();
             server.DataDir = dataDir;
-            server.HttpPort = httpPort != 0 ? httpPort : FreePort();
-            server.TcpPort = tcpPort != 0 ? tcpPort : FreePort();
-            server._http = new HttpSide(server.HttpPort, server.TcpPort, dataDir);
             server.Calls = new GameCalls(dataDir);
-            server._tcp = new TcpSide(server.TcpPort, server.Calls);
+            // the TCP side is bound first, so the free port taken for the HTTP side is another one
+            server._tcp = new TcpSide(tcpPort, server.Calls);
+            server.TcpPort = server._tcp.Port;
+            server.HttpPort = httpPort != 0 ? httpPort : FreePort();
+            server._http = new HttpSide(server.HttpPort, server.TcpPort, dataDir);
             return server;
         }
 

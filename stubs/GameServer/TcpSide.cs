@@ -22,6 +22,12 @@ namespace GameServer
             new Thread(Accept) { IsBackground = true }.Start();
         }
 
+        // The port listened on (the one the system chose when 0 was asked for).
+        public int Port
+        {
+            get { return ((IPEndPoint)_listener.LocalEndpoint).Port; }
+        }
+
         public void Stop()
         {
             _listener.Stop();

@@ -31,6 +31,8 @@ public class PopupFrameworkTests : IClassFixture<LobbyWindowFixture>
 
     public PopupFrameworkTests(LobbyWindowFixture fixture)
     {
+        // no page is shown here (a game run before may have left one)
+        LobbyInfo.CurrLobbyPage = string.Empty;
         _lobby.CloseAllPopup();
     }
 
