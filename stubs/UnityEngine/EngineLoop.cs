@@ -644,6 +644,9 @@ namespace UnityEngine
             // (ShopData: 307000MM is month MM's)
             { "UIPopupShopBeginner._shopID", 30500001 }, { "UIPopupShopBeginner2._shopID", 30500002 },
             { "UIPopupShopLimitedMonthly._shopIDMonthly", 30700000 },
+            // the texts of the box that a lacking ruby, gold or stamina balance opens (StringData)
+            { "UIMsgBoxGoodsInSufficient._rubyMsgID", 90012 }, { "UIMsgBoxGoodsInSufficient._goldMsgID", 90011 },
+            { "UIMsgBoxGoodsInSufficient._staminaMsgID", 90070 },
         };
 
         static Array BlankArray(FieldInfo f, Transform parent)

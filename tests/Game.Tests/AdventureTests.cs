@@ -80,7 +80,7 @@ public class AdventureTests
             GameMgr.Inst.UserInfo.Stamina = 4;
             Assert.Null(UnityEngine.Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
             string box = play.Do("click UIPopupStartStage.OnGameStart", "wait 1", "screen");
-            Assert.NotNull(UnityEngine.Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
+            Assert.Contains("_uiMsgBoxGoodsInSufficient/_msg: Not enough stamina.", box);
             Assert.Contains("popups: UIPopupStartStage\n", box);
             Assert.Equal(30, NetModule.Stage_GetStamina().mStamnia);
 

@@ -134,8 +134,9 @@ public class EquipUpgradeTests
 
             Assert.Null(Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
             play.Do("click UIPopupEquipItemSubAbilityResetResult.OnClick_Exit", "click UIPopupEquipItemSubAbilityReset.OnClick_Reset", "wait 1.5");
-            Assert.NotNull(Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
-            Assert.Contains("UICityTopMenu/_lblCash: 40", play.Do("screen"));
+            string lacking = play.Do("screen");
+            Assert.Contains("_uiMsgBoxGoodsInSufficient/_msg: Not enough rubies.", lacking);
+            Assert.Contains("UICityTopMenu/_lblCash: 40", lacking);
         }
     }
 }

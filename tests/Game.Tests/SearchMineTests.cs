@@ -264,7 +264,7 @@ public class SearchMineTests
             play.Do("click UIPopupSearch.OnClick_Chestbox", "wait 1", "click UIChestbox.OnClick_RareBox", "wait 1");
             Assert.Null(UnityEngine.Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
             string refused = play.Do("click UIChestboxItem.OnClick_Select", "wait 1", "screen");
-            Assert.NotNull(UnityEngine.Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
+            Assert.Contains("_uiMsgBoxGoodsInSufficient/_msg: Not enough rubies.", refused);
             Assert.Contains("UIChestbox/_chestBoxItems0/_cost: 150", refused);
             // the server refuses it as well
             Assert.Equal(GameServer.GameCalls.ErrNotEnoughRuby, NetModule.Chestbox_CompleteImmediately(0).mResult);

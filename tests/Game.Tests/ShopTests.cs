@@ -33,13 +33,6 @@ public class ShopTests
         return play.Do("click UIShopItemLargeDetailInfo.OnClick_Cost_BuyItem", "click UIMsgBoxBuyItem.OnClick_Yes", "wait 1", "screen");
     }
 
-    // Whether GameUIMgr shows that box of its own.
-    static bool Shown(string box)
-    {
-        object field = typeof(GameUIMgr).GetField(box, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameUIMgr.Inst);
-        return ((MonoBehaviour)field).gameObject.activeSelf;
-    }
-
     static masquerade_netmodule.Res_General_GetUserInfo Server()
     {
         return NetModule.General_GetUserInfo();
@@ -99,7 +92,7 @@ public class ShopTests
             string lacking = play.Do("click UIPopupShopRandomBoxOpen.OnClick_Confirm", "click UIShopItemLargeDetailInfo.OnClick_Cost_BuyItem",
                 "click UIMsgBoxBuyItem.OnClick_Yes", "wait 1", "screen");
             Assert.Contains("popups: UIPopupShop\n", lacking);
-            Assert.True(Shown("_uiMsgBoxGoodsInSufficient"));
+            Assert.Contains("_uiMsgBoxGoodsInSufficient/_msg: Not enough rubies.", lacking);
             Assert.Equal(45, Server().mRuby);
             Assert.Equal(held + 2, items.GetInventoryItemCount());
         }
