@@ -107,7 +107,7 @@ public class ShopTests
             Assert.Contains("_itemPrefab_0/ItemName: Power Stone", stock);
             Assert.Contains("_itemPrefab_0/ItemCount: 3", stock);
             Assert.Contains("_itemPrefab_0/CostGold: 100", stock);
-            Assert.Matches("UIWanderMerchant/RemainTime: The merchant leaves in [0-9]+ (min|s)\\.", stock);
+            Assert.Matches("UIWanderMerchant/RemainTime: [0-9]+ (min|s) left", stock);
 
             string bought = play.Do("click UIWanderShopItemInfo.OnClick_Item", "click UIMsgBoxBuyItem.OnClick_Yes", "wait 1", "screen");
             Assert.Contains("UICityTopMenu/_lblGold: 900", bought);
