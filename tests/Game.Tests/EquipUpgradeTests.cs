@@ -45,6 +45,31 @@ public class EquipUpgradeTests
     }
 
     [Fact]
+    public void TheWornHoodEnhancesPastPlusOneWithAStoneBoughtFromTheWanderMerchant()
+    {
+        using (Play play = new Play())
+        {
+            // a fourth power stone for 100 gold, then the hood from its slot
+            OpenDetail(play, "click UICityTopMenu.OnClick_OpenWanderShop", "wait 1", "click UIWanderShopItemInfo.OnClick_Item",
+                "click UIMsgBoxBuyItem.OnClick_Yes", "wait 1", "click UIWanderMerchant.OnClick_Close");
+            foreach (UIEquipmentSlot slot in Object.FindObjectOfType<UIPopupInventory>().GetComponentsInChildren<UIEquipmentSlot>())
+            {
+                if (slot.name == "_slotHead") slot.OnClick_Icon();
+            }
+            const string Stone = "click UIGameItemCountSimpleInfo.OnClick_Select";
+            string first = play.Do("wait 1", "click UIPopupEquipItemDetailInfo.OnClick_Enhancement", "wait 1", Stone, Stone,
+                "click UIPopupEquipItemEnhancement.OnClick_Enhancement", "wait 3", "screen");
+            Assert.Contains("UIPopupEquipItemEnhancement/_curLv: 1/10", first);
+            Assert.Contains("UIPopupEquipItemEnhancement/_nextLv: 2/10", first);
+
+            string second = play.Do(Stone, Stone, "click UIPopupEquipItemEnhancement.OnClick_Enhancement", "wait 3", "screen");
+            Assert.Contains("UIPopupEquipItemEnhancement/_curLv: 2/10", second);
+            Assert.Contains("UIPopupEquipItemEnhancement/_nextLv: 3/10", second);
+            Assert.Contains("UICityTopMenu/_lblGold: 500", second);
+        }
+    }
+
+    [Fact]
     public void TranscendenceTakesASpareCopyAndWithoutOneTheServerRefuses()
     {
         using (Play play = new Play())
