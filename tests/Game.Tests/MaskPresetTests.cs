@@ -170,6 +170,26 @@ public class MaskPresetTests
     }
 
     [Fact]
+    public void APresetsSecondSkillComesBackTheSameAfterTheProgramStartsAgain()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Fay");
+            PlaceSkillPreset();
+            play.Do("click UIGameSkillIconInfo.OnClick_Skill", "wait 1", "click UIPopupCharPreset.OnClick_Tab2");
+            Row<UIGameMaskItemIconInfo>("_dragpanelMasks").OnClick_MaskItem();
+            // Slash in the first slot, Fireball (the list's second skill) in the second
+            play.Do("click UIGameSkillSimpleInfo.OnClick_Skill", "click UIPopupCharPreset.OnClick_ActiveSkill1");
+            Row<UIGameSkillSimpleInfo>("_itemPrefab_1").OnClick_Skill();
+            Assert.Contains("UIPopupCharPreset/_metaInfo: 230", play.Do("click UIPopupCharPreset.OnClick_ActiveSkill2", "screen"));
+
+            StartAgain(play);
+            PlaceSkillPreset();
+            Assert.Contains("UIPopupCharPreset/_metaInfo: 230", play.Do("click UIGameSkillIconInfo.OnClick_Skill", "wait 1", "click UIPopupCharPreset.OnClick_Tab2", "screen"));
+        }
+    }
+
+    [Fact]
     public void ThePreBattleSwitchPlaysWithThePresetOfItsTab()
     {
         using (Play play = new Play())
