@@ -930,6 +930,7 @@ public class UIPopupDailyDungeon : BasePopup
 				ImmortalMonoBehaviourSingleton<GameMgr>.Inst.SpecialStageNextContinueNeedRuby = res_WeekDungeon_StartStage.mNextContinueNeedRuby;
 				ImmortalMonoBehaviourSingleton<GameMgr>.Inst.SpecialStageRevivalCount = res_WeekDungeon_StartStage.mRemainContinueCount;
 				ImmortalMonoBehaviourSingleton<GameMgr>.Inst.StageType = STAGE_TYPE.DailyDungeon;
+				ImmortalMonoBehaviourSingleton<GameMgr>.Inst.DailyDungeonGameStartLevel = _selectedLevel;
 				// Drops from an earlier stage are cleared before loading so the new run starts
 				// with an empty drop list.
 				ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().DropItemList.Clear();
