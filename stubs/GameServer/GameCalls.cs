@@ -56,6 +56,7 @@ namespace GameServer
                 { "GetCharacterList", GetCharacterList },
                 { "ChangeUserName", ChangeUserName },
                 { "SetSelectCharacter", SetSelectCharacter },
+                { "SetBadgeID", SetBadgeID },
                 { "GetPushSetting", GetPushSetting },
                 { "General_GetCityInfo", GetCityInfo },
                 { "Event_GetAttendanceInfo", GetAttendanceInfo },

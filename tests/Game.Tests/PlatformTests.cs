@@ -170,6 +170,31 @@ public class PlatformTests
         }
     }
 
+    // The frame the city shows around the player's face.
+    static string CityFrame()
+    {
+        UICity city = GameObject.Find("UICity").GetComponent<UICity>();
+        return ((UISprite)city.GetType().GetField("_sprFrame", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(city)).spriteName;
+    }
+
+    [Fact]
+    public void AFrameThatTheVIPLevelOpensIsChosenAndKeptOverANewStart()
+    {
+        using (Play play = new Play())
+        {
+            play.Do(ToLobby);
+            play.CloseOffers();
+            Assert.Equal("frame_0", CityFrame());
+            // a new account's VIP level 0 opens the first frame of the list
+            Assert.Contains("popups: \n", play.Do("click UICity.OnClick_ChangeFrame", "wait 1", "click UIGameFrameSimpleInfo.OnClick_Frame", "wait 1", "screen"));
+            Assert.Equal("frame_1", CityFrame());
+
+            play.Restart();
+            play.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3");
+            Assert.Equal("frame_1", CityFrame());
+        }
+    }
+
     [Fact]
     public void ANewPlayerGetsTheCheckInPushAndTheLobbyHandsTheServersPushSettingsToTheSdk()
     {
