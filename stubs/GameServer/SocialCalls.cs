@@ -357,8 +357,10 @@ namespace GameServer
         }
 
         // The rewards of a complete mission or achievement (StructREWARDGROUP: type, index,
-        // amount); a mission's reward counts for the master missions of its tab (the MissionData
-        // rows whose argument ObjArgument.MissionType names its MissionType).
+        // amount; a GACHA reward draws its amount from the item pocket of the random box of its
+        // index, sent as the draws that the mission popup reveals); a mission's reward counts for
+        // the master missions of its tab (the MissionData rows whose argument ObjArgument.MissionType
+        // names its MissionType).
         object MissionReward(Account a, JObject req)
         {
             int id = (int?)req["mMissionID"] ?? 0;
@@ -372,10 +374,24 @@ namespace GameServer
             {
                 return Error(ErrMissionNotComplete);
             }
+            Res_Mission_Reward res = new Res_Mission_Reward();
             foreach (string reward in found.Value["StructREWARDGROUP"].Split(';'))
             {
                 string[] cells = reward.Split(',');
-                if (cells.Length == 3) AddGoods(a, (REWARDTYPE)int.Parse(cells[0]), int.Parse(cells[2]));
+                if (cells.Length != 3) continue;
+                if ((REWARDTYPE)int.Parse(cells[0]) != REWARDTYPE.GACHA)
+                {
+                    AddGoods(a, (REWARDTYPE)int.Parse(cells[0]), int.Parse(cells[2]));
+                    continue;
+                }
+                Dictionary<string, string> box = Row("ShopData", int.Parse(cells[1]));
+                Dictionary<string, string> pocket = box != null ? Row("ItemPocketData", int.Parse(box["Index_Min"])) : null;
+                for (int i = 0; pocket != null && i < int.Parse(cells[2]); i++)
+                {
+                    int[] drawn = Draw(pocket);
+                    GiveItem(a, drawn[0], drawn[1], res.mListAddItem, res.mListAddItem_Equip, res.mListAddItem_Jewel);
+                    res.mListGacha_Result.Add(new Gacha_Result { mItemType = RewardItem, mItemID = drawn[0], mItemCount = drawn[1] });
+                }
             }
             info.mReward = 2;
             if (found.Key == "MissionData")
@@ -386,16 +402,14 @@ namespace GameServer
                     if (row["StructARGU1GROUP"].Split(';')[0].Trim() == masterArgument) AddPoint(a, row);
                 }
             }
-            return new Res_Mission_Reward
-            {
-                mRemainGold = a.Gold,
-                mRemainRuby = a.Ruby,
-                mRemainTopaz = a.Topaz,
-                mRemainEventMoney = a.EventMoney,
-                mRemainStamina = (short)a.Stamina,
-                mItemVersion = a.ItemVersion,
-                mListMissionID = { id },
-            };
+            res.mRemainGold = a.Gold;
+            res.mRemainRuby = a.Ruby;
+            res.mRemainTopaz = a.Topaz;
+            res.mRemainEventMoney = a.EventMoney;
+            res.mRemainStamina = (short)a.Stamina;
+            res.mItemVersion = a.ItemVersion;
+            res.mListMissionID.Add(id);
+            return res;
         }
 
         // The unread posts or gifts not taken, the rewards waiting, and the friends' version.

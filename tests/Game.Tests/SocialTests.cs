@@ -116,6 +116,23 @@ public class SocialTests
     }
 
     [Fact]
+    public void TheWeeklyMissionOfANewFriendRevealsARandomBoxDraw()
+    {
+        Play bob;
+        using (Play alice = Friends(out bob))
+        {
+            int held = GameMgr.Inst.UserInfo.GetItemMgr().GetInventoryItemCount();
+            string reveal = alice.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1", "click UICityMenu.OnClick_Menu_Mission", "wait 1", "click UIPopupMission.OnClick_TabWeekly",
+                "click UIScrollMissionContent.OnClick_RewardButton", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupMission, UIPopupShopGachaItemOpen\n", reveal);
+            Assert.Matches("_grpGachaItemOne/_lblName: (Iron Sword|Copper Necklace)\n", reveal);
+            // the drawn item is added once the reveal has opened the box
+            alice.Do("wait 2");
+            Assert.Equal(held + 1, GameMgr.Inst.UserInfo.GetItemMgr().GetInventoryItemCount());
+        }
+    }
+
+    [Fact]
     public void TheAchievementsListTheirProgressByCategory()
     {
         Play bob;
