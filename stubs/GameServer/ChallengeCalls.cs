@@ -1,11 +1,12 @@
 // Part of the server stand-in (GameCalls): the challenge modes. Corps battles summoned by rank for a
 // corps battle ticket (CorpsBattleData), kept on the server and fought by their finder and the
 // finder's friends: the corps stage until the soldiers (MonsterNumber) are defeated, then the boss,
-// then each party member's reward, drawn from the pocket of its class; the daily dungeon of the
-// day (DungeonData) for its daily tickets, with its clear reward; the infinite tower's floors
-// (InfiniteTowerData) for tickets that recover with time, its gold chest and the floors the
-// friends reached; the arena's ranking of the accounts by their points and the charge of its
-// searching points for rubies (FormulaData).
+// each for the stamina of its stage (StageData TryAP at the start, refused without its ClearAP
+// too, and ClearAP at the end), then each party member's reward, drawn from the pocket of its
+// class; the daily dungeon of the day (DungeonData) for its daily tickets, with its clear reward;
+// the infinite tower's floors (InfiniteTowerData) for tickets that recover with time, its gold
+// chest and the floors the friends reached; the arena's ranking of the accounts by their points
+// and the charge of its searching points for rubies (FormulaData).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -153,11 +154,19 @@ namespace GameServer
             return new Res_CorpsBattle_Open { mCorpsBattleID = int.Parse(row["Index"]), mRemainCorpsBattleTicketCnt = a.CorpsBattleTicket };
         }
 
+        // The stamina a corps battle stage asks for at its start: its TryAP and ClearAP.
+        bool LacksStamina(Account a, string stageID)
+        {
+            Dictionary<string, string> stage = Row("StageData", int.Parse(stageID));
+            return a.Stamina < int.Parse(stage["TryAP"]) + int.Parse(stage["ClearAP"]);
+        }
+
         // The corps stage: free the first time, then for BattleCorps_Replay_Ruby rubies.
         object CorpsBattleStartGame(Account a, JObject req)
         {
             CorpsBattle battle = FindCorpsBattle(a, req);
             if (battle == null || battle.Status != CorpsStatusCorps) return Error(ErrNoSuchCorpsBattle);
+            if (LacksStamina(a, battle.Row["StageIndex_Corps"])) return Error(ErrNotEnoughStamina);
             if (battle.Kills.ContainsKey(a.UserIdx))
             {
                 int cost = (int)FormulaValue("BattleCorps_Replay_Ruby");
@@ -168,6 +177,7 @@ namespace GameServer
             {
                 battle.Kills[a.UserIdx] = 0;
             }
+            a.Stamina -= int.Parse(Row("StageData", int.Parse(battle.Row["StageIndex_Corps"]))["TryAP"]);
             return new Res_CorpsBattle_StartGame { mCorpPlaySessionKey = NewChallengeSession(a, int.Parse(battle.Row["StageIndex_Corps"])), mRemainRuby = a.Ruby };
         }
 
@@ -175,7 +185,9 @@ namespace GameServer
         {
             CorpsBattle battle = FindCorpsBattle(a, req);
             if (battle == null || battle.Status != CorpsStatusBoss) return Error(ErrNoSuchCorpsBattle);
+            if (LacksStamina(a, battle.Row["StageIndex_Boss"])) return Error(ErrNotEnoughStamina);
             if (!battle.Kills.ContainsKey(a.UserIdx)) battle.Kills[a.UserIdx] = 0;
+            a.Stamina -= int.Parse(Row("StageData", int.Parse(battle.Row["StageIndex_Boss"]))["TryAP"]);
             return new Res_CorpsBattle_StartBossGame { mCorpPlaySessionKey = NewChallengeSession(a, int.Parse(battle.Row["StageIndex_Boss"])) };
         }
 
@@ -186,6 +198,7 @@ namespace GameServer
             CorpsBattle battle = FindCorpsBattle(a, req);
             if (battle == null || battle.Status != CorpsStatusCorps) return Error(ErrNoSuchCorpsBattle);
             if (!EndChallengeSession(a, req, "mCorpPlaySessionKey")) return Error(ErrWrongStage);
+            a.Stamina = Math.Max(0, a.Stamina - int.Parse(Row("StageData", a.ChallengeStageID)["ClearAP"]));
             int defeated = Math.Max(0, (int?)req["mDefeatNPCCount"] ?? 0);
             battle.Kills[a.UserIdx] += defeated;
             battle.RemainNPC = Math.Max(0, battle.RemainNPC - defeated);
@@ -198,6 +211,7 @@ namespace GameServer
             CorpsBattle battle = FindCorpsBattle(a, req);
             if (battle == null || battle.Status != CorpsStatusBoss) return Error(ErrNoSuchCorpsBattle);
             if (!EndChallengeSession(a, req, "mCorpPlaySessionKey")) return Error(ErrWrongStage);
+            a.Stamina = Math.Max(0, a.Stamina - int.Parse(Row("StageData", a.ChallengeStageID)["ClearAP"]));
             battle.Kills[a.UserIdx] += Math.Max(0, (int?)req["mKillNPCCount"] ?? 0);
             if (((int?)req["mKillBoss"] ?? 0) == 1) battle.Status = CorpsStatusCleared;
             return new ResBase();

@@ -64,6 +64,8 @@ public class ChallengeTests
             long itemVersion = NetModule.GetItemList().mItemVersion;
             string cleared = play.Do("click UICorpsBattleStart.OnClick_GameStart", "frames 1", "wait 3", "screen");
             Assert.Contains("_dragPanel_CorpsBattlePlaying/_itemPrefab_0/_lblBtnText: Reward", cleared);
+            // each stage spent the stamina its start showed: 5 of the guest's 30, then 6
+            Assert.Equal(19, NetModule.Stage_GetStamina().mStamnia);
 
             string reward = play.Do("click UIScrollCorpsBattlePlaying.OnClick_FreeClear", "wait 1", "screen");
             Assert.Contains("UICorpsBattleReward/_lblCorpsMsg: Your party defeated the Ogre Chief.", reward);
