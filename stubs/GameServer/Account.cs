@@ -28,6 +28,8 @@ namespace GameServer
         public int ChallengeStageID;
         public int ChestboxSlots;
         public int GambleCount;
+        // When the periods were last renewed for it (GameCalls.Renew; local time).
+        public System.DateTime RenewedAt;
         // The stage in play (0 when none), its spot and the drops chosen for it at its start.
         public int PlayStageID, PlaySpotID;
         public readonly List<DropItemInfo> PlayDrops = new List<DropItemInfo>();
@@ -72,15 +74,18 @@ namespace GameServer
         public List<ShopItem> WanderStock = new List<ShopItem>();
         public System.DateTime WanderUntil = System.DateTime.MinValue;
         public byte WanderRefreshCount;
-        // Friends and the friend requests received (by UserIdx), the day (UTC) each friend was last
-        // sent a gift, and a number raised on every change of them (the city's friend badge).
+        // Friends and the friend requests received (by UserIdx), the day (its daily reset) each
+        // friend was last sent a gift, and a number raised on every change of them (the city's
+        // friend badge).
         public readonly List<long> Friends = new List<long>();
         public readonly List<long> FriendRequests = new List<long>();
         public readonly Dictionary<long, System.DateTime> GiftSentDay = new Dictionary<long, System.DateTime>();
         public long FriendVersion;
-        // The mail box, with the message of each post that has one (by mPostIdx).
+        // The mail box, with the message of each post that has one and when each post expires (by
+        // mPostIdx).
         public readonly List<Post_Info> Posts = new List<Post_Info>();
         public readonly Dictionary<long, string> PostMessages = new Dictionary<long, string>();
+        public readonly Dictionary<long, System.DateTime> PostExpireAt = new Dictionary<long, System.DateTime>();
         // The progress in the missions and achievements (by their index in the tables).
         public readonly Dictionary<int, Mission_Info> Missions = new Dictionary<int, Mission_Info>();
 

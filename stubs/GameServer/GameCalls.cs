@@ -213,6 +213,7 @@ namespace GameServer
             {
                 return Error(ErrDualLogin);
             }
+            Renew(account);
             object res = handler(account, req);
             CountProgress(account, call, res);
             return res;

@@ -3,7 +3,8 @@
 // of its class (MaskItemData) holding its starting equipment in the slots of their parts, its
 // starting skills, its start spot open and the quests that accept themselves at the start
 // (QuestData); the balances of the first class's row, the daily gamble-hammer count
-// (FormulaData GambleHammer_DailyLimit), drilling tools and mask pieces, the materials and the
+// (FormulaData GambleHammer_DailyLimit), the corps battle tickets full
+// (CORPSBATTLETICKET_AUTORECOVERY_MAX), drilling tools and mask pieces, the materials and the
 // spare pieces of the equipment upgrades (EquipItemData, their sub abilities from SubAbilityData),
 // and a few loose jewels of the jewel table (JewelItemData) for the socket and jewel enhance screens;
 // a vein to dig and a plunder chance (MineData, SearchData) and a few chest boxes.
@@ -16,7 +17,6 @@ namespace GameServer
     public static class Seed
     {
         public const int WorldBossTicket = 3;
-        public const int CorpsBattleTicket = 3;
         public const int ChestboxSlots = 4;
 
         // Drilling tools (GlobalConst.matDrillingToolID), the pieces of one mask upgrade, and the power
@@ -100,10 +100,11 @@ namespace GameServer
                 account.Presets[charID] = new List<LastUseSkillMask> { new LastUseSkillMask { mSaveType = 1, mPresetName = string.Empty, mMaskID = mask != null ? mask.mMaskID : 0 } };
             }
             account.WorldBossTicket = WorldBossTicket;
-            account.CorpsBattleTicket = CorpsBattleTicket;
             account.ChestboxSlots = ChestboxSlots;
             Dictionary<string, string> gamble = DataTable.Rows(dataDir, "FormulaData").Find(f => f["Key"] == "GambleHammer_DailyLimit");
             account.GambleCount = gamble != null ? int.Parse(gamble["Value"]) : 0;
+            Dictionary<string, string> tickets = DataTable.Rows(dataDir, "FormulaData").Find(f => f["Key"] == "CORPSBATTLETICKET_AUTORECOVERY_MAX");
+            account.CorpsBattleTicket = tickets != null ? int.Parse(tickets["Value"]) : 0;
             for (int i = 0; i < Items.GetLength(0); i++)
             {
                 account.Items.Add(new ItemInfo { mID = Items[i, 0], mIdx = account.NewItemIdx(), mCnt = (short)Items[i, 1] });

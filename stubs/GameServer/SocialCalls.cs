@@ -20,9 +20,8 @@ namespace GameServer
         public const int ErrNoGift = 90044;
         public const int ErrMissionNotComplete = 90045;
 
-        // Post_Info.mType of the posts from the game and from users; a post lasts 30 days.
+        // Post_Info.mType of the posts from the game and from users.
         const byte PostFromGame = 1, PostFromUser = 4;
-        const int PostExpireSeconds = 30 * 24 * 3600;
         const int RecommendCount = 10;
         // The goods a gift type (GiftType) carries, as the reward type (REWARDTYPE) that adds them.
         static readonly REWARDTYPE[] GiftGoods = { REWARDTYPE.NONE, REWARDTYPE.GOLD, REWARDTYPE.RUBY, REWARDTYPE.FRIENDSHIPPOINT, REWARDTYPE.ACTIONPOINT, REWARDTYPE.TOPAZ, REWARDTYPE.TOPAZ, REWARDTYPE.EVENT_MONEY };
@@ -141,12 +140,13 @@ namespace GameServer
             return new ResBase();
         }
 
-        // Once a day (UTC) per friend: the friend gets a post with friendship points
-        // (Friend_Receiver_Friendshippoint) and the sender gains Friend_Sender_Friendshippoint.
+        // Once a day (from one daily reset to the next) per friend: the friend gets a post with
+        // friendship points (Friend_Receiver_Friendshippoint) and the sender gains
+        // Friend_Sender_Friendshippoint.
         object GiveGift(Account a, JObject req)
         {
             List<long> userIdxs = req["mGiveGiftUserList"] != null ? req["mGiveGiftUserList"].ToObject<List<long>>() : new List<long>();
-            DateTime today = DateTime.UtcNow.Date;
+            DateTime today = LastReset(Now.ToLocalTime(), 0);
             foreach (long userIdx in userIdxs)
             {
                 DateTime day;
@@ -168,9 +168,11 @@ namespace GameServer
             return new Res_Friend_GiveGift { mRemainFriendPoint = a.FriendPoint };
         }
 
-        // from: the sending account, or null for the game.
+        // from: the sending account, or null for the game. A post lasts Post_Reward_ExpireDay days
+        // from the game, Post_UserPost_ExpireDay from a user.
         void AddPost(Account to, byte type, Account from, string title, string message, byte giftType, int amount)
         {
+            double days = FormulaValue(from == null ? "Post_Reward_ExpireDay" : "Post_UserPost_ExpireDay");
             Post_Info post = new Post_Info
             {
                 mPostIdx = ++_lastPostIdx,
@@ -179,11 +181,12 @@ namespace GameServer
                 mCharID = from != null ? from.PresentCharID : 0,
                 mTitle = title,
                 mIsMessage = (byte)(message != null ? 1 : 0),
-                mRemainExpireTime = PostExpireSeconds,
+                mRemainExpireTime = (int)(days * 24 * 3600),
                 mGiftType = giftType,
                 mAmount = amount,
             };
             to.Posts.Add(post);
+            to.PostExpireAt[post.mPostIdx] = Now.AddDays(days);
             if (message != null) to.PostMessages[post.mPostIdx] = message;
         }
 

@@ -129,6 +129,10 @@ public class AdventureTests
             Assert.True(NetModule.GetItemList().mItemVersion > version);
             int back = int.Parse(System.Text.RegularExpressions.Regex.Match(rolled, "_lblGambleItemCount: (\\d+)").Groups[1].Value);
             Assert.InRange(back, pieces / 3, (int)(pieces / 1.5f));
+
+            // the free tries are of the day: the next daily reset renews them
+            play.Server.Calls.ClockShift = System.TimeSpan.FromDays(1);
+            Assert.Equal(3, NetModule.GambleHammer_GetInfo().mRemainGambleCnt);
         }
     }
 

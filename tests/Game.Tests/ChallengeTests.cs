@@ -47,7 +47,7 @@ public class ChallengeTests
                 "click UIScrollCorpsBattleSummon.OnClick_Summon", "wait 1", "screen");
             Assert.Contains(Box + "The Ogre Chief of the Bronze corps has been summoned.", summoned);
             Assert.Contains("_dragPanel_CorpsBattlePlaying/_itemPrefab_0/_lblProgressText: 30/30", summoned);
-            Assert.Equal(2, NetModule.CorpsBattle_GetList().mCorpsBattleTicket);
+            Assert.Equal(4, NetModule.CorpsBattle_GetList().mCorpsBattleTicket);
 
             string start = play.Do("click UIScrollCorpsBattlePlaying.OnClick_FreeClear", "wait 1", "screen");
             Assert.Contains("UICorpsBattleStart/_lblPartyUserInfo: Corps found this corps.", start);
@@ -86,13 +86,17 @@ public class ChallengeTests
         using (Play play = EnterCity("NoTicket"))
         {
             play.Do("click UICityMenu.OnClickChallenge", "wait 1", "click UIPopupChallenge.OnClick_CorpsBattle", "wait 1");
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 5; i++)
             {
                 play.Do("click UICorpsBattle.OnClick_TabCorpsBattleSummon", "click UIScrollCorpsBattleSummon.OnClick_Summon", "wait 1");
             }
             string refused = play.Do("click UICorpsBattle.OnClick_TabCorpsBattleSummon", "click UIScrollCorpsBattleSummon.OnClick_Summon", "wait 1", "screen");
             Assert.Contains(Box + "You have no tickets left.", refused);
-            Assert.Equal(3, NetModule.CorpsBattle_GetList().mListCorpBattleInfo.Count);
+            Assert.Equal(5, NetModule.CorpsBattle_GetList().mListCorpBattleInfo.Count);
+
+            // the next daily reset brings the tickets back up to the bar's five
+            play.Server.Calls.ClockShift = System.TimeSpan.FromDays(1);
+            Assert.Equal(5, NetModule.CorpsBattle_GetList().mCorpsBattleTicket);
         }
     }
 

@@ -65,7 +65,7 @@ public class PlayerModelTests : IClassFixture<DataMgrFixture>, IDisposable
             Assert.Equal(1000, _userInfo.Gold);
             Assert.Equal(100, _userInfo.Ruby);
             Assert.Equal(30, _userInfo.Stamina);
-            Assert.Equal(3, _userInfo.TicketCropsBattle);
+            Assert.Equal(5, _userInfo.TicketCropsBattle);
             Assert.Equal(1, _userInfo.GetLevel());
             Assert.Equal(60, _userInfo.ActionPoint_AutoRecovery_Max);
             Assert.Equal(3, _userInfo.RemainGambleCount);

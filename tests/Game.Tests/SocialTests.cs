@@ -112,6 +112,14 @@ public class SocialTests
             // the reward counts for the daily master mission
             Assert.Contains("UIPopupMission/_lblMasterReteGoal: 1/3", alice.Do("press GameUIMgr/_uiMsgBox/_button_OneCount", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1",
                 "click UICityMenu.OnClick_Menu_Mission", "wait 1", "screen"));
+
+            // a day on, on the server's clock: the gift and the mission's reward once more, and the
+            // welcome post has a day less
+            alice.Server.Calls.ClockShift = System.TimeSpan.FromDays(1);
+            Assert.Contains("_lblGold: 3,000", alice.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1", "click UICityMenu.OnClick_Menu_Friend", "wait 1",
+                "click UIFriendGameSimpleInfo.OnClick_SendGift", "wait 1", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1",
+                "click UICityMenu.OnClick_Menu_Mission", "wait 1", "click UIScrollMissionContent.OnClick_RewardButton", "wait 1", "screen"));
+            Assert.Contains("RemainTime: 695:", alice.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1", "click UICityTopMenu.OnClickPost", "wait 1", "screen"));
         }
     }
 
