@@ -56,6 +56,7 @@ namespace GameServer
                 { "GetCharacterList", GetCharacterList },
                 { "ChangeUserName", ChangeUserName },
                 { "SetSelectCharacter", SetSelectCharacter },
+                { "SetBadgeID", SetBadgeID },
                 { "GetPushSetting", GetPushSetting },
                 { "General_GetCityInfo", GetCityInfo },
                 { "Event_GetAttendanceInfo", GetAttendanceInfo },
@@ -212,6 +213,7 @@ namespace GameServer
             {
                 return Error(ErrDualLogin);
             }
+            Renew(account);
             object res = handler(account, req);
             CountProgress(account, call, res);
             return res;

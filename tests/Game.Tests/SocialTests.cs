@@ -112,6 +112,31 @@ public class SocialTests
             // the reward counts for the daily master mission
             Assert.Contains("UIPopupMission/_lblMasterReteGoal: 1/3", alice.Do("press GameUIMgr/_uiMsgBox/_button_OneCount", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1",
                 "click UICityMenu.OnClick_Menu_Mission", "wait 1", "screen"));
+
+            // a day on, on the server's clock: the gift and the mission's reward once more, and the
+            // welcome post has a day less
+            alice.Server.Calls.ClockShift = System.TimeSpan.FromDays(1);
+            Assert.Contains("_lblGold: 3,000", alice.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1", "click UICityMenu.OnClick_Menu_Friend", "wait 1",
+                "click UIFriendGameSimpleInfo.OnClick_SendGift", "wait 1", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1",
+                "click UICityMenu.OnClick_Menu_Mission", "wait 1", "click UIScrollMissionContent.OnClick_RewardButton", "wait 1", "screen"));
+            Assert.Contains("RemainTime: 695:", alice.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1", "click UICityTopMenu.OnClickPost", "wait 1", "screen"));
+        }
+    }
+
+    [Fact]
+    public void TheWeeklyMissionOfANewFriendRevealsARandomBoxDraw()
+    {
+        Play bob;
+        using (Play alice = Friends(out bob))
+        {
+            int held = GameMgr.Inst.UserInfo.GetItemMgr().GetInventoryItemCount();
+            string reveal = alice.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1", "click UICityMenu.OnClick_Menu_Mission", "wait 1", "click UIPopupMission.OnClick_TabWeekly",
+                "click UIScrollMissionContent.OnClick_RewardButton", "wait 1", "screen");
+            Assert.Contains("popups: UIPopupMission, UIPopupShopGachaItemOpen\n", reveal);
+            Assert.Matches("_grpGachaItemOne/_lblName: (Iron Sword|Copper Necklace)\n", reveal);
+            // the drawn item is added once the reveal has opened the box
+            alice.Do("wait 2");
+            Assert.Equal(held + 1, GameMgr.Inst.UserInfo.GetItemMgr().GetInventoryItemCount());
         }
     }
 
