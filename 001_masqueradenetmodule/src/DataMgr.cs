@@ -145,6 +145,16 @@ public class DataMgr : Singleton<DataMgr>
 			onFinished();
 	}
 
+	/// <summary>
+	/// Reads every table from the bytes of a GameData.bytes file, as the server stand-in holds them.
+	/// </summary>
+	public void LoadGameData(byte[] gameData)
+	{
+		BinaryReader r = new BinaryReader(new MemoryStream(gameData));
+		r.ReadInt64();
+		readGameData(r);
+	}
+
 	// The order of the tables in GameData.bytes; data/GameData.tables lists the same order.
 	private void readGameData(BinaryReader r)
 	{

@@ -9,6 +9,8 @@ namespace GameServer
         public long UserIdx;
         public string SignInID;
         public string Session;
+        // When it last signed in, on the server's clock.
+        public System.DateTime LastSignIn;
         public string Name = string.Empty;
         // The character in play (SetSelectCharacter) and the one shown to others (the preset leader).
         public int SelectCharID;

@@ -49,6 +49,12 @@ namespace GameServer
         public GameCalls(string dataDir)
         {
             _dataDir = dataDir;
+            // The game's own reading of the tables, for the figures the server works out as the game
+            // does (ItemMgr.GetOtherUserCharProp); none when the folder holds no game data.
+            if (System.IO.File.Exists(System.IO.Path.Combine(dataDir, "GameData.tables")))
+            {
+                Singleton<DataMgr>.Inst.LoadGameData(DataPacker.Pack(dataDir, "GameData.tables"));
+            }
             _handlers = new Dictionary<string, Handler>
             {
                 { "NET_GetDualLogin", (a, r) => new ResBase() },
@@ -263,6 +269,7 @@ namespace GameServer
                 AddWelcomePost(account);
             }
             account.Session = Guid.NewGuid().ToString("N");
+            account.LastSignIn = Now;
             _sessions[account.Session] = account;
             res.mSessionKey = account.Session;
             return res;
@@ -349,11 +356,12 @@ namespace GameServer
 
         object GetPresentInfo(Account a, JObject req)
         {
-            LastUseSkillMask preset = a.Presets[a.PresentCharID].Find(p => p.mSaveType == a.PresentSaveType) ?? a.Presets[a.PresentCharID][0];
+            LastUseSkillMask preset = LeaderPreset(a);
             return new Res_Preset_GetPresentInfo
             {
                 mPresentCharID = a.PresentCharID,
                 mPresentPresetName = preset.mPresetName,
+                mMetaInfo = CombatPower(a, a.PresentCharID, preset),
                 mSaveType = (byte)preset.mSaveType,
             };
         }

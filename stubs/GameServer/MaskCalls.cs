@@ -140,6 +140,45 @@ namespace GameServer
         // CURRENCY RUBY and GOLD.
         const int CurrencyRuby = 1, CurrencyGold = 2;
 
+        // The preset shown to others: the leading character's slot PresentSaveType, else its first.
+        static LastUseSkillMask LeaderPreset(Account a)
+        {
+            return a.Presets[a.PresentCharID].Find(p => p.mSaveType == a.PresentSaveType) ?? a.Presets[a.PresentCharID][0];
+        }
+
+        // A preset's combat power as the game counts its own (CharPresetInfo.CP): the equipment in
+        // its mask's slots with the jewels set in it, the preset's skills and the character's
+        // passive skills; an id of no row adds 0.
+        int CombatPower(Account a, int charID, LastUseSkillMask preset)
+        {
+            DataMgr data = Singleton<DataMgr>.Inst;
+            int cp = 0;
+            MaskInfo mask = a.Masks.Find(m => m.mMaskID == preset.mMaskID);
+            foreach (ItemInfo_Equip equip in a.Equips.FindAll(e => mask != null && System.Array.IndexOf(mask.mEquipIdx, e.mIdx) >= 0))
+            {
+                EquipItemData equipData = data.GetEquipItemData(equip.mID);
+                cp += equipData != null ? equipData.EquipCP : 0;
+                foreach (ItemInfo_Jewel jewel in a.Jewels.FindAll(j => equip.mlistSocketIdx.Contains(j.mIdx)))
+                {
+                    JewelItemData jewelData = data.GetJewelItemData(jewel.mID);
+                    cp += jewelData != null ? jewelData.JewelCP : 0;
+                }
+            }
+            foreach (int skillID in preset.mActiveSkillID)
+            {
+                ActiveSkillData skill = data.GetActiveSkillData(skillID);
+                cp += skill != null ? skill.SkillCP : 0;
+            }
+            // the preset's passive skills, and those the character owns but the support ones
+            List<PassiveSkillData> passives = new List<int>(preset.mPassiveSkillID).ConvertAll(data.GetPassiveSkillData);
+            passives.AddRange(a.Skills[charID].ConvertAll(s => data.GetPassiveSkillData(s.mSkillID)).FindAll(s => s != null && s.SkillType != SkillType.Support));
+            foreach (PassiveSkillData skill in passives)
+            {
+                cp += skill != null ? skill.SkillCP : 0;
+            }
+            return cp;
+        }
+
         // The account's leading character as others see it: its mask with the equipment in the
         // mask's slots, its costume and its skills.
         object OtherUserInfo(Account a, JObject req)
@@ -147,6 +186,7 @@ namespace GameServer
             Account other = FindByIdx(UserIdxOf(req));
             CharacterInfo character = other != null ? other.FindCharacter(other.PresentCharID) : null;
             if (character == null) return Error(ErrNoSuchUser);
+            MaskInfo mask = other.Masks.Find(m => m.mMaskID == character.mUseMaskID);
             List<SkillInfo> skills;
             other.Skills.TryGetValue(character.mCharID, out skills);
             return new Res_General_GetOtherUserInfo
@@ -161,7 +201,7 @@ namespace GameServer
                     mMaskID = character.mUseMaskID,
                     mCostumeID = character.mCostumeID,
                     mCostumeVisable = character.mCostumeVisable,
-                    mListEquip = other.Equips.FindAll(e => e.mMaskID != 0 && e.mMaskID == character.mUseMaskID),
+                    mListEquip = other.Equips.FindAll(e => mask != null && System.Array.IndexOf(mask.mEquipIdx, e.mIdx) >= 0),
                     mListSkill = skills ?? new List<SkillInfo>(),
                 },
             };

@@ -102,7 +102,7 @@ namespace GameServer
             mine.DigEnd = Now.AddSeconds(FormulaValue("Mine_MiningTime"));
             Dictionary<string, string> row = Row("MineData", mine.Info.mMineID);
             mine.ItemCount = _random.Next(int.Parse(row["Amount_Min"]), int.Parse(row["Amount_Max"]) + 1);
-            mine.Info.mineDefenserInfo = new MineDefenserInfo { mUsingCharacterID = info.mUsingCharacterID, mNickname = info.mNickname, mLevel = info.mLevel, mBadgeID = info.mBadgeID };
+            mine.Info.mineDefenserInfo = new MineDefenserInfo { mUsingCharacterID = info.mUsingCharacterID, mNickname = info.mNickname, mLevel = info.mLevel, mBadgeID = info.mBadgeID, mMetaInfo = info.mMetaData };
             // The friend sent out earns the friendship points the popup names.
             friend.FriendPoint += (int)FormulaValue("Mine_Send_FriendshipPoint");
             return new Res_Mine_DigStart();

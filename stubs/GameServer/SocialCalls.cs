@@ -40,9 +40,13 @@ namespace GameServer
             return null;
         }
 
+        // The leading character with its combat power (of the leader preset), and its attack and
+        // armour as the game works them out from what others see of it (the plunder screens).
         masquerade_netmodule.UserInfo UserInfoOf(Account a)
         {
             CharacterInfo character = a.FindCharacter(a.PresentCharID);
+            Res_General_GetOtherUserInfo shown = OtherUserInfo(a, new JObject { { "mUserIdx", a.UserIdx } }) as Res_General_GetOtherUserInfo;
+            CharacterProperty stats = shown != null ? ItemMgr.GetOtherUserCharProp(shown.mOtherUserInfo) : null;
             return new masquerade_netmodule.UserInfo
             {
                 mUserIdx = a.UserIdx,
@@ -50,6 +54,10 @@ namespace GameServer
                 mLevel = character != null ? character.mLevel : 1,
                 mUsingCharacterID = a.PresentCharID,
                 mBadgeID = character != null ? character.mBadgeID : 0,
+                mMetaData = CombatPower(a, a.PresentCharID, LeaderPreset(a)),
+                mAttack = stats != null ? (int)Math.Round(stats.GetAttackPower(), MidpointRounding.AwayFromZero) : 0,
+                mArmor = stats != null ? (int)Math.Round(stats.GetBaseArmorPower(), MidpointRounding.AwayFromZero) : 0,
+                mPassConnectTime = (int)(Now - a.LastSignIn).TotalSeconds,
             };
         }
 

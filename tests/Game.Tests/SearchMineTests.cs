@@ -156,6 +156,26 @@ public class SearchMineTests
     }
 
     [Fact]
+    public void AFriendIsListedWithTheFiguresOfHisLeadingCharacter()
+    {
+        Play bob;
+        using (Play alice = Friends(out bob))
+        {
+            // the combat power of his leading preset, as his preset screen counts it
+            Assert.Contains("_dragPnl_FriendList/_itemPrefab_0/_lblMata: 195", alice.Do("click UICityMenu.OnClick_Menu_Friend", "wait 1", "screen"));
+            // his attack and armour, as the plunder screens work them out
+            alice.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1");
+            OpenSearch(alice);
+            alice.Do("click UIPopupSearch.OnClick_Mine", "wait 1");
+            MineRow(0).OnClick_MineInfo();
+            Assert.Contains("UIPopupMineDefense/_dragPanelFriendList/_itemPrefab_0/Info2: 85 / 35", alice.Do("wait 1", "screen"));
+            // two days after his last sign-in
+            alice.Server.Calls.ClockShift = TimeSpan.FromDays(2);
+            Assert.InRange(NetModule.Friend_GetLinkList().mListUserInfo[0].mPassConnectTime, 2 * 86400, 2 * 86400 + 60);
+        }
+    }
+
+    [Fact]
     public void ASecondAccountPlundersTheFirstsMineAndReachesTheResult()
     {
         Play bob;
