@@ -69,6 +69,8 @@ namespace GameServer
         // and how often it was refreshed.
         public readonly Dictionary<int, int> Purchases = new Dictionary<int, int>();
         public int TicketScraps;
+        // The box last drawn and how many boxes: the buy-again price holds for that draw again.
+        public int DrawnBoxID, DrawnBoxCount;
         public readonly Dictionary<byte, ItemInfo> EventDraw = new Dictionary<byte, ItemInfo>();
         public System.DateTime NextDailyRuby = System.DateTime.MinValue;
         public List<ShopItem> WanderStock = new List<ShopItem>();

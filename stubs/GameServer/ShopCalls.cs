@@ -26,6 +26,8 @@ namespace GameServer
         // CURRENCY and the requests' money types: 1 ruby, 2 gold; an event box bought with ticket
         // scraps names money type 5.
         const int Ruby = 1, Gold = 2, TicketMoney = 5;
+        // The event box's bulk draw: eleven boxes for ten prices (UIPopupShopRandomBox).
+        const int BulkDraw = 11;
         // What a draw hands out: an item (REWARDTYPE ITEM).
         const byte RewardItem = 1;
         // The kind of an item is its index's digit at 10^8 (ITEMTYPE EQUIPMENT, JEWEL).
@@ -256,8 +258,21 @@ namespace GameServer
             return res;
         }
 
-        // Draws the boxes from the box's item pocket. The price is the table price, the one-more
-        // price (table price times the currency's OneMore_DiscountRate) or, for a free box, 0.
+        // Whether the account's last draw was of these boxes, which the buy-again price is for.
+        static bool DrawnAgain(Account a, Dictionary<string, string> shop, int count)
+        {
+            return a.DrawnBoxID == int.Parse(shop["Index"]) && a.DrawnBoxCount == count;
+        }
+
+        static void Drawn(Account a, Dictionary<string, string> shop, int count)
+        {
+            a.DrawnBoxID = int.Parse(shop["Index"]);
+            a.DrawnBoxCount = count;
+        }
+
+        // Draws the boxes from the box's item pocket: the row's count (BuyCount) for the table
+        // price or, drawn again, for the one-more price (table price times the currency's
+        // OneMore_DiscountRate); a free box one for 0.
         object BuyGachaItem(Account a, JObject req)
         {
             Dictionary<string, string> shop = Row("ShopData", (int?)req["mGachaItemID"] ?? 0);
@@ -271,8 +286,9 @@ namespace GameServer
             int tablePrice = int.Parse(shop["PriceValue"]);
             int currency = int.Parse(shop["Currency"]);
             float oneMore = (float)FormulaValue(currency == Ruby ? "OneMore_DiscountRate_Ruby" : "OneMore_DiscountRate_Gold");
-            bool free = price == 0 && shop["SellingType"] == FreeRandomBox;
-            if (count < 1 || !(free || price == tablePrice || price == (int)(tablePrice * oneMore)))
+            bool free = count == 1 && price == 0 && shop["SellingType"] == FreeRandomBox;
+            bool again = DrawnAgain(a, shop, count) && price == (int)(tablePrice * oneMore);
+            if (!free && !(count == int.Parse(shop["BuyCount"]) && (price == tablePrice || again)))
             {
                 return Error(ErrBadRequest);
             }
@@ -281,6 +297,7 @@ namespace GameServer
             {
                 return Error(error);
             }
+            Drawn(a, shop, count);
             Res_Shop_BuyGachaItem res = new Res_Shop_BuyGachaItem { mRemainFreeTime = free ? 0 : -1 };
             for (int i = 0; i < count; i++)
             {
@@ -324,8 +341,9 @@ namespace GameServer
 
         // Draws boxes into slots and hands their items out at once; the draw waits for
         // Shop_ReceiveEventGachaItem, which turns the slots not received into ticket scraps. Paid
-        // with a ticket (ScrapofTicket_Max scraps a box), or at the table price for each box, for
-        // one box fewer than bought, or at the one-more price (RandomBox_OneMore_DiscountRate).
+        // with a ticket (ScrapofTicket_Max scraps a box), or at the table price for each box (the
+        // bulk draw for one box fewer), or, drawn again, at the one-more price
+        // (RandomBox_OneMore_DiscountRate).
         object BuyEventGachaItem(Account a, JObject req)
         {
             Dictionary<string, string> shop = Row("ShopData", (int?)req["mGachaID"] ?? 0);
@@ -355,7 +373,8 @@ namespace GameServer
             }
             else
             {
-                if (price != tablePrice * count && price != tablePrice * (count - 1) && price != (int)(tablePrice * count * (float)FormulaValue("RandomBox_OneMore_DiscountRate")))
+                bool again = DrawnAgain(a, shop, count) && price == (int)(tablePrice * count * (float)FormulaValue("RandomBox_OneMore_DiscountRate"));
+                if (price != tablePrice * (count == BulkDraw ? count - 1 : count) && !again)
                 {
                     return Error(ErrBadRequest);
                 }
@@ -366,6 +385,7 @@ namespace GameServer
                 }
             }
 
+            Drawn(a, shop, count);
             Res_Shop_BuyEventGachaItem res = new Res_Shop_BuyEventGachaItem();
             a.EventDraw.Clear();
             for (byte slot = 0; slot < count; slot++)

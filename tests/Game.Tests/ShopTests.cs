@@ -99,6 +99,26 @@ public class ShopTests
     }
 
     [Fact]
+    public void BoxesCostTheirTablePricesForTheirCountAndTheBuyAgainPriceOnlyDrawnAgain()
+    {
+        using (Play play = EnterCity("Prices"))
+        {
+            // before a draw: a box at the buy-again price, an event box for nothing
+            Assert.Equal(GameServer.GameCalls.ErrBadRequest, NetModule.Shop_BuyGachaItem(30400001, 1, 1, 5).mResult);
+            Assert.Equal(GameServer.GameCalls.ErrBadRequest, NetModule.Shop_BuyEventGachaItem(30400001, 1, 1, 0).mResult);
+            // ten event boxes cost ten prices, more than the guest's 100 rubies
+            Assert.Equal(GameServer.GameCalls.ErrBadRequest, NetModule.Shop_BuyEventGachaItem(30400001, 10, 1, 50).mResult);
+            Assert.Equal(GameServer.GameCalls.ErrNotEnoughRuby, NetModule.Shop_BuyEventGachaItem(30400001, 10, 1, 500).mResult);
+
+            // the shop's box drawn (one a purchase): not ten of it at the buy-again price
+            play.Do("click UICityMenu.OnClickShop", "wait 1");
+            Assert.Contains("UICityTopMenu/_lblCash: 50", BuyFirst(play));
+            Assert.Equal(GameServer.GameCalls.ErrBadRequest, NetModule.Shop_BuyGachaItem(30400001, 10, 1, 5).mResult);
+            Assert.Equal(50, Server().mRuby);
+        }
+    }
+
+    [Fact]
     public void TheWanderMerchantSellsItsStockUntilItLeavesAndRestocksOnceForRubies()
     {
         using (Play play = EnterCity("Wander"))
