@@ -265,7 +265,7 @@ public class ItemMgr
 
 	private bool isEquipped(EquipItem_Client item)
 	{
-		return GetEquippedItemClientBy(item.ItemData.MinorParts) == item;
+		return _maskItems.Exists(mask => mask.Info != null && System.Array.IndexOf(mask.Info.mEquipIdx, item.ItemIdx) >= 0);
 	}
 
 	/// <summary>

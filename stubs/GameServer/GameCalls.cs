@@ -27,6 +27,10 @@ namespace GameServer
         public const int ErrNotEnoughGold = 90011;
         public const int ErrNotEnoughRuby = 90012;
         public const int ErrNotEnoughMaterial = 90013;
+        // What a character may not wear: another class's mask or equipment, an item worn in another
+        // mask.
+        public const int ErrNotForThisClass = 90014;
+        public const int ErrWornInAnotherMask = 90015;
 
         // The chat tab a line is sent from (UIChat.TabType) and the chat types the lines go out
         // with (ChatInfo.mChatType, as UIChat reads them).

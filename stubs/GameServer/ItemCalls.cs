@@ -14,6 +14,7 @@ namespace GameServer
 
         // Equipment not worn goes into its part's slot (MinorParts) of the mask of the character in
         // play, and what was there comes out; worn equipment comes out and leaves its slot empty.
+        // Equipment of another class, or worn in another mask, is refused.
         object EquipInstall(Account a, JObject req)
         {
             ItemInfo_Equip equip = a.FindEquip((long?)req["mEquipIdx"] ?? 0);
@@ -28,6 +29,8 @@ namespace GameServer
             {
                 return Error(ErrNoCharacter);
             }
+            if (!OfClass(character, row["CharacterClass"])) return Error(ErrNotForThisClass);
+            if (a.Masks.Exists(m => m != mask && System.Array.IndexOf(m.mEquipIdx, equip.mIdx) >= 0)) return Error(ErrWornInAnotherMask);
             int slot = int.Parse(row["MinorParts"]);
             Res_Equip_Install res = new Res_Equip_Install();
             if (mask.mEquipIdx[slot] == equip.mIdx)

@@ -12,13 +12,23 @@ namespace GameServer
 {
     public sealed partial class GameCalls
     {
-        // The character in play wears the mask (the preset it plays with takes it).
+        // CharacterClass Common: what every class may wear.
+        const string CommonClass = "5";
+
+        // Whether the character may wear what is made for that class: its own class's, or Common.
+        bool OfClass(CharacterInfo character, string itemClass)
+        {
+            return itemClass == CommonClass || itemClass == Row("PCData", character.mCharID)["CharacterClass"];
+        }
+
+        // The character in play wears the mask of its class (the preset it plays with takes it).
         object WearMask(Account a, JObject req, bool answerMask)
         {
             int maskID = (int?)req["mMaskID"] ?? 0;
             CharacterInfo character = a.FindCharacter(a.SelectCharID);
             if (character == null) return Error(ErrNoCharacter);
             if (a.Masks.Find(m => m.mMaskID == maskID) == null) return Error(ErrNoSuchItem);
+            if (!OfClass(character, Row("MaskItemData", maskID)["Limit_CharacterClass"])) return Error(ErrNotForThisClass);
             character.mUseMaskID = maskID;
             return answerMask ? new Res_Preset_InstallMask { mMaskID = maskID } : (object)new ResBase();
         }

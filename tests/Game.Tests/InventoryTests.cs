@@ -38,7 +38,7 @@ public class InventoryTests
             // off: the weapon slot is left empty, and the sword is back in the list
             string off = play.Do("click UIPopupEquipItemDetailInfo.OnClick_EquipItem", "wait 1", "screen");
             Assert.Contains("UIPopupInventory/_lblOffence: 60", off);
-            Assert.Contains("_itemPrefab_4/_lblItemName: Bone Scythe", off);
+            Assert.Contains("_itemPrefab_2/_lblItemName: Iron Sword", off);
 
             play.Restart();
             string again = play.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3", "click UICityMenu.OnClick_Sub_Inventory", "wait 1", "screen");

@@ -170,6 +170,35 @@ public class MaskPresetTests
     }
 
     [Fact]
+    public void TheKnightIsRefusedTheReapersMaskAndTheScytheWornInIt()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Kay");
+            PlaceSkillPreset();
+            play.Do("click UIGameSkillIconInfo.OnClick_Skill", "wait 1");
+            // the third mask of the preset's list is the reaper's: the code's box, then closing the
+            // preset asks the server to wear it
+            Row<UIGameMaskItemIconInfo>("_itemPrefab_2").OnClick_MaskItem();
+            Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: Reaper Mask cannot be worn by this character. Open the inventory?", play.Do("screen"));
+            play.Do("click UIMsgBox.OnButtonNo", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1");
+            Assert.Equal(GameServer.GameCalls.ErrNotForThisClass, NetModule.Mask_Use(201031000).mResult);
+
+            StartAgain(play);
+            Assert.Equal(201011000, Worn().mUseMaskID);
+            // the reaper's scythe is worn, not spare, and not for the knight; the knight's hood is
+            // not the reaper's while the knight's mask holds it
+            ItemMgr items = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr();
+            EquipItem_Client scythe = items.GetEquipItemList(PartsType.Weapon, true, 0L, 1, 99, 1, 7, 0).Find(e => e.ItemID == 101031000);
+            Assert.DoesNotContain(scythe, items.GetEquipItemList(PartsType.Weapon, false, 0L, 1, 99, 1, 7, 0));
+            Assert.Equal(GameServer.GameCalls.ErrNotForThisClass, NetModule.Equip_Install(scythe.ItemIdx).mResult);
+            long hood = items.GetEquippedItemClientBy(MINORPARTS.HEAD).ItemIdx;
+            NetModule.SetSelectCharacter(1003);
+            Assert.Equal(GameServer.GameCalls.ErrWornInAnotherMask, NetModule.Equip_Install(hood).mResult);
+        }
+    }
+
+    [Fact]
     public void ThePreBattleSwitchPlaysWithThePresetOfItsTab()
     {
         using (Play play = new Play())
