@@ -9,6 +9,8 @@ namespace GameServer
         public long UserIdx;
         public string SignInID;
         public string Session;
+        // When it last signed in, on the server's clock.
+        public System.DateTime LastSignIn;
         public string Name = string.Empty;
         // The character in play (SetSelectCharacter) and the one shown to others (the preset leader).
         public int SelectCharID;
@@ -69,6 +71,8 @@ namespace GameServer
         // and how often it was refreshed.
         public readonly Dictionary<int, int> Purchases = new Dictionary<int, int>();
         public int TicketScraps;
+        // The box last drawn and how many boxes: the buy-again price holds for that draw again.
+        public int DrawnBoxID, DrawnBoxCount;
         public readonly Dictionary<byte, ItemInfo> EventDraw = new Dictionary<byte, ItemInfo>();
         public System.DateTime NextDailyRuby = System.DateTime.MinValue;
         public List<ShopItem> WanderStock = new List<ShopItem>();
