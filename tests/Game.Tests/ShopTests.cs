@@ -64,6 +64,22 @@ public class ShopTests
     }
 
     [Fact]
+    public void ATabsSecondProductIsBoughtThroughItsOwnRow()
+    {
+        using (Play play = EnterCity("Row"))
+        {
+            // the functional tab's second row: the stamina potion, for 20 rubies
+            play.Do("click UICityMenu.OnClickShop", "wait 1", "click UIPopupShop.OnClick_Functional");
+            string bought = play.Do("click \"UI Root/LobbyMgr/_wndRoot/UIPopupShop/_dragPanelProductList/_itemPrefab_1\" UIShopItemLargeDetailInfo.OnClick_Cost_BuyItem",
+                "click UIMsgBoxBuyItem.OnClick_Yes", "wait 1", "screen");
+            Assert.Contains("UICityTopMenu/_lblCash: 80", bought);
+            Assert.Contains("UICityTopMenu/_lblGold: 1,000", bought);
+            Assert.Contains("UICityTopMenu/_lblStamina: [00FF00]60[-]/60", bought);
+            Assert.Equal(80, Server().mRuby);
+        }
+    }
+
+    [Fact]
     public void ARandomBoxDrawsFromItsPocketRevealsTheItemKeepsItAndSellsAgainAtTheOneMorePrice()
     {
         using (Play play = EnterCity("Box"))
