@@ -58,11 +58,11 @@ namespace VelraRiaNative
             return true;
         }
 
-        // The password typed into that panel.
+        // The password typed into that panel (its input, in the object of that name or inside it).
         public static string TypedPassword()
         {
             Transform input = SceneObject("_inputAccountPassword");
-            UIInput field = input != null ? input.GetComponent<UIInput>() : null;
+            UIInput field = input != null ? input.GetComponentInChildren<UIInput>() : null;
             return field != null ? field.value : "";
         }
 

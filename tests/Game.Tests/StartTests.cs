@@ -30,6 +30,23 @@ public class StartTests
     }
 
     [Fact]
+    public void AfterASignOutAWrongPasswordIsRefusedAndTheRightOneSignsIn()
+    {
+        using (Play play = new Play())
+        {
+            play.Do("wait 3", "click UITitle.OnClick_HiveLogin", "input UITitle._inputAccountLoginID keeper", "input UITitle._inputAccountPassword secret",
+                "click UITitle.OnClick_OK_Login", "wait 1", "click UITitle.OnClick_HiveLogout");
+            string refused = play.Do("click UITitle.OnClick_HiveLogin", "input UITitle._inputAccountLoginID keeper", "input UITitle._inputAccountPassword wrong",
+                "click UITitle.OnClick_OK_Login", "wait 1", "screen");
+            Assert.Contains("message box UISimpleMsgBox(Clone)/lbl_text: Auth_InvalidAccount\\nThe account id or the password is wrong.", refused);
+            Assert.DoesNotContain("_goGameStartButton", refused);
+
+            string signedIn = play.Do("press UISimpleMsgBox(Clone)/grp_btn_one/btn_ok", "input UITitle._inputAccountPassword secret", "click UITitle.OnClick_OK_Login", "wait 1", "screen");
+            Assert.Contains("button UI Root/UITitle/_goGameStartButton", signedIn);
+        }
+    }
+
+    [Fact]
     public void AnAccountIdThatBreaksTheNicknameRuleGetsTheCodesMessage()
     {
         using (Play play = new Play())
