@@ -143,6 +143,8 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             Component[] all = GetComponentsInChildren(typeof(T), includeInactive);
+            // a blank placeholder holds what is asked of it, as with GetComponent
+            if (all.Length == 0 && _placeholder) return GetComponent<T>();
             return all.Length > 0 ? (T)(object)all[0] : default(T);
         }
 

@@ -32,6 +32,8 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type)
         {
+            // no asset has an empty name (as "Folder/" with no name after it): the engine gives nothing
+            if (string.IsNullOrEmpty(path) || path.EndsWith("/", StringComparison.Ordinal)) return null;
             string key = path + "|" + type.FullName;
             Object asset;
             if (_loaded.TryGetValue(key, out asset) && asset) return asset;
