@@ -428,8 +428,10 @@ namespace GameServer
             return res;
         }
 
-        // A cash product is granted only for a receipt of the store for this product (its store id
-        // in CashData).
+        // A receipt paid for is granted once: the receipts this server has granted.
+        readonly HashSet<string> _grantedReceipts = new HashSet<string>();
+
+        // A cash product takes a receipt that names its store id (CashData) and that is not empty.
         bool Paid(Dictionary<string, string> shop, JObject req)
         {
             PerchaseInfo purchase = req["mPerchaseInfo"] != null ? req["mPerchaseInfo"].ToObject<PerchaseInfo>() : null;
@@ -475,7 +477,7 @@ namespace GameServer
         {
             if (!Paid(shop, req)) return ErrNotPaid;
             if (LimitReached(a, shop)) return ErrPurchaseLimit;
-            return 0;
+            return _grantedReceipts.Add((string)req["mPerchaseInfo"]["mReceiptData"]) ? 0 : ErrNotPaid;
         }
 
         // The daily-ruby subscription (ShopSubscriptionData daily_ruby): the first day's rubies at

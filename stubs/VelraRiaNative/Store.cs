@@ -6,13 +6,14 @@ namespace VelraRiaNative
     {
         public static bool PaidForTests;
 
-        // True when the purchase was paid; receipt and signature describe it.
+        // True when the purchase was paid; receipt and signature describe it (a receipt of its own
+        // per purchase, as a store's order).
         public static bool Purchase(string productID, int quantity, out string receipt, out string signature)
         {
             receipt = "";
             signature = "";
             if (!PaidForTests) return false;
-            receipt = "test-receipt:" + productID + ":" + quantity;
+            receipt = "test-receipt:" + productID + ":" + quantity + ":" + System.Guid.NewGuid().ToString("N");
             signature = "test-signature";
             return true;
         }
