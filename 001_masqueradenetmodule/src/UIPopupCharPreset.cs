@@ -512,8 +512,6 @@ public class UIPopupCharPreset : BasePopup
         // 두 개의 가면이 같다면 리턴 시킴
         if (_curUseSkillMask.MaskAndSkills.mMaskID == _listMaskItems[selectedIndex].Data.Index) { return; }
 
-        _selectedMaskIndex = selectedIndex;
-
         _isOnClickMaskItem = true;
 
         // A mask that can't be registered to a preset offers to open the inventory instead.
@@ -524,6 +522,8 @@ public class UIPopupCharPreset : BasePopup
         }
         else
         {
+            _selectedMaskIndex = selectedIndex;
+
             // An empty slot takes the mask at once. Replacing an existing mask asks for
             // confirmation first.
             if (_curUseSkillMask.MaskAndSkills.mMaskID <= 0)

@@ -197,11 +197,12 @@ public class MaskPresetTests
             NewGuest(play, "Kay");
             PlaceSkillPreset();
             play.Do("click UIGameSkillIconInfo.OnClick_Skill", "wait 1");
-            // the third mask of the preset's list is the reaper's: the code's box, then closing the
-            // preset asks the server to wear it
+            // the third mask of the preset's list is the reaper's: the code's box, and closing the
+            // preset keeps the knight's mask; the server refuses the reaper's too
             Row<UIGameMaskItemIconInfo>("_itemPrefab_2").OnClick_MaskItem();
             Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: Reaper Mask cannot be worn by this character. Open the inventory?", play.Do("screen"));
             play.Do("click UIMsgBox.OnButtonNo", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1");
+            Assert.Equal(201011000, Worn().mUseMaskID);
             Assert.Equal(GameServer.GameCalls.ErrNotForThisClass, NetModule.Mask_Use(201031000).mResult);
 
             StartAgain(play);
