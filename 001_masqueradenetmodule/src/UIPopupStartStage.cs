@@ -328,7 +328,7 @@ public class UIPopupStartStage : BasePopup
 		if (_stageData.StageType == STAGETYPE.MAIN || _stageData.StageType == STAGETYPE.SUB)
 		{
 			// Only main and sub stages ask the server to start. On success the server's drop list
-			// and remaining stamina replace the local ones.
+			// and remaining stamina replace the local ones, and an earlier stage's pickups are let go.
 			masquerade_netmodule.Res_Stage_StartGame res = NetModule.Stage_StartGame(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetCurrSpot().Data.Index, _targetStageID, (_questInfoClient != null ? _questInfoClient.Data.Index : 0));
 			_isOnClick_OnGameStart = false;
 			if (res == null)
@@ -342,6 +342,7 @@ public class UIPopupStartStage : BasePopup
 				return;
 			}
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.ListDropItemInfo = res.mlistDropItem;
+			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().DropItemList.Clear();
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.Stamina = res.mStamina;
 		}
 		ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetCurrSpot().StageID = _targetStageID;

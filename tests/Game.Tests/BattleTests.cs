@@ -169,6 +169,25 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheNextStageStartedFromItsPopupEndsWithOnlyItsOwnPickups()
+    {
+        using (Play play = EnterCity("Drops"))
+        {
+            // the first stage's bandits fall, the first one's drop is picked up
+            SpawnMob[] waves = StartStage(play, true);
+            TouchUntilDead(play, Monster(waves[0]));
+            TouchUntilDead(play, Monster(waves[1]));
+            play.Do("wait 4");
+            Assert.Single(GameMgr.Inst.UserInfo.GetItemMgr().DropItemList);
+
+            // stage 1-1 again from its start popup, cleared on the blank art: the server takes its end
+            string result = play.Do("click UIResultNormalStageClear.OnClick_RetryGame", "wait 3", "click UIPopupStartStage.OnGameStart", "wait 1", "frames 2", "wait 3", "screen");
+            Assert.Contains("_uiResultNormalStageClear/_gainExp: 120", result);
+            Assert.Empty(GameMgr.Inst.UserInfo.GetItemMgr().DropItemList);
+        }
+    }
+
+    [Fact]
     public void TheDamageFollowsAttackArmorAndCriticalAndThePvPFactorHalvesIt()
     {
         using (Play play = EnterCity("Damage"))
