@@ -25,8 +25,6 @@ public class UserInfo
 	private List<ActiveSkill_Client> _activeSkills = new List<ActiveSkill_Client>();
 	private List<PassiveSkill_Client> _supportSkills = new List<PassiveSkill_Client>();
 	private List<PassiveSkill_Client> _passiveSkills = new List<PassiveSkill_Client>();
-	private List<int> _selectedActiveSkills = new List<int>();
-	private List<int> _selectedSupportSkills = new List<int>();
 
 	private int _gold;
 	private int _ruby;
@@ -912,22 +910,19 @@ public class UserInfo
 	}
 
 	/// <summary>
-	/// Forgets the skills chosen for the next stage.
+	/// The pre-battle preset hands its skills here, but no list of them is kept: the stage takes its
+	/// skills from the class (PCData), and nothing reads a choice of skills for the next stage.
 	/// </summary>
 	public void ResetSelectedSkill()
 	{
-		_selectedActiveSkills.Clear();
-		_selectedSupportSkills.Clear();
 	}
 
 	public void AddSelectedActiveSkill(int[] skillIDs)
 	{
-		_selectedActiveSkills.AddRange(skillIDs);
 	}
 
 	public void AddSelectedSupportSkill(int[] skillIDs)
 	{
-		_selectedSupportSkills.AddRange(skillIDs);
 	}
 	#endregion
 }

@@ -233,8 +233,6 @@ public class MaskPresetTests
             preset.ApplyPreset();
             UserInfo user = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo;
             Assert.Equal(201011000, user.SelectedMaskID);
-            List<int> skills = (List<int>)typeof(UserInfo).GetField("_selectedActiveSkills", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(user);
-            Assert.Equal(new[] { 1460360001, 0 }, skills);
         }
     }
 
