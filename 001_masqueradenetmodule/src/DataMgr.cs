@@ -65,6 +65,7 @@ public class DataMgr : Singleton<DataMgr>
 
 	private List<MissionData> _missionList = new List<MissionData>();
 	private List<AchievementData> _achievementList = new List<AchievementData>();
+	private List<InviteRewardData> _inviteRewardList = new List<InviteRewardData>();
 
 	public BannedWordFilter BannedWords { get; private set; }
 
@@ -221,6 +222,7 @@ public class DataMgr : Singleton<DataMgr>
 
 		_missionList = readTable(r, x => { MissionData d = new MissionData(); d.Read(x); return d; });
 		_achievementList = readTable(r, x => { AchievementData d = new AchievementData(); d.Read(x); return d; });
+		_inviteRewardList = readTable(r, x => { InviteRewardData d = new InviteRewardData(); d.Read(x); return d; });
 	}
 
 	/// <summary>
@@ -547,6 +549,7 @@ public class DataMgr : Singleton<DataMgr>
 
 	public List<MissionData> GetMissionDataList() { return _missionList; }
 	public List<AchievementData> GetAchievementDataList() { return _achievementList; }
+	public List<InviteRewardData> GetInviteRewardDataList(SNSType snsType) { return _inviteRewardList.FindAll(d => d.SNSType == snsType); }
 
 	public List<VIPData> GetVIPDataList()
 	{
