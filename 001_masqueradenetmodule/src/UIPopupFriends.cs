@@ -5,7 +5,8 @@ using masquerade_netmodule;
 /// <summary>
 /// The friends popup: the player's friends (send a gift, details, delete), the friend requests it
 /// received (accept, deny, details), the players recommended to it (ask as a friend, details) and
-/// its social network friends to invite to the game. The rows report their list index.
+/// its social network friends to invite to the game with the invite rewards. The rows report their
+/// list index.
 /// </summary>
 public class UIPopupFriends : BasePopup
 {
@@ -13,18 +14,22 @@ public class UIPopupFriends : BasePopup
 	[SerializeField] UIDraggableRecyclePanel _dragPnl_ReqFriendList = null;
 	[SerializeField] UIDraggableRecyclePanel _dragPnl_PromoteFriendList = null;
 	[SerializeField] UIDraggableRecyclePanel _dragPnl_SNSInviteList = null;
+	[SerializeField] UIDraggableRecyclePanel _dragPnl_SNSInviteRewardList = null;
 	[SerializeField] GallevioFriendSortType _friendSortType = null;
 
 	List<masquerade_netmodule.UserInfo> _friends = new List<masquerade_netmodule.UserInfo>();
 	List<masquerade_netmodule.UserInfo> _reqFriends = new List<masquerade_netmodule.UserInfo>();
 	List<masquerade_netmodule.UserInfo> _promoteFriends = new List<masquerade_netmodule.UserInfo>();
 	List<HiveFriendDetailInfo> _hiveFriends = new List<HiveFriendDetailInfo>();
+	List<InviteRewardData> _inviteRewards = new List<InviteRewardData>();
 
 	public override bool Init(params object[] paramList)
 	{
 		base.Init(paramList);
 		refreshLists();
 		ImmortalMonoBehaviourSingleton<HiveMgr>.Inst.Sns_Friends_Hive(callBack_HiveFriends);
+		_inviteRewards = Singleton<DataMgr>.Inst.GetInviteRewardDataList(SNSType.Hive);
+		_dragPnl_SNSInviteRewardList.Init(_inviteRewards.Count, delegate_SNSInviteRewardItem);
 		return true;
 	}
 
@@ -93,6 +98,14 @@ public class UIPopupFriends : BasePopup
 	void delegate_SNSInviteItem(UIListItem item, int index)
 	{
 		item.Target.GetComponent<UIFriendSNSInviteSimpleInfo>().Init(this, _hiveFriends[index], (int)SNSType.Hive);
+	}
+
+	/// <summary>
+	/// No call of this code tells which invite rewards were given, so none shows as taken.
+	/// </summary>
+	void delegate_SNSInviteRewardItem(UIListItem item, int index)
+	{
+		item.Target.GetComponent<UIFriendSNSInviteRewardSimpleInfo>().Init(gameObject, _inviteRewards[index], false);
 	}
 
 	void SendGiftTo(int index)

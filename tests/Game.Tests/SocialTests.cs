@@ -179,6 +179,19 @@ public class SocialTests
     }
 
     [Fact]
+    public void TheInviteTabListsTheInviteRewards()
+    {
+        using (Play play = new Play())
+        {
+            NewPlayer(play, "Alice");
+            string tab = play.Do("click UICityMenu.OnClick_Menu_Friend", "wait 1", "screen");
+            Assert.Contains("UIPopupFriends/_dragPnl_SNSInviteRewardList/_itemPrefab_0/_lblInviteRewardCount: 1 friend invited", tab);
+            Assert.Contains("_dragPnl_SNSInviteRewardList/_itemPrefab_0/_lblInviteRewardContent: Friendship point x100", tab);
+            Assert.Contains("_dragPnl_SNSInviteRewardList/_itemPrefab_3/_lblInviteRewardContent: Power Stone x5", tab);
+        }
+    }
+
+    [Fact]
     public void TheQuestListShowsTheAccountsQuests()
     {
         using (Play play = new Play())
