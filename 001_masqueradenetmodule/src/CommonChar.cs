@@ -5,7 +5,7 @@ using UnityEngine;
 using masquerade_netmodule;
 
 /// <summary>
-/// A character in battle, the player or a monster: its stats (CharProp), life, state and the hits
+/// A character in battle, the player or an enemy: its stats (CharProp), life, state and the hits
 /// it takes. A hit (the "OnApplyDamage" message) goes first to DamagedEvent, where a shield may take
 /// it (a handler answering false), then DamageCalculator sets the damage; the life left shows on the
 /// HP bar and the damage as the buff text. A monster's death counts as a kill, sends a soul orb to
@@ -40,11 +40,12 @@ public class CommonChar : MonoBehaviour
 	public float Life { get { return _life; } }
 
 	/// <summary>
-	/// The layer mask of the other side: monsters for the player, the player for monsters.
+	/// The layer mask of the other side: the enemies (monsters, a plunder's defender) for the
+	/// player (tagged "Player"), the player for the enemies.
 	/// </summary>
 	public int TargetLayer
 	{
-		get { return 1 << LayerMask.NameToLayer(CharProp.CharType == CharacterType.NPC ? "Player" : "Enemy"); }
+		get { return 1 << LayerMask.NameToLayer(CompareTag("Player") ? "Enemy" : "Player"); }
 	}
 
 	/// <summary>
@@ -56,7 +57,7 @@ public class CommonChar : MonoBehaviour
 		CharProp = charProp;
 		_spawnMob = spawnMob;
 		_maxLife = _life = charProp.GetLife();
-		gameObject.layer = LayerMask.NameToLayer(charProp.CharType == CharacterType.NPC ? "Enemy" : "Player");
+		gameObject.layer = LayerMask.NameToLayer(CompareTag("Player") ? "Player" : "Enemy");
 		CharCollider = gameObject.AddComponent<BoxCollider>();
 		_skillMgr = new SkillMgr(this, pcData);
 		_actionMgr = new ActionMgr(this);

@@ -5,16 +5,19 @@ using masquerade_netmodule;
 /// <summary>
 /// The stage scene's main object. On waking it puts in the stage art and the player (GamePlayer,
 /// the active character with its equipment, mask and costume applied); on its start it sets up the
-/// rooms and starts the game. While the game runs it counts the clear time and the combo, and once
-/// no room holds a key monster the stage is cleared and the in-game UI shows the result. A drop
+/// rooms, puts a plunder's defender (PVPEnemy) in front of the player and starts the game. While the
+/// game runs it counts the clear time and the combo, and once no room holds a key monster and the
+/// defender has fallen the stage is cleared and the in-game UI shows the result. A drop
 /// takes the next item of the server's drop list (GameMgr.ListDropItemInfo); picked up, it goes
 /// into the drop list that the stage end sends.
 /// </summary>
 public class InGameMain : MonoBehaviourSingleton<InGameMain>
 {
 	const float COMBO_TIME = 2f;
+	const float PVP_ENEMY_DISTANCE = 2f;
 
 	public CommonChar GamePlayer;
+	public CommonChar PVPEnemy;
 	public bool IsGameStart;
 	public bool IsPaused;
 	public bool IsLull;
@@ -43,6 +46,7 @@ public class InGameMain : MonoBehaviourSingleton<InGameMain>
 	{
 		MonoBehaviourSingleton<DropItemEffectMgr>.Inst.OnPickupItemEffect = onPickupItem;
 		ImmortalMonoBehaviourSingleton<StageMgr>.Inst.StageRoomMgr.Init();
+		initPVPEnemy();
 		IsGameStart = true;
 	}
 
@@ -52,12 +56,29 @@ public class InGameMain : MonoBehaviourSingleton<InGameMain>
 			return;
 
 		ImmortalMonoBehaviourSingleton<StageMgr>.Inst.TotalClearTimeOfStage += Time.deltaTime;
-		if (ImmortalMonoBehaviourSingleton<StageMgr>.Inst.StageRoomMgr.GetKeyMonsterCount() == 0)
+		if (ImmortalMonoBehaviourSingleton<StageMgr>.Inst.StageRoomMgr.GetKeyMonsterCount() == 0 && (PVPEnemy == null || PVPEnemy.IsDead()))
 		{
 			IsGameStart = false;
 			IsCleared = true;
 			MonoBehaviourSingleton<InGameUIHandler>.Inst.ShowResult();
 		}
+	}
+
+	// A plunder's defender (GameMgr.PVPEnemyCharInfo): that player's character with the figures of
+	// its preset, on the enemy side, the key enemy of the stage.
+	void initPVPEnemy()
+	{
+		GameMgr gameMgr = ImmortalMonoBehaviourSingleton<GameMgr>.Inst;
+		OtherUserPresetInfo enemyInfo = gameMgr.PVPEnemyCharInfo;
+		CharacterProperty enemyProp = (gameMgr.StageType == STAGE_TYPE.PVP_PLUNDER && enemyInfo != null) ? ItemMgr.GetOtherUserCharProp(enemyInfo) : null;
+		if (enemyProp == null)
+			return;
+
+		GameObject go = new GameObject(enemyInfo.mUserName);
+		go.transform.position = GamePlayer.CharTransform.position + GamePlayer.CharTransform.forward * PVP_ENEMY_DISTANCE;
+		PVPEnemy = go.AddComponent<CommonChar>();
+		PVPEnemy.Init(enemyProp, Singleton<DataMgr>.Inst.GetPCData(enemyInfo.mCharID), null);
+		PVPEnemy.OnSpawn();
 	}
 
 	/// <summary>

@@ -2,8 +2,8 @@
 // tables. A vein is dug with a friend defending it for Mine_MiningTime seconds (FormulaData); it
 // digs its MineData gold in twelve parts over that time and its rubies and material at the end,
 // less what raiders took, and is gone once collected. A plunder chance lists the veins of other
-// accounts being dug; a plunder fights the vein's defender and, won, takes
-// PlunderMine_Plunder_Rate of what the vein has dug so far.
+// accounts being dug; a plunder's start hands the raider the vein's defender, whom the game fights
+// in the plunder stage, and a won plunder takes PlunderMine_Plunder_Rate of what the vein has dug.
 using System;
 using System.Collections.Generic;
 using masquerade_netmodule;

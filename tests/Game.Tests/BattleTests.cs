@@ -86,7 +86,7 @@ public class BattleTests
     }
 
     // Touches the in-game UI until the monster dies.
-    static int TouchUntilDead(Play play, CommonChar monster)
+    internal static int TouchUntilDead(Play play, CommonChar monster)
     {
         int touches = 0;
         while (!monster.IsDead() && touches < 200)

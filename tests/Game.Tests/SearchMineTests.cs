@@ -197,9 +197,17 @@ public class SearchMineTests
             Assert.Contains("UIPopupMinePlunderTarget/PlunderTargetInfos0/OwnerCharName: Alice", targets);
             Assert.Contains("UIPopupMinePlunderTarget/PlunderTargetInfos0/GoldCount: 600", targets);
 
-            // the countdown, then the fight with the defender, cleared on the blank art
-            Assert.Contains("UIPopupMinePlunderStart/_lblCountDown: 3", bob.Do("click UIMinePlunderTargetInfo.OnClick_Plunder", "wait 1", "screen"));
-            string result = bob.Do("wait 3", "screen");
+            // the countdown, then the fight: the vein's defender stands in the stage with the figures
+            // the popup showed, and the stage holds until the defender falls
+            string countdown = bob.Do("click UIMinePlunderTargetInfo.OnClick_Plunder", "wait 1", "screen");
+            Assert.Contains("UIPopupMinePlunderStart/_lblCountDown: 3", countdown);
+            Assert.Contains("UIPopupMinePlunderStart/_lblTargetAttack: 85", countdown);
+            bob.Do("wait 3");
+            CommonChar defender = InGameMain.Inst.PVPEnemy;
+            Assert.Equal(85, Mathf.RoundToInt(defender.CharProp.GetAttackPower()));
+            Assert.False(InGameMain.Inst.IsCleared);
+            BattleTests.TouchUntilDead(bob, defender);
+            string result = bob.Do("frames 1", "screen");
             Assert.Contains("scene: Stage_EasternLerad", result);
             Assert.Contains("UIResultMinePlunder/_lblTitle: Plunder won", result);
             Assert.Contains("UIResultMinePlunder/_lblGoldCount: 600", result);
