@@ -23,7 +23,8 @@ public class UISearchMap : BasePopup
 
 	private List<HunterDetailInfo> _listUsers = new List<HunterDetailInfo>();
 	private List<SearchUserInfo> _listResults = new List<SearchUserInfo>();
-	// The searches sent out and not yet confirmed, and when their remaining times were given.
+	// The searches sent out and not yet confirmed, as the server holds them, and when their remaining
+	// times were given.
 	private List<SearchMap_Dispatch_Result> _listDispatch = new List<SearchMap_Dispatch_Result>();
 	private float _saveRemainRealTime;
 	private SearchData _searchData;
@@ -82,7 +83,7 @@ public class UISearchMap : BasePopup
 
 	/// <summary>
 	/// Rebuilds the friend list, those free to go first; a mine's defender or a friend out on a
-	/// search is busy, one back from a search rests.
+	/// search is busy, one back from a search rests. The searches under way come with it.
 	/// </summary>
 	private bool refreshHunterList()
 	{
@@ -94,6 +95,8 @@ public class UISearchMap : BasePopup
 			_dragPanelHunterList.RemoveAll();
 			return false;
 		}
+		_listDispatch = resUnable.mlistDispatchResult;
+		_saveRemainRealTime = Time.unscaledTime;
 		for (int i = 0; i < resFriends.mListUserInfo.Count; i++)
 		{
 			PCData data = Singleton<DataMgr>.Inst.GetPCData(resFriends.mListUserInfo[i].mUsingCharacterID);
@@ -203,8 +206,6 @@ public class UISearchMap : BasePopup
 		if (!checkResult(res))
 			return;
 		ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.Gold = res.mRemainGold;
-		_listDispatch.AddRange(res.mlistDispatchResult);
-		_saveRemainRealTime = Time.unscaledTime;
 		for (int i = 0; i < res.mlistDispatchResult.Count; i++)
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.GameSetting.PushRegister(PUSHTYPE.SEARCHRESULT, res.mlistDispatchResult[i]);
 		refreshHunterList();

@@ -5,10 +5,10 @@
 // code and gold, rubies or item into the account) and rests for its RestTime seconds unless woken.
 // A friend lost in a bar (result 21) is looked for there: the gold multiplied by
 // Search_Pub_Multiply_MoneyReward is lost or won by the Search_Pub_* rates (FormulaData). A friend
-// defending a vein being dug or out on a search is busy (status 2), one resting status 1. A chest
-// box set in a free slot opens after its Chest_*_OpenTime seconds (FormulaData), or at once for its
-// Chest_*_OpenRuby rubies; opened, it gives draws from the item pocket of its own index
-// (ItemPocketData).
+// defending a vein being dug or out on a search is busy (status 2), one resting status 1; their list
+// also names the searches under way. A chest box set in a free slot opens after its
+// Chest_*_OpenTime seconds (FormulaData), or at once for its Chest_*_OpenRuby rubies; opened, it
+// gives draws from the item pocket of its own index (ItemPocketData).
 using System;
 using System.Collections.Generic;
 using masquerade_netmodule;
@@ -30,6 +30,7 @@ namespace GameServer
         object UnableFriends(Account a, JObject req)
         {
             Res_SearchMap_GetListUnableFriend res = new Res_SearchMap_GetListUnableFriend();
+            res.mlistDispatchResult = a.Searches.ConvertAll(s => new SearchMap_Dispatch_Result { mSearchMapIdx = s.Idx, mSearchMapID = s.SearchMapID, mRemainTime = SearchRemainTime(s) });
             foreach (long friendIdx in a.Friends)
             {
                 if (IsBusy(a, friendIdx)) res.mlistUnableUsingFriend.Add(new SearchMap_UnableFriend { mFriendUserIdx = friendIdx, mStatus = StatusOut });

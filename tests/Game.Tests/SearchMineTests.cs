@@ -72,6 +72,34 @@ public class SearchMineTests
     }
 
     [Fact]
+    public void ASearchSentBeforeANewStartIsConfirmedAfterIt()
+    {
+        Play bob;
+        using (Play alice = Friends(out bob))
+        {
+            OpenSearchMap(alice);
+            alice.Do(SendBob, "click UISearchMap.OnClick_Dispatch", "wait 1");
+            alice.Restart();
+            alice.Do("wait 3", "click UITitle.OnClick_GameStart", "wait 3");
+            alice.CloseOffers();
+            alice.Server.Calls.ClockShift = TimeSpan.FromHours(1);
+            OpenSearchMap(alice);
+            string confirmed = alice.Do("click UISearchMap.OnClick_ConfirmResult", "wait 1", "screen");
+            Assert.Contains("_lblResult: 500", confirmed);
+            Assert.Contains("_lblStatus: Resting", confirmed);
+
+            // a day later Bob is free again: he may defend a vein, and the region takes him on a new search
+            alice.Server.Calls.ClockShift = TimeSpan.FromDays(1);
+            alice.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1", "click UIPopupSearch.OnClick_Mine", "wait 1");
+            MineRow(0).OnClick_MineInfo();
+            Assert.Contains("UIPopupMineDefense/_lblDefenseUserName: Bob", alice.Do("wait 1", "click UIScrollMineUserInfo.OnClick_Select", "wait 1", "screen"));
+            alice.Do("click LobbyMgr.OnClick_ExitByFirstPopup", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1",
+                "click UIPopupSearch.OnClick_Search", "wait 1", "click UISearchMap.OnClick_SelectSearchMap EasternLerad");
+            Assert.Contains("_lblStatus: Out on a job", alice.Do(SendBob, "click UISearchMap.OnClick_Dispatch", "wait 1", "screen"));
+        }
+    }
+
+    [Fact]
     public void ASearchIsFinishedAtOnceForRubiesAndTheRubiesThatDoNotPayShowTheBox()
     {
         Play bob;
