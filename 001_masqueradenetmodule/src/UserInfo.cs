@@ -119,7 +119,9 @@ public class UserInfo
 
 	/// <summary>
 	/// The id of the character being played; 0 while none is chosen. Setting it makes that
-	/// character of CharacterList the active one and puts on what it wears.
+	/// character of CharacterList the active one and puts on what it wears. The active character
+	/// changes place with the first, as the city's slots hold them (slot 0 the active one, then the
+	/// others in list order).
 	/// </summary>
 	public int ActiveCharacterID
 	{
@@ -132,6 +134,8 @@ public class UserInfo
 			{
 				return;
 			}
+			CharacterList[CharacterList.IndexOf(slot)] = CharacterList[0];
+			CharacterList[0] = slot;
 			UsingPresetInfo.mMaskID = slot.Info.mUseMaskID;
 			UsingPresetInfo.mCostumeID = slot.Info.mCostumeID;
 			UsingPresetInfo.mCostumeVisable = slot.Info.mCostumeVisable;
