@@ -26,6 +26,8 @@ public class UIPopupFriends : BasePopup
 	public override bool Init(params object[] paramList)
 	{
 		base.Init(paramList);
+		_friendSortType.Init(0, SORT_TYPE.MetaInfo_Ascending);
+		EventDelegate.Set(_friendSortType.onChange, sortLists);
 		refreshLists();
 		ImmortalMonoBehaviourSingleton<HiveMgr>.Inst.Sns_Friends_Hive(callBack_HiveFriends);
 		_inviteRewards = Singleton<DataMgr>.Inst.GetInviteRewardDataList(SNSType.Hive);
@@ -40,6 +42,29 @@ public class UIPopupFriends : BasePopup
 			|| !requestList(NetModule.Friend_GetRecommendList(), ref _promoteFriends))
 		{
 			return;
+		}
+		sortLists();
+	}
+
+	/// <summary>
+	/// Sorts the three lists as the sort drop-down says and lists them again: by combat power, or by
+	/// the last sign-in, the oldest first when ascending (the longest time since it).
+	/// </summary>
+	void sortLists()
+	{
+		SORT_TYPE sortType = _friendSortType.GetCurSortType();
+		foreach (List<masquerade_netmodule.UserInfo> list in new[] { _friends, _reqFriends, _promoteFriends })
+		{
+			list.Sort((a, b) =>
+			{
+				switch (sortType)
+				{
+					case SORT_TYPE.MetaInfo_Descending: return b.mMetaData.CompareTo(a.mMetaData);
+					case SORT_TYPE.Connection_Ascending: return b.mPassConnectTime.CompareTo(a.mPassConnectTime);
+					case SORT_TYPE.Connection_Descending: return a.mPassConnectTime.CompareTo(b.mPassConnectTime);
+					default: return a.mMetaData.CompareTo(b.mMetaData);
+				}
+			});
 		}
 		_dragPnl_FriendList.Init(_friends.Count, delegate_FriendItem);
 		_dragPnl_ReqFriendList.Init(_reqFriends.Count, delegate_ReqFriendItem);

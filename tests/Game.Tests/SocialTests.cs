@@ -191,6 +191,31 @@ public class SocialTests
         }
     }
 
+    // The sort drop-down's choice orders the lists and names what the rows show: the combat power,
+    // or the time since the last sign-in (Alice's three days, Bob's two).
+    [Fact]
+    public void TheFriendListsAreSortedByTheTimeSinceSignInEachWay()
+    {
+        using (Play alice = new Play())
+        {
+            NewPlayer(alice, "Alice");
+            alice.Server.Calls.ClockShift = System.TimeSpan.FromDays(1);
+            NewPlayer(new Play(alice.Server), "Bob");
+            alice.Server.Calls.ClockShift = System.TimeSpan.FromDays(3);
+            Play carol = new Play(alice.Server);
+            NewPlayer(carol, "Carol");
+            const string Row = "UIPopupFriends/_dragPnl_PromoteFriendList/_itemPrefab_";
+            Assert.Contains(Row + "0/_lblMata: ", carol.Do("click UICityMenu.OnClick_Menu_Friend", "wait 1", "screen"));
+
+            string oldest = carol.Do("click GallevioFriendSortType.set_CurIndex 2", "screen");
+            Assert.Contains(Row + "0/_lblNickName: Lv 1 Alice", oldest);
+            Assert.Contains(Row + "0/_lblTime: 3 days ago", oldest);
+            Assert.Contains(Row + "1/_lblTime: 2 days ago", oldest);
+            Assert.DoesNotContain("_lblMata", oldest);
+            Assert.Contains(Row + "0/_lblNickName: Lv 1 Bob", carol.Do("click GallevioFriendSortType.set_CurIndex 3", "screen"));
+        }
+    }
+
     [Fact]
     public void TheQuestListShowsTheAccountsQuests()
     {
