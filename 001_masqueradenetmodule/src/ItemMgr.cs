@@ -514,7 +514,8 @@ public class ItemMgr
 	#region Character stats
 	/// <summary>
 	/// Sets a character's abilities from what it wears: mask, costume, equipment (with jewels) and
-	/// passive skills. The defaults (null, -1) take the active character and what it wears now.
+	/// passive skills. The defaults (null, -1) take the active character and what it wears now, and
+	/// of its support skills those of the preset chosen before a stage, once one has chosen.
 	/// </summary>
 	public static void ApplyEquippedItemsToCharProp(CharacterProperty charProp = null, int maskID = -1, int costumeID = -1, List<EquipItem_Client> equipList = null, List<SkillInfo> skillList = null)
 	{
@@ -558,9 +559,10 @@ public class ItemMgr
 			{
 				abilityMgr.AddPassiveSkill(userInfo.GetPassiveSkillByIndex(i).Data.Index);
 			}
-			for (int i = 0; i < userInfo.GetSupportSkillCount(); i++)
+			List<int> supportSkills = userInfo.GetSelectedSupportSkill() ?? userInfo.GetSupportSkill().ConvertAll(skill => skill.Data.Index);
+			for (int i = 0; i < supportSkills.Count; i++)
 			{
-				abilityMgr.AddPassiveSkill(userInfo.GetSupportSkillByIndex(i).Data.Index);
+				abilityMgr.AddPassiveSkill(supportSkills[i]);
 			}
 		}
 		else

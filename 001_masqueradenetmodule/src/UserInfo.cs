@@ -25,6 +25,8 @@ public class UserInfo
 	private List<ActiveSkill_Client> _activeSkills = new List<ActiveSkill_Client>();
 	private List<PassiveSkill_Client> _supportSkills = new List<PassiveSkill_Client>();
 	private List<PassiveSkill_Client> _passiveSkills = new List<PassiveSkill_Client>();
+	private List<int> _selectedActiveSkills;
+	private List<int> _selectedSupportSkills;
 
 	private int _gold;
 	private int _ruby;
@@ -442,6 +444,7 @@ public class UserInfo
 
 	private void setSkillList(List<SkillInfo> skills)
 	{
+		ResetSelectedSkill();
 		_activeSkills.Clear();
 		_supportSkills.Clear();
 		_passiveSkills.Clear();
@@ -914,19 +917,44 @@ public class UserInfo
 	}
 
 	/// <summary>
-	/// The pre-battle preset hands its skills here, but no list of them is kept: the stage takes its
-	/// skills from the class (PCData), and nothing reads a choice of skills for the next stage.
+	/// Forgets the skills a pre-battle preset chose, before it hands in its own.
 	/// </summary>
 	public void ResetSelectedSkill()
 	{
+		_selectedActiveSkills = null;
+		_selectedSupportSkills = null;
 	}
 
+	/// <summary>
+	/// The active skills the pre-battle preset chose (0 leaves a slot empty).
+	/// </summary>
 	public void AddSelectedActiveSkill(int[] skillIDs)
 	{
+		_selectedActiveSkills = addSelected(_selectedActiveSkills, skillIDs);
 	}
 
+	/// <summary>
+	/// The support skills the pre-battle preset chose (0 leaves a slot empty): the character's stats
+	/// take these instead of every owned support skill.
+	/// </summary>
 	public void AddSelectedSupportSkill(int[] skillIDs)
 	{
+		_selectedSupportSkills = addSelected(_selectedSupportSkills, skillIDs);
+	}
+
+	private static List<int> addSelected(List<int> selected, int[] skillIDs)
+	{
+		selected = selected ?? new List<int>();
+		selected.AddRange(Array.FindAll(skillIDs, id => id != 0));
+		return selected;
+	}
+
+	/// <summary>
+	/// The support skills of the preset chosen before a stage; null while no preset has chosen.
+	/// </summary>
+	public List<int> GetSelectedSupportSkill()
+	{
+		return _selectedSupportSkills;
 	}
 	#endregion
 }

@@ -236,6 +236,37 @@ public class MaskPresetTests
         }
     }
 
+    // Two presets with other support skills (Vigour, life +100, in the first; Keen Eye, critical
+    // hit chance +5%, in the second), each chosen before a tower floor: the stage's player has the
+    // support skill that the chosen preset's combat power counts, and not the other.
+    [Fact]
+    public void TheStagesPlayerTakesTheSupportSkillsOfThePresetChosenBeforeIt()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Sky");
+            const string Skills = "\"" + Popup + "UIPopupCharPreset/_dragpanelSkills/_itemPrefab_";
+            play.Do("click UICityMenu.OnClickChallenge", "wait 1", "click UIPopupChallenge.OnClick_InfiniteTower", "wait 1",
+                "click UIGameSkillIconInfo.OnClick_Skill", "wait 1", "click UIPopupCharPreset.OnClick_PassiveSkillTab",
+                "click " + Skills + "0\" UIGameSkillSimpleInfo.OnClick_Skill", "click UIPopupCharPreset.OnClick_PassiveSkill1",
+                "click UIPopupCharPreset.OnClick_Tab2", "click \"" + Popup + "UIPopupCharPreset/_dragpanelMasks/_itemPrefab_0\" UIGameMaskItemIconInfo.OnClick_MaskItem",
+                "click UIPopupCharPreset.OnClick_PassiveSkillTab", "click " + Skills + "1\" UIGameSkillSimpleInfo.OnClick_Skill",
+                "click UIPopupCharPreset.OnClick_PassiveSkill1", "click LobbyMgr.OnClick_ExitByFirstPopup", "wait 1");
+
+            Assert.Contains("UIInfiniteTower/_skillPreset/_metaInfo: 215", play.Do("click UIGameSkillPreset.OnClick_Tab1", "screen"));
+            play.Do("click UIInfiniteTower.OnClick_Start");
+            CharacterProperty first = InGameMain.Inst.GamePlayer.CharProp;
+            Assert.Equal(670f, first.GetLife());
+            Assert.Equal(0.12f, first.GetCriticalHitChance(MonsterType.Normal), 3);
+
+            Assert.Contains("UIInfiniteTower/_skillPreset/_metaInfo: 220", play.Do("wait 3", "click UIGameSkillPreset.OnClick_Tab2", "screen"));
+            play.Do("click UIInfiniteTower.OnClick_Start");
+            CharacterProperty second = InGameMain.Inst.GamePlayer.CharProp;
+            Assert.Equal(570f, second.GetLife());
+            Assert.Equal(0.17f, second.GetCriticalHitChance(MonsterType.Normal), 3);
+        }
+    }
+
     [Fact]
     public void TheAlbumListsTheMasksAndShowsAMaskAtAGrade()
     {
