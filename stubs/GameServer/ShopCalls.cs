@@ -451,7 +451,8 @@ namespace GameServer
         // A receipt paid for is granted once: the receipts this server has granted.
         readonly HashSet<string> _grantedReceipts = new HashSet<string>();
 
-        // A cash product takes a receipt that names its store id (CashData) and that is not empty.
+        // A cash product is paid when the request's product id is its store id (CashData) and the
+        // receipt is not empty; nothing in the receipt is read.
         bool Paid(Dictionary<string, string> shop, JObject req)
         {
             PerchaseInfo purchase = req["mPerchaseInfo"] != null ? req["mPerchaseInfo"].ToObject<PerchaseInfo>() : null;
