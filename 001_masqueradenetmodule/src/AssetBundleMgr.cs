@@ -284,9 +284,10 @@ public class AssetBundleMgr : Singleton<AssetBundleMgr>
 				abinfo.Value.Unload(unloadAllLoadedObjects);
 			}
 		}
-		// The font and atlas caches and the stage list are left as they are. Stale stage names are
-		// harmless because a missing name is skipped on unload.
+		// The font and atlas caches are left as they are. The stage list is cleared along with the
+		// loaded bundles.
 		ListLoadedABInfo.Clear();
+		_listABInStage.Clear();
 	}
 
     public void UnloadAllInStage(bool unloadAllLoadedObjects = false)
