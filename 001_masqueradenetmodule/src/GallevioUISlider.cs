@@ -36,7 +36,9 @@ public class GallevioUISlider : UISlider
 
 			if (_endDele != null)
 			{
-				_endDele();
+				DefaultDelegate endDele = _endDele;
+				_endDele = null;
+				endDele();
 			}
 
 			return;
