@@ -43,7 +43,10 @@ public class GuidedSoul : GuidedProjectile
         for (var index = 0; index < stackSoulList.Count; index++)
         {
             if (stackSoulList[index] == null)
+            {
+                --_soulCount;
                 continue;
+            }
 
             curTarget = null;
             if (_targetList != null && _targetList.Count > 0)
@@ -74,7 +77,7 @@ public class GuidedSoul : GuidedProjectile
             
             yield return new WaitForSeconds(interval);
         }
-        // Waits for one hit callback per orb, counting null entries too.
+        // Waits for one hit callback per launched orb; null entries are counted off when skipped.
         while (_soulCount > 0)
             yield return null;
 
