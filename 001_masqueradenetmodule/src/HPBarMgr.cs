@@ -10,6 +10,7 @@ public class HPBarMgr : MonoBehaviourSingleton<HPBarMgr>
     {
         public bool IsUsed = false;
         public UIProgressBar SprBar = null;
+        public CommonChar Target = null;
     }
 
     [SerializeField]
@@ -17,8 +18,8 @@ public class HPBarMgr : MonoBehaviourSingleton<HPBarMgr>
 
     BarInfo[] _usedBarInfoList = null;
     /// <summary>
-    /// This holds only the most recent target passed to AddBar, and UpdateBar checks its HIDE
-    /// status for every index.
+    /// This holds only the most recent target passed to AddBar. UpdateBar checks the HIDE
+    /// status of the target stored with each slot.
     /// </summary>
     CommonChar _target = null;
 
@@ -112,6 +113,7 @@ public class HPBarMgr : MonoBehaviourSingleton<HPBarMgr>
  		// and 1.
  		NGUITools.SetActive(_usedBarInfoList[rtn].SprBar.gameObject, false);
 
+        _usedBarInfoList[rtn].Target = target;
         _usedBarInfoList[rtn].SprBar.value = value;
 
         return rtn;
@@ -125,7 +127,7 @@ public class HPBarMgr : MonoBehaviourSingleton<HPBarMgr>
         _usedBarInfoList[index].SprBar.value = value;
 
         // A hidden target still gets its bar value updated but is never made visible.
-        if (GlobalFunction.IsStatus(_target.CurStatus, masquerade_netmodule.STATUS.HIDE) == true)
+        if (GlobalFunction.IsStatus(_usedBarInfoList[index].Target.CurStatus, masquerade_netmodule.STATUS.HIDE) == true)
             return;
 
         if (NGUITools.GetActive(_usedBarInfoList[index].SprBar.gameObject) == false && (0.0f < value && value < 1.0f))
