@@ -18,16 +18,18 @@ public class InputMgr : MonoBehaviour {
 	Vector3 _touchPos = Vector3.zero;
 	
 	/// <summary>
-	/// Swipe thresholds are 5% of the screen, taken when the component is created. For example, a
+	/// Swipe thresholds are 5% of the screen, taken when the component starts. For example, a
 	/// 1920 px tall screen gives a 96 px threshold.
 	/// </summary>
-	float _vertSwipeTerm = Screen.height * 0.05F;
-	float _horiSwipeTerm = Screen.width * 0.05F;
+	float _vertSwipeTerm;
+	float _horiSwipeTerm;
 	
 	Vector3 _moveDIr = Vector3.zero;
 	
 	void Start () 
 	{
+		_vertSwipeTerm = Screen.height * 0.05F;
+		_horiSwipeTerm = Screen.width * 0.05F;
 		for( int i = 0; i < _touchInfos.Length; i++ )
 		{
 			_touchInfos[i] = new TouchInfo();
