@@ -204,6 +204,8 @@ public class LobbyChar : MonoBehaviour
 				_animation.Play(animState.name);
 				yield return new WaitForSeconds(animState.length);
 			}
+			else
+				yield return null;
 		}
 	}
 
