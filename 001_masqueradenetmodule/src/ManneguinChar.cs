@@ -162,11 +162,11 @@ public class ManneguinChar : MonoBehaviour
 		GameObject SkinObj = MonoBehaviourSingleton<ResourceMgr>.Inst.LoadGameObject(obj, true);
 		if(SkinObj != null)
 		{
-			// Offset is added on every skin change, so repeated calls keep shifting x unless the
-			// position is first reset by updateMennequinPos or updateMennequinPosByCostum.
-			_mannequinPos.x += _offsetPosX;
+			// Offset is applied to a copy of the base position, so repeated calls keep the same x.
+			Vector3 bodyPos = _mannequinPos;
+			bodyPos.x += _offsetPosX;
 			_baseBodyTrans = SkinObj.transform;
-			_baseBodyTrans.localPosition = _mannequinPos;
+			_baseBodyTrans.localPosition = bodyPos;
 
 			_rotChar = _transform.localEulerAngles;
 
@@ -219,6 +219,10 @@ public class ManneguinChar : MonoBehaviour
 			{
 				_animation.Play(animState.name);
 				yield return new WaitForSeconds(animState.length);
+			}
+			else
+			{
+				yield return null;
 			}
 		}
 	}
