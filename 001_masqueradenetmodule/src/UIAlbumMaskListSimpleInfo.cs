@@ -159,7 +159,7 @@ public class UIAlbumMaskListSimpleInfo : UIScrollListBase
 				_maskSkillIcon.spriteName	= passiveSkillData.ResourceName;
 
 				_maskSkillSimpleDesc.text		= Singleton<DataMgr>.Inst.GetStringDescData(passiveSkillData.UI_CurSkillInfo_StringIndex);
-				_maskSkillDetailDesc.text		= Singleton<DataMgr>.Inst.GetStringDescData(passiveSkillData.Index);
+				_maskSkillDetailDesc.text		= Singleton<DataMgr>.Inst.GetStringDescData(passiveSkillData.StringIndex);
 
 			}
 			else

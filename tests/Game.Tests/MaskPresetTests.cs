@@ -278,6 +278,7 @@ public class MaskPresetTests
             Assert.Contains("UIPopupAlbum/_maskListPanel/_itemPrefab_0/_maskName: Knight Mask", album);
             Assert.Contains("UIPopupAlbum/_maskListPanel/_itemPrefab_1/_maskName: Sage Mask", album);
             Assert.Contains("UIPopupAlbum/_maskListPanel/_itemPrefab_2/_maskName: Reaper Mask", album);
+            Assert.Contains("UIPopupAlbum/_maskListPanel/_itemPrefab_0/_maskSkillDetailDesc: Raises attack by 5%.", album);
 
             string mask = play.Do("click UIAlbumMaskListSimpleInfo.OnClick_Skin_1", "wait 1", "screen");
             Assert.Contains("popups: UIPopupAlbum, UIPopupAlbumMaskInfo\n", mask);
