@@ -80,9 +80,9 @@ public class UIAreaButton : MonoBehaviour
 
 	public void OnClickButton()
 	{
-		// State 0 is let through here, so on a locked button the last-spot lookup below can return
-		// null and the .Data access will throw.
-		if (_state != 3) // 업데이트 예정화면 아니면
+		// State 0 is skipped here as well, since on a locked button the last-spot lookup below
+		// returns null.
+		if (_state != 3 && _state != 0) // 업데이트 예정화면 아니면
 		{
 
 			MonoBehaviourSingleton<LobbyMgr>.Inst.CloseUIPopup("UIPopupWorldMap");
