@@ -1806,7 +1806,7 @@ public class UIChat : MonoBehaviour
         // Grows the prefix until it wraps. For example, if 21 characters wrap but 20 fit, the
         // first 20 become a line and the text from index 20 is returned for the next pass. Colour
         // tags count as characters here even though they are not printed.
-        for (int index = 0; index < text.Length; ++index)
+        for (int index = 0; index <= text.Length; ++index)
         {
             _lblTemp.text = text.Substring(0, index);
             if (_lblTemp.fontSize < _lblTemp.printedSize.y)
@@ -1824,7 +1824,10 @@ public class UIChat : MonoBehaviour
     private void checkMultiLine(string text, ref List<string> list)
     {
         if (_lblTemp == null)
+        {
+            list.Add(text);
             return;
+        }
         
         // The count covers every '\n' segment of one message.
         _checkMultiCount = 0;
