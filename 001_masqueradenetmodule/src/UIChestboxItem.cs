@@ -348,7 +348,8 @@ public class UIChestboxItem : MonoBehaviour
     private IEnumerator processBoxOpen(float duration)
     {
         yield return new WaitForSeconds(duration);
-        showCompleteSlot();
+        if (0 != _boxType)
+            showCompleteSlot();
     }
 
     /// <summary>
