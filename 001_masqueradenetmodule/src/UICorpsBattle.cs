@@ -185,19 +185,19 @@ public class UICorpsBattle : BasePopup
 				}
 				if (a.mStatus == 2)
 				{
-					return -1;
+					return 1;
 				}
 				if (a.mStatus == 3)
 				{
-					return -1;
+					return 1;
 				}
-				return -1;
+				return 1;
 			}
 			if (b.mStatus == 2)
 			{
 				if (a.mStatus == 1)
 				{
-					return 1;
+					return -1;
 				}
 				if (a.mStatus == 2)
 				{
@@ -207,13 +207,13 @@ public class UICorpsBattle : BasePopup
 				{
 					return 1;
 				}
-				return -1;
+				return 1;
 			}
 			if (b.mStatus == 3)
 			{
 				if (a.mStatus == 1)
 				{
-					return 1;
+					return -1;
 				}
 				if (a.mStatus == 2)
 				{
@@ -223,6 +223,10 @@ public class UICorpsBattle : BasePopup
 				{
 					return a.mRemainTime.CompareTo(b.mRemainTime);
 				}
+				return 1;
+			}
+			if (a.mStatus == 1 || a.mStatus == 2 || a.mStatus == 3)
+			{
 				return -1;
 			}
 			return a.mRemainTime.CompareTo(b.mRemainTime);
