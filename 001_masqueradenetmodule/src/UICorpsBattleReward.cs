@@ -111,11 +111,11 @@ public class UICorpsBattleReward : BasePopup
 		if (!(uIScrollCorpsBattlePartyUser == null))
 		{
 			int num = index;
-			// Ties share a rank only with the row directly above: kills 10, 8, 8, 8 show ranks 1,
-			// 2, 3, 3, not 1, 2, 2, 2.
-			if (index > 0 && _resRewardCorpBattle.mlistAttendUser[index - 1].mKillCount == _resRewardCorpBattle.mlistAttendUser[index].mKillCount)
+			// Ties share the rank of the first row with the same kill count: kills 10, 8, 8, 8 show
+			// ranks 1, 2, 2, 2.
+			while (num > 0 && _resRewardCorpBattle.mlistAttendUser[num - 1].mKillCount == _resRewardCorpBattle.mlistAttendUser[index].mKillCount)
 			{
-				num = index - 1;
+				num--;
 			}
 			// Ratio is kills over the raid's monster total, e.g. 3 of 12 gives 0.25; a zero
 			// MonsterNumber gives infinity or NaN.
