@@ -39,7 +39,7 @@ public class UIEffectPickupItem : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        _curIndex = 0;
+        _curIndex = -1;
 
         _transform = transform;
 
