@@ -110,8 +110,8 @@ public class UIFieldMapMenu : BasePage
 		{
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.ShowShopBeginnerPopUp = false;
 			MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupShopBeginner", true);
-			// Both beginner shop popups share _isEndPopupShopBeginner, so once the first is
-			// confirmed, the second one's wait ends only when that popup closes.
+			// Both beginner shop popups share _isEndPopupShopBeginner, so it is cleared again
+			// before the second one opens.
 			while (!_isEndPopupShopBeginner && MonoBehaviourSingleton<LobbyMgr>.Inst.IsShowUIPopupBy("UIPopupShopBeginner"))
 			{
 				yield return null;
@@ -121,6 +121,7 @@ public class UIFieldMapMenu : BasePage
 		if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.ShowShopBeginnerPopUp2 && !ImmortalMonoBehaviourSingleton<GameMgr>.Inst.IsRepeatBattle)
 		{
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.ShowShopBeginnerPopUp2 = false;
+			_isEndPopupShopBeginner = false;
 			MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupShopBeginner2", true);
 			while (!_isEndPopupShopBeginner && MonoBehaviourSingleton<LobbyMgr>.Inst.IsShowUIPopupBy("UIPopupShopBeginner2"))
 			{
