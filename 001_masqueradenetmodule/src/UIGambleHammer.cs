@@ -283,7 +283,7 @@ public class UIGambleHammer : BasePopup
         if (_isOnClick_GambleHammer == true)
             return;
 
-        // The lock is cleared only in onFinishEffect. If the request fails, or there is no effect
+        // The lock is cleared in onFinishEffect, or when the request fails. If there is no effect
         // object to play, it stays set and this button, retry, next stage and the map button all
         // stop responding.
         _isOnClick_GambleHammer = true;
@@ -653,8 +653,8 @@ public class UIGambleHammer : BasePopup
             return 0;
         
         int starLevel = GlobalFunction.GetItemStarLevel(itemID);
-        // Star levels up to 6 index the six bonus tables directly. Anything above 6 gets no bonus.
-        if (starLevel > 6)
+        // Star levels below 6 index the six bonus tables directly. Anything from 6 up gets no bonus.
+        if (starLevel >= jewelRareBonus.Length)
         {
             Debug.LogWarning("##[Warning] Item StarGrade > GlobalConst.MaxStarGrade");
             return 0;
@@ -711,9 +711,10 @@ public class UIGambleHammer : BasePopup
 
         var res = NetModule.GambleHammer_Use(reqPacket);
         // A null response means the connection was lost. The stage is torn down, and the click
-        // lock stays set.
+        // lock is cleared.
         if (res == null)
         {
+            _isOnClick_GambleHammer = false;
             ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowDisconnectedMsgbox();
             ImmortalMonoBehaviourSingleton<StageMgr>.Inst.ForceDestroy();
             return;
@@ -721,6 +722,7 @@ public class UIGambleHammer : BasePopup
 
         if (res.mResult != 0)
         {
+            _isOnClick_GambleHammer = false;
             ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowServerErrorMessageBox(res.mResult);
             return;
         }
@@ -788,7 +790,7 @@ public class UIGambleHammer : BasePopup
         }
 
         // The list and labels are refreshed after a short delay while the hammer effect is still
-        // playing. The click lock is released only by onFinishEffect.
+        // playing. On success, the click lock is released only by onFinishEffect.
         Invoke("refreshGamblingInfo", 0.3f);
     }
     private UISortBehavior[] _sortBehaviors;
