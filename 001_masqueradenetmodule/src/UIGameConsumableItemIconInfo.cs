@@ -112,7 +112,7 @@ public class UIGameConsumableItemIconInfo : UIBaseItemIconInfo
 
 	public void OnClick_Item()
 	{
-		if (OnClickItemIcon != null)
-			OnClickItemIcon(_itemBaseClient.ItemIdx, _itemBaseClient.ItemID);
+		if (OnClickItemIcon != null && _itemBaseData != null)
+			OnClickItemIcon(_itemBaseClient != null ? _itemBaseClient.ItemIdx : 0, _itemBaseData.Index);
 	}
 }
