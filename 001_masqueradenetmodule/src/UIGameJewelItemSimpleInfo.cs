@@ -24,6 +24,9 @@ public class UIGameJewelItemSimpleInfo : UIScrollListBase
     {
         _parentUI = parentUI;
 
+        _jewelItemClient = null;
+        _jewelItemData = null;
+
         if (null != _jewelItemIconInfo)
             _jewelItemIconInfo.InitEmpty();
 
@@ -50,6 +53,7 @@ public class UIGameJewelItemSimpleInfo : UIScrollListBase
     {
         _parentUI = parentUI;
 
+        _jewelItemClient = null;
         _jewelItemData = Singleton<DataMgr>.Inst.GetJewelItemData(jewelItemID);
         if(null == _jewelItemData)
         {
@@ -68,6 +72,7 @@ public class UIGameJewelItemSimpleInfo : UIScrollListBase
     {
         _parentUI = parentUI;        
 
+        _jewelItemData = null;
         _jewelItemClient = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetJewelItemByItemIdx(jewelItemIdx);
         if (null == _jewelItemClient)
         {
