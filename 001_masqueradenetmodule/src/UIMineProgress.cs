@@ -145,14 +145,14 @@ public class UIMineProgress : BasePopup
 			// a request.
 			if (_remainTime % 60f <= 1f)
 			{
-				refreshMineStatus();
-				refreshPlundererList();
+				if (refreshMineStatus() == true)
+					refreshPlundererList();
 			}
 		}
 		else
 		{
-			refreshMineStatus();
-			refreshPlundererList();
+			if (refreshMineStatus() == true)
+				refreshPlundererList();
 		}
 	}
 
