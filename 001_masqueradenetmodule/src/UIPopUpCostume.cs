@@ -112,8 +112,16 @@ public class UIPopUpCostume : BasePopup
 
     void SetCostumData()
     {
-        // On a null or failed response the previous dictionary is kept, or it stays null on the
-        // first call, and later steps index it directly.
+        // On a null or failed response the previous dictionary is kept, or empty lists are used on
+        // the first call, and later steps index it directly.
+        if(_dicCostumeClient == null)
+        {
+            _dicCostumeClient = new Dictionary<COSTUMETYPE, List<Costume_Client>>();
+            _dicCostumeClient.Add(COSTUMETYPE.EVENT, new List<Costume_Client>());
+            _dicCostumeClient.Add(COSTUMETYPE.MASK, new List<Costume_Client>());
+            _dicCostumeClient.Add(COSTUMETYPE.NORMAL, new List<Costume_Client>());
+        }
+
         Res_Costume_GetList res = NetModule.General_Costume_GetList();
 
         if(res == null)
