@@ -421,10 +421,11 @@ public class UIPopupCharPreset : BasePopup
     public void OnClick_CharDetailInfo()
     {
         // Abilities are reset before the mask is applied, so the detail view shows only this
-        // mask's effect. This needs _selectedMaskIndex to be a valid list index.
+        // mask's effect. The mask is applied only when _selectedMaskIndex is a valid list index.
         GameMgr.Inst.UserInfo.ActiveCharacterSlot.CharProp.GetAbilityMgr().ResetAbilityList();
 
-        GameMgr.Inst.UserInfo.ActiveCharacterSlot.CharProp.GetAbilityMgr().ApplyMaskItem(_listMaskItems[_selectedMaskIndex]);
+        if (_selectedMaskIndex >= 0 && _selectedMaskIndex < _listMaskItems.Count)
+            GameMgr.Inst.UserInfo.ActiveCharacterSlot.CharProp.GetAbilityMgr().ApplyMaskItem(_listMaskItems[_selectedMaskIndex]);
 
         LobbyMgr.Inst.OpenUIPopup(BASE_POPUP.CharDetailInfo, GameMgr.Inst.UserInfo.ActiveCharacterSlot.CharProp);
     }
@@ -566,6 +567,11 @@ public class UIPopupCharPreset : BasePopup
             savePreset();
             refreshPresetCP();
             updatePresetPresentButton();
+        }
+        else
+        {
+            _selectedMaskIndex = _listMaskItems.FindIndex(mask => mask.Data.Index == _curUseSkillMask.MaskAndSkills.mMaskID);
+            _dragpanelMasks.Refresh();
         }
     }
 
@@ -754,7 +760,8 @@ public class UIPopupCharPreset : BasePopup
 
         // The leader flag is kept when this slot is the saved leader slot, so saving other edits
         // does not clear it.
-        byte isPresentChar = (((_curPresetIndex + 1) == _res_Preset_GetPresentInfo.mSaveType) ? (byte)1 : (byte)0);
+        byte isPresentChar = ((_res_Preset_GetPresentInfo.mPresentCharID == GameMgr.Inst.UserInfo.ActiveCharacterID
+                               && (_curPresetIndex + 1) == _res_Preset_GetPresentInfo.mSaveType) ? (byte)1 : (byte)0);
 
         masquerade_netmodule.ResBase res = NetModule.Preset_SetInfo(
                 (short)(_curPresetIndex + 1),

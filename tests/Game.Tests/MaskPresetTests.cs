@@ -236,6 +236,25 @@ public class MaskPresetTests
         }
     }
 
+    // The leader is the first character's first preset: the same slot of another character,
+    // changed, leaves the leader as it was.
+    [Fact]
+    public void ASlotSavedForAnotherCharacterLeavesTheLeaderAsItWas()
+    {
+        using (Play play = new Play())
+        {
+            NewGuest(play, "Lee");
+            int leader = GameMgr.Inst.UserInfo.ActiveCharacterID;
+            play.Do("click \"LobbyChar3\" LobbyChar.onSelect", "click UIMsgBox.OnButtonYes", "wait 3", "click UIMsgBox.OnButtonNo", "wait 1");
+            PlaceSkillPreset();
+            play.Do("click UIGameSkillIconInfo.OnClick_Skill", "wait 1", "click UIPopupCharPreset.OnClick_PassiveSkillTab",
+                "click \"" + Popup + "UIPopupCharPreset/_dragpanelSkills/_itemPrefab_0\" UIGameSkillSimpleInfo.OnClick_Skill",
+                "click UIPopupCharPreset.OnClick_PassiveSkill1");
+            Assert.NotEqual(leader, GameMgr.Inst.UserInfo.ActiveCharacterID);
+            Assert.Equal(leader, NetModule.Preset_GetPresentInfo().mPresentCharID);
+        }
+    }
+
     // Two presets with other support skills (Vigour, life +100, in the first; Keen Eye, critical
     // hit chance +5%, in the second), each chosen before a tower floor: the stage's player has the
     // support skill that the chosen preset's combat power counts, and not the other.
