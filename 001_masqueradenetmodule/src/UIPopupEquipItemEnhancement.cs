@@ -809,6 +809,7 @@ public class UIPopupEquipItemEnhancement : BasePopup
 		{
 			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowDisconnectedMsgbox();
 			_isIngEnhancement = false;
+			MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPage(BASE_PAGE.CityTopMenu, "enableMenu", null);
 			return;
 		}
 
@@ -817,6 +818,7 @@ public class UIPopupEquipItemEnhancement : BasePopup
 		{
 			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowServerErrorMessageBox(_resItemIntensity.mResult);
 			_isIngEnhancement = false;
+			MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPage(BASE_PAGE.CityTopMenu, "enableMenu", null);
 			return;
 		}
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using masquerade_netmodule;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +43,15 @@ public class EquipUpgradeTests
             Assert.Contains("UIPopupEquipItemEnhancement/_curLv: 1/10", enhanced);
             Assert.Contains("UICityTopMenu/_lblGold: 800", enhanced);
             Assert.Contains("_itemName: [FFFFFF]Power Stone[-]\nlabel UI Root/LobbyMgr/_wndRoot/UIPopupEquipItemEnhancement/_dragpanelMaterialItems/_itemPrefab_0/_etcItemCount: x 1", enhanced);
+
+            // the last stone sold meanwhile: the server refuses an enhancement with it, and the top menu works again
+            long stone = 0;
+            GameMgr.Inst.UserInfo.GetItemMgr().GetMaterialItemCountBy(ITEMTYPE.MATERIAL, 601011000, ref stone);
+            NetModule.Item_Sell(new List<SellItem> { new SellItem { mItemIdx = stone, mCount = 1 } });
+            string refused = play.Do("click UIGameItemCountSimpleInfo.OnClick_Select", "click UIPopupEquipItemEnhancement.OnClick_Enhancement", "wait 1", "screen");
+            Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: ", refused);
+            Assert.Contains("popups: UIPopupInventory, UIPopupEquipItemDetailInfo, UIPopupEquipItemEnhancement, UIPopupShop\n",
+                play.Do("click UIMsgBox.OnButtonConfirm", "click UICityTopMenu.OnClickShopGoldPlus", "wait 1", "screen"));
         }
     }
 
