@@ -154,11 +154,10 @@ public class UIPopupEquipItemReforge : UIPopupInventoryModifyItemBase
 			return ;
 		}
 		
-		// The dialog takes powder index and amount from the item data, not from the next reforge
-		// row used for the check.
+		// The dialog takes powder index and amount from the next reforge row used for the check.
 		if(_reforgeNextData == null || _reforgeNextData.NeedMeteorPowder > _meteorPowderCnt)
 		{
-			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowMsgBoxMaterial(108136, _equipItemClient.ItemData.MeteorPowderIndex, _meteorPowderCnt, _equipItemClient.ItemData.NeedMeteorPowder
+			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowMsgBoxMaterial(108136, _reforgeNextData != null ? _reforgeNextData.MeteorPowderIndex : _equipItemClient.ItemData.MeteorPowderIndex, _meteorPowderCnt, _reforgeNextData != null ? _reforgeNextData.NeedMeteorPowder : _equipItemClient.ItemData.NeedMeteorPowder
 																				, ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.Gold, _cost);
 			_isProgressing = false;
 			return ;
