@@ -37,7 +37,7 @@ public class UIPopupEquipItemSubAbilityResetResult : BasePopup
                 });
                 if (findSubAbility != null) {
                     SubAbilityData subAbility = Singleton<DataMgr>.Inst.GetSubAbilityData(findSubAbility.subAbilityID);
-                    _subAbilityInfos[loop].Init(subAbility.StructAbilityGroup.Ability_Type, findSubAbility.ability_value,
+                    _subAbilityInfos[loop].Init(subAbility.StructAbilityGroup.Ability_Type, afterSubAbilities[loop].ability_value,
                                                 findSubAbility.ability_value == afterSubAbilities[loop].ability_value ? Color.white : Color.red);
                 }
                 else {
@@ -45,9 +45,8 @@ public class UIPopupEquipItemSubAbilityResetResult : BasePopup
                     _subAbilityInfos[loop].Init(subAbility.StructAbilityGroup.Ability_Type, afterSubAbilities[loop].ability_value, Color.red);
                 }
             }
-            // Hiding starts after the old list's count, so if the new list is shorter its trailing
-            // slots stay visible.
-            for (int loop = beforeSubAbilities.Count; loop < _subAbilityInfos.Length; ++loop) {
+            // Hiding starts after the new list's count, so slots past it are hidden.
+            for (int loop = afterSubAbilities.Count; loop < _subAbilityInfos.Length; ++loop) {
                 _subAbilityInfos[loop].gameObject.SetActive(false);
             }
             return true;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using masquerade_netmodule;
 using UnityEngine;
 using Xunit;
@@ -167,6 +168,9 @@ public class EquipUpgradeTests
             Assert.Contains("popups: UIPopupInventory, UIPopupEquipItemDetailInfo, UIPopupEquipItemSubAbilityReset, UIPopupEquipItemSubAbilityResetResult\n", reset);
             Assert.Contains("UIPopupEquipItemSubAbilityResetResult/_subAbilityInfos1/_lblName: ", reset);
             Assert.Contains("UICityTopMenu/_lblCash: 40", reset);
+            // the result shows the values that the reset drew, as the reset popup does
+            string drawn = Regex.Match(reset, "UIPopupEquipItemSubAbilityReset/_subAbilityInfos0/_lblValue: (.*)").Groups[1].Value;
+            Assert.Contains("UIPopupEquipItemSubAbilityResetResult/_subAbilityInfos0/_lblValue: " + drawn + "\n", reset);
 
             Assert.Null(Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
             play.Do("click UIPopupEquipItemSubAbilityResetResult.OnClick_Exit", "click UIPopupEquipItemSubAbilityReset.OnClick_Reset", "wait 1.5");
