@@ -439,7 +439,12 @@ public class UIPopupItemSales : BasePopup
         {
             // Parses the field again with commas removed, the same as OnChangeInputCount does.
             string text = _inputCount.value.Replace(",", string.Empty);
-            short sellCnt = short.Parse(text);
+            short sellCnt;
+            if (!short.TryParse(text, out sellCnt))
+            {
+                _isOnClick_Sell = false;
+                return;
+            }
             _selitemList.Add(new masquerade_netmodule.SellItem()
                              {
                                  mItemIdx = _baseItemClient.ItemIdx

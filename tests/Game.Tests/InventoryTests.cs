@@ -68,7 +68,9 @@ public class InventoryTests
             Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: Not enough materials.", refused);
             Assert.Contains("_lblGold: 3,000", refused);
 
-            string all = play.Do("click UIMsgBox.OnButtonConfirm", "input UIPopupItemSales._inputCount 5", "click UIPopupItemSales.OnClick_Sell", "wait 1", "screen");
+            // an emptied count sells nothing, and the count typed after it sells
+            string all = play.Do("click UIMsgBox.OnButtonConfirm", "input UIPopupItemSales._inputCount", "click UIPopupItemSales.OnClick_Sell",
+                "input UIPopupItemSales._inputCount 5", "click UIPopupItemSales.OnClick_Sell", "wait 1", "screen");
             Assert.Contains("_lblGold: 3,250", all);
             Assert.DoesNotContain("Drilling Tool", all);
             Assert.Contains("_lblIvenItemCount: [FFFFFF]13/200", all);
