@@ -407,6 +407,7 @@ public class UIPopupJewelItemEquipment : BasePopup
 	/// </summary>
 	private void changeSortType(SORT_TYPE sortType)
 	{
+		_curSortType = sortType;
 		switch (sortType)
 		{
 			case SORT_TYPE.StarGrade_Ascending:
@@ -895,12 +896,14 @@ public class UIPopupJewelItemEquipment : BasePopup
 			if(resJewelInstall == null)
 			{
 				ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowDisconnectedMsgbox(false);
+				_isAddJewelToHOle = false;
 				return;
 			}
 			
 			if (resJewelInstall.mResult != 0)
 			{
 				ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowServerErrorMessageBox(resJewelInstall.mResult);
+				_isAddJewelToHOle = false;
 				return;
 			}
 			
