@@ -238,6 +238,10 @@ public class UIPopupMaskItemEnhance : BasePopup
 			_goSuccess.gameObject.SetActive(true);
 			_effSuccess.Play(onFinishEffObj);
 		}
+		else
+		{
+			onFinishEffObj();
+		}
 	}
 
 	private void onFinishEffObj()
