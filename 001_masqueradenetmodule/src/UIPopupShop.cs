@@ -311,7 +311,7 @@ public class UIPopupShop : BasePopup
 
 		for (int i = 0; i < listShopItemClient.Count; i++)
 		{
-			if (listShopItemClient[i].Data.SellingType == shopItemClient.Data.SellingType)
+			if (listShopItemClient[i].Data.Index == shopItemClient.Data.Index)
 			{
 				listShopItemClient[i].mMaxStockCnt = shopItemClient.mMaxStockCnt;
 				listShopItemClient[i].mBuyCanCnt = shopItemClient.mBuyCanCnt;
