@@ -287,6 +287,9 @@ public class UIPopupShopRandomBox : BasePopup
         ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.Stamina = res.mRemainStamina;
         ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.EventMoney = res.mRemainEventMoney;
 
+        // 티켓 조각 개수를 갱신한다
+        refreshTicketCount(res.mRemainGachaTicket);
+
         // 메세지 박스를 표시하지 않음
         _isBuyingProcess = false;
     }
