@@ -112,7 +112,7 @@ public class UIResultNormalStageClear : MonoBehaviour
 			// The data is read before SetSpotClearLevel below, so Info.mClearLevel still holds the
 			// clear level from before this run. showClearExtendInfo compares that old level with
 			// the server's mClearLevel, so it must run before the local update.
-			showClearInfo(_resClearStage.mExp, ImmortalMonoBehaviourSingleton<StageMgr>.Inst.TotalMonsterKillCount,
+			showClearInfo(_resClearStage.mExp - ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetExp(), ImmortalMonoBehaviourSingleton<StageMgr>.Inst.TotalMonsterKillCount,
 				ImmortalMonoBehaviourSingleton<StageMgr>.Inst.MaxMultiKillCount,
 				ImmortalMonoBehaviourSingleton<StageMgr>.Inst.MaxComboCount,
 				ImmortalMonoBehaviourSingleton<StageMgr>.Inst.TotalClearTimeOfStage);

@@ -109,6 +109,8 @@ public class AdventureTests
             string city = play.Do("click UISceneFieldMap.OnClick_GoCity", "wait 3", "screen");
             Assert.Contains("scene: Lobby", city);
             Assert.Contains("pages: UICity, UICityMenu, UICityTopMenu\n", city);
+            // a second clear shows the experience it gained, not the new total
+            Assert.Contains("_uiResultNormalStageClear/_gainExp: 120", ClearStage11(play));
         }
     }
 
