@@ -135,10 +135,11 @@ public class UISimpleMsgBox : Singleton<UISimpleMsgBox>
         _msgbox.SetActive(false);
         if (_onDelegateMsgBoxResult != null)
         {
-            _onDelegateMsgBoxResult(MSGBOX_RESULT.YES);
-            // The callback is cleared after it runs. If the callback called Show again, the new
-            // callback is lost here.
+            DelegateMsgBoxResult onResult = _onDelegateMsgBoxResult;
+            // The callback is cleared before it runs, so a callback that calls Show again keeps
+            // its new callback.
             _onDelegateMsgBoxResult = null;
+            onResult(MSGBOX_RESULT.YES);
         }
     }
     private void onClieckYes()
@@ -146,8 +147,9 @@ public class UISimpleMsgBox : Singleton<UISimpleMsgBox>
         _msgbox.SetActive(false);
         if (_onDelegateMsgBoxResult != null)
         {
-            _onDelegateMsgBoxResult(MSGBOX_RESULT.YES);
+            DelegateMsgBoxResult onResult = _onDelegateMsgBoxResult;
             _onDelegateMsgBoxResult = null;
+            onResult(MSGBOX_RESULT.YES);
         }
     }
     private void onClieckNo()
@@ -155,8 +157,9 @@ public class UISimpleMsgBox : Singleton<UISimpleMsgBox>
         _msgbox.SetActive(false);
         if (_onDelegateMsgBoxResult != null)
         {
-            _onDelegateMsgBoxResult(MSGBOX_RESULT.NO);
+            DelegateMsgBoxResult onResult = _onDelegateMsgBoxResult;
             _onDelegateMsgBoxResult = null;
+            onResult(MSGBOX_RESULT.NO);
         }
     }
 }
