@@ -51,6 +51,11 @@ public class UIWanderShopItemInfo : UIScrollListBase
 			GrpRuby.SetActive( false );
 			CostGold.text = _shopItem.mPrice.ToString();
 		}
+		else
+		{
+			GrpGold.SetActive( false );
+			GrpRuby.SetActive( false );
+		}
 
 		updateItemInfo();
 	}
