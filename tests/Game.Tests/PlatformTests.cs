@@ -72,7 +72,7 @@ public class PlatformTests
         SecureInt32 gold = new SecureInt32(1500);
         SecureInt32 copy = new SecureInt32(gold);
         Assert.Equal(1500, (int)copy);
-        Assert.NotEqual(gold.GetHashCode(), copy.GetHashCode());
+        Assert.Equal(gold.GetHashCode(), copy.GetHashCode());
         Assert.True(gold.CompareTo(1000) > 0);
         Assert.Equal(-2L, (long)new SecureInt64(-2L));
         Assert.Equal((short)-7, (short)new SecureInt16((short)-7));

@@ -71,10 +71,10 @@ namespace VelraRia.Protection {
         public        bool        Equals(sbyte  obj) { return (@get() == (char)obj); }
 
 		/// <summary>
-		/// The hash comes from the native handle rather than the value, so two instances that are
-		/// Equals usually hash differently; hashing by value needs the converted number as the key.
+		/// The hash comes from the stored value, so two instances that are Equals hash the same;
+		/// hashing a plain number as the key still needs the converted number.
 		/// </summary>
-		public override int       GetHashCode(  ) { return handle.ToInt32(); }
+		public override int       GetHashCode(  ) { return @get().GetHashCode(); }
 		public        string      ToString( IFormatProvider provider ) { return ToString(); }
 		public override string    ToString(  ) { return @get().ToString(); }
 
@@ -148,7 +148,7 @@ namespace VelraRia.Protection {
         public        bool        Equals(short  obj  ) { return(@get() == obj);}
         public        bool        Equals(ushort obj) { return (@get() == (short)obj); }
 
-		public override int       GetHashCode(  ) { return( handle.ToInt32() ); }
+		public override int       GetHashCode(  ) { return( @get().GetHashCode() ); }
 		public        string      ToString( IFormatProvider provider ) { return( ToString() ); }
 		public override string    ToString(  ) { return( @get().ToString() ); }
         private short @get() {
@@ -212,7 +212,7 @@ namespace VelraRia.Protection {
         public        bool        Equals(Int32 obj) { return (@get() == obj); }
         public        bool        Equals(UInt32 obj) { return (@get() == (Int32)obj); }
 
-		public override int       GetHashCode(  ) { return( handle.ToInt32() ); }
+		public override int       GetHashCode(  ) { return( @get().GetHashCode() ); }
 		public        string      ToString( IFormatProvider provider ) { return( ToString() ); }
 		public override string    ToString(  ) { return( @get().ToString() ); }
         private Int32 @get() {
@@ -278,7 +278,7 @@ namespace VelraRia.Protection {
 		}
         public        bool	    Equals(long obj) { return (@get() == (long)obj); }
         public        bool      Equals(ulong obj) { return (@get() == (long)obj); }
-		public override int     GetHashCode() { return handle.ToInt32(); }
+		public override int     GetHashCode() { return @get().GetHashCode(); }
 		public        string    ToString( IFormatProvider provider ) { return ToString(); }
 		public override string  ToString(  ) { return( @get().ToString() ); }
         private long            @get() {
