@@ -196,6 +196,8 @@ namespace VelraRia
                 }
 
                 Dictionary<string, object> deserializeDataObject = Json.Deserialize(jsonData) as Dictionary<string, object>;
+                if (deserializeDataObject == null)
+                    return;
                 // A module name not found in ModuleNames maps to None, which has no table here, so
                 // the Add below would throw; duplicate subkeys would throw too.
                 foreach (KeyValuePair<string, object> entry in deserializeDataObject)
