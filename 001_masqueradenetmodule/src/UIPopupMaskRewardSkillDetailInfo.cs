@@ -138,7 +138,7 @@ public class UIPopupMaskRewardSkillDetailInfo : BasePopup
                     // If neither lookup finds data, passiveSkillData is null here and the throw is
                     // caught below.
                     _maskPassiveSkills[i].spriteName = passiveSkillData.ResourceName;
-                    _lblSkillNames[i].text = Singleton<DataMgr>.Inst.GetStringNameData(passiveSkillData.Index);
+                    _lblSkillNames[i].text = Singleton<DataMgr>.Inst.GetStringNameData(passiveSkillData.StringIndex);
                     _lblSkillDescs[i].text = Singleton<DataMgr>.Inst.GetStringDescData(passiveSkillData.UI_CurSkillInfo_StringIndex);
                     // Slots are numbered from 1 in the message, so slot i = 0 reads as 1.
                     _lblMsgs[i].text = Text.Str(string.Format(Singleton<DataMgr>.Inst.GetStringNameData(102128), i + 1));
