@@ -490,10 +490,10 @@ public class UICorpsBattleStart : BasePopup
             return;
 
         int rank = index;
-        // Tied kill counts share a rank only with the row directly above, one step back. With
-        // kills 10,10,10 the ranks shown are 1,1,2, not 1,1,1.
-        if (index > 0 && GameMgr.Inst.CorpsBattleUserList[index-1].mKillCount == GameMgr.Inst.CorpsBattleUserList[index].mKillCount)
-            rank = index - 1;
+        // Tied kill counts share the rank of the first row with that count: kills 10,10,10 show
+        // ranks 1,1,1.
+        while (rank > 0 && GameMgr.Inst.CorpsBattleUserList[rank-1].mKillCount == GameMgr.Inst.CorpsBattleUserList[index].mKillCount)
+            rank--;
 
         // The bar fraction is this user's share of all the monsters in the raid. Rank is passed
         // 1-based.
