@@ -621,6 +621,7 @@ public class UIPopupJewelItemEnhance : BasePopup
 		{
 			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowDisconnectedMsgbox();
 			_isOnClick_Enhancement = false;
+			MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPage( BASE_PAGE.CityTopMenu, "enableMenu", null );
 			return;
 		}
 
@@ -628,6 +629,7 @@ public class UIPopupJewelItemEnhance : BasePopup
 		{
 			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowServerErrorMessageBox( _res_Item_Intensify_Jewel.mResult );
 			_isOnClick_Enhancement = false;
+			MonoBehaviourSingleton<LobbyMgr>.Inst.SendMessageToPage( BASE_PAGE.CityTopMenu, "enableMenu", null );
 			return;
 		}
 
