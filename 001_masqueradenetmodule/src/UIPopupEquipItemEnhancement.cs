@@ -1106,6 +1106,9 @@ public class UIPopupEquipItemEnhancement : BasePopup
 			return;
 		}
 
+		// 현재 상태를 기록해둔다
+		_curSortType = sortType;
+
 		sortEquipItemList(sortType);
 
 		// 갱신
