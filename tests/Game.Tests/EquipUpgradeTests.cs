@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using masquerade_netmodule;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +44,15 @@ public class EquipUpgradeTests
             Assert.Contains("UIPopupEquipItemEnhancement/_curLv: 1/10", enhanced);
             Assert.Contains("UICityTopMenu/_lblGold: 800", enhanced);
             Assert.Contains("_itemName: [FFFFFF]Power Stone[-]\nlabel UI Root/LobbyMgr/_wndRoot/UIPopupEquipItemEnhancement/_dragpanelMaterialItems/_itemPrefab_0/_etcItemCount: x 1", enhanced);
+
+            // the last stone sold meanwhile: the server refuses an enhancement with it, and the top menu works again
+            long stone = 0;
+            GameMgr.Inst.UserInfo.GetItemMgr().GetMaterialItemCountBy(ITEMTYPE.MATERIAL, 601011000, ref stone);
+            NetModule.Item_Sell(new List<SellItem> { new SellItem { mItemIdx = stone, mCount = 1 } });
+            string refused = play.Do("click UIGameItemCountSimpleInfo.OnClick_Select", "click UIPopupEquipItemEnhancement.OnClick_Enhancement", "wait 1", "screen");
+            Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: ", refused);
+            Assert.Contains("popups: UIPopupInventory, UIPopupEquipItemDetailInfo, UIPopupEquipItemEnhancement, UIPopupShop\n",
+                play.Do("click UIMsgBox.OnButtonConfirm", "click UICityTopMenu.OnClickShopGoldPlus", "wait 1", "screen"));
         }
     }
 
@@ -156,6 +168,9 @@ public class EquipUpgradeTests
             Assert.Contains("popups: UIPopupInventory, UIPopupEquipItemDetailInfo, UIPopupEquipItemSubAbilityReset, UIPopupEquipItemSubAbilityResetResult\n", reset);
             Assert.Contains("UIPopupEquipItemSubAbilityResetResult/_subAbilityInfos1/_lblName: ", reset);
             Assert.Contains("UICityTopMenu/_lblCash: 40", reset);
+            // the result shows the values that the reset drew, as the reset popup does
+            string drawn = Regex.Match(reset, "UIPopupEquipItemSubAbilityReset/_subAbilityInfos0/_lblValue: (.*)").Groups[1].Value;
+            Assert.Contains("UIPopupEquipItemSubAbilityResetResult/_subAbilityInfos0/_lblValue: " + drawn + "\n", reset);
 
             Assert.Null(Object.FindObjectOfType<UIMsgBoxGoodsInSufficient>());
             play.Do("click UIPopupEquipItemSubAbilityResetResult.OnClick_Exit", "click UIPopupEquipItemSubAbilityReset.OnClick_Reset", "wait 1.5");
