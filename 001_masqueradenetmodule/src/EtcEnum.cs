@@ -63,7 +63,7 @@ public class UIArenaSeasonResult : BasePopup
 			// Second parameter is the total number of ranked players used as the percentile
 			// denominator; it must be a boxed int or the cast throws and Init returns false
 			// through the catch.
-			int num = (int)paramList[1];
+			int rankedCount = (int)paramList[1];
 			// The list is reused when the popup is re-initialised; clearing keeps entries from a
 			// previous result from accumulating.
 			if (_rewardList == null)
@@ -75,21 +75,21 @@ public class UIArenaSeasonResult : BasePopup
 				_rewardList.Clear();
 			}
 			_divisionLabel.text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(102171), res_PVP_ConfirmReward.mGroupID);
-			// Percentile from rank within a field of num players; e.g. num 200, rank 10 gives 100
-			// - (int)(100 * 190/200) = 100 - 95 = 5, shown as "10 (5%)". A zero num makes the
-			// float division yield NaN or infinity, so the cast result is unspecified, not an
-			// exception.
-			int num2 = 100 - (int)(100f * ((float)(num - res_PVP_ConfirmReward.mSeasonRanking) / (float)num));
-			_rankingLabel.text = Text.Str(res_PVP_ConfirmReward.mSeasonRanking.ToString(), " (", num2, "%)");
+			// Percentile from rank within a field of rankedCount players; e.g. rankedCount 200,
+			// rank 10 gives 100 - (int)(100 * 190/200) = 100 - 95 = 5, shown as "10 (5%)". A zero
+			// rankedCount makes the float division yield NaN or infinity, so the cast result is
+			// unspecified, not an exception.
+			int topPercent = 100 - (int)(100f * ((float)(rankedCount - res_PVP_ConfirmReward.mSeasonRanking) / (float)rankedCount));
+			_rankingLabel.text = Text.Str(res_PVP_ConfirmReward.mSeasonRanking.ToString(), " (", topPercent, "%)");
 			_arenaPointLabel.text = res_PVP_ConfirmReward.mPoint.ToString();
 			// Lower ranking numbers are better, so a new record means this season's rank beat the
 			// stored best; an equal rank does not count.
-			bool flag = res_PVP_ConfirmReward.mSeasonRanking < res_PVP_ConfirmReward.mHistoryuTopRanking;
-			NGUITools.SetActive(((Component)_newRecordLabel).gameObject, flag);
-			NGUITools.SetActive(((Component)_newRecordRewardLabel).gameObject, flag);
+			bool isNewRecord = res_PVP_ConfirmReward.mSeasonRanking < res_PVP_ConfirmReward.mHistoryuTopRanking;
+			NGUITools.SetActive(_newRecordLabel.gameObject, isNewRecord);
+			NGUITools.SetActive(_newRecordRewardLabel.gameObject, isNewRecord);
 			// The new-record entry is inserted first so it heads the list, ahead of the fixed ruby
 			// and arena point entries.
-			if (flag)
+			if (isNewRecord)
 			{
 				_rewardList.Add(new UIArenaSeasonResultRewardData(Singleton<DataMgr>.Inst.GetStringNameData(102252), res_PVP_ConfirmReward.mAddArenaPoint));
 			}
@@ -124,7 +124,7 @@ public class UIArenaSeasonResult : BasePopup
 			UIArenaSeasonResultSimpleInfo component = item.Target.GetComponent<UIArenaSeasonResultSimpleInfo>();
 			if (!(component == null))
 			{
-				((Component)component).gameObject.SetActive(true);
+				component.gameObject.SetActive(true);
 				component.Init(_rewardList[index].Name, _rewardList[index].Count);
 			}
 		}
@@ -177,7 +177,7 @@ public class UIArenaSeasonReward : BasePopup
 			UIArenaRewardSimpleInfo component = item.Target.GetComponent<UIArenaRewardSimpleInfo>();
 			if (!(component == null))
 			{
-				((Component)component).gameObject.SetActive(true);
+				component.gameObject.SetActive(true);
 				component.Init(_arenaData.StructRewardGroup[index]);
 			}
 		}
@@ -413,14 +413,14 @@ public class UIScrollCorpsBattlePartyUser : UIScrollListBase
 			// Grades 1 to 3 use an icon named icon_grade_N; larger grades fall back to plain text.
 			if (grade <= 3)
 			{
-				((Component)GradeImg).gameObject.SetActive(true);
-				((Component)GradeText).gameObject.SetActive(false);
+				GradeImg.gameObject.SetActive(true);
+				GradeText.gameObject.SetActive(false);
 				GradeImg.spriteName = Text.Str("icon_grade_", grade);
 			}
 			else
 			{
-				((Component)GradeImg).gameObject.SetActive(false);
-				((Component)GradeText).gameObject.SetActive(true);
+				GradeImg.gameObject.SetActive(false);
+				GradeText.gameObject.SetActive(true);
 				GradeText.text = grade.ToString();
 			}
 			GameUIMgr.SetFrameAndFace(badgeID, ref _sprCharFrame);
@@ -540,24 +540,25 @@ public class UICorpsInfo : UIScrollListBase
 			_appearBossMsg.SetActive(_corpsBattleInfo.mStatus == 3);
 			if (_corpsBattleInfo.mStatus == 1)
 			{
-				((Component)_sprBossImage).gameObject.SetActive(_corpsBattleInfo.mRemainNPCCnt > 0);
-				((Component)_sprClearImage).gameObject.SetActive(_corpsBattleInfo.mRemainNPCCnt <= 0);
+				_sprBossImage.gameObject.SetActive(_corpsBattleInfo.mRemainNPCCnt > 0);
+				_sprClearImage.gameObject.SetActive(_corpsBattleInfo.mRemainNPCCnt <= 0);
 				// Bar fills by the remaining count over the table total, e.g. 3 remaining of 12
 				// gives 0.25. A zero MonsterNumber makes the float division produce NaN or
 				// infinity rather than throw.
-				_progressRate.value = (float)_corpsBattleInfo.mRemainNPCCnt / (float)corpsBattleData.MonsterNumber;
+				_progressRate.value = (float)_corpsBattleInfo.mRemainNPCCnt / corpsBattleData.MonsterNumber;
+
 				_lblProgressText.text = Text.Str(_corpsBattleInfo.mRemainNPCCnt, "/", corpsBattleData.MonsterNumber);
 			}
 			else
 			{
-				((Component)_sprBossImage).gameObject.SetActive(true);
-				((Component)_sprClearImage).gameObject.SetActive(false);
+				_sprBossImage.gameObject.SetActive(true);
+				_sprClearImage.gameObject.SetActive(false);
 			}
 			_lblDiscoverer.text = _corpsBattleInfo.mOwnerNickname;
 			_remainTime = _corpsBattleInfo.mRemainTime;
 			if (_corpsBattleInfo.mStatus == 1)
 			{
-				((Component)_lblRemainTime).gameObject.SetActive(true);
+				_lblRemainTime.gameObject.SetActive(true);
 				// mFirstJoin of zero shows the ruby cost; any nonzero value shows the free entry
 				// instead.
 				_grpCost.SetActive(_corpsBattleInfo.mFirstJoin == 0);
@@ -570,7 +571,7 @@ public class UICorpsInfo : UIScrollListBase
 			}
 			else if (_corpsBattleInfo.mStatus == 2 || _corpsBattleInfo.mStatus == 4)
 			{
-				((Component)_lblRemainTime).gameObject.SetActive(false);
+				_lblRemainTime.gameObject.SetActive(false);
 				_grpCost.SetActive(false);
 				_grpFree.SetActive(false);
 				_grpRewardBoss.SetActive(true);
@@ -578,7 +579,7 @@ public class UICorpsInfo : UIScrollListBase
 			}
 			else
 			{
-				((Component)_lblRemainTime).gameObject.SetActive(true);
+				_lblRemainTime.gameObject.SetActive(true);
 				_grpCost.SetActive(false);
 				_grpFree.SetActive(false);
 				_grpRewardBoss.SetActive(true);

@@ -1713,10 +1713,10 @@ public class GlobalFunction
 			fs.Close();
 
 			// decrypt GameData.bytes
-			byte[] array = Obfuscation.Util.Decrypt(bytes);
+			byte[] decrypted = Obfuscation.Util.Decrypt(bytes);
 
 			// read game data version
-			using (MemoryStream memoryStream = new MemoryStream(array))
+			using (MemoryStream memoryStream = new MemoryStream(decrypted))
 			using (BinaryReader binaryReader = new BinaryReader(memoryStream))
 			{
 				// The first 8 bytes of the decrypted data are the version, as a little-endian
@@ -1752,10 +1752,10 @@ public class GlobalFunction
 			fs.Close();
 			
 			// decrypt StringData.bytes
-			byte[] array = Obfuscation.Util.Decrypt(bytes);
+			byte[] decrypted = Obfuscation.Util.Decrypt(bytes);
 			
 			// read string data version
-			using (MemoryStream memoryStream = new MemoryStream(array))
+			using (MemoryStream memoryStream = new MemoryStream(decrypted))
 			using (BinaryReader binaryReader = new BinaryReader(memoryStream))
 			{
 				return binaryReader.ReadInt64();

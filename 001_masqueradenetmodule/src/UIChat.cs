@@ -1161,16 +1161,16 @@ public class UIChat : MonoBehaviour
         // channel is scaled by 255, rounded, clamped to 0..255 and written as two hex digits. For
         // example, Color(1, 0.5, 0, 1) gives "[FF8000FF]", because 0.5 * 255 = 127.5 rounds to 128
         // (0x80).
-        string text = "[";
-        int num = 0;
+        string colorTag = "[";
+        int channel = 0;
         for (int i = 0; i < 4; i++)
         {
-            num = Mathf.Clamp(Mathf.RoundToInt(color[i] * 255f), 0, 255);
-            num &= 255;
-            text = Text.Str(text, num.ToString("X2"));
+            channel = Mathf.Clamp(Mathf.RoundToInt(color[i] * 255f), 0, 255);
+            channel &= 255;
+            colorTag = Text.Str(colorTag, channel.ToString("X2"));
         }
-        text = Text.Str(text, "]");
-        return text;
+        colorTag = Text.Str(colorTag, "]");
+        return colorTag;
     }
 
     #endregion
@@ -1285,12 +1285,12 @@ public class UIChat : MonoBehaviour
             return;
         }
 
-        UIScrollChatLabel uIScrollChatLabel = item.Target.GetComponent<UIScrollChatLabel>();
-        if (uIScrollChatLabel == null)
+        UIScrollChatLabel chatLabel = item.Target.GetComponent<UIScrollChatLabel>();
+        if (chatLabel == null)
             return;
 
-        uIScrollChatLabel.gameObject.SetActive(true);
-        uIScrollChatLabel.Init(this, _listChat[_curTabType][index]);
+        chatLabel.gameObject.SetActive(true);
+        chatLabel.Init(this, _listChat[_curTabType][index]);
     }
 
 	/// <summary>
@@ -1304,12 +1304,12 @@ public class UIChat : MonoBehaviour
             return;
         }
 
-        UIScrollChatLabel uIScrollChatLabel = item.Target.GetComponent<UIScrollChatLabel>();
-        if (uIScrollChatLabel == null)
+        UIScrollChatLabel chatLabel = item.Target.GetComponent<UIScrollChatLabel>();
+        if (chatLabel == null)
             return;
 
-        uIScrollChatLabel.gameObject.SetActive(true);
-        uIScrollChatLabel.Init(this, _listItemGain[index]);
+        chatLabel.gameObject.SetActive(true);
+        chatLabel.Init(this, _listItemGain[index]);
     }
 
 	/// <summary>
@@ -1323,12 +1323,12 @@ public class UIChat : MonoBehaviour
             return;
         }
 
-        UIScrollChatLabel uIScrollChatLabel = item.Target.GetComponent<UIScrollChatLabel>();
-        if (uIScrollChatLabel == null)
+        UIScrollChatLabel chatLabel = item.Target.GetComponent<UIScrollChatLabel>();
+        if (chatLabel == null)
             return;
 
-        uIScrollChatLabel.gameObject.SetActive(true);
-        uIScrollChatLabel.Init(this, _listNotice[index]);
+        chatLabel.gameObject.SetActive(true);
+        chatLabel.Init(this, _listNotice[index]);
     }
 
     #endregion
@@ -1657,12 +1657,12 @@ public class UIChat : MonoBehaviour
             return;
         }
 
-        UIChatMultiLanguageInfo uIScrollChatToggleLanguage = item.Target.GetComponent<UIChatMultiLanguageInfo>();
-        if (uIScrollChatToggleLanguage == null)
+        UIChatMultiLanguageInfo languageInfo = item.Target.GetComponent<UIChatMultiLanguageInfo>();
+        if (languageInfo == null)
             return;
 
-        uIScrollChatToggleLanguage.gameObject.SetActive(true);
-        uIScrollChatToggleLanguage.Init(this, _listMultiLanguage[index].SystemLanguage, _listMultiLanguage[index].IsOn);
+        languageInfo.gameObject.SetActive(true);
+        languageInfo.Init(this, _listMultiLanguage[index].SystemLanguage, _listMultiLanguage[index].IsOn);
     }
 
     

@@ -90,7 +90,7 @@ public class UICityTopMenu : BasePage
 		StopAllCoroutines();
 		// At teardown the manager or its user info may already be gone, so unsubscribing is
 		// guarded.
-		if ((Object)ImmortalMonoBehaviourSingleton<GameMgr>.Inst != (Object)null && ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo != null)
+		if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst != null && ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo != null)
 		{
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.OnRuby -= onRuby;
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.OnGold -= onGold;
@@ -106,7 +106,7 @@ public class UICityTopMenu : BasePage
 	protected override void OnEnterScene()
 	{
 		_btnCorpsBattle.gameObject.SetActive(false);
-		if ((Object)_goBuffEvent != (Object)null)
+		if (_goBuffEvent != null)
 		{
 			_goBuffEvent.SetActive(false);
 		}
@@ -147,7 +147,7 @@ public class UICityTopMenu : BasePage
 
 	private void hideBuffEventUI()
 	{
-		if ((Object)_goBuffEvent != (Object)null)
+		if (_goBuffEvent != null)
 		{
 			_goBuffEvent.SetActive(value: false);
 		}
@@ -155,7 +155,7 @@ public class UICityTopMenu : BasePage
 
 	private void refreshBuffEvent()
 	{
-		if ((Object)_goBuffEvent != (Object)null)
+		if (_goBuffEvent != null)
 		{
 			bool active = LobbyInfo.General_CityInfo.mListBuff.Count > 0 && ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.MySpace == MYSPACE.Lobby;
 			_goBuffEvent.SetActive(active);
@@ -189,7 +189,7 @@ public class UICityTopMenu : BasePage
 				}
 			}
 		}
-		if (LobbyInfo.General_CityInfo.mListBuff.Count <= 0 && (Object)_goBuffEvent != (Object)null)
+		if (LobbyInfo.General_CityInfo.mListBuff.Count <= 0 && _goBuffEvent != null)
 		{
 			_goBuffEvent.SetActive(value: false);
 		}
@@ -397,15 +397,15 @@ public class UICityTopMenu : BasePage
 	{
 		try
 		{
-			int num = (int)Singleton<DataMgr>.Inst.GetFormulaValue(FORMULA.WB_TICKET_MAX);
-			if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.WorldBossTicket >= num)
+			int ticketMax = (int)Singleton<DataMgr>.Inst.GetFormulaValue(FORMULA.WB_TICKET_MAX);
+			if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.WorldBossTicket >= ticketMax)
 			{
-				_lblWorldBossTicket.text = Text.Str(ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.GetTextColorMaxStamina(), ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.WorldBossTicket.ToString("#,0"), "[-]/", num);
+				_lblWorldBossTicket.text = Text.Str(ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.GetTextColorMaxStamina(), ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.WorldBossTicket.ToString("#,0"), "[-]/", ticketMax);
 				_lblWorldBossTicketRemainTime.text = string.Empty;
 			}
 			else
 			{
-				_lblWorldBossTicket.text = Text.Str(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.WorldBossTicket.ToString("#,0"), "/", num);
+				_lblWorldBossTicket.text = Text.Str(ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.WorldBossTicket.ToString("#,0"), "/", ticketMax);
 				_lblWorldBossTicketRemainTime.text = getRemainTime(Util.GetRemainTimeByRealTime(_reaminTimeForWorldBossTicket, _saveWorldBossTicketRealTime));
 			}
 		}
@@ -592,7 +592,7 @@ public class UICityTopMenu : BasePage
 		{
 			checkWorldBossButton();
 		}
-		if ((Object)_goBuffEvent != (Object)null)
+		if (_goBuffEvent != null)
 		{
 			_goBuffEvent.SetActive(!MonoBehaviourSingleton<LobbyMgr>.Inst.IsExistOpenPopup() && LobbyInfo.General_CityInfo.mListBuff.Count > 0);
 		}
@@ -720,7 +720,7 @@ public class UICityTopMenu : BasePage
 
 	private void onRefreshWanderShopInfo()
 	{
-		if (!((Object)_btnWanderShop == (Object)null))
+		if (!(_btnWanderShop == null))
 		{
 			if (LobbyInfo.General_CityInfo.mExistWanderShop <= 0)
 			{

@@ -107,19 +107,20 @@ public class UICorpsBattleReward : BasePopup
 		{
 			return;
 		}
-		UIScrollCorpsBattlePartyUser uIScrollCorpsBattlePartyUser = item.Target.GetComponent<UIScrollCorpsBattlePartyUser>();
-		if (!(uIScrollCorpsBattlePartyUser == null))
+		UIScrollCorpsBattlePartyUser partyUser = item.Target.GetComponent<UIScrollCorpsBattlePartyUser>();
+		if (!(partyUser == null))
 		{
-			int num = index;
+			int rank = index;
 			// Ties share the rank of the first row with the same kill count: kills 10, 8, 8, 8 show
 			// ranks 1, 2, 2, 2.
-			while (num > 0 && _resRewardCorpBattle.mlistAttendUser[num - 1].mKillCount == _resRewardCorpBattle.mlistAttendUser[index].mKillCount)
+			while (rank > 0 && _resRewardCorpBattle.mlistAttendUser[rank - 1].mKillCount == _resRewardCorpBattle.mlistAttendUser[index].mKillCount)
 			{
-				num--;
+				rank--;
 			}
 			// Ratio is kills over the raid's monster total, e.g. 3 of 12 gives 0.25; a zero
 			// MonsterNumber gives infinity or NaN.
-			if (!uIScrollCorpsBattlePartyUser.Init(num + 1, _resRewardCorpBattle.mlistAttendUser[index], (float)_resRewardCorpBattle.mlistAttendUser[index].mKillCount / (float)_corpsBattleData.MonsterNumber))
+			if (!partyUser.Init(rank + 1, _resRewardCorpBattle.mlistAttendUser[index], (float)_resRewardCorpBattle.mlistAttendUser[index].mKillCount / _corpsBattleData.MonsterNumber))
+
 			{
 				return;
 			}

@@ -223,8 +223,8 @@ public class UIInfiniteTower : BasePopup
 			return;
 		}
 		// The ticket cost depends on the current floor's level, not on a fixed amount.
-		int num = (int)Singleton<DataMgr>.Inst.GetFormulaValueByLevel(Formula.Infinite_Ticket_Use, ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.InfiniteTowerCurFloor);
-		if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.InfiniteTowerTicketCount < num)
+		int ticketCost = (int)Singleton<DataMgr>.Inst.GetFormulaValueByLevel(Formula.Infinite_Ticket_Use, ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.InfiniteTowerCurFloor);
+		if (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.InfiniteTowerTicketCount < ticketCost)
 		{
 			ImmortalMonoBehaviourSingleton<GameUIMgr>.Inst.ShowMessageBox(Singleton<DataMgr>.Inst.GetStringNameData(130006), MODAL_TYPE.OK, null, false);
 			return;
@@ -259,7 +259,7 @@ public class UIInfiniteTower : BasePopup
 			InfiniteTowerData infiniteTowerData = this._infiniteTowerDataDic[this._selectedFloor];
 			// Tickets are deducted locally only after the server accepts the start, so a failed
 			// request leaves the count unchanged.
-			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.InfiniteTowerTicketCount -= num;
+			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.InfiniteTowerTicketCount -= ticketCost;
 			this.onRefreshTicketCount();
 			this._skillPreset.ApplyPreset();
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.BattleSesssionKey = res_InfiniteTop_StartStage.mPlaySessionKey;
@@ -297,9 +297,9 @@ public class UIInfiniteTower : BasePopup
 				}
 				// Splits the seconds into zero-padded minutes and seconds. For example, 125 gives
 				// "02" and "05".
-				int num = this._remainTimeAddTicket / 60;
-				int num2 = this._remainTimeAddTicket % 60;
-				this._remainRechargeTime.text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(130013), (num >= 10) ? num.ToString() : ("0" + num), (num2 >= 10) ? num2.ToString() : ("0" + num2));
+				int minutes = this._remainTimeAddTicket / 60;
+				int seconds = this._remainTimeAddTicket % 60;
+				this._remainRechargeTime.text = string.Format(Singleton<DataMgr>.Inst.GetStringNameData(130013), (minutes >= 10) ? minutes.ToString() : ("0" + minutes), (seconds >= 10) ? seconds.ToString() : ("0" + seconds));
 				this._remainTimeAddTicket--;
 			}
 			else
@@ -388,12 +388,12 @@ public class UIInfiniteTower : BasePopup
 			return;
 		}
 		// Turns the row index back into a floor number (Count minus index).
-		int num = Singleton<DataMgr>.Inst.InfiniteTowerDataList.Count - index;
-		if (!this._infiniteTowerDataDic.ContainsKey(num))
+		int floor = Singleton<DataMgr>.Inst.InfiniteTowerDataList.Count - index;
+		if (!this._infiniteTowerDataDic.ContainsKey(floor))
 		{
 			return;
 		}
-		InfiniteTowerData infiniteTowerData = this._infiniteTowerDataDic[num];
+		InfiniteTowerData infiniteTowerData = this._infiniteTowerDataDic[floor];
 		if (infiniteTowerData == null)
 		{
 			return;

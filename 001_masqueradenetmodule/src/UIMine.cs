@@ -58,8 +58,8 @@ public class UIMine : BasePopup
 		{
 			return;
 		}
-		bool flag = component.Init(base.gameObject, this._mineList.mlistMineInfo[slotIndex]);
-		if (!flag)
+		if (!component.Init(base.gameObject, this._mineList.mlistMineInfo[slotIndex]))
+
 		{
 			return;
 		}

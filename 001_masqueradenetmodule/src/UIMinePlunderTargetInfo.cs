@@ -61,13 +61,12 @@ public class UIMinePlunderTargetInfo : MonoBehaviour
 	public void OnClick_Plunder()
 	{
 		// The raid starts only when the inventory has room.
-		bool flag = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().CheckInventoryFull();
-		if (!flag)
+		if (!ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().CheckInventoryFull())
 		{
 			// When gold or ruby is full, a message box asks first and deleCheckFullGoods starts
 			// the raid on confirm; the raid opens directly only when neither is full.
-			bool flag2 = GlobalFunction.CheckFullGoodsByContentAction(deleCheckFullGoods, REWARDTYPE.GOLD, REWARDTYPE.RUBY);
-			if (!flag2)
+			if (!GlobalFunction.CheckFullGoodsByContentAction(deleCheckFullGoods, REWARDTYPE.GOLD, REWARDTYPE.RUBY))
+
 			{
 				MonoBehaviourSingleton<LobbyMgr>.Inst.OpenUIPopup("UIPopupMinePlunderStart", _plunderMineInfo, _mineIdx);
 			}

@@ -164,12 +164,12 @@ public class UINarration : MonoBehaviour
 		}
 		// One row per queued line, capped at two rows. With 44 px rows, 5 lines give 88. The
 		// background is set only in the lobby.
-		int num = _narrationList.Count * _onLineHeight;
-		if (num > _onLineHeight * 2)
+		int height = _narrationList.Count * _onLineHeight;
+		if (height > _onLineHeight * 2)
 		{
-			num = _onLineHeight * 2;
+			height = _onLineHeight * 2;
 		}
 		_sprBG.enabled = true;
-		_sprBG.height = num;
+		_sprBG.height = height;
 	}
 }

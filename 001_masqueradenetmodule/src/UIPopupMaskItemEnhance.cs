@@ -72,11 +72,11 @@ public class UIPopupMaskItemEnhance : BasePopup
 		_listMaskPieces = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetMaterialItemList(ITEMTYPE.MASKPIECE, 0, 7);
 		// The piece this mask needs goes to the front and the rest are sorted by ItemID; if it is
 		// absent, the list keeps the order returned.
-		int num = _listMaskPieces.FindIndex((MaterialItem_Client mp) => mp.ItemID == _maskItemClient.ItemData.MaterialIndex);
-		if (num != -1)
+		int neededIndex = _listMaskPieces.FindIndex((MaterialItem_Client mp) => mp.ItemID == _maskItemClient.ItemData.MaterialIndex);
+		if (neededIndex != -1)
 		{
-			MaterialItem_Client item = _listMaskPieces[num];
-			_listMaskPieces.RemoveAt(num);
+			MaterialItem_Client item = _listMaskPieces[neededIndex];
+			_listMaskPieces.RemoveAt(neededIndex);
 			_listMaskPieces.Sort((MaterialItem_Client mp1, MaterialItem_Client mp2) => mp1.ItemID.CompareTo(mp2.ItemID));
 			_listMaskPieces.Insert(0, item);
 		}

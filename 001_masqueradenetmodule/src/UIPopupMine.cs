@@ -43,8 +43,8 @@ public class UIPopupMine : BasePopup
 			UIScrollMineInfo component = item.Target.GetComponent<UIScrollMineInfo>();
 			if (!(component == null))
 			{
-				bool flag = component.Init(base.gameObject, MonoBehaviourSingleton<LobbyMgr>.Inst.Res_Mine_GetList.mlistMineInfo[slotIndex]);
-				if (flag)
+				if (component.Init(base.gameObject, MonoBehaviourSingleton<LobbyMgr>.Inst.Res_Mine_GetList.mlistMineInfo[slotIndex]))
+
 				{
 					item.Target.SetActive(true);
 				}
@@ -60,11 +60,11 @@ public class UIPopupMine : BasePopup
 			return;
 		}
 		// Null entries are removed back to front so the removals don't shift unread indexes.
-		for (int num = MonoBehaviourSingleton<LobbyMgr>.Inst.Res_Mine_GetList.mlistMineInfo.Count - 1; num >= 0; num--)
+		for (int i = MonoBehaviourSingleton<LobbyMgr>.Inst.Res_Mine_GetList.mlistMineInfo.Count - 1; i >= 0; i--)
 		{
-			if (MonoBehaviourSingleton<LobbyMgr>.Inst.Res_Mine_GetList.mlistMineInfo[num] == null)
+			if (MonoBehaviourSingleton<LobbyMgr>.Inst.Res_Mine_GetList.mlistMineInfo[i] == null)
 			{
-				MonoBehaviourSingleton<LobbyMgr>.Inst.Res_Mine_GetList.mlistMineInfo.RemoveAt(num);
+				MonoBehaviourSingleton<LobbyMgr>.Inst.Res_Mine_GetList.mlistMineInfo.RemoveAt(i);
 			}
 		}
 		// Type 2 mines are listed first, type 1 last, and other types between them in ascending

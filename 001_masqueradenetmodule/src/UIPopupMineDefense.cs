@@ -262,8 +262,8 @@ public class UIPopupMineDefense : BasePopup
 			// IsSelect is derived from _selectedUserIndex on every draw, so a recycled row never
 			// keeps an old highlight.
 			_listUsers[slotIndex].IsSelect = _selectedUserIndex == slotIndex;
-			bool flag = component.InitAsFriend(base.gameObject, _listUsers[slotIndex].CharClass, _listUsers[slotIndex].Info.mBadgeID, _listUsers[slotIndex].Info.mNickname, _listUsers[slotIndex].Info.mLevel, _listUsers[slotIndex].Info.mAttack, _listUsers[slotIndex].Info.mArmor, _listUsers[slotIndex].UserStatus, _listUsers[slotIndex].IsSelect, _listUsers[slotIndex].mRemainRestTime);
-			if (flag)
+			if (component.InitAsFriend(base.gameObject, _listUsers[slotIndex].CharClass, _listUsers[slotIndex].Info.mBadgeID, _listUsers[slotIndex].Info.mNickname, _listUsers[slotIndex].Info.mLevel, _listUsers[slotIndex].Info.mAttack, _listUsers[slotIndex].Info.mArmor, _listUsers[slotIndex].UserStatus, _listUsers[slotIndex].IsSelect, _listUsers[slotIndex].mRemainRestTime))
+
 			{
 				item.Target.SetActive(true);
 			}

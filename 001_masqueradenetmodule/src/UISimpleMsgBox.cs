@@ -24,10 +24,10 @@ public class UISimpleMsgBox : Singleton<UISimpleMsgBox>
     {
         // If the prefab fails to load, this returns with _msgbox still null and the caller's
         // SetActive call throws.
-        GameObject uISimpleMsgBox = Resources.Load<GameObject>("UI_inAPK/UISimpleMsgBox");
-        if (uISimpleMsgBox == null) return;
-        uISimpleMsgBox.CreatePool();
-        _msgbox = uISimpleMsgBox.Spawn();
+        GameObject msgBoxPrefab = Resources.Load<GameObject>("UI_inAPK/UISimpleMsgBox");
+        if (msgBoxPrefab == null) return;
+        msgBoxPrefab.CreatePool();
+        _msgbox = msgBoxPrefab.Spawn();
         _goTitle = _msgbox.transform.FindChild("grp_title").gameObject;
         _lblTitle = _goTitle.transform.FindChild("lbl_title").GetComponent<UILabel>();
         _lblText = _msgbox.transform.FindChild("lbl_text").GetComponent<UILabel>();

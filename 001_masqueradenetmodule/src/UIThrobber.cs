@@ -11,8 +11,8 @@ public class UIThrobber
 
     private void initThrobber()
     {
-        GameObject uIThrobber = Resources.Load<GameObject>("UI_inAPK/UIThrobber");
-        _throbber = (GameObject)Object.Instantiate(uIThrobber);
+        GameObject throbberPrefab = Resources.Load<GameObject>("UI_inAPK/UIThrobber");
+        _throbber = (GameObject)Object.Instantiate(throbberPrefab);
         Object.DontDestroyOnLoad(_throbber);
         _lblText = _throbber.transform.FindChild("lbl_text").GetComponent<UILabel>();
     }
