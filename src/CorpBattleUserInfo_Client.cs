@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+internal class CorpBattleUserInfo_Client
+{
+	public masquerade_netmodule.CorpBattleUser User;
+
+	public int Number = 1;
+}
