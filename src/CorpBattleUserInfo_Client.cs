@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using UnityEngine;
-
 internal class CorpBattleUserInfo_Client
 {
 	public masquerade_netmodule.CorpBattleUser User;
