@@ -210,15 +210,18 @@ public class UIPopupMaskItemEnhance : BasePopup
 	{
 		ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.Gold = _res_Mask_Upgrade.mRemainGameMoney;
 		ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().ConsumeMaterial(_res_Mask_Upgrade.mSpriteItemIdx, _res_Mask_Upgrade.mRemainSpriteItemCount, true);
-		// If the upgraded mask is the one worn, the character and the preset both point at the new
-		// ID.
+		// If the upgraded mask is the one worn, the character, the preset and the item list all point
+		// at the new ID.
 		if (_maskItemClient.MaskID == ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.ActiveCharacterSlot.Info.mUseMaskID)
 		{
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.ActiveCharacterSlot.Info.mUseMaskID = _res_Mask_Upgrade.mNewMaskID;
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.UsingPresetInfo.mMaskID = _res_Mask_Upgrade.mNewMaskID;
+			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().ActiveMaskID = _res_Mask_Upgrade.mNewMaskID;
 		}
 		_maskItemClient.MaskID = _res_Mask_Upgrade.mNewMaskID;
 		_maskItemClient.ItemData = Singleton<DataMgr>.Inst.GetMaskItemData(_res_Mask_Upgrade.mNewMaskID);
+		// The character's stats are applied again, so a worn mask's new abilities replace its old ones.
+		ItemMgr.ApplyEquippedItemsToCharProp();
 		_maskItemClient.MaskPieceCount = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetItemCount(ITEMTYPE.MASKPIECE, _maskItemClient.ItemData.MaterialIndex);
 		refreshUI();
 		// When pieces run out the list is rebuilt, since its length changes.

@@ -109,6 +109,9 @@ public class MaskPresetTests
 
             string lacking = play.Do("click UIPopupMaskItemEnhance.OnClick_Enhance", "screen");
             Assert.Contains("message box GameUIMgr/_uiMsgBox/_contents: Not enough mask pieces.", lacking);
+            // the upgraded mask is the worn one: the mask screen shows the stats it gives, as after a new start
+            Assert.Contains(Popup + "UIPopupMask/_labelAP: 87", play.Do("click UIMsgBox.OnButtonConfirm", "click UIPopupMaskItemEnhance.OnClick_Exit",
+                "click UIPopupMaskItemInfoEquip.OnClick_Exit", "wait 1", "screen"));
 
             StartAgain(play);
             Assert.Equal(201011001, Worn().mUseMaskID);
