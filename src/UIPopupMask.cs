@@ -384,12 +384,16 @@ public class UIPopupMask : BasePopup
 	// 마스크조각 리스트창 정보 리프래시
 	void refreshMaskPieceList()
 	{ 
+		int oldCount = _listMaskPiece.Count;
 		_listMaskPiece = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetMaterialItemList(ITEMTYPE.MASKPIECE, 0, GlobalConst.MaxStarGrade);		
 		_listMaskPiece.Sort( delegate( MaterialItem_Client maskPiece1, MaterialItem_Client maskPiece2 )
 		                    {
 								return maskPiece1.ItemData.Index.CompareTo(maskPiece2.ItemData.Index);
 							} );
-		// The piece panel is rebuilt because the number of pieces may change after a sale.
+		// The piece panel is rebuilt because the number of pieces may change after a sale; when a
+		// piece type is gone, the selection no longer names its piece and is cleared.
+		if ( _listMaskPiece.Count != oldCount )
+			_selectedMaskPieceIndex = -1;
 		_dragPanelMaskPieces.Init( _listMaskPiece.Count, callbackMaskPieceInfo );
 
 		// 마스크 리스트 카운트 정보 갱신

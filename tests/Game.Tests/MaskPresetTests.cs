@@ -100,8 +100,8 @@ public class MaskPresetTests
         using (Play play = new Play())
         {
             NewGuest(play, "Una");
-            play.Do("click UICityMenu.OnClick_Sub_Mask", "wait 1", "click UIPopupMask.OnClick_CurMask_DetailInfo", "wait 1",
-                "click UIPopupMaskItemInfoEquip.OnClick_Enhance", "wait 1");
+            play.Do("click UICityMenu.OnClick_Sub_Mask", "wait 1", "click UIPopupMask.OnClick_Tab_MaskPiece", "click UIGameMaskPieceItemIconInfo.OnClick_MaskPiece",
+                "click UIPopupMask.OnClick_CurMask_DetailInfo", "wait 1", "click UIPopupMaskItemInfoEquip.OnClick_Enhance", "wait 1");
             string upgraded = play.Do("click UIPopupMaskItemEnhance.OnClick_Enhance", "wait 3", "screen");
             Assert.Contains("UIPopupMaskItemEnhance/_lblCurLevel: 1/5", upgraded);
             Assert.Contains("UIPopupMaskItemEnhance/_lblMaskPieceCount: 0/10", upgraded);
@@ -112,6 +112,10 @@ public class MaskPresetTests
             // the upgraded mask is the worn one: the mask screen shows the stats it gives, as after a new start
             Assert.Contains(Popup + "UIPopupMask/_labelAP: 87", play.Do("click UIMsgBox.OnButtonConfirm", "click UIPopupMaskItemEnhance.OnClick_Exit",
                 "click UIPopupMaskItemInfoEquip.OnClick_Exit", "wait 1", "screen"));
+            // the piece picked before is used up: the sell button has none to offer
+            int faults = EngineLoop.Exceptions.Count;
+            Assert.Contains("popups: UIPopupMask\n", play.Do("click UIPopupMask.OnClick_Sell_MaskPiece", "wait 1", "screen"));
+            Assert.Equal(faults, EngineLoop.Exceptions.Count);
 
             StartAgain(play);
             Assert.Equal(201011001, Worn().mUseMaskID);
