@@ -147,10 +147,12 @@ public class GameLaunchTool : MonoBehaviour
             case (byte)BranchUpdate_EC.BLOCK_HACKING:
                 yield break;
             default:
+                // The region's answer is kept before the version check, which may put a QA or other
+                // build's own server in BranchInfo for this launch only.
+                saveRegionServerInfo();
+
                 // version check
                 yield return StartCoroutine(processBranchInfo_Version());
-
-                saveRegionServerInfo();
                 break;
     }
 	}

@@ -26,6 +26,13 @@ public class StartTests
             string signedOut = play.Do("click UITitle.OnClick_HiveLogout", "screen");
             Assert.Contains("button UI Root/UITitle/_goHiveGuestButton", signedOut);
             Assert.DoesNotContain("_goGameStartButton", signedOut);
+
+            // the region's server is kept for later starts, not the one the version entry names for this start
+            File.WriteAllLines(Path.Combine(play.DataPath, "start.settings"), new[] { "GameServer_IP=localhost", "GameServer_Port=1", "CDNServer_URL=127.0.0.1:" + play.Server.HttpPort });
+            play.Restart();
+            Assert.Contains("scene: Title", play.Do("wait 3", "screen"));
+            Assert.Equal("localhost", UnityEngine.PlayerPrefs.GetString("GameServer_IP"));
+            Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("GameServer_Port"));
         }
     }
 
