@@ -30,6 +30,7 @@ public class UIGameJewelHoleSimpleInfo : UIScrollListBase
     public void InitByDataID(GameObject parentUI, int holeIndex, int jewelID)
     {
         _isLock = false;
+        _jewelItemClient = null;
 
         // No null check here, so jewelID must exist in the jewel data table.
         JewelItemData iData         = Singleton<DataMgr>.Inst.GetJewelItemData(jewelID);
@@ -50,6 +51,7 @@ public class UIGameJewelHoleSimpleInfo : UIScrollListBase
         if (null != _goLock)    { _goLock.SetActive(false); }
 
         int enhancevel = GlobalFunction.GetItemEnhanceLevel(jewelID);
+        _lblEnhanceLv.gameObject.SetActive(true);
         _lblEnhanceLv.text      = enhancevel > 0 ? Text.Str("+", enhancevel) : string.Empty;
 
         _sprElement.gameObject.SetActive(true);
@@ -78,6 +80,7 @@ public class UIGameJewelHoleSimpleInfo : UIScrollListBase
         if (null != _sprAdd)	{ _sprAdd.gameObject.SetActive(false); }
         if (null != _goLock)    { _goLock.SetActive(false); }
 
+        _lblEnhanceLv.gameObject.SetActive(true);
         _lblEnhanceLv.text           = _jewelItemClient.EnhanceLevel > 0 ? Text.Str("+", _jewelItemClient.EnhanceLevel) : string.Empty;
 
         _sprElement.gameObject.SetActive(true);
@@ -98,8 +101,7 @@ public class UIGameJewelHoleSimpleInfo : UIScrollListBase
         if (null != _sprAdd)    { _sprAdd.gameObject.SetActive(true); }
         if (null != _goLock)    { _goLock.SetActive(false); }
 
-        // The enhance label is hidden here, and neither Init path turns it back on, so a row
-        // reused after this stays hidden.
+        // The enhance label is hidden here; both Init paths turn it back on.
         _lblEnhanceLv.gameObject.SetActive(false);
 
         _sprElement.gameObject.SetActive(false);

@@ -116,6 +116,13 @@ public class JewelTests
             Assert.Contains("UICityTopMenu/_lblGold: 600", enhanced);
             // the one fire jewel left is the enhanced one
             Assert.Equal(501011001, Assert.Single(Jewels(), j => j.mID / 1000 == 501011).mID);
+
+            // set into a socket drilled after it, the jewel shows its level there
+            play.Do("click UIMsgBox.OnButtonConfirm", "click UIPopupJewelItemEnhance.OnClick_Exit", "click UIPopupItemDetailInfo.OnClick_Exit", "wait 1",
+                "click UIPopupJewelItemEquipment.OnClick_AddJewelHole1", "click UIMsgBoxMaterial.OnClick_Yes", "wait 1", "click UIPopupJewelItemEquipment.OnClick_Red_JewelTab");
+            string set = play.Do("click UIGameJewelItemSimpleInfo.OnClick_JewelItem", "click UIPopupJewelItemEquipment.OnClick_SelectArrow1", "wait 1", "screen");
+            Assert.Contains(Sockets + "_jewelItemHoles0/_lblInfo: [FFFFFF]Fire Jewel[-]", set);
+            Assert.Contains(Sockets + "_jewelItemHoles0/_lblEnhanceLv: +1", set);
         }
     }
 }
