@@ -111,13 +111,13 @@ public class UIUserEquipDetailInfo : MonoBehaviour
         refreshAbilityUI(equipData);
         refreshJewelHole();
 
-        // Shown combat power is the base equip value plus the BaseCP of each gem in the first
+        // Shown combat power is the base equip value plus the JewelCP of each gem in the first
         // mSocketHoleCount list entries. For example 1,200 base plus gems of 150 and 80 shows
         // "1,430".
         int CP = equipData.EquipCP;
         if (_equipItemInfo != null)
         {
-			JewelItem_Client jewelItemClient = null;
+			JewelItemData jewelItemData = null;
             int socketHole = 0;
             for (int i = 0; i < _listJewel.Count; i++)
             {
@@ -127,15 +127,14 @@ public class UIUserEquipDetailInfo : MonoBehaviour
                 {
                     break;
                 }    
-                jewelItemClient = null;
+                jewelItemData = null;
                 if (_listJewel[i].mInstallEquipIdx == _equipItemInfo.mEquipIdx)
                 {
-					// The gem is looked up by mInstallEquipIdx, the equipment's own index, not by
-					// the gem's own index.
-					jewelItemClient = ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().GetJewelItemByItemIdx(_listJewel[i].mInstallEquipIdx);
+					// The gem's CP comes from its own data row, as the sockets below show it.
+					jewelItemData = Singleton<DataMgr>.Inst.GetJewelItemData(_listJewel[i].mItemID);
                 }
-				if(jewelItemClient != null)
-					CP += jewelItemClient.BaseCP;
+				if(jewelItemData != null)
+					CP += jewelItemData.JewelCP;
             }
         }
         _lblMetaInfo.text = CP.ToString("#,0");
