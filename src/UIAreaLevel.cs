@@ -27,22 +27,20 @@ public class UIAreaLevel : MonoBehaviour
 			// Tier 0 is the lowest tier.
 			case 0:
 				_lowLevelButton.SetState(this, 2);
-				// The open checks always use the EASTERNLERAD theme, no matter which theme or
-				// continent was passed to SetUp.
-				_midLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(Theme.EasternLerad, (byte)AREA_TYPE.MIDDLE)) ? (byte)1 : (byte)0);
-				_highLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(Theme.EasternLerad, (byte)AREA_TYPE.HIGH)) ? (byte)1 : (byte)0);
+				_midLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(_selectTheme, (byte)AREA_TYPE.MIDDLE)) ? (byte)1 : (byte)0);
+				_highLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(_selectTheme, (byte)AREA_TYPE.HIGH)) ? (byte)1 : (byte)0);
 
 				break;
 			case 1: // AREA_TYPE.MIDDLE
 				_midLevelButton.SetState(this, 2);
-				_lowLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(Theme.EasternLerad, (byte)AREA_TYPE.LOW)) ? (byte)1 : (byte)0);
-				_highLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(Theme.EasternLerad, (byte)AREA_TYPE.HIGH)) ? (byte)1 : (byte)0);
+				_lowLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(_selectTheme, (byte)AREA_TYPE.LOW)) ? (byte)1 : (byte)0);
+				_highLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(_selectTheme, (byte)AREA_TYPE.HIGH)) ? (byte)1 : (byte)0);
 				
 				break;
 			case 2:  // AREA_TYPE.HIGH
 				_highLevelButton.SetState(this, 2);
-				_lowLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(Theme.EasternLerad, (byte)AREA_TYPE.LOW)) ? (byte)1 : (byte)0);
-				_midLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(Theme.EasternLerad, (byte)AREA_TYPE.MIDDLE)) ? (byte)1 : (byte)0);
+				_lowLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(_selectTheme, (byte)AREA_TYPE.LOW)) ? (byte)1 : (byte)0);
+				_midLevelButton.SetState(this, (ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetFirstSpotStateByTheme(_selectTheme, (byte)AREA_TYPE.MIDDLE)) ? (byte)1 : (byte)0);
 				break;
 			
 		}
