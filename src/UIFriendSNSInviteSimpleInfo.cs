@@ -43,6 +43,12 @@ public class UIFriendSNSInviteSimpleInfo : UIScrollListBase
 		_hiveFriendInfo = hiveFriendInfo;
 		_platformType = platformType;
 		_isStartProcessShowProfileImage = false;
+		// A download still running for the row's previous friend stops, so its late result cannot
+		// overwrite this friend's picture.
+		if(_iEnumeratorShowProfileImage != null)
+		{
+			StopCoroutine(_iEnumeratorShowProfileImage);
+		}
 
 		string nickName = hiveFriendInfo.Info.NickName;
 		// Names over 8 characters become the first 6 plus "...", e.g. "Maximilian" gives
