@@ -381,7 +381,7 @@ public class UIPopupShopGachaItemOpen : BasePopup
 		{
 			if( _listGachaItems[i].IsOpen == false )
 			{
-				_listGachaItems[i].Open( _shopData.Currency );
+				_listGachaItems[i].Open( _shopData != null ? _shopData.Currency : CURRENCY.NONE );
 
 				yield return new WaitForSeconds( _effectTerm );
 			}
