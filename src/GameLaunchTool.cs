@@ -123,7 +123,7 @@ public class GameLaunchTool : MonoBehaviour
         yield return null;
         if (readRegionServerInfo() == false)
         {
-            string url = string.Format("http://region.gameserver.example/mcc/mcc_check_v2.php?searchgid=15016&searchmcc={0}&searchlge={1}", Nativefunction.GetCountryCode(), GlobalFunction.ISO639_1_by_device_lang(Application.systemLanguage));
+            string url = string.Format("https://region.gameserver.example/mcc/mcc_check_v2.php?searchgid=15016&searchmcc={0}&searchlge={1}", Nativefunction.GetCountryCode(), GlobalFunction.ISO639_1_by_device_lang(Application.systemLanguage));
             using (WWW www = new WWW(url))
             {
                 yield return www;
@@ -164,7 +164,7 @@ public class GameLaunchTool : MonoBehaviour
     {
         yield return null;
 
-        string serverInfoFullPath = Text.Str("http://", BranchInfo.mCDN_URL_ROOT, "/version/version.gvs");
+        string serverInfoFullPath = Text.Str("https://", BranchInfo.mCDN_URL_ROOT, "/version/version.gvs");
 
         using (WWW www = new WWW(serverInfoFullPath))
         {
@@ -230,7 +230,7 @@ public class GameLaunchTool : MonoBehaviour
         if (isMatchVersion == false)
             return isMatchVersion;
 
-        BranchInfo.mCDN_URL = Text.Str("http://", BranchInfo.mCDN_URL_ROOT, jsonData.GetString("cdn_url"));
+        BranchInfo.mCDN_URL = Text.Str("https://", BranchInfo.mCDN_URL_ROOT, jsonData.GetString("cdn_url"));
 
         string kind = jsonData.GetString("kind").ToLower();
         if (kind == "service")

@@ -1,9 +1,14 @@
-// Stand-in for the game's CDN: answers /version/version.gvs with the version list the launcher
-// parses (this client's bundle version, the patch folder and the TCP side's address) and
-// /patch/<file> with the patch files packed from data/.
+// Stand-in for the game's CDN, over TLS: answers /version/version.gvs with the version list the
+// launcher parses (this client's bundle version, the patch folder and the TCP side's address) and
+// /patch/<file> with the patch files packed from data/. Its certificate, for 127.0.0.1, is made at
+// start; the host trusts it (WWW.TrustedCertificates).
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 
@@ -13,7 +18,9 @@ namespace GameServer
     {
         public const string BundleVersion = "1.0.0";
 
-        readonly HttpListener _listener = new HttpListener();
+        public readonly X509Certificate2 Certificate = MakeCertificate();
+
+        readonly TcpListener _listener;
         readonly int _tcpPort;
         readonly string _dataDir;
 
@@ -21,55 +28,74 @@ namespace GameServer
         {
             _tcpPort = tcpPort;
             _dataDir = dataDir;
-            _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            _listener = new TcpListener(IPAddress.Loopback, port);
             _listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
         }
 
         public void Stop()
         {
-            _listener.Close();
+            _listener.Stop();
+        }
+
+        static X509Certificate2 MakeCertificate()
+        {
+            using (ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+            {
+                CertificateRequest request = new CertificateRequest("CN=127.0.0.1", key, HashAlgorithmName.SHA256);
+                SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+                names.AddIpAddress(IPAddress.Loopback);
+                request.CertificateExtensions.Add(names.Build());
+                using (X509Certificate2 made = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(30)))
+                {
+                    // a key that TLS can use on every system: the certificate read back from its PFX form
+                    return X509CertificateLoader.LoadPkcs12(made.Export(X509ContentType.Pfx), null);
+                }
+            }
         }
 
         void Serve()
         {
-            while (_listener.IsListening)
+            while (true)
             {
-                HttpListenerContext context;
+                TcpClient client;
                 try
                 {
-                    context = _listener.GetContext();
+                    client = _listener.AcceptTcpClient();
                 }
                 catch (Exception)
                 {
                     return;
                 }
-                try
-                {
-                    Answer(context);
-                }
-                catch (Exception e)
-                {
-                    Console.Error.WriteLine("http: " + e.Message);
-                }
-                finally
-                {
-                    context.Response.Close();
-                }
+                ThreadPool.QueueUserWorkItem(_ => Answer(client));
             }
         }
 
-        void Answer(HttpListenerContext context)
+        // One GET a connection: the request line's path, the headers read past, the answer, the close.
+        void Answer(TcpClient client)
         {
-            string path = context.Request.Url.AbsolutePath;
-            byte[] body = Body(path);
-            if (body == null)
+            using (client)
+            using (SslStream tls = new SslStream(client.GetStream()))
             {
-                context.Response.StatusCode = 404;
-                return;
+                try
+                {
+                    tls.AuthenticateAsServer(Certificate);
+                    StreamReader reader = new StreamReader(tls, Encoding.ASCII);
+                    string[] request = (reader.ReadLine() ?? "").Split(' ');
+                    while (!string.IsNullOrEmpty(reader.ReadLine()))
+                    {
+                    }
+                    byte[] body = request.Length > 1 ? Body(request[1].Split('?')[0]) : null;
+                    byte[] head = Encoding.ASCII.GetBytes((body == null ? "HTTP/1.1 404 Not Found\r\nContent-Length: 0" : "HTTP/1.1 200 OK\r\nContent-Length: " + body.Length)
+                        + "\r\nConnection: close\r\n\r\n");
+                    tls.Write(head, 0, head.Length);
+                    if (body != null) tls.Write(body, 0, body.Length);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("https: " + e.Message);
+                }
             }
-            context.Response.ContentLength64 = body.Length;
-            context.Response.OutputStream.Write(body, 0, body.Length);
         }
 
         byte[] Body(string path)

@@ -1,7 +1,9 @@
-// Stand-in for the game's servers (not rebuilt): one program on loopback with an HTTP port for the
+// Stand-in for the game's servers (not rebuilt): one program on loopback with an HTTPS port for the
 // launcher's version check and the patch files, and a TCP port for the game protocol.
 // Usage: dotnet run --project stubs/GameServer [-- --http PORT --tcp PORT --data DIR]
 using System;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 
 namespace GameServer
@@ -19,7 +21,10 @@ namespace GameServer
                 else if (args[i] == "--data") dataDir = args[i + 1];
             }
             Server server = Server.Start(httpPort, tcpPort, dataDir);
-            Console.WriteLine("game server stand-in: http 127.0.0.1:" + server.HttpPort + ", tcp 127.0.0.1:" + server.TcpPort + ", data " + dataDir);
+            // the certificate for the host to trust (host/start.settings: CDNServer_Certificate)
+            string certificate = Path.Combine(dataDir, "server.cer");
+            File.WriteAllBytes(certificate, server.Certificate.Export(X509ContentType.Cert));
+            Console.WriteLine("game server stand-in: https 127.0.0.1:" + server.HttpPort + ", tcp 127.0.0.1:" + server.TcpPort + ", data " + dataDir + ", certificate " + certificate);
             Console.WriteLine("Ctrl+C stops it");
             ManualResetEvent stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };

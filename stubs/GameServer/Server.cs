@@ -1,9 +1,10 @@
-// Stand-in for the game's servers: starts and stops the HTTP side (version check, patch files) and
+// Stand-in for the game's servers: starts and stops the HTTPS side (version check, patch files) and
 // the TCP side (game protocol), both bound to loopback only.
 using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 
 namespace GameServer
 {
@@ -16,6 +17,12 @@ namespace GameServer
         public int TcpPort { get; private set; }
         public string DataDir { get; private set; }
         public GameCalls Calls { get; private set; }
+
+        // The HTTP side's TLS certificate, which the host is to trust.
+        public X509Certificate2 Certificate
+        {
+            get { return _http.Certificate; }
+        }
 
         // Port 0 takes a free loopback port.
         public static Server Start(int httpPort, int tcpPort, string dataDir)

@@ -1,14 +1,35 @@
-// Stand-in for the engine's WWW: a real HTTP GET (or a file:// read), done when it is made, so
-// that a coroutine that yields it resumes on the next frame with the answer.
+// Stand-in for the engine's WWW: a real HTTP or HTTPS GET (or a file:// read), done when it is made,
+// so that a coroutine that yields it resumes on the next frame with the answer.
 using System;
 using System.IO;
 using System.Net.Http;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 
 namespace UnityEngine
 {
     public sealed class WWW : IDisposable
     {
-        static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        static readonly HttpClient _client = new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = isTrusted }) { Timeout = TimeSpan.FromSeconds(10) };
+
+        // Not an engine API: certificates the device trusts beside the system's (the host adds the
+        // server stand-in's).
+        public static readonly X509Certificate2Collection TrustedCertificates = new X509Certificate2Collection();
+
+        // The system's trust; else, for a certificate of the right name, a chain to one of the added
+        // certificates.
+        static bool isTrusted(HttpRequestMessage request, X509Certificate2 certificate, X509Chain systemChain, SslPolicyErrors errors)
+        {
+            if (errors == SslPolicyErrors.None) return true;
+            if (errors != SslPolicyErrors.RemoteCertificateChainErrors || TrustedCertificates.Count == 0) return false;
+            using (X509Chain chain = new X509Chain())
+            {
+                chain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+                chain.ChainPolicy.CustomTrustStore.AddRange(TrustedCertificates);
+                chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+                return chain.Build(certificate);
+            }
+        }
 
         byte[] _bytes = new byte[0];
 

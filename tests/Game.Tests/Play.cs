@@ -27,11 +27,13 @@ public sealed class Play : IDisposable
         Server = server ?? Server.Start(0, 0, Server.FindDataDir());
         Directory.CreateDirectory(DataPath);
         string settings = Path.Combine(DataPath, "start.settings");
+        File.WriteAllBytes(Path.Combine(DataPath, "server.cer"), Server.Certificate.Export(System.Security.Cryptography.X509Certificates.X509ContentType.Cert));
         File.WriteAllLines(settings, new[]
         {
             "GameServer_IP=127.0.0.1",
             "GameServer_Port=" + Server.TcpPort,
             "CDNServer_URL=127.0.0.1:" + Server.HttpPort,
+            "CDNServer_Certificate=" + Path.Combine(DataPath, "server.cer"),
         });
         _host = Runner.Start(settings, DataPath);
     }

@@ -28,7 +28,8 @@ public class StartTests
             Assert.DoesNotContain("_goGameStartButton", signedOut);
 
             // the region's server is kept for later starts, not the one the version entry names for this start
-            File.WriteAllLines(Path.Combine(play.DataPath, "start.settings"), new[] { "GameServer_IP=localhost", "GameServer_Port=1", "CDNServer_URL=127.0.0.1:" + play.Server.HttpPort });
+            File.WriteAllLines(Path.Combine(play.DataPath, "start.settings"), new[] { "GameServer_IP=localhost", "GameServer_Port=1", "CDNServer_URL=127.0.0.1:" + play.Server.HttpPort,
+                "CDNServer_Certificate=" + Path.Combine(play.DataPath, "server.cer") });
             play.Restart();
             Assert.Contains("scene: Title", play.Do("wait 3", "screen"));
             Assert.Equal("localhost", UnityEngine.PlayerPrefs.GetString("GameServer_IP"));
