@@ -303,6 +303,14 @@ public class ItemMgr
 		return item.ItemIdx != exceptItemIdx && item.IsLock == 0 && isEquipped(item) == false;
 	}
 
+	/// <summary>
+	/// The equipment linked to an upgraded mask follows it to its new id, as the server links it.
+	/// </summary>
+	public void ChangeEquipMaskID(int oldMaskID, int newMaskID)
+	{
+		_equipItems.ForEach(item => { if (item.ItemInfo.mMaskID == oldMaskID) item.ItemInfo.mMaskID = newMaskID; });
+	}
+
 	public JewelItem_Client GetJewelItemByItemIdx(long itemIdx)
 	{
 		return _jewelItems.Find(item => item.ItemIdx == itemIdx);

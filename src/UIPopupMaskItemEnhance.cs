@@ -218,6 +218,7 @@ public class UIPopupMaskItemEnhance : BasePopup
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.UsingPresetInfo.mMaskID = _res_Mask_Upgrade.mNewMaskID;
 			ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().ActiveMaskID = _res_Mask_Upgrade.mNewMaskID;
 		}
+		ImmortalMonoBehaviourSingleton<GameMgr>.Inst.UserInfo.GetItemMgr().ChangeEquipMaskID(_maskItemClient.MaskID, _res_Mask_Upgrade.mNewMaskID);
 		_maskItemClient.MaskID = _res_Mask_Upgrade.mNewMaskID;
 		_maskItemClient.ItemData = Singleton<DataMgr>.Inst.GetMaskItemData(_res_Mask_Upgrade.mNewMaskID);
 		// The character's stats are applied again, so a worn mask's new abilities replace its old ones.
