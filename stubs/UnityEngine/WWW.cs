@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public sealed class WWW : IDisposable
     {
-        static readonly HttpClient _client = new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = isTrusted }) { Timeout = TimeSpan.FromSeconds(10) };
+        static readonly HttpClient _client = new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = IsTrusted }) { Timeout = TimeSpan.FromSeconds(10) };
 
         // Not an engine API: certificates the device trusts beside the system's (the host adds the
         // server stand-in's).
@@ -18,7 +18,7 @@ namespace UnityEngine
 
         // The system's trust; else, for a certificate of the right name, a chain to one of the added
         // certificates.
-        static bool isTrusted(HttpRequestMessage request, X509Certificate2 certificate, X509Chain systemChain, SslPolicyErrors errors)
+        static bool IsTrusted(HttpRequestMessage request, X509Certificate2 certificate, X509Chain systemChain, SslPolicyErrors errors)
         {
             if (errors == SslPolicyErrors.None) return true;
             if (errors != SslPolicyErrors.RemoteCertificateChainErrors || TrustedCertificates.Count == 0) return false;
